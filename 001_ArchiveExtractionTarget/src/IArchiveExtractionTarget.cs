@@ -1,0 +1,8 @@
+using Services.Interface;
+
+namespace ArchiveExtractionTarget {
+    interface IArchiveExtractionTarget : IExtractionTarget
+    {
+        string RootPath { get; set; }
+    }
+}

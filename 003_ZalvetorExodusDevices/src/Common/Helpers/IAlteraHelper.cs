@@ -1,0 +1,7 @@
+namespace Zalvetor.Exodus.Devices.Common.Helpers
+{
+    public interface IAlteraHelper
+    {
+        bool IsPcBoxAlteraConnected();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zalvetor.Exodus.Devices.Connectivity.Events
+{
+    public enum VolumeFlags
+    {
+        Media,
+        Net
+    }
+}

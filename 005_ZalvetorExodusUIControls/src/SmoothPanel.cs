@@ -1,0 +1,15 @@
+/*
+ * Panel with double buffering turned on to reduce flicker when it repaints.
+ */
+using System.Windows.Forms;
+
+namespace Zalvetor.Exodus.UI.Controls
+{
+    public class SmoothPanel : Panel
+    {
+        public SmoothPanel()
+        {
+            DoubleBuffered = true;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common.Actions.Interfaces
+{
+    public interface IBuildAction : IHasName
+    {
+        bool Run();
+    }
+}

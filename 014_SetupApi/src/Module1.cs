@@ -1,0 +1,794 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Diagnostics.CodeAnalysis;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Security;
+using System.Security.Principal;
+using System.Threading;
+using Microsoft.Win32;
+using Microsoft.Win32.SafeHandles;
+using ConfigurationManager;
+using System.Linq;
+
+internal partial class Module1
+{
+    #region " Private Fields "
+    [FixedAddressValueType]
+    internal static int bh;
+    [FixedAddressValueType]
+    internal static b.Progress.State bk;
+    [FixedAddressValueType]
+    internal static bool bm;
+    [FixedAddressValueType]
+    internal static b.Progress.State bp;
+    [FixedAddressValueType]
+    internal static int br;
+    [FixedAddressValueType]
+    internal static b.Progress.State bu;
+    [FixedAddressValueType]
+    internal static b.Progress.State bx;
+    [FixedAddressValueType]
+    internal static uint __exit_list_size_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe delegate*<void>* __onexitend_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe void* cn;
+    [FixedAddressValueType]
+    internal static int co;
+    #endregion
+    #region " P/Invoke Declarations "
+    [DllImport("KERNEL32.dll", EntryPoint="DecodePointer")]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), SecurityCritical, SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void* DecodePointer(void* Ptr);
+
+    [DllImport("MSVCR100.dll", CallingConvention=CallingConvention.Cdecl, EntryPoint="_encoded_null")]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), SecurityCritical, SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void* _encoded_null();
+
+    [DllImport("KERNEL32.dll", EntryPoint="EncodePointer")]
+    [SecurityCritical, SuppressUnmanagedCodeSecurity, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    public static extern unsafe void* EncodePointer(void* Ptr);
+    #endregion
+
+    #region " Native Functions "
+    [DllImport("", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void* memmove(void* p0, void* p1, uint p2);
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void* @new(uint p0);
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe std.exception* gd(std.exception* p0, sbyte** p1);
+    [DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void ge(std.exception* p0);
+    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe std.exception* gd(std.exception* p0, std.exception* p1);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    internal static extern unsafe void gf(sbyte* p0);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    internal static extern unsafe void delete(void* p0);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
+    internal static extern unsafe void gg(std._Container_base0* p0);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern uint CM_Disable_DevNode(uint p0, uint p1);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe uint CM_Request_Device_EjectW(uint p0, _PNP_VETO_TYPE* p1, char* p2, uint p3, uint p4);
+    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
+    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern int __CxxQueryExceptionSize();
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int __CxxDetectRethrow(void* p0);
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
+    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    internal static extern unsafe void gh(void* p0);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe uint CM_Get_Device_Interface_ListW(_GUID* p0, char* p1, char* p2, uint p3, uint p4);
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void* gi(uint p0);
+    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe uint CM_Get_Device_Interface_List_SizeW(uint* p0, _GUID* p1, char* p2, uint p3);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe uint CM_Get_Device_IDW(uint p0, char* p1, uint p2, uint p3);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe uint CM_Get_Device_ID_Size(uint* p0, uint p1, uint p2);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe uint CM_Get_Depth(uint* p0, uint p1, uint p2);
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe uint CM_Get_Parent(uint* p0, uint p1, uint p2);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe uint CM_Get_Sibling(uint* p0, uint p1, uint p2);
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe uint CM_Get_Child(uint* p0, uint p1, uint p2);
+    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe uint CM_Get_DevNode_Registry_PropertyW(uint p0, uint p1, uint* p2, void* p3, uint* p4, uint p5);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe uint CM_Locate_DevNodeW(uint* p0, char* p1, uint p2);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern uint CMP_WaitNoPendingInstallEvents(uint p0);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe uint CM_Get_Res_Des_Data_Ex(uint p0, void* p1, uint p2, uint p3, void* p4);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe uint CM_Get_Res_Des_Data_Size_Ex(uint* p0, uint p1, uint p2, void* p3);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern uint CM_Free_Res_Des_Handle(uint p0);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe uint CM_Get_Next_Res_Des_Ex(uint* p0, uint p1, uint p2, uint* p3, uint p4, void* p5);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern uint CM_Free_Log_Conf_Handle(uint p0);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe uint CM_Get_First_Log_Conf_Ex(uint* p0, uint p1, uint p2, void* p3);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe uint CM_Get_DevNode_Status_Ex(uint* p0, uint* p1, uint p2, uint p3, void* p4);
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe int SetupDiGetDeviceInfoListDetailW(void* p0, _SP_DEVINFO_LIST_DETAIL_DATA_W* p1);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int SetupDiEnumDeviceInfo(void* p0, uint p1, _SP_DEVINFO_DATA* p2);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe int SetupDiDestroyDeviceInfoList(void* p0);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int SetupDiOpenDeviceInfoW(void* p0, char* p1, HWND__* p2, uint p3, _SP_DEVINFO_DATA* p4);
+    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void* SetupDiCreateDeviceInfoList(_GUID* p0, HWND__* p1);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern unsafe void* SetupDiGetClassDevsW(_GUID* p0, char* p1, HWND__* p2, uint p3);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe HKEY__* SetupDiOpenDevRegKey(void* p0, _SP_DEVINFO_DATA* p1, uint p2, uint p3, uint p4, uint p5);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int SetupDiGetDeviceInterfaceDetailW(void* p0, _SP_DEVICE_INTERFACE_DATA* p1, _SP_DEVICE_INTERFACE_DETAIL_DATA_W* p2, uint p3, uint* p4, _SP_DEVINFO_DATA* p5);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int SetupDiEnumDeviceInterfaces(void* p0, _SP_DEVINFO_DATA* p1, _GUID* p2, uint p3, _SP_DEVICE_INTERFACE_DATA* p4);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int SetupDiGetDeviceRegistryPropertyW(void* p0, _SP_DEVINFO_DATA* p1, uint p2, uint* p3, byte* p4, uint p5, uint* p6);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern uint GetLastError();
+    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int SetupDiGetDeviceInstanceIdW(void* p0, _SP_DEVINFO_DATA* p1, char* p2, uint p3, uint* p4);
+    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe void free(void* p0);
+    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern unsafe int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
+    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe void* malloc(uint p0);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe void* _getFiberPtrId();
+    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern void _amsg_exit(int p0);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern void __security_init_cookie();
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    internal static extern void Sleep(uint p0);
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    internal static extern void _cexit();
+    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    internal static extern void terminate();
+    #endregion
+
+    #region " New functions "
+    internal static unsafe void cq(std.h* t)
+    {
+        if (*((int*) t) != 0)
+        {
+            gg((std._Container_base0*) t);
+            delete(*((void**) t));
+        }
+        *((int*) t) = 0;
+        *((int*) (((nint) t) + 4)) = 0;
+        *((int*) (((nint) t) + 8)) = 0;
+    }
+
+    internal static unsafe void cs(std.i* t)
+    {
+        if (*((int*) t) != 0)
+        {
+            gg((std._Container_base0*) t);
+            delete(*((void**) t));
+        }
+        *((int*) t) = 0;
+        *((int*) (((nint) t) + 4)) = 0;
+        *((int*) (((nint) t) + 8)) = 0;
+    }
+
+    internal static unsafe void cw(std.j* t, byte* _Ptr, uint __unnamed001)
+    {
+        delete((void*) _Ptr);
+    }
+
+    internal static unsafe byte* db(std.h* t, byte* _First, byte* _Last, byte* _Ptr)
+    {
+        uint num = (uint) (((int) _Last) - ((int) _First));
+        return (byte*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
+    }
+
+    internal static unsafe char* dc(std.i* t, char* _First, char* _Last, char* _Ptr)
+    {
+        uint num = (uint) (((int) (_Last - _First)) * 2);
+        return (char*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
+    }
+
+    internal static unsafe void dh(std.l* t, char* _Ptr, uint __unnamed001)
+    {
+        delete((void*) _Ptr);
+    }
+
+    internal static unsafe void dp(std.y* t)
+    {
+        if (*((int*) t) != 0)
+        {
+            gg((std._Container_base0*) t);
+            delete(*((void**) t));
+        }
+        *((int*) t) = 0;
+        *((int*) (((nint) t) + 4)) = 0;
+        *((int*) (((nint) t) + 8)) = 0;
+    }
+
+    internal static unsafe void dt(std.z* t, ConfigurationManager.ResDumper.Resource* _Ptr, uint __unnamed001)
+    {
+        delete((void*) _Ptr);
+    }
+
+    internal static unsafe ConfigurationManager.ResDumper.Resource* dv(std.y* t, ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Ptr)
+    {
+        std._Nonscalar_ptr_iterator_tag tag;
+        tag = default(std._Nonscalar_ptr_iterator_tag);
+        return dx(_First, _Last, _Ptr, (std.z*) (((nint) t) + 12), 0, tag);
+    }
+
+    internal static unsafe void delete(void* t, void* @as)
+    {
+    }
+
+    internal static unsafe string dy(char* _from_object)
+    {
+        string str;
+        if (_from_object == null)
+        {
+            str = null;
+        }
+        else
+        {
+            str = new string(_from_object);
+        }
+        return str;
+    }
+
+    internal static unsafe string dz(char** _from_object)
+    {
+        uint num = (uint) *((int*) _from_object);
+        string str;
+        if (num == 0)
+        {
+            str = null;
+        }
+        else
+        {
+            str = new string((char*) num);
+        }
+        return str;
+    }
+
+    internal static unsafe void ec(msclr.interop.details.ae* t)
+    {
+        gh(*((void**) t));
+    }
+    #endregion
+
+    #region " Native Shims "
+    [DebuggerStepThrough]
+    internal static unsafe void* SafeMalloc(uint _Size)
+    {
+        void* ptr = malloc(_Size);
+        if (ptr == null)
+        {
+            throw new OutOfMemoryException();
+        }
+        return ptr;
+    }
+    #endregion
+
+    #region " Helpers "
+    [DebuggerStepThrough]
+    internal static void CmErr(uint cr)
+    {
+        if (cr != 0)
+        {
+            throw new CmException((ConfigurationManager.CmErrorCode) cr);
+        }
+    }
+
+    [DebuggerStepThrough]
+    internal static unsafe string[] MultiSzToList(char* multiSzString, uint charCount, [MarshalAs(UnmanagedType.U1)] bool includeEmpty)
+    {
+        uint num;
+        List<string> list = new List<string>();
+        num = 0;
+        if (0 < charCount)
+        {
+            string str;
+            do
+            {
+                str = new string(multiSzString + num);
+                if ((str.Length != 0) || includeEmpty)
+                {
+                    list.Add(str);
+                }
+                num = (num + (uint) str.Length) + 1;
+            }
+            while (num < charCount);
+        }
+        return list.ToArray();
+    }
+
+    [DebuggerStepThrough]
+    internal static RegistryKey OpenRegistryKey(IntPtr keyHandle, RegistryKeyPermissionCheck permissionCheck)
+    {
+        object obj2;
+        int flag;
+        Type type = Type.GetType("Microsoft.Win32.SafeHandles.SafeRegistryHandle");
+        Type type2 = typeof(RegistryKey);
+        Type[] typeArray = new Type[2];
+        typeArray[0] = typeof(IntPtr);
+        typeArray[1] = typeof(bool);
+        object[] objArray = new object[2];
+        objArray[0] = keyHandle;
+        objArray[1] = true;
+        obj2 = type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, typeArray, null).Invoke(objArray);
+        if (permissionCheck == RegistryKeyPermissionCheck.ReadSubTree)
+        {
+            flag = 0;
+        }
+        else
+        {
+            flag = 1;
+        }
+        Type[] typeArray2 = new Type[5];
+        typeArray2[0] = obj2.GetType();
+        typeArray2[1] = typeof(bool);
+        typeArray2[2] = typeof(bool);
+        typeArray2[3] = typeof(bool);
+        typeArray2[4] = typeof(bool);
+        object[] objArray2 = new object[5];
+        objArray2[0] = obj2;
+        objArray2[1] = ((byte) flag) != 0;
+        objArray2[2] = false;
+        objArray2[3] = false;
+        objArray2[4] = false;
+        return (RegistryKey) type2.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, typeArray2, null).Invoke(objArray2);
+    }
+    #endregion
+
+    #region " C++ Module Initialization "
+    [SecuritySafeCritical, MethodImpl(MethodImplOptions.NoInlining)]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ed()
+    {
+        int num;
+        int num2;
+        int num3;
+        if (__native_dllmain_reason == uint.MaxValue)
+        {
+            num = 0;
+        }
+        else
+        {
+            num = 1;
+        }
+        if (((byte) num) == 0)
+        {
+            return true;
+        }
+        if (__native_vcclrit_reason == uint.MaxValue)
+        {
+            num2 = 0;
+        }
+        else
+        {
+            num2 = 1;
+        }
+        if (((byte) num2) != 0)
+        {
+            return true;
+        }
+        if ((__native_dllmain_reason != 1) && (__native_dllmain_reason != 0))
+        {
+            num3 = 1;
+        }
+        else
+        {
+            num3 = 0;
+        }
+        return ((byte) num3) != 0;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void ee(Exception innerException, Exception nestedException)
+    {
+        throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void ef(string errorMessage)
+    {
+        throw new b.ModuleLoadException(errorMessage);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void ef(string errorMessage, Exception innerException)
+    {
+        throw new b.ModuleLoadException(errorMessage, innerException);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void eg(EventHandler handler)
+    {
+        b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical, DebuggerStepThrough]
+    internal static unsafe Guid eh(_GUID* guid)
+    {
+        Guid guid2 = new Guid((uint) *((int*) guid), (ushort) *(((short*) guid) + 2), (ushort) *(((short*) guid) + 3), *(((byte*) guid) + 8), *(((byte*) guid) + 9), *(((byte*) guid) + 10), *(((byte*) guid) + 11), *(((byte*) guid) + 12), *(((byte*) guid) + 13), *(((byte*) guid) + 14), *(((byte*) guid) + 15));
+        return guid2;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough, SecuritySafeCritical]
+    internal static unsafe int ek(void* cookie)
+    {
+        GC.KeepAlive(0x7fffffff);
+        return 0;
+    }
+    #endregion
+
+    #region " Unloading "
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical, DebuggerStepThrough]
+    internal static bool en()
+    {
+        int num;
+        if ((el() && !ca) || ((em() && !cc) && (__native_startup_state == 0)))
+        {
+            num = 1;
+        }
+        else
+        {
+            num = 0;
+        }
+        return (((byte) num) != 0);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool eo()
+    {
+        return cb;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void eq()
+    {
+        br = 0;
+    }
+
+    [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void er()
+    {
+        bh = 0;
+    }
+
+    [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void es()
+    {
+        bm = false;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void et()
+    {
+        bu = 0;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void eu()
+    {
+        bp = 0;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void ev()
+    {
+        bx = 0;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void ew()
+    {
+        bk = 0;
+    }
+
+    [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
+    internal static unsafe void ey(b.LanguageSupport* t)
+    {
+        fo((af*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        ep();
+    }
+
+    [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
+    internal static unsafe void fc(b.LanguageSupport* t)
+    {
+        fo((af*) t, "The C++ module failed to load during registration for the unload events.\n");
+        eg(new EventHandler(Module1.fh));
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
+    internal static void fe()
+    {
+        _app_exit_callback();
+    }
+
+    [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
+    internal static unsafe int ff(void* cookie)
+    {
+        _exit_callback();
+        ca = false;
+        if (cg)
+        {
+            _cexit();
+            __native_startup_state = 0;
+            cg = false;
+        }
+        cc = false;
+        return 0;
+    }
+
+    [DebuggerStepThrough, PrePrepareMethod, MethodImpl(MethodImplOptions.NoInlining), ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), SecurityCritical]
+    internal static void fh(object source, EventArgs arguments)
+    {
+        if ((br != 0) && (Interlocked.Exchange(ref bh, 1) == 0))
+        {
+            bool flag = Interlocked.Decrement(ref cd) == 0;
+            fe();
+            if (flag)
+            {
+                fg();
+            }
+        }
+    }
+
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
+    internal static unsafe void fi(b.LanguageSupport* t, Exception innerException)
+    {
+        try
+        {
+            bool flag = Interlocked.Decrement(ref cd) == 0;
+            fe();
+            if (flag)
+            {
+                fg();
+            }
+        }
+        catch (Exception exception)
+        {
+            ee(innerException, exception);
+        }
+        catch
+        {
+            ee(innerException, null);
+        }
+    }
+
+    [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
+    internal static unsafe b.LanguageSupport* fj(b.LanguageSupport* t)
+    {
+        fm((af*) t);
+        return t;
+    }
+
+    [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static unsafe void fk(b.LanguageSupport* t)
+    {
+        fn((af*) t);
+    }
+
+    [SecurityCritical, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining)]
+    internal static unsafe void fl(b.LanguageSupport* t)
+    {
+        bool flag = false;
+        RuntimeHelpers.PrepareConstrainedRegions();
+        try
+        {
+            fo((af*) t, "The C++ module failed to load.\n");
+            RuntimeHelpers.PrepareConstrainedRegions();
+            try
+            {
+            }
+            finally
+            {
+                Interlocked.Increment(ref cd);
+                flag = true;
+            }
+            fd(t);
+        }
+        catch (Exception exception)
+        {
+            if (flag)
+            {
+                fi(t, exception);
+            }
+            ef(fp((af*) t), exception);
+        }
+        catch
+        {
+            if (flag)
+            {
+                fi(t, null);
+            }
+            ef(fp((af*) t), null);
+        }
+    }
+    #endregion
+
+    #region " Exception Processing "
+    [SecuritySafeCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static unsafe af* fm(af* t)
+    {
+        IntPtr ptr = (IntPtr) GCHandle.Alloc(null);
+        *((int*) t) = (int) ptr.ToPointer();
+        return t;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
+    internal static unsafe void fn(af* t)
+    {
+        IntPtr ptr = new IntPtr((int) *((int*) t));
+        GCHandle handle = (GCHandle) ptr;
+        handle.Free();
+        *((int*) t) = 0;
+    }
+
+    [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static unsafe af* fo(af* t, string str)
+    {
+        IntPtr ptr = new IntPtr((int) *((int*) t));
+        GCHandle handle = (GCHandle) ptr;
+        handle.Target = str;
+        return t;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical]
+    internal static unsafe string fp(af* t)
+    {
+        IntPtr ptr = new IntPtr((int) *((int*) t));
+        GCHandle handle = (GCHandle) ptr;
+        return (string) handle.Target;
+    }
+    #endregion
+
+    #region " Native Symbol Thunk Helpers "
+    [SecurityCritical, DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
+    internal static unsafe ValueType fr()
+    {
+        if (cn != null)
+        {
+            IntPtr ptr = new IntPtr(cn);
+            return (ValueType) GCHandle.FromIntPtr(ptr);
+        }
+        return null;
+    }
+
+    [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
+    internal static unsafe void fs(object value)
+    {
+        cn = null;
+        ft(value);
+    }
+
+    [DebuggerStepThrough, SecuritySafeCritical, MethodImpl(MethodImplOptions.NoInlining)]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool fw()
+    {
+        int num;
+        if (fu() == null)
+        {
+            num = 0;
+        }
+        else
+        {
+            num = 1;
+        }
+        return (((byte) num) != 0);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
+    internal static void fx()
+    {
+        if (!fw())
+        {
+            object obj2 = new object();
+            fs(obj2);
+            co = 0;
+        }
+        co++;
+    }
+
+    [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static void fy()
+    {
+        co--;
+        if (co == 0)
+        {
+            fv();
+        }
+    }
+
+    [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool fz()
+    {
+        fx();
+        return fw();
+    }
+
+    [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
+    internal static void ga()
+    {
+        fy();
+    }
+
+    [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static unsafe int _initatexit_m()
+    {
+        bool flag = true;
+        int num = 0;
+        if (fz() == flag)
+        {
+            IntPtr ptr = Marshal.AllocHGlobal(0x80);
+            cl = (delegate*<void>*) EncodePointer(ptr.ToPointer());
+            cm = cl;
+            ck = 0x20;
+            num = 1;
+        }
+        return num;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough, SecurityCritical]
+    internal static unsafe int _initatexit_app_domain()
+    {
+        bool flag = true;
+        if (fz() == flag)
+        {
+            IntPtr ptr = Marshal.AllocHGlobal(0x80);
+            __onexitbegin_app_domain = (delegate*<void>*) EncodePointer(ptr.ToPointer());
+            __onexitend_app_domain = __onexitbegin_app_domain;
+            __exit_list_size_app_domain = 0x20;
+        }
+        return 1;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
+    internal static ModuleHandle gb()
+    {
+        return typeof(b.ThisModule).Module.ModuleHandle;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough, SecurityCritical]
+    internal static unsafe delegate*<void*> gc(delegate*<void*> methodToken)
+    {
+        IntPtr functionPointer = gb().ResolveMethodHandle((int) methodToken).GetFunctionPointer();
+        return (delegate*<void*>) functionPointer.ToPointer();
+    }
+    #endregion
+}

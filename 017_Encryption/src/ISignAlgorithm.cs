@@ -1,0 +1,11 @@
+using System.IO;
+using Validation;
+
+namespace Encryption
+{
+    public interface ISignAlgorithm : Validation.ISignAlgorithm
+    {
+        ISignature Sign(FileInfo file);
+    }
+
+}

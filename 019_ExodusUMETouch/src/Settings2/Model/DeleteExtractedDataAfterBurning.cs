@@ -1,0 +1,29 @@
+/*
+ * Holds whether extracted data is deleted after burning, kept in the
+ * DeleteExtractedDataAfterBurning application setting and visible only when the application type
+ * is UFED and the hardware is a PC.
+ */
+using Exodus.Core.Helpers;
+using Exodus.Types;
+using Exodus.UMETouch.Properties;
+
+namespace Exodus.UMETouch.Settings2.Model
+{
+    public class DeleteExtractedDataAfterBurning : ExodusSettings2.SettingsValue<bool>
+    {
+        public override bool Visible
+        {
+            get { return Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
+        }
+
+        public override void Initialize()
+        {
+            Value = Settings.Default.DeleteExtractedDataAfterBurning;
+        }
+
+        protected override void Store()
+        {
+            Settings.Default.DeleteExtractedDataAfterBurning = Value;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+/*
+ * Holds whether the disc is ejected after burning, read from and written to the
+ * EjectDiskAfterBurning setting; visible only for the UFED application type on PC hardware.
+ */
+using Exodus.Core.Helpers;
+using Exodus.Types;
+using Exodus.UMETouch.Properties;
+
+namespace Exodus.UMETouch.Settings2.Model
+{
+    public class EjectDiskAfterBurning : ExodusSettings2.SettingsValue<bool>
+    {
+        public override bool Visible
+        {
+            get { return Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
+        }
+
+        public override void Initialize()
+        {
+            Value = Settings.Default.EjectDiskAfterBurning;
+        }
+
+        protected override void Store()
+        {
+            Settings.Default.EjectDiskAfterBurning = Value;
+        }
+    }
+}

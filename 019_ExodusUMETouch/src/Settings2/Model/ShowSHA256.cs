@@ -1,0 +1,29 @@
+/*
+ * Boolean report option kept in the Configuration/EnableSHA256Hashing DWORD, visible when the
+ * reports settings tab feature is allowed.
+ */
+using System;
+using Exodus.Connector;
+using Exodus.UMETouch.Properties;
+
+namespace Exodus.UMETouch.Settings2.Model
+{
+  public class ShowSHA256 : SettingsValue<bool>
+  {
+    public override bool Visible
+    {
+      get { return Settings.Default.AllowFeature_TabReportsSettings; } 
+    }
+
+    public override void Initialize()
+    {
+      Value = SettingsModel.ToBool(DataSource.IniFile.GetDWORD("Configuration", "EnableSHA256Hashing"));
+    }
+
+    protected override void Store()
+    {
+      // Convert.ToUInt32 writes true as 1 and false as 0.
+      DataSource.IniFile.SetDWORD("Configuration", "EnableSHA256Hashing", Convert.ToUInt32(Value));
+    }
+  }
+}

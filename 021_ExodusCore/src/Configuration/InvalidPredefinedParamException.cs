@@ -1,0 +1,15 @@
+using System;
+using System.Configuration;
+using Exodus.Core.ExtractionConfigurationModel;
+using Exodus.Core.Properties;
+using Exodus.Types;
+
+namespace Exodus.Core.Configuration
+{
+    public class InvalidPredefinedParamException : Exception
+    {
+        public InvalidPredefinedParamException(string message) :base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Exodus.Core.Helpers
+{
+    public class CryptoHelper
+    { 
+    }
+}

@@ -1,0 +1,5 @@
+namespace Exodus.Core {
+    public interface IWindowedIdleTimeDetector: IIdleTimeDetector {
+        bool IsInWindow { get; }
+    }
+}

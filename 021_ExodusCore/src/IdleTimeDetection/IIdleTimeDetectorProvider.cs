@@ -1,0 +1,7 @@
+namespace Exodus.Core.IdleTimeDetection
+{
+    public interface IIdleTimeDetectorProvider
+    {
+        IIdleTimeDetector IdleTimeDetector { get; }
+    }
+}

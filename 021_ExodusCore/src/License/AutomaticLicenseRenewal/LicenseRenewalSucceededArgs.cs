@@ -1,0 +1,9 @@
+using System;
+using Exodus.Types;
+
+namespace Exodus.Core.License.AutomaticLicenseRenewal
+{
+    public class LicenseRenewalSucceededArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,5 @@
+namespace Exodus.Core {
+    public enum PollResult {
+        DeviceNotFound, DeviceError, WrongUsbVersion, DeviceFound
+    }
+}

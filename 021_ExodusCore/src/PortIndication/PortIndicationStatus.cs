@@ -1,0 +1,7 @@
+namespace Exodus.Core.PortIndication {
+	public enum PortIndicationStatus {
+		WaitForConnection,
+		Connected,
+		Off
+	}
+}

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using Exodus.DiagnosticsClient.DiagnosticsService;
+using Exodus.Core.Helpers;
+using Exodus.Types;
+using System;
+
+namespace Exodus.Core.States.Diagnostics
+{
+    public class DiagnosticsInfoExecutor : SingleActionExecutor
+    {
+        private const string DIAGNOSTICS_IMPL = "DiagnosticsImpl";
+        private const string FLASHING_TOOL_ID = "FlashingToolIdentifier";
+        
+        private readonly Func<IPhoneModel> _getPhoneModel;
+      
+        public DiagnosticsInfoExecutor(Func<IPhoneModel> getPhoneModel)
+            : base(1060L)
+        {
+            _getPhoneModel = getPhoneModel;
+        }
+
+        public override BPNodeResultStatusEnum Execute(IList<Tuple<AtomicAction, AtomicActionResult>> actions)
+        {
+            actions[0].Item2.Status = AtomicActionResultStatus.Success;
+            Dictionary<int, ParameterResult> values = actions[0].Item2.OperationResult.Parameters;
+
+            var phoneModel = _getPhoneModel();
+
+            _maintenance_type mtype = MaintenanceHelper.GetModelProvTypesAsEnum(phoneModel);
+
+            string diagImpl = phoneModel.GetString(DIAGNOSTICS_IMPL);
+            bool r707 = false;
+          
+            r707 = (mtype & _maintenance_type.mtFlashPhone) != 0;
+            values.Add(10601, new ParameterResult
+            {
+                ResultStatus = ResultStatusEnum.Success,
+                Value = r707.ToString()
+            });
+
+            r707 = (mtype & _maintenance_type.mtRefurbishPhone) != 0;
+            if (diagImpl != null && diagImpl.Contains("Diag_Android"))
+            {
+                r707 = true;
+            }
+            values.Add(10603, new ParameterResult
+            {
+                ResultStatus = ResultStatusEnum.Success,
+                Value = r707.ToString()
+            });
+
+            r707 = (mtype & _maintenance_type.mtWipe) != 0;
+            values.Add(10605, new ParameterResult
+            {
+                ResultStatus = ResultStatusEnum.Success,
+                Value = r707.ToString()
+            });
+
+            r707 = !string.IsNullOrEmpty(diagImpl);
+            values.Add(10602, new ParameterResult
+            {
+                ResultStatus = ResultStatusEnum.Success,
+                Value = r707.ToString()
+            });
+
+            r707 = !string.IsNullOrEmpty(phoneModel.GetString(FLASHING_TOOL_ID));
+            values.Add(10600, new ParameterResult
+            {
+                ResultStatus = ResultStatusEnum.Success,
+                Value = r707.ToString()
+            });
+
+            return BPNodeResultStatusEnum.Pass;
+        }
+    }
+}

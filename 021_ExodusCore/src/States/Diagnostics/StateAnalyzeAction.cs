@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Exodus.DiagnosticsClient.DiagnosticsService;
+
+namespace Exodus.Core.States.Diagnostics
+{
+    public class StateAnalyzeAction : StateWithoutUi
+    {
+        public static readonly Trigger Skip = new Trigger("StateAnalyzeAction.Skip");
+        public static readonly Trigger PlayItSafe = new Trigger("StateAnalyzeAction.PlayItSafe");
+        public static readonly Trigger CarteBlanche = new Trigger("StateAnalyzeAction.CarteBlanche");
+        public static readonly Trigger PassThrough = new Trigger("StateAnalyzeAction.PassThrough");
+
+        private static readonly long[] OpCodesForBackupRestore = { 750, 690, 1800 };
+        private static readonly long[] OpCodesNotRequiringConnection = { 1060, 1050, 4100 };
+        private static readonly Tuple<long, int>[] OpCodesWithSkippableBackupRestore = new[] { new Tuple<long, int>(690, 6902), new Tuple<long, int>(1800, 18002) };
+
+        private readonly Func<IList<Tuple<AtomicAction, AtomicActionResult>>> _getActionsBatch;
+
+        public StateAnalyzeAction(StateConstructionData stateConstructionData,
+            Func<IList<Tuple<AtomicAction, AtomicActionResult>>> getActionsBatch)
+            : base(stateConstructionData)
+        {
+            _getActionsBatch = getActionsBatch;
+        }
+
+        public override void OnStateEntry()
+        {
+            base.OnStateEntry();
+
+            var actionBatch = _getActionsBatch();
+
+            if (actionBatch.Count == 1 && actionBatch[0].Item1.Operation == null)
+            {
+                Fire(Skip);
+                return;
+            }
+
+            var passThrough =
+                actionBatch.Where(p => OpCodesNotRequiringConnection.Contains(p.Item1.Operation.OperationCode));
+
+            if (passThrough.Count() == actionBatch.Count)
+            {
+                Fire(PassThrough);
+                return;
+            }
+
+            Trigger trigger = CarteBlanche;
+
+            if (actionBatch.Count == 1)
+            {
+                var operation = actionBatch[0].Item1.Operation;
+                if (OpCodesForBackupRestore.Contains(operation.OperationCode))
+                {
+                    trigger = PlayItSafe;
+
+                    if (SkipBackupRestore(operation))
+                    {
+                        trigger = CarteBlanche;
+                    }
+                }
+            }
+
+            Fire(trigger);
+        }
+
+        /// <summary>
+        /// This method check if we have backup or restore operation and if content whuold be backed up
+        /// or restored from backup. If the parameter ( Samsung \ OSX backup, restore content) doesn't exsist in the
+        /// operation return false.
+        /// </summary>
+        /// <param name="operation"> This is operation to be checked</param>
+        /// <returns> True if can be skipped, false </returns>
+        private static bool SkipBackupRestore(OperationInfo operation)
+        {
+            if (operation.Parameters == null )
+            {
+                return false;    
+            }
+
+            var backupAndRestoreParameter = OpCodesWithSkippableBackupRestore.FirstOrDefault(d => d.Item1 == operation.OperationCode);
+
+            if (backupAndRestoreParameter == null )
+            {
+                return false;    
+            }
+
+            string value = operation.Parameters.FirstOrDefault(p => p.Key == backupAndRestoreParameter.Item2).Value;
+
+            if (string.IsNullOrEmpty(value))
+            {
+                return false;
+            }
+
+            bool result;
+
+            return bool.TryParse(value, out result) && result == false;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+using Exodus.Core.States.Operations;
+using States;
+using Exodus.Types;
+using Exodus.Connector;
+using Exodus.Core.Helpers;
+using Exodus.DiagnosticsClient.DiagnosticsService;
+
+namespace Exodus.Core.States.Diagnostics
+{
+    public class StateDoCopy : Operations.StateDoCopy
+    {
+        public readonly Func<AtomicActionResult> _getActionResult;
+
+        public StateDoCopy(StateConstructionData stateConstructionData, Func<AtomicActionResult> getActionResult)
+            : base(stateConstructionData)
+        {
+            _getActionResult = getActionResult;
+        }
+
+        protected override void FinalizeTransferStage(bool transactionStatus)
+        {
+            TransferSetup setup = Context.TransferSetup;
+            setup.RestoreStageType = RestoreStageType.None;
+
+            var ar = _getActionResult();
+
+            string isSuccess_AsString = transactionStatus ? "true" : "false";
+
+            DiagnosticsHelper.SetFlashingSingleResult(ar, 7503, isSuccess_AsString);
+            DiagnosticsHelper.SetFlashingSingleResult(ar, 7506, "external");
+
+            DiagnosticsHelper.AddRestoreToDiskResults(ar, transactionStatus);
+
+            setup.Target = setup.Source;
+            setup.Source = new TransferSideSetup(); 
+            
+        }
+    }
+}

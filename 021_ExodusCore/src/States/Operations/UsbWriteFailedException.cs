@@ -1,0 +1,11 @@
+using System;
+
+namespace Exodus.Core.States.Operations
+{
+    public class UsbWriteFailedException : Exception
+    {
+        public UsbWriteFailedException()
+        {
+        }
+    }
+}

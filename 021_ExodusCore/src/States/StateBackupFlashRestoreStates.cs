@@ -1,0 +1,13 @@
+namespace Exodus.Core.States
+{
+    public class StateBackupFlashRestoreStates : StateCollection
+    {
+        public StateSelectDeviceBase SelectDevice;
+
+        public StateBackupFlashRestoreSelectedDevice BackupFlashRestoreSelectedDevice;
+
+        public StateBackupFlashRestoreStates()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Zalvetor.Exodus.Infrastructure.State;
+
+namespace Exodus.Core.States
+{
+    public class StateUninitialized : StateWithoutUi
+    {
+        public StateUninitialized(StateConstructionData stateConstructionData)
+            : base(stateConstructionData)
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Exodus.Core {
+    public delegate IAsyncResult UiThreadInvokerDelegate( Delegate method );
+    public delegate IAsyncResult UiThreadInvokerWithArgsDelegate( Delegate method, object[] args );
+}

@@ -1,0 +1,6 @@
+namespace Exodus.Core {
+    public enum UsbVersion {
+        One = 0,
+        Two = 1
+    }
+}

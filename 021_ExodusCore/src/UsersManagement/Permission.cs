@@ -1,0 +1,12 @@
+namespace Exodus.Core.UsersManagement
+{
+    /// <summary>
+    /// Access level granted on a feature
+    /// </summary>
+    public enum Permission
+    {
+        None = 0,
+        View = 1,
+        Edit = 2
+    }
+}

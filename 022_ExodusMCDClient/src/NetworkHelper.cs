@@ -1,0 +1,13 @@
+using System.Net.NetworkInformation;
+
+namespace Exodus.MCDClient
+{
+    public class NetworkHelper
+    {
+        public static bool NetworkAvailable()
+        {
+            bool res = NetworkInterface.GetIsNetworkAvailable();
+            return res;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Exodus.Types.ConfigurationEnums
+{
+    public enum ReportingClientApp
+    {
+        ContentManager,
+        PhysicalAnalizer,
+    }
+}

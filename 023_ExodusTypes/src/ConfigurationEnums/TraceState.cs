@@ -1,0 +1,8 @@
+namespace Exodus.Types.ConfigurationEnums
+{
+    public enum TraceState
+    {
+        Disabled,
+        Blocking
+    }
+}

@@ -1,0 +1,13 @@
+namespace Exodus.Types
+{
+    public class GuidData
+    { 
+        public string Guid;
+        public string Name;
+        public GuidData(string guid, string name)
+        {
+            Guid = guid;
+            Name = name;
+        }
+    }
+}

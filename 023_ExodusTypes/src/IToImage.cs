@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace Exodus.Types
+{
+    public interface IToImage
+    {
+        Image ToImage();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Exodus.Types.License
+{
+    public enum LicenseSourceEnum
+    {
+        Software,
+        Dongle,
+        Hub,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Exodus.Types
+{
+    public enum LicenseStatus
+    {
+        Missing,
+        Invalid,
+        Expired,
+        Granted
+    };
+}

@@ -1,0 +1,14 @@
+namespace Exodus.Types
+{
+    public enum LinkType
+    {
+        None,
+        Serial,
+        USB,
+        IrDA,
+        Bluetooth,
+        SimReader,
+        FTDI,
+        Unknown
+    }
+}

@@ -1,0 +1,8 @@
+namespace Exodus.Types
+{
+    public enum MemoryContentType
+    {
+        Phone,
+        Multimedia
+    }
+}

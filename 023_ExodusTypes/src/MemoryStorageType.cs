@@ -1,0 +1,13 @@
+namespace Exodus.Types
+{
+    public enum MemoryStorageType
+    {
+        Phone,
+        InternalSim,
+        ExternalSim,
+        SdCard,
+        UsbFlashDrive,
+        MemoryCard,
+        HardDrive
+    }
+}

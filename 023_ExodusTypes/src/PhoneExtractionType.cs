@@ -1,0 +1,8 @@
+namespace Exodus.Types
+{
+    public enum PhoneExtractionType
+    {
+        Logical,
+        Physical
+    }
+}

@@ -1,0 +1,9 @@
+namespace Exodus.Types
+{
+    public enum RestoreStageType
+    {
+        None,
+        Phone,
+        UsbFlashDrive
+    }
+}

@@ -1,0 +1,10 @@
+namespace Exodus.Types
+{
+    public enum ShowIn
+    {
+        Hide,
+        Source,
+        Target,
+        Both
+    }
+}

@@ -1,0 +1,9 @@
+namespace Exodus.Types
+{
+    public enum Side
+    {
+        Source,
+        Target,
+        Undefined
+    }
+}

@@ -1,0 +1,9 @@
+namespace Exodus.Types
+{
+    public enum SimReaderType
+    {
+        Omnikey,
+        Acs,
+        Builtin
+    }
+}

@@ -1,0 +1,8 @@
+namespace Exodus.Types
+{
+    public enum ThemeBackgroundStyle
+    {
+        Solid,
+        Gradient
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+
+namespace iPhoneConfiguationReader
+{
+    public sealed class Isolated<T> : IDisposable where T : MarshalByRefObject 
+    { 
+        private AppDomain _domain;
+        private T _value; 
+
+        public Isolated() 
+        { 
+            _domain = AppDomain.CreateDomain( 
+                "Isolated:" + Guid.NewGuid(), 
+                null, 
+                AppDomain.CurrentDomain.SetupInformation); 
+            var type = typeof(T); 
+            _value = (T)_domain.CreateInstanceAndUnwrap( 
+                type.Assembly.FullName, 
+                type.FullName); 
+        } 
+        public T Value 
+        { 
+            get { return _value; } 
+        } 
+        public void Dispose() 
+        { 
+            if (_domain != null) 
+            { 
+                AppDomain.Unload(_domain); 
+                _domain = null; 
+            } 
+        } 
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using MobileDevice;
+using MobileDevice.Connections;
+using MobileDevice.Connections.AFC;
+using MobileDevice.Connections.File;
+using MobileDevice.Connections.Notifications;
+using MobileDevice.Connections.Syslog;
+using MobileDevice.Util;
+using MobileDeviceLogs;
+using Services.LockDown;
+using MobileDeviceFiles;
+
+
+namespace iPhoneDeviceLogsReader
+{
+	public class iPhoneDeviceLogsMgr : MarshalByRefObject
+	{
+		public bool ReadDeviceLogs(uint services, String path)
+		{
+			bool ret = LogExtractor.ExtractLogs(services, path);
+			
+			return ret;
+		}
+
+	}
+}

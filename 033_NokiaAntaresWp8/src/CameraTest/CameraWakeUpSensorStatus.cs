@@ -1,0 +1,8 @@
+namespace Nokia.Antares.Wp8.CameraTest
+{
+    public enum CameraWakeUpSensorStatus
+    {
+        Closed,
+        Open
+    }
+}

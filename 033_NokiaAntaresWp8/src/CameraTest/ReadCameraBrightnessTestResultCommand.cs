@@ -1,0 +1,69 @@
+namespace Nokia.Antares.Wp8.CameraTest
+{
+    using Nokia.Antares.Command;
+    using Nokia.Antares.Wp8.Exception;
+    using Nokia.CareSuite.ProductAdaptation;
+
+    /// <summary>
+    /// Retrieve brightness value for camera.
+    /// </summary>
+    [Wp8Contract]
+    public sealed class ReadCameraBrightnessTestResultCommand : Command<CameraBrightnessTestResult>
+    {
+        /// <summary>
+        /// Device test interface.
+        /// </summary>
+        [Dependency]
+        internal IChiTest ChiTest;
+
+        private readonly int cameraId;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ReadCameraBrightnessTestResultCommand"/> class.
+        /// </summary>
+        /// <param name="cameraId">
+        /// Camera id (default is 1)
+        /// </param>
+        public ReadCameraBrightnessTestResultCommand(int cameraId = 1)
+        {
+            this.cameraId = cameraId;
+        }
+
+        /// <summary>
+        /// Retrieve camera brightness value.
+        /// </summary>
+        /// <returns>Brightness test result.</returns>
+        protected override CameraBrightnessTestResult ExecuteCore()
+        {
+            Chi.Product.Camera.IChiCamera camera = null;
+            try
+            {
+                camera = Chi.Product.Camera.ChiCamera.CreateInstance(ChiTest.GetConnection());
+                camera.Initialize();
+                var result = camera.ReadTestResult(this.cameraId);
+
+                if (result.TestResultStatus == Chi.Product.Camera.CameraResult.TestResult.OK)
+                {
+                    var brightnessResult = new CameraBrightnessTestResult
+                    {
+                        ExposureTime = result.ExposureTime,
+                        TotalPixels = result.TotalPixels,
+                        AverageBrightnessHigh = result.AverageBrightnessHigh,
+                        AverageBrightnessLow = result.AverageBrightnessLow,
+                    };
+
+                    return brightnessResult;
+                }
+
+                throw new DeviceTestResponseException((DeviceTestErrorReason)result.TestResultStatus, "Failed retrieve camera test results.");
+            }
+            finally
+            {
+                if (camera != null)
+                {
+                    camera.Release();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+namespace Nokia.Antares.Wp8.CameraTest
+{
+    using Nokia.Antares.Command;
+    using Nokia.Antares.Wp8.Exception;
+    using Nokia.CareSuite.ProductAdaptation;
+    using Nokia.Chi.Product.Camera;
+
+    /// <summary>
+    /// Start camera defective pixel test command.
+    /// </summary>
+    [Wp8Contract]
+    public sealed class StartCameraDefectivePixelTestCommand : Command
+    {
+        /// <summary>
+        /// Device test interface.
+        /// </summary>
+        [Dependency]
+        internal IChiTest ChiTest;
+
+        private readonly int cameraId;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="StartCameraDefectivePixelTestCommand"/> class.
+        /// </summary>
+        /// <param name="cameraId">
+        /// Camera id (default is 1)
+        /// </param>
+        public StartCameraDefectivePixelTestCommand(int cameraId = 1)
+        {
+            this.cameraId = cameraId;
+        }
+
+        /// <summary>
+        /// Start camera defective pixel test.
+        /// </summary>
+        protected override void ExecuteCore()
+        {
+            IChiCamera camera = null;
+            try
+            {
+                camera = ChiCamera.CreateInstance(ChiTest.GetConnection());
+                camera.Initialize();
+                var response = camera.RunTest(this.cameraId, (int)AntaresTestType.DefectivePixel);
+
+                if (response != (int)DeviceTestErrorReason.None)
+                {
+                    throw new DeviceTestResponseException((DeviceTestErrorReason)response, "Failed to perform defective pixel test on camera.");
+                }
+            }
+            finally
+            {
+                if (camera != null)
+                {
+                    camera.Release();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nokia.Antares.Wp8.KeypadTest
+{
+    /// <summary>
+    /// Keypad test.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nokia.Antares.Wp8.LightTest
+{
+    /// <summary>
+    /// Light test.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Nokia.Antares.Wp8.MemoryCard
+{
+    public enum MemoryCardSwitchStatus
+    {
+        Closed,
+        Open
+    }
+}

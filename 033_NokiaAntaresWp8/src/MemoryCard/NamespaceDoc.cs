@@ -1,0 +1,6 @@
+namespace Nokia.Antares.Wp8.MemoryCard
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Nokia.Antares.Wp8.ModeChange
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Nokia.Antares.Wp8.PhoneInfo
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,31 @@
+namespace Nokia.Antares.Wp8.PhoneInfo
+{
+    using Nokia.Murzim.Ncsd;
+
+    [Wp8Contract]
+    public sealed class ReadPsnQuery : Query.Query<string>
+    {
+        [Dependency]
+        internal Nokia.CareSuite.ProductAdaptation.IMurzimNcsd CastorMurzimNcsd;
+
+        protected override string ExecuteCore()
+        {
+            IMurzimNcsd murzimNcsd = null;
+
+            try
+            {
+                murzimNcsd = MurzimNcsd.CreateInstance(CastorMurzimNcsd.GetConnection());
+                murzimNcsd.Initialize();
+
+                return murzimNcsd.ReadPsn();
+            }
+            finally
+            {
+                if (murzimNcsd != null)
+                {
+                    murzimNcsd.Release();
+                }
+            }
+        }
+    }
+}

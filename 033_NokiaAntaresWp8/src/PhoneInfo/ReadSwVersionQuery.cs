@@ -1,0 +1,31 @@
+using Nokia.Antares.Query;
+using Nokia.CareSuite.ProductAdaptation;
+using Nokia.WindowsPhone8.Definitions.Common;
+
+namespace Nokia.Antares.Wp8.PhoneInfo
+{
+    [Wp8Contract]
+    public sealed class ReadSwVersionQuery : Query<string>
+    {
+        [Dependency]
+        internal IMurzimNcsd CastorMurzimNcsd;
+
+        protected override string ExecuteCore()
+        {
+            Murzim.Ncsd.IMurzimNcsd ncsd = null;
+            try
+            {
+                ncsd = Murzim.Ncsd.MurzimNcsd.CreateInstance(CastorMurzimNcsd.GetConnection());
+                ncsd.Initialize();
+                return ncsd.ReadSwVersion();
+            }
+            finally
+            {
+                if (ncsd != null)
+                {
+                    ncsd.Release();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Nokia.Antares.Wp8.SwUpdate
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using Nokia.Antares.Query;
+using Nokia.CareSuite.ProductAdaptation;
+
+
+namespace Nokia.Antares.Wp8.SwUpdate
+{
+    [Wp8Contract]
+    public sealed class ReadProductCodeFromPhoneInfoAppQuery : Query.Query
+    {
+        [Dependency]
+        internal IMurzimUefi Uefi;
+
+        protected override void ExecuteCore()
+        {
+            Murzim.Uefi.PhoneInfoApp.IMurzimPhoneInfoApp uefiPhone = null;
+
+            try
+            {
+                uefiPhone = Murzim.Uefi.PhoneInfoApp.MurzimPhoneInfoApp.CreateInstance(Uefi.GetConnection());
+                uefiPhone.Initialize();
+                uefiPhone.ReadProductCode();
+            }
+            finally
+            {
+                if (uefiPhone != null)
+                {
+                    uefiPhone.Release();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nokia.Antares.Wp8.TouchTest
+{
+    public enum TouchState
+    {
+        Pressed,
+        Moved,
+        Released
+    }
+}

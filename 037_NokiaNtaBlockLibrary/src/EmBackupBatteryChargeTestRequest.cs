@@ -1,0 +1,55 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Runtime.Serialization;
+
+namespace Nokia.NtaBlockLibrary
+{
+    [Serializable]
+    [TypeConverter(typeof(UISupport.PropertySorter))]
+    public sealed class EmBackupBatteryChargeTestRequest : SubBlock, ISerializable
+    {
+        [NonSerialized]
+        private UInt16 time;
+
+        public EmBackupBatteryChargeTestRequest()
+            : base()
+        { }
+
+        public EmBackupBatteryChargeTestRequest(UInt16 time)
+            : base()
+        {
+            this.Time = time;
+        }
+
+        [UISupport.PropertyOrder(0)]
+        public override SubBlockType SubBlockType
+        {
+            get { return SubBlockType.EmBackupBatteryChargeTestRequest; }
+        }
+
+        [UISupport.PropertyOrder(1)]
+        [Description("Time [ms]\r\n\nRange [0..65535] ms")]
+        public UInt16 Time
+        {
+            get { return this.time; }
+            set { this.time = value; }
+        }
+
+
+        #region ISerializable Members
+
+        public new void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("time", this.time);
+        }
+
+        private EmBackupBatteryChargeTestRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.time = info.GetUInt16("time");
+        }
+        #endregion
+    }
+}

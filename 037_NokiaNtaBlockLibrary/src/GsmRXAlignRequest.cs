@@ -1,0 +1,90 @@
+using System;
+using System.Xml.Serialization;
+using System.ComponentModel;
+using System.Runtime.Serialization;
+
+using Nokia.NtaBlockLibrary.UISupport;
+using Nokia.NtaBlockLibrary.Utility;
+
+namespace Nokia.NtaBlockLibrary
+{
+    [Serializable]
+    [TypeConverter(typeof(PropertySorter))]
+    public sealed class GsmRXAlignRequest : GsmSubBlock, ISerializable
+    {
+        private ushort duration = 0;
+
+        private ushort configPattern = 0;
+
+        private RFSignalPath rfSignalPath = 0;
+
+        private short expectedLevel;
+
+        public GsmRXAlignRequest() { }
+
+        private GsmRXAlignRequest(GsmBand rfBand, string channel) : base(rfBand, channel) { }
+
+        public GsmRXAlignRequest(GsmBand rfBand, string channel,
+                                 ushort duration, ushort configPattern)
+            : base(rfBand, channel)
+        {
+            this.Duration = duration;
+            this.ConfigPattern = configPattern;
+        }
+
+        [PropertyOrder(0)]
+        public override SubBlockType SubBlockType
+        {
+            get { return SubBlockType.GsmRXAlignRequest; }
+        }
+
+        [Description("RF Signal Path\r\n" +
+                     "\n0: MainPath\r\n" +
+                     "1: DiversityPath")]
+        [PropertyOrder(3)]
+        public RFSignalPath RFSignalPath
+        {
+            get { return this.rfSignalPath; }
+            set { this.rfSignalPath = value; }
+        }
+        [TypeConverter(typeof(Q8dBmTypeConverter))]
+        [Description("Expected level at the device antenna [dBm]\r\n" +
+                     "\n(modem will find AGC setting for expected input level)\r\n" +
+                     "Interpreted value = Value (Q8)\r\n" +
+                     "Available Range: [-128.996 ,127.996] dBm\r\n" +
+                     "Resolution:  1/256 dBm/bit")]
+        [PropertyOrder(4)]
+        public short ExpectedLevel
+        {
+            get { return this.expectedLevel; }
+            set { this.expectedLevel = value; }
+        }
+        [Description("Duration for which measurement is to be made\r\n" +
+                     "\nUnit of measure: Duration in number of GSM frame \r\n")]
+        [PropertyOrder(5)]
+        public ushort Duration
+        {
+            get { return this.duration; }
+            set { this.duration = value; }
+        }
+        [Description("Calibration bit pattern ,vendor specified calibrations, can include self calibrations")]
+        [PropertyOrder(6)]
+        public ushort ConfigPattern
+        {
+            get { return this.configPattern; }
+            set { this.configPattern = value; }
+        }
+
+        public double GetExpectedLevelInDbm()
+        {
+            var expLvl = NumberConversions.ConvertQ8ToDouble(this.expectedLevel);
+            return expLvl;
+        }
+
+        public double GetTimeInMilliseconds()
+        {
+            var timeMils = this.duration * 3.66412213740458e-06 * 1000.0;
+            return timeMils;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Nokia.NtaBlockLibrary
+{
+   public class NtaMath
+    {
+    }
+}

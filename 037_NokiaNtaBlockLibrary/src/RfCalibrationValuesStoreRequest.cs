@@ -1,0 +1,65 @@
+using System;
+using System.Runtime.Serialization;
+using System.ComponentModel;
+using Nokia.NtaBlockLibrary.UISupport;
+
+namespace Nokia.NtaBlockLibrary
+    {
+    /// <summary>
+    /// RF Calibration Values Store Request class
+    /// </summary>
+    [Serializable]
+    [TypeConverterAttribute(typeof(PropertySorter))]
+    public sealed class RfCalibrationValuesStoreRequest : SubBlock, ISerializable
+        {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="RfCalibrationValuesStoreRequest"/> class.
+        /// </summary>
+        public RfCalibrationValuesStoreRequest()
+            : base()
+            {
+            }
+
+        /// <summary>
+        /// Constructor for RfCalibrationValuesStoreRequest.
+        /// </summary>
+        /// <param name="config">Vendor defined configuration.</param>
+        public RfCalibrationValuesStoreRequest(Int16 config)
+            : base()
+            {
+            Config = config;
+            }
+
+        #region ISubBlock members
+
+        /// <summary>
+        /// Gets the sub-block type.
+        /// </summary>
+        [PropertyOrder(0)]
+        public override SubBlockType SubBlockType
+            {
+            get { return SubBlockType.RfCalibrationValuesStoreRequest; }
+            }
+
+        #endregion
+
+        #region Public properties
+
+        [NonSerialized]
+        Int16 config;
+        /// <summary>
+        /// Config, defined by vendor.
+        /// <para />Could be configuration data, band info etc.
+        /// </summary>
+        [PropertyOrder(1)]
+        [Description(
+            "Defined by vendor\r\n\n" +
+            "Could be configuration data, band info etc.")]
+        public Int16 Config
+            {
+            get { return config; }
+            set { config = value; }
+            }
+        #endregion
+        }
+    }

@@ -1,0 +1,11 @@
+using Utils;
+
+namespace PackageInstaller
+{
+    public interface IInstallable
+    {
+        bool IsCorrupted { get;  }
+        bool Install(IInstallationRequestStatus installationRequestStatus);
+        InstallStatus InstallStatus { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PackageInstaller
+{
+    public interface IInstaller
+    {
+        IInstallationRequestStatus Install(IInstallationRequest request);
+    }
+}

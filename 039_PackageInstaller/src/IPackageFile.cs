@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace PackageInstaller
+{
+    public interface IPackageFile : IPackage
+    {
+        FileInfo FileInfo { get; }
+    }
+}

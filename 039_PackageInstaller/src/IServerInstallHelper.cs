@@ -1,0 +1,10 @@
+namespace PackageInstaller
+{
+    public interface IServerInstallHelper
+    {
+        IInstallationRequest DequeInstallationRequest();
+
+        void EnqueInstallationRequestStatus(IInstallationRequestStatus requestStatus);
+        string RequestFolderPath { get; set; }
+    }
+}

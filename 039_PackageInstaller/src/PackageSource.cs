@@ -1,0 +1,12 @@
+namespace PackageInstaller
+{
+    public enum PackageSource
+    {
+        Unknown,
+        PC,
+        SDcard,
+        UsbDiskDrive,
+        FTP,
+        Http,
+    };
+}
