@@ -12,7 +12,8 @@ dotnet build Exodus.sln -v q -clp:NoSummary -p:WarningLevel=0
 [ "${1:-}" = test ] || exit 0
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 passed=0; failed=0
-for dll in tests/*/bin/Debug/*.Tests.dll; do
+for proj in $(grep -oE 'tests\\[^"]*\.csproj' Exodus.sln | tr '\\' /); do
+  dll=$(dirname "$proj")/bin/Debug/$(basename "$proj" .csproj).dll
   out=$(xvfb-run -a mono "$runner" "$dll" -noappdomain -parallel none 2>&1) || true
   echo "$out"
   line=$(echo "$out" | grep -E '=== TEST EXECUTION SUMMARY ===' -A3 | grep -E 'Total:' | tail -1)

@@ -5,6 +5,7 @@
  * runtime acts on them.
  */
 using System;
+using System.IO;
 using System.ServiceProcess;
 using System.Threading;
 using Zalvetor.Updater.Common.Log;
@@ -18,15 +19,19 @@ namespace Zalvetor.UpdaterService.Host
         /// </summary>
         private static void Main(string[] args) {
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainUnhandledException;
-            ServiceLogger.Log.Debug("The Process is already running");
 
             // The named mutex is system-wide. createdNew is false when another process already
             // created a mutex of this name, and this instance then exits at once. Holding the
             // handle open for the process's life is what turns later instances away.
             using (Mutex keepAlive = new Mutex(true, "Zalvetor.UpdaterService.Host", out bool createdNew))
+            // Mono's named mutexes are local to their process; a lock on this file turns later
+            // instances away there too.
+            using (FileStream lockFile = new FileStream(Path.Combine(Path.GetTempPath(), "Zalvetor.UpdaterService.Host.lock"),
+                       FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
             {
                 try
                 {
+                    try { lockFile.Lock(0, 1); } catch (IOException) { createdNew = false; }
                     if (!createdNew)
                     {
                         ServiceLogger.Log.Debug("The Process is already running");
@@ -51,6 +56,7 @@ namespace Zalvetor.UpdaterService.Host
                     // Keeps the mutex referenced until this point, so it cannot be collected and
                     // its name freed while the service is running.
                     GC.KeepAlive(keepAlive);
+                    GC.KeepAlive(lockFile);
                 }
             }
         }

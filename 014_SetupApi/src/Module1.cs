@@ -57,122 +57,122 @@ internal partial class Module1
     #endregion
 
     #region " Native Functions "
-    [DllImport("", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcr100.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* memmove(void* p0, void* p1, uint p2);
-    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* @new(uint p0);
-    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.ThisCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe std.exception* gd(std.exception* p0, sbyte** p1);
-    [DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.ThisCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void ge(std.exception* p0);
-    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity, DllImport("msvcr100.dll", CallingConvention=CallingConvention.ThisCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe std.exception* gd(std.exception* p0, std.exception* p1);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
     internal static extern unsafe void gf(sbyte* p0);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
     internal static extern unsafe void delete(void* p0);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     internal static extern unsafe void gg(std._Container_base0* p0);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern uint CM_Disable_DevNode(uint p0, uint p1);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe uint CM_Request_Device_EjectW(uint p0, _PNP_VETO_TYPE* p1, char* p2, uint p3, uint p4);
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern int __CxxQueryExceptionSize();
-    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int __CxxDetectRethrow(void* p0);
-    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
     internal static extern unsafe void gh(void* p0);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint CM_Get_Device_Interface_ListW(_GUID* p0, char* p1, char* p2, uint p3, uint p4);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* gi(uint p0);
-    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint CM_Get_Device_Interface_List_SizeW(uint* p0, _GUID* p1, char* p2, uint p3);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe uint CM_Get_Device_IDW(uint p0, char* p1, uint p2, uint p3);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe uint CM_Get_Device_ID_Size(uint* p0, uint p1, uint p2);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe uint CM_Get_Depth(uint* p0, uint p1, uint p2);
-    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe uint CM_Get_Parent(uint* p0, uint p1, uint p2);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe uint CM_Get_Sibling(uint* p0, uint p1, uint p2);
-    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged), DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe uint CM_Get_Child(uint* p0, uint p1, uint p2);
-    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint CM_Get_DevNode_Registry_PropertyW(uint p0, uint p1, uint* p2, void* p3, uint* p4, uint p5);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe uint CM_Locate_DevNodeW(uint* p0, char* p1, uint p2);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern uint CMP_WaitNoPendingInstallEvents(uint p0);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe uint CM_Get_Res_Des_Data_Ex(uint p0, void* p1, uint p2, uint p3, void* p4);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe uint CM_Get_Res_Des_Data_Size_Ex(uint* p0, uint p1, uint p2, void* p3);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern uint CM_Free_Res_Des_Handle(uint p0);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe uint CM_Get_Next_Res_Des_Ex(uint* p0, uint p1, uint p2, uint* p3, uint p4, void* p5);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern uint CM_Free_Log_Conf_Handle(uint p0);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint CM_Get_First_Log_Conf_Ex(uint* p0, uint p1, uint p2, void* p3);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint CM_Get_DevNode_Status_Ex(uint* p0, uint* p1, uint p2, uint p3, void* p4);
-    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity, DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe int SetupDiGetDeviceInfoListDetailW(void* p0, _SP_DEVINFO_LIST_DETAIL_DATA_W* p1);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int SetupDiEnumDeviceInfo(void* p0, uint p1, _SP_DEVINFO_DATA* p2);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe int SetupDiDestroyDeviceInfoList(void* p0);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int SetupDiOpenDeviceInfoW(void* p0, char* p1, HWND__* p2, uint p3, _SP_DEVINFO_DATA* p4);
-    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity, DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe void* SetupDiCreateDeviceInfoList(_GUID* p0, HWND__* p1);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern unsafe void* SetupDiGetClassDevsW(_GUID* p0, char* p1, HWND__* p2, uint p3);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe HKEY__* SetupDiOpenDevRegKey(void* p0, _SP_DEVINFO_DATA* p1, uint p2, uint p3, uint p4, uint p5);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int SetupDiGetDeviceInterfaceDetailW(void* p0, _SP_DEVICE_INTERFACE_DATA* p1, _SP_DEVICE_INTERFACE_DETAIL_DATA_W* p2, uint p3, uint* p4, _SP_DEVINFO_DATA* p5);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int SetupDiEnumDeviceInterfaces(void* p0, _SP_DEVINFO_DATA* p1, _GUID* p2, uint p3, _SP_DEVICE_INTERFACE_DATA* p4);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int SetupDiGetDeviceRegistryPropertyW(void* p0, _SP_DEVINFO_DATA* p1, uint p2, uint* p3, byte* p4, uint p5, uint* p6);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern uint GetLastError();
-    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity, DllImport("setupapi.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe int SetupDiGetDeviceInstanceIdW(void* p0, _SP_DEVINFO_DATA* p1, char* p2, uint p3, uint* p4);
-    [SuppressUnmanagedCodeSecurity, DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity, DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe void free(void* p0);
-    [DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* malloc(uint p0);
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void* _getFiberPtrId();
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern void _amsg_exit(int p0);
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern void __security_init_cookie();
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern void Sleep(uint p0);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
     internal static extern void _cexit();
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
-    [DllImport("", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern void terminate();
     #endregion
 

@@ -102,7 +102,7 @@ namespace DemofyExodus
                 Trace.Fail("Failed");
             }
 
-            var configFilePath = appFolder + @"\Exodus.ZalvetorTouch.exe.config";
+            var configFilePath = Path.Combine(appFolder, @"Exodus.ZalvetorTouch.exe.config");
             var configFile = XElement.Load(configFilePath);
 
             var configXPath = "//setting[@name='" + key + "']";

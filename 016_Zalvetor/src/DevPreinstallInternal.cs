@@ -269,7 +269,7 @@ namespace Zalvetor
                         }
                         catch(Exception ex)
                         {
-                            ExceptionDialog.Show(new OperationalException("Unable to revert the permissions after creating the key.", ex), ExceptionDialogSeverity.SevWarning);
+                            ExceptionDialog.Show(new OperationalException("Unable to revert the permissions after creating the key.", ex), ExceptionDialogSeverity.Warning);
                         }
                     }
                 }

@@ -29,5 +29,21 @@ namespace Exodus.MCDClient
         /// The request failed for some other reason.
         /// </summary>
         Failure,
+        /// <summary>
+        /// No check or download has been made yet.
+        /// </summary>
+        NotChecked,
+
+        // The names the callers use for the values above.
+        Ok = Success,
+        Succeeded = Success,
+        /// <summary>
+        /// What IsContentXmlSynced returns when the server's checksum was read; its out value then
+        /// tells whether the local content is already in sync.
+        /// </summary>
+        NotDownloaded = Success,
+        AlreadyDownloaded = AlreadySynced,
+        NotUpdated = SerialNotRegistered,
+        Error = Failure,
     }
 }

@@ -254,7 +254,7 @@ namespace Nokia.Chi.Product.DeviceStartup
         }
         public DeviceConnections WaitDeviceReady(string portString, ConnectionIdEnum connectionType, TimeSpan timeOut)
         {
-            return WaitDeviceReady(portString, ConnectionIdEnum.UNKNOWN, timeOut, true, true);
+            return WaitDeviceReady(portString, connectionType, timeOut, true, true);
         }
 
         /// <summary>
@@ -736,7 +736,7 @@ namespace Nokia.Chi.Product.DeviceStartup
             }
             this.trace.TraceInformation("{0} called.", MethodInfo.GetCurrentMethod().Name);
             Console.WriteLine("{0} called.", MethodInfo.GetCurrentMethod().Name);
-            fuseClient.WaitConnectionDown(JsonConnection, DeviceModeChange.DeviceMode.PoweredOff, timeOut);
+            fuseClient.WaitConnectionDown(JsonConnection, DeviceModeChange.DeviceMode.PowerOff, timeOut);
         }
 
         public void PowerOffDevice(IChiConnection JsonConnection, DeviceModeChange.DeviceMode deviceMode, TimeSpan timeOut)

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 
 using Nokia.NtaBlockLibrary.UISupport;
-using Nokia.NtaBlockLibrary.Properties;
 using Nokia.NtaBlockLibrary.Utility;
 
 namespace Nokia.NtaBlockLibrary

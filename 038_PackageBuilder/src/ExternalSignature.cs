@@ -70,7 +70,7 @@ namespace PackageBuilder
                 mInnerFileName = targetPackage.InnerFileName(mSignFile.Name);
                 mInnerUri = mInnerDirectoryName + "\\" + mInnerFileName;
 
-                resourcesFolder = targetPackage.ResourcesPath + "\\" + mInnerDirectoryName;
+                resourcesFolder = Path.Combine(targetPackage.ResourcesPath, mInnerDirectoryName);
                 Directory.CreateDirectory(resourcesFolder);
 
                 signFilePath = resourcesFolder + mInnerFileName;

@@ -84,7 +84,7 @@ namespace PackageBuilder
 			var tempFolder = Directory.CreateDirectory(tempFolderString);
 			using (var packageDisposable = new PackageDisposable(tempFolder))
 			{
-				string descFileName = tempFolderString + @"\desc.xml";
+				string descFileName = Path.Combine(tempFolderString, "desc.xml");
 				document.Save(descFileName);
 
 				ISignAlgorithm alg = Encryption.Factory.CreateSignAlgorithm(signingAlgorithm, keystring);
@@ -119,7 +119,7 @@ namespace PackageBuilder
 					{
 						foreach (CopyInfo copyInfo in entryCopyInfo.copyList)
 						{
-							FileInfo fileInfo = new FileInfo(copyInfo.sourcePath + @"\" + copyInfo.sourceFileName);
+							FileInfo fileInfo = new FileInfo(Path.Combine(copyInfo.sourcePath, copyInfo.sourceFileName));
 							if (fileInfo.Exists)
 							{
 								string dir = copyInfo.targetPath;
@@ -142,7 +142,7 @@ namespace PackageBuilder
 							}
 						}
 					}
-					zip.Save(destFolder + @"\" + name + ".cpkg");
+					zip.Save(Path.Combine(destFolder, name + ".cpkg"));
 					result = true;
 				}
 			}

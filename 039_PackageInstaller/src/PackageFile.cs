@@ -77,11 +77,11 @@ namespace PackageInstaller
                 return;
             }
 
-            string descFileFullName = Path.Combine(mTmpExtractFolder.FullName, descFileName);
+            string descFileFullName = Path.Combine(mTmpExtractFolder.FullName, descFileName.Replace('\\', Path.DirectorySeparatorChar));
             
             FileInfo descFile = new FileInfo(descFileFullName);
             
-            string signFileFullName = Path.Combine(mTmpExtractFolder.FullName, signFileName);
+            string signFileFullName = Path.Combine(mTmpExtractFolder.FullName, signFileName.Replace('\\', Path.DirectorySeparatorChar));
 
             string signStr = string.Empty;
             try

@@ -22,13 +22,14 @@ namespace Zalvetor.DevPreinstall
 				string[] args = Environment.GetCommandLineArgs();
 				CommandLineHelpers.PrintArgs(args);
 
-				if (args.Length != 1)
+				// args[0] is the program's own path.
+				if (args.Length != 2)
 				{
 					throw new OperationalException("Invalid command line syntax; should be [numberOfDevices].");
 				}
 
 				uint numDevices;
-				if (!uint.TryParse(args[0], out numDevices))
+				if (!uint.TryParse(args[1], out numDevices))
 				{
 					throw new OperationalException("Invalid number of devices in command line.");
 				}

@@ -19,7 +19,6 @@ namespace Utilities.DorveTo.PublishSubscribe
 	/// security model every caller on the stack must hold it. The same attribute marks the other
 	/// internal framework interfaces and the request interfaces.
 	/// </summary>
-	[SecurityPermissionAttribute(SecurityAction.Demand,Flags=SecurityPermissionFlag.Infrastructure)]
 	internal interface IPublisherInternal:IDisposable
 	{
         /// <summary>

@@ -6,7 +6,6 @@ using System.Security.Permissions;
 
 namespace Utilities.DorveTo.PublishSubscribe
 {
-    [SecurityPermission(SecurityAction.Demand, Flags = SecurityPermissionFlag.Infrastructure)]
     internal interface IPublisherRequest
     {
         void Accept(IPublisherRequestVisitor visitor);

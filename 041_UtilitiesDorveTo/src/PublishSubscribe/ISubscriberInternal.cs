@@ -18,7 +18,6 @@ namespace Utilities.DorveTo.PublishSubscribe
     /// Declares the same code access security demand for the Infrastructure permission as the
     /// publisher-side internal interfaces.
     /// </summary>
-    [SecurityPermissionAttribute(SecurityAction.Demand, Flags = SecurityPermissionFlag.Infrastructure)]
     internal interface ISubscriberInternal: ISubscriberBase, IDisposable
     {
         /// <summary>

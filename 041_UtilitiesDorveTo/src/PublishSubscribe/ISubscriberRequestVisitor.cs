@@ -7,7 +7,6 @@ using System.Security.Permissions;
 
 namespace Utilities.DorveTo.PublishSubscribe
 {
-    [SecurityPermission(SecurityAction.Demand, Flags = SecurityPermissionFlag.Infrastructure)]
     internal interface ISubscriberRequestVisitor
     {
         void Visit(SubscriberSubscribeRequest request);

@@ -1,0 +1,7 @@
+namespace Common.Actions.Implementations.RunProcess
+{
+    public interface IPathProvider
+    {
+        string ToString();
+    }
+}

@@ -1,0 +1,135 @@
+/*
+ * The C++ runtime and standard library types that the decompiled module (Module1) names: the
+ * std::vector/allocator/exception layouts it manipulates through pointers (32-bit layout, as
+ * compiled), the CRT's module start-up state, load exceptions and the marshalling buffer node.
+ */
+using System;
+using System.Runtime.Serialization;
+
+namespace std
+{
+    internal struct _Container_base0
+    {
+    }
+
+    internal struct _Nonscalar_ptr_iterator_tag
+    {
+    }
+
+    internal unsafe struct exception
+    {
+        public void* _vftable;
+        public sbyte* _what;
+        public int _doFree;
+    }
+
+    /// <summary>std::allocator&lt;unsigned char&gt;.</summary>
+    internal struct j
+    {
+    }
+
+    /// <summary>std::allocator&lt;wchar_t&gt;.</summary>
+    internal struct l
+    {
+    }
+
+    /// <summary>std::allocator&lt;ResDumper::Resource&gt;.</summary>
+    internal struct z
+    {
+    }
+
+    /// <summary>std::vector&lt;unsigned char&gt;.</summary>
+    internal unsafe struct h
+    {
+        public byte* _Myfirst;
+        public byte* _Mylast;
+        public byte* _Myend;
+        public j _Alval;
+    }
+
+    /// <summary>std::vector&lt;wchar_t&gt;.</summary>
+    internal unsafe struct i
+    {
+        public char* _Myfirst;
+        public char* _Mylast;
+        public char* _Myend;
+        public l _Alval;
+    }
+
+    /// <summary>std::vector&lt;ResDumper::Resource&gt;.</summary>
+    internal unsafe struct y
+    {
+        public ConfigurationManager.ResDumper.Resource* _Myfirst;
+        public ConfigurationManager.ResDumper.Resource* _Mylast;
+        public ConfigurationManager.ResDumper.Resource* _Myend;
+        public z _Alval;
+    }
+}
+
+namespace msclr.interop.details
+{
+    /// <summary>A native buffer owned by a marshal context node, freed by Module1.ec.</summary>
+    internal unsafe struct ae
+    {
+        public void* _ptr;
+    }
+}
+
+namespace b
+{
+    internal class Progress
+    {
+        public enum State
+        {
+            NotStarted = 0,
+            Started = 1,
+            Completed = 2,
+        }
+    }
+
+    /// <summary>The CRT's per-module language support: holds the load error message (a gcroot).</summary>
+    internal struct LanguageSupport
+    {
+        public af _message;
+    }
+
+    internal class ThisModule
+    {
+    }
+
+    [Serializable]
+    internal class ModuleLoadException : Exception
+    {
+        public ModuleLoadException(string message)
+            : base(message)
+        {
+        }
+
+        public ModuleLoadException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+
+        protected ModuleLoadException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+    }
+
+    [Serializable]
+    internal class ModuleLoadExceptionHandlerException : ModuleLoadException
+    {
+        public ModuleLoadExceptionHandlerException(string message, Exception innerException, object nestedException)
+            : base(message, innerException)
+        {
+            this.NestedException = nestedException;
+        }
+
+        protected ModuleLoadExceptionHandlerException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        public object NestedException { get; set; }
+    }
+}

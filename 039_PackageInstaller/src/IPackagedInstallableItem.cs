@@ -1,0 +1,6 @@
+namespace PackageInstaller
+{
+    public interface IPackagedInstallableItem : IPackagedItem, IInstallable
+    {
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Arguments of MessageChangedEventHandler.
+ */
+using System;
+
+namespace Utilities.DorveTo
+{
+    public class MessageChangedEventHandlerArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Arguments of RawKeyEventHandler.
+ */
+using System;
+
+namespace Utilities.DorveTo
+{
+    public class RawKeyEventArgs : EventArgs
+    {
+    }
+}

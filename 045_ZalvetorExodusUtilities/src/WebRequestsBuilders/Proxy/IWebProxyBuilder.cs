@@ -1,0 +1,9 @@
+using System.Net;
+
+namespace Zalvetor.Exodus.Utilities.WebRequestsBuilders.Proxy
+{
+    public interface IWebProxyBuilder
+    {
+        IWebProxy Construct();
+    }
+}

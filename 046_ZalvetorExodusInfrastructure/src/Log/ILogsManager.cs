@@ -1,0 +1,9 @@
+using log4net;
+
+namespace Zalvetor.Exodus.Infrastructure.Log
+{
+    public interface ILogsManager
+    {
+        ILog GetLogger(string name);
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using Ionic.Zip;
+using PackageBuilder;
+using PackageInstaller;
+using Xunit;
+
+namespace PackageInstaller.Tests
+{
+    public class SignedPackageTests : IDisposable
+    {
+        private readonly string _work = Path.Combine(Path.GetTempPath(), "pkgtest_" + Guid.NewGuid().ToString("N"));
+        private readonly string _key = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(SignedPackageTests).Assembly.Location), "TestRsaPrivateKey.xml"));
+
+        public SignedPackageTests()
+        {
+            Directory.CreateDirectory(_work);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_work, true);
+        }
+
+        // Builds a package (038) with one content entry signed by 017 and returns its path.
+        private string BuildPackage(string target, SignatureType signatureType)
+        {
+            var content = Path.Combine(_work, "hello.txt");
+            File.WriteAllText(content, "hello unit");
+            var algorithm = Encryption.Factory.CreateSignAlgorithm("RSA", _key);
+            using (var builder = PackageBuilder.Factory.CreatePackageBuilder())
+            {
+                Assert.True(builder.AddEntry(PackageBuilder.Factory.CreateContentForPackaging(
+                    new FileInfo(content), signatureType, algorithm, target)));
+                Assert.True(builder.GeneratePackage(_work, "update", "RSA", _key));
+            }
+            return Path.Combine(_work, "update.cpkg");
+        }
+
+        private static IInstallationRequestStatus Install(IPackageFile package)
+        {
+            var request = PackageInstaller.Factory.CreateInstallationRequest();
+            foreach (var item in package.Items)
+                request.Items[item.Key] = item.Value;
+            return PackageInstaller.Factory.CreateInstaller().Install(request);
+        }
+
+        [Theory]
+        [InlineData(SignatureType.External)]
+        [InlineData(SignatureType.Internal)]
+        public void SignedPackageIsVerifiedAndItsContentInstalled(SignatureType signatureType)
+        {
+            var target = Path.Combine(_work, "installed.txt");
+            var package = PackageInstaller.Factory.CreatePackageFile(new FileInfo(BuildPackage(target, signatureType)));
+
+            Assert.False(package.IsCorrupted);
+            var status = Install(package);
+
+            Assert.True(status.Items.Values.Single().Status.IsSucceed);
+            Assert.Equal("hello unit", File.ReadAllText(target));
+        }
+
+        [Fact]
+        public void TamperedContentIsNotInstalled()
+        {
+            var target = Path.Combine(_work, "installed.txt");
+            var path = BuildPackage(target, SignatureType.External);
+            using (var zip = ZipFile.Read(path))
+            {
+                var entry = zip.Entries.Single(e => e.FileName.EndsWith("hello.txt"));
+                zip.UpdateEntry(entry.FileName, "hello evil");
+                zip.Save();
+            }
+            var package = PackageInstaller.Factory.CreatePackageFile(new FileInfo(path));
+
+            Assert.False(package.IsCorrupted);
+            var status = Install(package);
+
+            Assert.False(status.Items.Values.Single().Status.IsSucceed);
+            Assert.False(File.Exists(target));
+        }
+
+        [Fact]
+        public void TamperedManifestMarksThePackageCorrupted()
+        {
+            var path = BuildPackage(Path.Combine(_work, "installed.txt"), SignatureType.External);
+            using (var zip = ZipFile.Read(path))
+            {
+                var entry = zip.Entries.Single(e => e.FileName.EndsWith("desc.xml"));
+                zip.UpdateEntry(entry.FileName, "<Entries />");
+                zip.Save();
+            }
+
+            Assert.True(PackageInstaller.Factory.CreatePackageFile(new FileInfo(path)).IsCorrupted);
+        }
+    }
+}
