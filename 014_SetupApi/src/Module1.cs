@@ -94,7 +94,7 @@ internal partial class Module1
     internal static extern unsafe void gh(void* p0);
     [DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint CM_Get_Device_Interface_ListW(_GUID* p0, char* p1, char* p2, uint p3, uint p4);
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl), MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* gi(uint p0);
     [SuppressUnmanagedCodeSecurity, DllImport("cfgmgr32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint CM_Get_Device_Interface_List_SizeW(uint* p0, _GUID* p1, char* p2, uint p3);
@@ -160,11 +160,11 @@ internal partial class Module1
     internal static extern unsafe int WideCharToMultiByte(uint p0, uint p1, char* p2, int p3, sbyte* p4, int p5, sbyte* p6, int* p7);
     [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), MethodImpl(MethodImplOptions.Unmanaged), SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* malloc(uint p0);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void* _getFiberPtrId();
     [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     internal static extern void _amsg_exit(int p0);
-    [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [DllImport("msvcr100.dll", CallingConvention=CallingConvention.Cdecl), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern void __security_init_cookie();
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged), DllImport("kernel32.dll", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     internal static extern void Sleep(uint p0);

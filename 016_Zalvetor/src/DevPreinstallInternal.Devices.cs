@@ -19,9 +19,9 @@ namespace Zalvetor.DevPreinstall
             using (RegistryKey classes = Registry.LocalMachine.OpenSubKey(ClassRegKeyName, true))
             {
                 string classKeyName = classGuid.ToString("B").ToUpper();
-                if (classes != null && classes.OpenSubKey(classKeyName) != null)
+                if (classes != null)
                 {
-                    classes.DeleteSubKeyTree(classKeyName);
+                    classes.DeleteSubKeyTree(classKeyName, false);
                 }
             }
         }

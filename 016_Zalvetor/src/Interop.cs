@@ -106,13 +106,12 @@ namespace Zalvetor.DevPreinstall
 
                 var drivers = new List<DriverInfo>();
                 int stringsOffset = Is64 ? 16 : 12;
-                var data = new byte[stringsOffset + 3 * 512 + (Is64 ? 16 : 16)];
+                var data = new byte[stringsOffset + 3 * 512 + 16];
                 BitConverter.GetBytes(data.Length).CopyTo(data, 0);
                 for (uint index = 0; NativeMethods.SetupDiEnumDriverInfoW(deviceInfoSet, IntPtr.Zero, NativeMethods.SPDIT_CLASSDRIVER, index, data); index++)
                 {
                     int dateOffset = stringsOffset + 3 * 512;
-                    int versionOffset = Is64 ? dateOffset + 8 : dateOffset + 8;
-                    ulong version = BitConverter.ToUInt64(data, versionOffset);
+                    ulong version = BitConverter.ToUInt64(data, dateOffset + 8);
                     var info = new DriverInfo
                     {
                         driverType = (DriverTypeEnum)BitConverter.ToInt32(data, 4),

@@ -8,7 +8,6 @@ using Nokia.Antares;
 using Nokia.Antares.Query;
 using Nokia.Antares.Wp8;
 using Nokia.Antares.Wp8.Exception;
-using Nokia.CareSuite.PhoneAdapter;
 using Nokia.CareSuite.ProductAdaptation;
 
 using Nokia.Chi.Connectivity;

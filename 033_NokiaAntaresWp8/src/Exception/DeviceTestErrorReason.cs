@@ -5,6 +5,10 @@ namespace Nokia.Antares.Wp8.Exception
     [Serializable]
     public enum DeviceTestErrorReason
     {
+        None = 0x00,
+
+        Ok = None,
+
         /// <summary>
         /// A function has been called with a wrong address value. Either the start or end address is
         /// below the range to operate with or the address block exceeds the range to operate with.

@@ -1,6 +1,5 @@
 using Nokia.Antares.Query;
 using Nokia.CareSuite.ProductAdaptation;
-using Nokia.WindowsPhone8.Definitions.Common;
 
 namespace Nokia.Antares.Wp8.PhoneInfo
 {

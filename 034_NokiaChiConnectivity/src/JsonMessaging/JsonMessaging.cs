@@ -152,7 +152,7 @@ namespace Nokia.Chi.Connectivity.JsonMessaging
 
         #endregion
 
-        private System.TimeSpan ReceiveTimeout = new System.TimeSpan(5000);
+        private System.TimeSpan ReceiveTimeout = System.TimeSpan.FromMilliseconds(5000);
 
         /// <summary>
         /// Initializes static members of the <see cref="JsonMessaging"/> class.
