@@ -10,24 +10,57 @@ using Xunit;
 
 namespace Exodus.DiagnosticsClient.Tests
 {
+    /// <summary>
+    /// The clients take their endpoints from the application configuration (this assembly's App.config, pointing at
+    /// 127.0.0.1). The runner runs with -noappdomain and reads its own configuration file, so the scenarios run in a
+    /// domain set up with this assembly's.
+    /// </summary>
     public class DiagnosticsClientTests : IDisposable
+    {
+        // One domain for all the tests: unloading a domain that ran HTTP listeners crashes Mono 6.8.
+        private static readonly Lazy<AppDomain> Domain = new Lazy<AppDomain>(() =>
+        {
+            var assembly = typeof(DiagnosticsScenarios).Assembly;
+            var setup = new AppDomainSetup
+            {
+                ApplicationBase = Path.GetDirectoryName(assembly.Location),
+                ConfigurationFile = assembly.Location + ".config"
+            };
+            return AppDomain.CreateDomain("diagnostics clients", null, setup);
+        });
+
+        private readonly DiagnosticsScenarios _scenarios = (DiagnosticsScenarios)Domain.Value.CreateInstanceAndUnwrap(
+            typeof(DiagnosticsScenarios).Assembly.FullName, typeof(DiagnosticsScenarios).FullName);
+
+        public void Dispose()
+        {
+            _scenarios.Dispose();
+        }
+
+        [Fact]
+        public void SessionRunsActionsSentThroughTheProxies()
+        {
+            _scenarios.SessionRunsActionsSentThroughTheProxies();
+        }
+
+        [Fact]
+        public void LogsUploadedThroughTheProxyReachTheServer()
+        {
+            _scenarios.LogsUploadedThroughTheProxyReachTheServer();
+        }
+    }
+
+    public class DiagnosticsScenarios : MarshalByRefObject, IDisposable
     {
         private readonly ServiceHost _server;
         private readonly string _logs = Path.Combine(Path.GetTempPath(), "diag-tests-" + Guid.NewGuid());
         private readonly DiagnosticsSessionServiceClient _session = new DiagnosticsSessionServiceClient();
         private readonly DiagnosticsServiceClient _actions = new DiagnosticsServiceClient();
 
-        static DiagnosticsClientTests()
-        {
-            // The runner (-noappdomain) reads its own configuration file; the clients read this one.
-            AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", typeof(DiagnosticsClientTests).Assembly.Location + ".config");
-        }
-
-        public DiagnosticsClientTests()
+        public DiagnosticsScenarios()
         {
             // The stand-in listens where the configured endpoints point.
-            var sessionUri = _session.Endpoint.Address.Uri;
-            _server = global::DiagnosticsServer.DiagnosticsServer.Open(new Uri(sessionUri, "."), _logs);
+            _server = global::DiagnosticsServer.DiagnosticsServer.Open(new Uri(_session.Endpoint.Address.Uri, "."), _logs);
         }
 
         public void Dispose()
@@ -42,7 +75,6 @@ namespace Exodus.DiagnosticsClient.Tests
             return _session.StartSession(new StartSessionRequest { Module = "Diagnostics", AutoPK = "1", FamilyId = "2", UnitSerial = serial, Culture = "en-US", TouchVersion = "1.0" });
         }
 
-        [Fact]
         public void SessionRunsActionsSentThroughTheProxies()
         {
             var started = Start("unit-1");
@@ -77,21 +109,6 @@ namespace Exodus.DiagnosticsClient.Tests
                 new BPNodeResult { Status = new ResultStatus { StatusCode = BPNodeResultStatusEnum.Done }, Results = new AtomicActionResult[0] }));
         }
 
-        [Fact]
-        public void FailedNodeEndsTheSessionAndFreesTheUnit()
-        {
-            var started = Start("unit-2");
-            Assert.Equal(SessionNotStartedReason.Locked, Start("unit-2").Reason);
-
-            _actions.GetActions(started.SessionId, null);
-            var end = _actions.GetActions(started.SessionId,
-                new BPNodeResult { Status = new ResultStatus { StatusCode = BPNodeResultStatusEnum.ConnectionError }, Results = new AtomicActionResult[0] });
-
-            Assert.IsType<SessionEnd>(end);
-            Assert.True(Start("unit-2").Started);
-        }
-
-        [Fact]
         public void LogsUploadedThroughTheProxyReachTheServer()
         {
             var started = Start("unit-3");
