@@ -9,6 +9,16 @@ namespace Zalvetor.Exodus.Devices
         SmartCard,
         Rndis,
         Ume36,
-        Ume36OverrideSystemDrivers
+        Ume36OverrideSystemDrivers,
+        All,
+        NoPhone,
+        Restart,
+        Restore_to_Original,
+        BlackListForAll,
+        BlackListAndFakeOnlyErrorCodes,
+        UsbZalvetorDevice,
+        UsbFlashDrive,
+        UsbSerialPort,
+        UsbActiveSync
     }
 }

@@ -92,7 +92,7 @@ namespace Zalvetor.Exodus.UI.Controls
         private void UpdateHours(int hour)
         {
             int updatedHour = hour;
-            if (HourFormat == TimeFormatEnum.Hour12)
+            if (HourFormat == TimeFormatEnum.H12)
             {
                 if (hour >= 12)
                 {

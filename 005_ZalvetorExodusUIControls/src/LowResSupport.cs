@@ -234,7 +234,7 @@ namespace Zalvetor.Exodus.UI.Controls
             return new Font(font.FontFamily, (int)(font.Size / YFactor), font.Style);
         }
         //-------------------------------------------------------------------------
-        public static void AdaptFontSizes(Control[] controls)
+        public static void AdaptFontSizes(params Control[] controls)
         {
             if (IsLowRes)
             {

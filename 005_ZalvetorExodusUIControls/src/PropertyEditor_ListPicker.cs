@@ -170,7 +170,7 @@ namespace Zalvetor.Exodus.UI.Controls
             // PropertyEditor_ListPicker
             // 
             this.AutoScaleMode = AutoScaleMode.None;
-            this.BackColor = SystemColors.Window;
+            this.BackColor = System.Drawing.SystemColors.Window;
             this.Controls.Add(this.roundedPanel1);
             this.Name = "PropertyEditor_ListPicker";
             resources.ApplyResources(this, "$this");

@@ -24,9 +24,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Zalvetor.Exodus.Controls;
 using Zalvetor.Exodus.Utilities;
-using Zalvetor.Logging;
 using Zalvetor.Exodus.UI.Controls.Properties;
 using Exodus.Types;
 

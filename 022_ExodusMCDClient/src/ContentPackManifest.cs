@@ -274,7 +274,7 @@ namespace Exodus.MCDClient
                         // ContentWriteSupport is tested as a bit mask: the file passes when any
                         // bit of its ContentType is also set on the model.
                         if (this._mediaContentDistributionEnabled ||
-                            (model.ContentWriteSupport & multimediaFileElem.ContentType) != 0)
+                            ((int)model.ContentWriteSupport & (int)multimediaFileElem.ContentType) != 0)
                         {
                             bool supportedFormat = false;
 

@@ -8,7 +8,7 @@ namespace Utils {
     public static string UniqRandomTempFileName(string originalFileName)
     {
       // get the temp folder
-      var tmpName = Path.GetTempPath() + RootTmpFolderName + "\\" + originalFileName;
+      var tmpName = Path.Combine(Path.GetTempPath(), RootTmpFolderName, originalFileName);
       while (File.Exists(tmpName) || Directory.Exists(tmpName)) //file with the same name as the uniqFileName already exists (must be much more impossiblr)
       {
         tmpName = Path.GetTempPath() + Guid.NewGuid() + "_" + originalFileName;

@@ -60,16 +60,18 @@ namespace Exodus.Connector
         {
             private const string Section = "UserInterface";
 
+            /// <summary>The engine's number of the interface language.</summary>
             public static int LanguageId
             {
-                get { return (int)Ini.GetDWORD(Section, "LanguageId(DWORD)"); }
-                set { Set(Section, "LanguageId(DWORD)", (uint)value); }
+                get { return (int)Ini.GetDWORD(Section, "LanguageId"); }
+                set { Set(Section, "LanguageId", (uint)value); }
             }
 
-            public static int UfedReportLanguageId
+            /// <summary>The language of extraction reports (also read by the reports settings as UFEDReportLanguageId).</summary>
+            public static DataSource.ReportLanguageId UfedReportLanguageId
             {
-                get { return (int)Ini.GetDWORD(Section, "UfedReportLanguageId(DWORD)"); }
-                set { Set(Section, "UfedReportLanguageId(DWORD)", (uint)value); }
+                get { return (DataSource.ReportLanguageId)Ini.GetDWORD(Section, "UFEDReportLanguageId"); }
+                set { Set(Section, "UFEDReportLanguageId", (uint)value); }
             }
         }
 

@@ -25,6 +25,17 @@ namespace GenesisAlteraLib
             return false;
         }
 
+        /// <summary>True: no real board answers, the unit runs without one.</summary>
+        public static bool IsFake()
+        {
+            return true;
+        }
+
+        public static bool IsPcBox()
+        {
+            return false;
+        }
+
         public static PhysicalAddress GetMACAddress()
         {
             return File.Exists(EepromFile)

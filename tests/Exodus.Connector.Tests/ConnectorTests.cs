@@ -33,7 +33,7 @@ namespace Exodus.Connector.Tests
             IPhoneModel model = container.DefaultModel;
             Assert.Equal("Nokia N95", model.Name);
             Assert.Equal(Side.Target, model.PhoneSide);
-            Assert.Equal(new[] { LinkType.USB, LinkType.Bluetooth }, model.Links.Select(l => l.LinkType));
+            Assert.Equal(new[] { LinkType.USB, LinkType.Bluetooth }, model.Links.Select(l => l.LinkType).ToArray());
             Assert.Null(DataSource.GetModel(nokia, 201, null, null, null, Side.Source, TransferType.Backup));
             Assert.True(TransferManager.GetTools(null));
         }

@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Zalvetor.Exodus.Utilities.Commands;
 using Exodus.Controls.ExtensionMethods;
-using Exodus.Controls.ViewModels;
 using Exodus.Types;
 
 namespace Exodus.Controls.Controls

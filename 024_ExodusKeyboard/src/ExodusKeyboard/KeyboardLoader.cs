@@ -10,7 +10,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using System.Xml;
-using VirtualKeyboard;
+using static ExodusKeyboard.VirtualKeyboard;
 using System.Diagnostics;
 
 namespace ExodusKeyboard {

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using VirtualKeyboard;
+using static ExodusKeyboard.VirtualKeyboard;
 using System.Diagnostics;
 
 namespace ExodusKeyboard {

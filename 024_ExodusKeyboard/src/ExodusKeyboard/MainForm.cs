@@ -671,8 +671,17 @@ namespace ExodusKeyboard
                 if (_keyboard.DisplayState == KeyboardDisplayState.Normal)
                 {
                     // Keeps the bottom edge on the screen bottom: a 350-high form on a 1080-high
-                    // screen gets Y = 730.
-                    Location = new Point(Location.X, Screen.PrimaryScreen.Bounds.Height - this.Height);
+                    // screen gets Y = 730. Once the window exists this runs after the resize that
+                    // raised it: Mono sends a move made inside this handler to the window before
+                    // the outer resize, which then puts the window back where it was.
+                    if (IsHandleCreated)
+                        BeginInvoke(new Action(() =>
+                        {
+                            if (_keyboard.DisplayState == KeyboardDisplayState.Normal)
+                                Location = new Point(Location.X, Screen.PrimaryScreen.Bounds.Height - this.Height);
+                        }));
+                    else
+                        Location = new Point(Location.X, Screen.PrimaryScreen.Bounds.Height - this.Height);
                 }
             }
         }

@@ -19,6 +19,19 @@ namespace Exodus.Connector
     {
         private static readonly ILog _log = LogManager.GetLogger(typeof(DataSource));
 
+        /// <summary>The engine's numbers of report languages (Exodus.Core's LocalizationHelpers maps them to cultures).</summary>
+        public enum ReportLanguageId
+        {
+        }
+
+        /// <summary>Where an extraction report puts the notes (genesis.ini Configuration ReportNotesMask).</summary>
+        public enum ReportNote
+        {
+            None,
+            ExtractionSeparatedNotes,
+            ExtractionEmbeddedNotes
+        }
+
         private const string BaseLanguageSection = "0";
         private const string PendingRecordsFileName = "transactions.acc";
 
@@ -29,15 +42,15 @@ namespace Exodus.Connector
         private static List<ProductRecord> _models;
         private static readonly Dictionary<StatKey, string> _statistics = new Dictionary<StatKey, string>();
 
-        /// <summary>Folder of genesis.ini and the other files the program keeps.</summary>
+        /// <summary>Folder of genesis.ini and the other files the program keeps: the program's folder.</summary>
         public static string IniFolder
         {
-            get { return AppDomain.CurrentDomain.BaseDirectory; }
+            get { return Path.GetDirectoryName(typeof(DataSource).Assembly.Location); }
         }
 
         public static string DatabasePath
         {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "database"); }
+            get { return Path.Combine(IniFolder, "database"); }
         }
 
         /// <summary>genesis.ini, loaded on first use.</summary>
@@ -160,10 +173,7 @@ namespace Exodus.Connector
                                               || f.Nicknames.Any(n => string.Equals(n, familyName, StringComparison.OrdinalIgnoreCase)));
         }
 
-        /// <summary>
-        /// The model autoPK of the family, for the given side and transfer type; null when the
-        /// family has no such model or the model is not sold in the region or by the operator given.
-        /// </summary>
+        /// <summary>The model autoPK of the family, for the given side and transfer type; null when the family has no such model.</summary>
         public static IPhoneModel GetModel(IPhoneFamily family, int autoPK, string region, string operatorName,
                                            string customer, Side side, TransferType transferType)
         {
@@ -171,13 +181,13 @@ namespace Exodus.Connector
             return container == null ? null : container.DefaultModel;
         }
 
-        /// <summary>The models of the family that share the name of model autoPK, that model first.</summary>
+        /// <summary>The models of the family that share the name of model autoPK, that model first and default.</summary>
         public static IPhoneModelsContainer GetModelsContainer(IPhoneFamily family, int autoPK, string region, string operatorName,
                                                                string customer, Side side, TransferType transferType)
         {
             LoadProducts();
             ProductRecord data = _models.FirstOrDefault(m => m.FamilyId == family.FamilyID && m.AutoPk == autoPK);
-            if (data == null || !Matches(data.Regions, region) || !Matches(data.Operators, operatorName))
+            if (data == null)
                 return null;
 
             var container = new PhoneModelsContainer(family.ShortName);
@@ -189,12 +199,6 @@ namespace Exodus.Connector
             }
             container.PhoneModels = models;
             return container;
-        }
-
-        // An empty list on the model, or no value asked for, matches anything.
-        private static bool Matches(string[] list, string value)
-        {
-            return string.IsNullOrEmpty(value) || list.Length == 0 || list.Contains("ALL") || list.Contains(value, StringComparer.OrdinalIgnoreCase);
         }
 
         internal static IEnumerable<ProductRecord> ModelsOfFamily(int familyId)

@@ -2,9 +2,7 @@
  * One model section of Products.txt as read: its key/values, and the few that DataSource looks
  * models up by.
  */
-using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Exodus.Connector
 {
@@ -22,8 +20,6 @@ namespace Exodus.Connector
         public int FamilyId { get { return Int("Family"); } }
         public int AutoPk { get { return Int("Auto_PK"); } }
         public string RawName { get { return Text("Name"); } }
-        public string[] Regions { get { return List("PhoneRegions"); } }
-        public string[] Operators { get { return List("PhoneOperators"); } }
 
         private string Text(string key)
         {
@@ -35,11 +31,6 @@ namespace Exodus.Connector
         {
             int value;
             return int.TryParse(Text(key), out value) ? value : -1;
-        }
-
-        private string[] List(string key)
-        {
-            return Text(key).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
         }
     }
 }

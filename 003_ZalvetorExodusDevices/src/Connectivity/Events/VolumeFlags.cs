@@ -3,6 +3,8 @@ namespace Zalvetor.Exodus.Devices.Connectivity.Events
     public enum VolumeFlags
     {
         Media,
-        Net
+        Net,
+        Local = Media,
+        Remote = Net
     }
 }
