@@ -288,7 +288,7 @@ namespace Zalvetor.Exodus.UI.Controls
             }
         }
         //-------------------------------------------------------------------------
-        public static void AdaptRoundedCorners(IControlWithRoundedCorners[] controls)
+        public static void AdaptRoundedCorners(params IControlWithRoundedCorners[] controls)
         {
             if (IsLowRes)
             {

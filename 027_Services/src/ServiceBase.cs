@@ -79,7 +79,7 @@ namespace Services
                             allServices += service.Name;
                         }
 
-                        throw new ServerException("Couldn't start service(s): " + allServices);
+                        throw new ServiceException("Couldn't start service(s): " + allServices);
                     }
 
                     // Device is recorded only after a successful start, so Restart refuses to run
@@ -169,7 +169,7 @@ namespace Services
 
         protected void LogInfo(string message, params object[] args)
         {
-            Log(LogLevel.Information, message, args);
+            Log(LogLevel.Info, message, args);
         }
 
         protected void LogWarning(string message, params object[] args)

@@ -14,7 +14,8 @@ namespace iPhoneConfiguationReader
 		CantConnect,
 		CantPair,
 		PasswordProtected,
-		CantRead
+		CantRead,
+		Unknown
 	}
 	
 	public class DeviceErrorEventArgs : EventArgs

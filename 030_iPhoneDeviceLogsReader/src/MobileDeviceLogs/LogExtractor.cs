@@ -87,7 +87,7 @@ namespace MobileDeviceLogs
 			}
 			
 			if ((services & LogExtractor.Diagnostics) == LogExtractor.Diagnostics) {
-				serviceDescriptors.Add(new ServiceDecriptor { Name = "Diagnostics Relay", Service = new DiagnosticsRelayService(), Params = new DiagnosticsRelayExtractionParameters(mask:DiagnosticsType.IORegistry, iorMask:IORegType.IORegistry | IORegType.IOService | IORegType.IODeviceTree), TargetRoot = "Diagnostics" });
+				serviceDescriptors.Add(new ServiceDecriptor { Name = "Diagnostics Relay", Service = new DiagnosticsRelayService(), Params = new DiagnosticsRelayExtractionParameters(diagnosticsSources:DiagnosticsType.IORegistry, ioRegSources:IORegType.IORegistry | IORegType.IOService | IORegType.IODeviceTree), TargetRoot = "Diagnostics" });
 			}
 
 			using (var target = new ZipExtractionTarget(path))

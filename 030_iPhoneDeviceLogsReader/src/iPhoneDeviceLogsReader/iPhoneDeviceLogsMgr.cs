@@ -1,10 +1,7 @@
 using System;
 using MobileDevice;
 using MobileDevice.Connections;
-using MobileDevice.Connections.AFC;
 using MobileDevice.Connections.File;
-using MobileDevice.Connections.Notifications;
-using MobileDevice.Connections.Syslog;
 using MobileDevice.Util;
 using MobileDeviceLogs;
 using Services.LockDown;

@@ -73,10 +73,7 @@ namespace MobileDevice.Apple
         [DllImport(Lib, EntryPoint = "AMDeviceCopyValue", CallingConvention = CallingConvention.Cdecl)]
         internal static extern IntPtr CopyValue(IntPtr device, IntPtr domain, IntPtr key);
 
-        [DllImport(Lib, EntryPoint = "AMDeviceGetConnectionID", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern int GetConnectionID(IntPtr device);
-
-        [DllImport(Lib, EntryPoint = "AMDeviceCopyPairingRecord", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern _MD_ERR CopyPairingRecord(IntPtr device, out IntPtr record);
+        [DllImport("CoreFoundation.dll", EntryPoint = "CFRunLoopRun", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern void RunLoopRun();
     }
 }
