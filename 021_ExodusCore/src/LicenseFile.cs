@@ -4,14 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using Exodus.Connector;
-using Exodus.Core.Configuration.SharedAppData;
-using Exodus.Core.Extensions;
 using Exodus.Core.Helpers.PcIdUtils;
 using Exodus.Core.Properties;
 using Exodus.Types;
 using Exodus.Types.License;
 using log4net;
-using Zalvetor.Exodus.Common;
 using Zalvetor.Exodus.Utilities;
 
 namespace Exodus.Core

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Windows.Forms;
 using Exodus.Connector;
-using Exodus.Core.Extensions;
 using Exodus.Core.License.AutomaticLicenseRenewal;
 using Exodus.Core.License.Fetchers;
 using Exodus.Types;
@@ -14,10 +13,6 @@ using Exodus.Types.License;
 using log4net;
 using System.Threading;
 using Zalvetor.Exodus.Utilities;
-using Zalvetor.Exodus.Common.Registry;
-using Zalvetor.Exodus.Common;
-using Exodus.Core.Health_Check;
-using Exodus.Core.Configuration.SharedAppData;
 
 namespace Exodus.Core
 {

@@ -113,16 +113,16 @@ namespace Exodus.Connector
                 {
                     return Missing;
                 }
-                if (!V4Licensing.VerifyLicenseVersion(data))
-                {
-                    return Invalid("License version " + data[0] + " is not supported");
-                }
                 if (data.Length != LicenseLengthV5)
                 {
                     return Invalid("Wrong license length " + data.Length);
                 }
                 try
                 {
+                    if (!V4Licensing.VerifyLicenseVersion(data))
+                    {
+                        return Invalid("License version " + data[0] + " is not supported");
+                    }
                     if (!V4Licensing.VerifySignature(data))
                     {
                         return Invalid("License signature is not valid");

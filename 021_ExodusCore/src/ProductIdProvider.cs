@@ -1,9 +1,8 @@
 using System;
 using System.Diagnostics;
-using Zalvetor.Exodus.Core.Devices.DeviceIdProvider;
 using GenesisAlteraLib;
 using Exodus.Core.Helpers.SensitiveDataLogger;
-using DeviceIdProvider = Zalvetor.Exodus.Core.Devices.DeviceIdProvider.DeviceIdProvider;
+using DeviceIdProvider = Exodus.Core.DeviceIdProvider;
 using Exodus.Types;
 using Exodus.Core.Properties;
 

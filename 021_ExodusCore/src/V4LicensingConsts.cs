@@ -18,7 +18,6 @@ namespace Exodus.Core
         public const int FEATURES_LENGTH = 16;
         public const int EXPIRATION_OFFSET = FEATURES_OFFSET + FEATURES_LENGTH;
         public const int DEMO_OFFSET = EXPIRATION_OFFSET + 4;
-        public const int SIGNATURE_LENGTH = 48;
 
         // The first commit holds none of the permutation tables: identity tables stand in for them (placeholders).
         public static readonly int[] COMPUTER_ID_REVERSE_BIT_PERMUTATION = Enumerable.Range(0, DEVICE_ID_LENGTH * 8).ToArray();
