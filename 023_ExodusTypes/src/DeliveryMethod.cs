@@ -14,7 +14,22 @@ namespace Exodus.Types
             SMS,
 
             [XmlEnum("2")]
-            Shortcut
+            Shortcut,
+
+            [XmlEnum("3")]
+            SMSLink,
+
+            [XmlEnum("4")]
+            SMSOnly,
+
+            [XmlEnum("5")]
+            MCDManaged,
+
+            [XmlEnum("6")]
+            SureUploadProxy,
+
+            [XmlEnum("7")]
+            Byte
         }
 
         public static DeliveryType ToDeliveryType(string name)

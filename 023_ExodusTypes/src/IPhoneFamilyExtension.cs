@@ -7,6 +7,15 @@ namespace Exodus.Types
         public const int SIM_READER_FAMILY_ID = 6;
         public const int DUMP_SIM_READER_FAMILY_ID = 10006;
 
+        /// <summary>
+        /// Families that need special handling, by their id in the product database.
+        /// </summary>
+        public enum DefinedIPhoneFamilies
+        {
+            iPhone = 37,
+            iPhoneDump = DUMP_FAMILY_SHIFT + iPhone,
+        }
+
         public static bool IsSimReaderFamily(this IPhoneFamily family)
         {
             if (family == null)

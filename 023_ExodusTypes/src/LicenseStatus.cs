@@ -5,6 +5,17 @@ namespace Exodus.Types
         Missing,
         Invalid,
         Expired,
-        Granted
+        Granted,
+        DeviceIsNotLicensed,
+        Full,
+        InvalidLicense,
+        LicenseInvalid,
+        LicenseNotFound,
+        License_Expired,
+        License_Usable,
+        Licensed,
+        NoLicenseFound,
+        Ok,
+        Valid,
     };
 }

@@ -1,5 +1,4 @@
 using System;
-using Exodus.Globalization;
 
 namespace Exodus.Types
 {

@@ -1,7 +1,6 @@
 using System;
 using log4net;
 using System.IO;
-using Exodus.Utilities;
 
 namespace Exodus.Types
 {

@@ -4,6 +4,8 @@ namespace Exodus.Types
     {
         None,
         Phone,
-        UsbFlashDrive
+        UsbFlashDrive,
+        Files,
+        UsbFlashItUp,
     }
 }

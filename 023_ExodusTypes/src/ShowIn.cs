@@ -5,6 +5,7 @@ namespace Exodus.Types
         Hide,
         Source,
         Target,
-        Both
+        Both,
+        NotSet,
     }
 }

@@ -4,6 +4,7 @@ namespace Exodus.Types
     {
         Omnikey,
         Acs,
-        Builtin
+        Builtin,
+        ACS = Acs,
     }
 }

@@ -3,6 +3,7 @@ namespace Exodus.Types
     public enum ThemeBackgroundStyle
     {
         Solid,
-        Gradient
+        Gradient,
+        LinearGradient,
     }
 }

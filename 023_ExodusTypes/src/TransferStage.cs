@@ -4,6 +4,14 @@ namespace Exodus.Types
     {
         Transfer,
         Backup,
-        Restore
+        Restore,
+        BackupSource,
+        Capture,
+        ConnectOnly,
+        Restore_Stage_Filesystem,
+        SetupDecided,
+        TransferStage1,
+        TransferStage2,
+        Undefined,
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows;
 using log4net;
 using System.Xml.Linq;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace Exodus.Core.Helpers
 {
@@ -93,7 +93,7 @@ namespace Exodus.Core.Helpers
                     crc32.Reset();
                     while (numBytesRead > 0)
                     {
-                        crc32.Update(bytes, 0, numBytesRead);
+                        crc32.Update(new ArraySegment<byte>(bytes, 0, numBytesRead));
                         numBytesRead = fs.Read(bytes, 0, size);
                     }
                }

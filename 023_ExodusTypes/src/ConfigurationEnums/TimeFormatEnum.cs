@@ -7,6 +7,8 @@ namespace Exodus.Types.ConfigurationEnums
         [Description("HH:mm")]
         H24 = 24,
         [Description("hh:mm tt")]
-        H12 = 12
+        H12 = 12,
+        HH24H = H24,
+        HH12H = H12
     }
 }

@@ -1,4 +1,3 @@
-using Exodus.Core.Helpers.Statistics;
 using Exodus.Types;
 
 namespace Exodus.Core.Helpers.StatisticsCaching

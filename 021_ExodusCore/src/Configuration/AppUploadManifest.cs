@@ -12,7 +12,7 @@ using System.Xml;
 using System.Text.RegularExpressions;
 using Zalvetor.Exodus.Utilities;
 
-namespace Exodus.Configuration
+namespace Exodus.Core.Configuration
 {
 	public class AppUploadManifest
 	{

@@ -1,0 +1,50 @@
+namespace Exodus.Types
+{
+    /// <summary>
+    /// The product flavour the program runs as (retail touch, UFED, kiosk...).
+    /// </summary>
+    public enum ApplicationType
+    {
+        Advanced,
+        Application,
+        BuyBack,
+        Buyback,
+        Dongle,
+        ExodusKiosk,
+        ExodusUFED,
+        ExodusUME,
+        Express,
+        Extraction,
+        Forensics,
+        Genesis,
+        Kiosk,
+        Managed,
+        Mobile,
+        NewFlow,
+        OneShot,
+        PCLab,
+        Physical,
+        RapidProliferation,
+        ReadersDevTools,
+        Retail,
+        Simulator,
+        StandAlone,
+        Standard,
+        Touch,
+        TouchPc,
+        Transactional,
+        Transfer,
+        UC3,
+        UFED,
+        UFED4PC,
+        UFEDTouch,
+        UME,
+        Ufed,
+        UfedKiosk,
+        UfedTouch,
+        Ultimo,
+        UmeTouch,
+        ZalvetorChinex,
+        ZalvetorPressure,
+    }
+}

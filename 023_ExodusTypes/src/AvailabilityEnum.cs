@@ -1,0 +1,15 @@
+namespace Exodus.Types
+{
+    /// <summary>
+    /// Whether a value (such as a content counter) is available yet.
+    /// </summary>
+    public enum AvailabilityEnum
+    {
+        NotCalculated,
+        Available,
+        Disabled,
+        NotAvailable,
+        Pending,
+        Unavailable,
+    }
+}

@@ -1,0 +1,52 @@
+namespace Exodus.Types
+{
+    /// <summary>
+    /// The machine the program runs on (kiosk, touch unit, PC with or without a hub...).
+    /// </summary>
+    public enum HardwareType
+    {
+        ZalvetorTouchUnit,
+        Samsung,
+        Kiosk,
+        Pc,
+        PcWithHub,
+        PcWithMiniHub,
+        Analyzer,
+        Clamp,
+        Coronado,
+        Dedalus,
+        Desktop,
+        EX,
+        EXODUS,
+        Escape,
+        EtherClamp,
+        Genesis,
+        HardwareUFED,
+        HardwareUME10,
+        MeldaLin,
+        OEM,
+        Oneshot,
+        PcBox,
+        Professional_ForensicWorkstation,
+        Professional_SpringboardWorkstation,
+        PsdDotNet,
+        SIMbankA96,
+        SIMbankM96,
+        SIMbankM96E,
+        Simulator,
+        SoftBlock,
+        Touch,
+        UFED,
+        UFED4PC,
+        UFEDExpert,
+        UFED_4PC,
+        UFED_PC,
+        UFEDandPcBox,
+        UM,
+        UME,
+        UmeGx,
+        Wm7CradleWithFlash,
+        ZalvetorDesktop,
+        ZalvetorHub,
+    }
+}
