@@ -244,7 +244,7 @@ namespace Exodus.Core
                 return
                     (
                     !Core.Helpers.RegistryHelper.TryGetRegValue(Registry.CurrentUser, regKeyName, LicenseHashRegistryValueName, out licenseHashValue)
-                    || !Utilities.DorveTo.EqualityUtilities.AreEquals(licenseHash, (byte[])licenseHashValue)
+                    || !global::Utilities.DorveTo.EqualityUtilities.AreEquals(licenseHash, (byte[])licenseHashValue)
                     );
                 
             }

@@ -69,5 +69,29 @@ namespace Exodus.Types
         {
             get { return ResourceManager.GetString("MemoryTypes_ToStringFormat", resourceCulture); }
         }
+            internal static string Space_Bytes
+        {
+            get { return ResourceManager.GetString("Space_Bytes", resourceCulture); }
+        }
+
+        internal static string Space_KB
+        {
+            get { return ResourceManager.GetString("Space_KB", resourceCulture); }
+        }
+
+        internal static string Space_MB
+        {
+            get { return ResourceManager.GetString("Space_MB", resourceCulture); }
+        }
+
+        internal static string Space_GB
+        {
+            get { return ResourceManager.GetString("Space_GB", resourceCulture); }
+        }
+
+        internal static string Space_TB
+        {
+            get { return ResourceManager.GetString("Space_TB", resourceCulture); }
+        }
     }
 }

@@ -1,5 +1,6 @@
 /*
- * Flag tests on [Flags] enums: IsSet is true when every bit of flag is set in value.
+ * Flag tests on [Flags] enums: IsSet is true when every bit of flag is set in value, IsAnySet
+ * when any is.
  */
 using System;
 
@@ -11,6 +12,12 @@ namespace Zalvetor.Exodus.Utilities
         {
             ulong flagBits = ToBits(flag);
             return (ToBits(value) & flagBits) == flagBits;
+        }
+
+        /// <summary>True when value and flag share at least one bit.</summary>
+        public static bool IsAnySet<T>(this T value, T flag) where T : struct, IConvertible
+        {
+            return (ToBits(value) & ToBits(flag)) != 0;
         }
 
         private static ulong ToBits(IConvertible value)

@@ -53,7 +53,8 @@ namespace Exodus.MCDClient.Tests
                     path == "/api/DescriptionDataHash" ? Encoding.ASCII.GetBytes(Md5(_contentZip)) :
                     path == "/api/DescriptionData" ? _contentZip :
                     path == "/api/ContentFile/42" ? Song : null;
-                if (body == null) context.Response.StatusCode = 404;
+                if (path.StartsWith("/unregistered/")) context.Response.StatusCode = 401;
+                else if (body == null) context.Response.StatusCode = 404;
                 else context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             }
@@ -123,6 +124,26 @@ namespace Exodus.MCDClient.Tests
             Assert.DoesNotContain("/api/DescriptionData", _requests);
             Assert.Contains("/api/ContentFile/42", _requests);
             Assert.Equal(Song, File.ReadAllBytes(song));
+
+            // A local manifest whose checksum differs from the server's is downloaded again.
+            File.WriteAllText(Path.Combine(_folder, "content.checksum"), "BAD");
+            _requests.Clear();
+
+            Assert.Equal(DownloadStatus.Success, Sync(manager).OverallStatus);
+            Assert.Contains("/api/DescriptionData", _requests);
+            Assert.Equal(DownloadStatus.Success, manager.IsContentXmlSynced(out synced));
+            Assert.True(synced);
+        }
+
+        [Fact]
+        public void IsContentXmlSynced_ReportsASerialTheServerRefuses()
+        {
+            var manager = new MCDSyncManager(() => "SERIAL1", _baseUrl + "unregistered/", _folder,
+                new MCDFileDownloadManager(new WebClientBuilder(), "1.0"), true);
+            bool synced;
+
+            Assert.Equal(DownloadStatus.SerialNotRegistered, manager.IsContentXmlSynced(out synced));
+            Assert.False(synced);
         }
 
         public void Dispose()

@@ -60,18 +60,18 @@ namespace Exodus.Core.Configuration
             }
         }
 
-        public void Add(string paramName, string paramValue, bool skipUi)
+        public void Add(string paramName, string paramValue, bool readParamValueFromNonExistingKey)
         {
             string paramValueValidated = paramValue.Trim().ToLower();
             PredefinedParamData predefinedParamData;
 
             switch (paramName.ToLower())
             {
-                case ParamNameBackupDirPath: predefinedParamData = new PredefinedParamBackupDirPath(){ ParamName = paramName.ToLower(), ParamValue = paramValueValidated, SkipUi = skipUi };
+                case ParamNameBackupDirPath: predefinedParamData = new PredefinedParamBackupDirPath(){ ParamName = paramName.ToLower(), ParamValue = paramValueValidated, SkipUi = readParamValueFromNonExistingKey };
                     break;
-                case ParamNameCollect: predefinedParamData = new PredefinedParamSelectedContentTypes(){ ParamName = paramName.ToLower(), ParamValue = paramValueValidated, SkipUi = skipUi }; 
+                case ParamNameCollect: predefinedParamData = new PredefinedParamSelectedContentTypes(){ ParamName = paramName.ToLower(), ParamValue = paramValueValidated, SkipUi = readParamValueFromNonExistingKey }; 
                     break;
-                case ParamNameReportFileName: predefinedParamData = new PredefinedParamReportFileNamePath(){ ParamName = paramName.ToLower(), ParamValue = paramValueValidated, SkipUi = skipUi }; 
+                case ParamNameReportFileName: predefinedParamData = new PredefinedParamReportFileNamePath(){ ParamName = paramName.ToLower(), ParamValue = paramValueValidated, SkipUi = readParamValueFromNonExistingKey }; 
                     break;
                 default: 
                     throw new InvalidPredefinedParamException(String.Format("Unknown param key {0}", paramName));

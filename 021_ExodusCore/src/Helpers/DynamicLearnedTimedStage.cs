@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Zalvetor.Exodus.Utilities;
-using Exodus.Core.Configuration.SharedAppData;
+using static Exodus.Core.Configuration.SharedAppData;
 
 namespace Exodus.Core.Helpers
 {

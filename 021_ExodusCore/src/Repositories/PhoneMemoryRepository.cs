@@ -53,6 +53,25 @@ namespace Exodus.Core.Repositories
             return supportedMemory;
         }
 
+        public IList<StateSelectMemory.CMemoryTypeDescriptor> GetPhoneMemoryTypes(IPhoneModel model, MemoryAccessMask sideMask)
+        {
+            var items = new List<StateSelectMemory.CMemoryTypeDescriptor>();
+            CopyMemoryMask memories = GetMemorySupportedByPhone(model, sideMask);
+            _selectedMemoryTypes = new List<StateSelectMemory.CMemoryTypeDescriptor>();
+            bool firstName = ((int)memories & 0xFFFFFFF0) == 0;
+            foreach (var memMask in _availableMemoryTypes.Where(memMask => (memMask & memories) != 0))
+            {
+                Func<CopyMemoryMask, string> localizer = firstName ? _localizerWithReplacement : _localizer;
+                var memDesc = new StateSelectMemory.CMemoryTypeDescriptor(localizer(memMask), memMask);
+                items.Add(memDesc);
+                if (_selectedMemoryTypes.Count == 0)
+                {
+                    _selectedMemoryTypes.Add(memDesc);
+                }
+            }
+            return items;
+        }
+
         public bool OnlyPhoneMmTarget { get; private set; }
 
         public IEnumerable<CopyMemoryMask> AvailableMemoryTypes { get { return _availableMemoryTypes; } }

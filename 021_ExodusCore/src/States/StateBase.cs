@@ -9,22 +9,6 @@ using Exodus.Core.WrappedWcfServices;
 
 namespace Exodus.Core.States
 {
-    public interface IState
-    {
-        event Action<IState> StateEntry;
-        event Action<IState> StateExit;
-
-        IContext Context { get; }
-        bool CanLeave { get; }
-        bool RequiresUI { get;}
-
-        void OnStateEntry();
-        void OnStateExit();
-        void AfterUIConnected();
-        bool GoToPreviousState();
-        bool GoHome();
-    }
-
     public abstract class StateBase : IState
     {
         public class StateConstructionData

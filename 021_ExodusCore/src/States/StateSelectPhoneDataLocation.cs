@@ -127,7 +127,7 @@ namespace Exodus.Core.States
 		{
 			get
 			{
-				if (PredefinedParams.Instance.AreUsed) // in case of predefined params
+				if (Core.Configuration.PredefinedParams.Instance.AreUsed) // in case of predefined params
 				{
 					string localBackupPath = GetLocalBackupPathFromPredefinedParams();
 
@@ -140,7 +140,7 @@ namespace Exodus.Core.States
 
 		private string GetLocalBackupPathFromPredefinedParams()
 		{
-			var backupDirPath = PredefinedParams.Instance.Get("/backupdirpath");
+			var backupDirPath = Core.Configuration.PredefinedParams.Instance.Get("/backupdirpath");
 			if (backupDirPath == null)
 			{
 				throw new InvalidPredefinedParamException("backupdirpath not specified");

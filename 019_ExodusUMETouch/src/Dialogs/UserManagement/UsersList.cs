@@ -60,9 +60,9 @@ namespace Exodus.UMETouch.Dialogs.UserManagement
             // property, so no other UserData properties appear as columns.
             this.gridUsers.AutoGenerateColumns = false;
 
-            // Skips the first fill when the repository reports NotExists; a later
+            // Skips the first fill when the repository reports NotInitialized; a later
             // SessionInitialized event can still fill the panel.
-            if (UsersRepository.Instance.State != RepositoryStates.NotExists)
+            if (UsersRepository.Instance.State != RepositoryStates.NotInitialized)
                 UpdateControlByCurrentUser();
         }
 

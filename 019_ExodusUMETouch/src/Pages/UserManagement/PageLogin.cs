@@ -49,13 +49,13 @@ namespace Exodus.UMETouch.Pages.UserManagement
             // authentication.
             switch (st)
             {
-                case RepositoryStates.LastWriteFailed:
+                case RepositoryStates.RecoveredFromBackup:
                     ShowMsgDialog(UserManagement.Strings.UsersManagement_UsersDbRecovered_Message);
                     break;
-                case RepositoryStates.DefaultCreated:
+                case RepositoryStates.RestoredToDefault:
                     ShowMsgDialog(UserManagement.Strings.UsersManagement_UsersDbRestoredToDefault_Message);
                     break;
-                case RepositoryStates.Normal:
+                case RepositoryStates.Valid:
                     TryAuthenticate();
                     break;
             }
