@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Zalvetor.Exodus.Devices;
 using Zalvetor.UsbHubFilter;
-using DirectoryWatcher;
 using Exodus.Types;
 using log4net;
 

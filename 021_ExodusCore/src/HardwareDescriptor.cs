@@ -9,7 +9,6 @@ using GenesisAlteraLib;
 using log4net;
 using Microsoft.Practices.Unity;
 
-using ErrorCode = Exodus.Types.ErrorCode;
 using LogManager = log4net.LogManager;
 
 namespace Exodus.Core

@@ -1,6 +1,5 @@
 using System;
 using Exodus.Core.States;
-using Exodus.Core.States.UI;
 
 namespace Exodus.Core {
     public interface IState {

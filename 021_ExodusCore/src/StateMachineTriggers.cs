@@ -1,10 +1,7 @@
 using System.Windows.Forms;
 using Stateless;
-using Exodus.Types.Administration;
 using System.Diagnostics.Contracts;
 using Exodus.Connector;
-using Exodus.Connector.Contract;
-using Exodus.Connector.Client;
 using System.ServiceModel;
 
 namespace Exodus.Core

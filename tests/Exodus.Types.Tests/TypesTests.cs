@@ -62,5 +62,25 @@ namespace Exodus.Types.Tests
             Assert.Equal("MB", space.UnitLocalizedText);
             Assert.Equal("B", new SpaceQuantityDescriptor(1000).UnitLocalizedText);
         }
+    
+
+        [Fact]
+        public void TransferSetup_ScreenSidesNameTheSourceOrTheTarget_AndAttemptsAddUp()
+        {
+            var setup = new TransferSetup();
+            Assert.Same(setup.Source, setup.GetSide(Side.Left));
+            Assert.Same(setup.Source, setup.GetSide(Side.SourceSide));
+            Assert.Same(setup.Target, setup.GetSide(Side.Right));
+            Assert.Same(setup.Target, setup.GetSide(Side._Target));
+
+            setup.Source.Memory = CopyMemoryMask.mtSimMask;
+            setup.ContentToTransfer = EMemoryContentMask.ePhonebookMask;
+            setup.SetContentToTransferAsAttempted();
+            setup.Source.Memory = CopyMemoryMask.mtPhoneMask;
+            setup.ContentToTransfer = EMemoryContentMask.eSmsMask;
+            setup.SetContentToTransferAsAttempted();
+            Assert.Equal(EMemoryContentMask.ePhonebookMask | EMemoryContentMask.eSmsMask, setup.TotalContentToTransfer);
+            Assert.Equal(CopyMemoryMask.mtSimMask | CopyMemoryMask.mtPhoneMask, setup.TotalAttemptedMemoryMask);
+        }
     }
 }

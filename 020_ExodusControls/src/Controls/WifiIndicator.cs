@@ -70,7 +70,7 @@ namespace Exodus.Controls.Controls
 
             // With no connected network the strength falls back to 0.
             if (periodicInfo.ConnectedNetwork != null)
-                SignalStrengthPercentage = periodicInfo.ConnectedNetwork.SignalStrength;
+                SignalStrengthPercentage = (uint)periodicInfo.ConnectedNetwork.SignalStrength;
             else
                 SignalStrengthPercentage = 0;
 

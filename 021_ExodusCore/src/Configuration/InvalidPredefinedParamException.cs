@@ -1,6 +1,5 @@
 using System;
 using System.Configuration;
-using Exodus.Core.ExtractionConfigurationModel;
 using Exodus.Core.Properties;
 using Exodus.Types;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using Zalvetor.Exodus.Types.Configuration;
 using Zalvetor.Exodus.Utilities;
 using Exodus.Types;
 using log4net;

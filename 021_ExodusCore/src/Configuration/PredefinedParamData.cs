@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Exodus.Core.ExtractionConfigurationModel;
 using Exodus.Core.Properties;
 using Exodus.Types;
 

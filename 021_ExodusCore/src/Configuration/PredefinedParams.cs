@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Exodus.Core.ExtractionConfigurationModel;
 using Exodus.Core.Properties;
 using Exodus.Types;
 

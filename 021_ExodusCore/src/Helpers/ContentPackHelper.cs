@@ -10,7 +10,6 @@ using System.Threading;
 using System.Xml.Linq;
 using Zalvetor.Exodus.Utilities;
 using Zalvetor.Exodus.Utilities.WebRequestsBuilders;
-using Exodus.Buyback.Input;
 using Exodus.Connector;
 using Exodus.Configuration;
 using Exodus.Core.Configuration;
@@ -18,7 +17,6 @@ using Exodus.MCDClient;
 using Exodus.Types;
 using log4net;
 using Exodus.Core.Properties;
-using Exodus.MCDClient.Download;
 
 namespace Exodus.Core.Helpers
 {

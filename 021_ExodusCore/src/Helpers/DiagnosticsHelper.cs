@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Zalvetor.Exodus.Activation;
-using Zalvetor.Exodus.Activation.Enums;
 using Exodus.Core.Helpers.StatisticsCaching;
 using Exodus.DiagnosticsClient.DiagnosticsService;
-using Exodus.DiagnosticsClient.ServiceFacade;
 using Exodus.Types;
 
 namespace Exodus.Core.Helpers

@@ -1,5 +1,3 @@
-using Exodus.Core.Helpers.Programmability;
-using Exodus.Core.Interfaces;
 using Exodus.Types;
 
 namespace Exodus.Core.Helpers

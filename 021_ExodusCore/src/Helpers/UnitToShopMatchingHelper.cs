@@ -1,8 +1,7 @@
 using System;
 using System.Net;
 using System.Xml.Linq;
-using Zalvetor.Exodus.Communication.Implementation;
-using Exodus.Connector.DataSource;
+using static Exodus.Connector.DataSource;
 using Exodus.Connector;
 
 namespace Exodus.Core.Helpers

@@ -3,9 +3,8 @@ using System.Linq;
 using System.Net;
 using System.Xml.Linq;
 using Exodus.Connector;
-using Exodus.Connector.DataSource;
+using static Exodus.Connector.DataSource;
 using Exodus.Core.Properties;
-using Exodus.Diagnostics.Collectors;
 
 namespace Exodus.Core.Helpers
 {

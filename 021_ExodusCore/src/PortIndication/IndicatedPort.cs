@@ -9,6 +9,18 @@ namespace Exodus.Core.PortIndication {
 		BlueTooth= 6,
 		AutodetectSource= 7,
 		AutodetectTarget= 8,
-		Auxiliary = 9
+		Auxiliary = 9,
+		Both,
+		Host2,
+		ImaginaryEncryptedSource,
+		ImaginaryEncryptedTarget,
+		Left,
+		OpticalDrive,
+		Physical_Bottom,
+		Remote,
+		Right,
+		Source,
+		Target,
+		Unit,
 	}
 }

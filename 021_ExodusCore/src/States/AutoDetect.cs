@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using Zalvetor.Exodus.Activation.Helpers;
 using Zalvetor.Exodus.Devices;
 using Zalvetor.Exodus.Devices.AutoDetect;
 using Zalvetor.Exodus.Devices.AutoDetect.Events;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Exodus.Configuration;
-using Exodus.Core.FsmNavigation;
 using Exodus.Core.Helpers;
 using Exodus.Core.Properties;
 using Exodus.Types;

@@ -1,5 +1,4 @@
 using System;
-using Exodus.Core.States.UI;
 
 namespace Exodus.Core.States {
     /// <summary>

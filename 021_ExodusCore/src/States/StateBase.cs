@@ -1,11 +1,7 @@
 using System;
 using System.Diagnostics;
 using log4net;
-using Exodus.Core.ProductManagement;
-using Exodus.Core.Session;
 using Exodus.Core.TaskUtils;
-using Exodus.Core.UsbConn;
-using Exodus.Core.WrappedWcfServices;
 
 namespace Exodus.Core.States
 {

@@ -1,4 +1,3 @@
-using States;
 
 namespace Exodus.Core.States
 {

@@ -1,12 +1,12 @@
 using System;
-using Zalvetor.Exodus.Infrastructure.State;
 using Exodus.Connector;
-using Exodus.Connector.GenesisIni;
+using static Exodus.Connector.GenesisIni;
 using Exodus.Core.Configuration;
 using Exodus.Core.Helpers;
 using Exodus.Core.Helpers.MCD;
 using Exodus.Core.States.Connect;
 using Exodus.Core.States.Operations;
+using Exodus.Core.States.Ume.PhoneToPhone;
 using Exodus.Core.States.Ume.SelectDevice;
 using Exodus.Types;
 

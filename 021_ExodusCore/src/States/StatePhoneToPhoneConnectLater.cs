@@ -4,7 +4,10 @@ using Exodus.Connector;
 using Exodus.Core.States.Connect;
 using Exodus.Core.States.Diagnostics;
 using Exodus.Core.States.Operations;
+using Exodus.Core.States.Ume;
 using Exodus.Types;
+using StateDoBackup = Exodus.Core.States.Operations.StateDoBackup;
+using StateDoRestore = Exodus.Core.States.Operations.StateDoRestore;
 
 namespace Exodus.Core.States
 {

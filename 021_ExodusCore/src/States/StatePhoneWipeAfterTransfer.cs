@@ -5,7 +5,6 @@ namespace Exodus.Core.States
 	using Exodus.Core.States.Connect;
 	using Exodus.Core.States.Diagnostics;
 	using Exodus.Core.States.Operations;
-	using Exodus.Core.Wipe;
 
 	using Exodus.Types;
 	using Exodus.Core.Helpers;

@@ -1,7 +1,6 @@
 using System;
-using Zalvetor.Exodus.Infrastructure.State;
 using Exodus.Connector;
-using Exodus.Connector.GenesisIni;
+using static Exodus.Connector.GenesisIni;
 using Exodus.Core.Configuration;
 using Exodus.Core.Helpers;
 using Exodus.Core.Helpers.MCD;
@@ -10,6 +9,7 @@ using Exodus.Core.States.Diagnostics;
 using Exodus.Core.States.Operations;
 using Exodus.Core.States.Ume.SelectDevice;
 using Exodus.Types;
+using StateDoRestore = Exodus.Core.States.Operations.StateDoRestore;
 
 namespace Exodus.Core.States
 {

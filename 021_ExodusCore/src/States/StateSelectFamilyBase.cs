@@ -9,7 +9,6 @@ namespace Exodus.Core.States
     using Exodus.Core.PortIndication;
     using Exodus.Core.Properties;
     using Exodus.Core.Reporting;
-    using Exodus.Core.Reporting.Records.Attack;
     using Exodus.Core.TaskUtils;
     using Exodus.Types;
     using Zalvetor.Exodus.Devices;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Exodus.Core.Helpers;
-using Exodus.Statistics;
 using Exodus.Types;
 using System.ServiceModel;
 

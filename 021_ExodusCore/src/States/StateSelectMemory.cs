@@ -1,4 +1,3 @@
-using Exodus.Core.HardwareConfigurations.StateLogic;
 using Exodus.Core.States.Select_Device.StateLogic;
 using Exodus.Types;
 using System;

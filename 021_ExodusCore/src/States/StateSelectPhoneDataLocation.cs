@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Zalvetor.Exodus.Infrastructure.Logs;
 using Zalvetor.UFEDPermissionManager.Managers;
 using Exodus.Core.Configuration;
 using Exodus.Core.Properties;

@@ -14,7 +14,6 @@ namespace Exodus.Core.States
 	using Exodus.Core.ContentCounters;
 	using Exodus.Core.Helpers;
 	using Exodus.Core.Properties;
-	using Exodus.Core.States.Base;
 
 	using Exodus.Types;
 

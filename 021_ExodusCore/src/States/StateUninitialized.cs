@@ -1,4 +1,3 @@
-using Zalvetor.Exodus.Infrastructure.State;
 
 namespace Exodus.Core.States
 {

@@ -1,7 +1,5 @@
 namespace Exodus.Core.States
 {
-	using Exodus.Core.States.Reporting;
-	using Exodus.Core.Wipe;
 	using Exodus.Types;
 	using Exodus.Core.Helpers;
 	using Exodus.Core.Properties;

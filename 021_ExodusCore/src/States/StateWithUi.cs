@@ -1,7 +1,3 @@
-using Exodus.Core.ProductManagement;
-using Exodus.Core.Session;
-using Exodus.Core.UsbConn;
-using Exodus.Core.WrappedWcfServices;
 
 namespace Exodus.Core.States
 {

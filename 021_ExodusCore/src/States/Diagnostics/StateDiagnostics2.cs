@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using System.Linq;
-using Exodus.Core.Browsing;
 using Exodus.Core.Configuration;
 using Exodus.Core.Helpers;
 using Exodus.Core.States.Operations;
@@ -11,7 +10,6 @@ using Exodus.DiagnosticsClient.DiagnosticsLogsService;
 using Exodus.DiagnosticsClient.DiagnosticsService;
 using Exodus.DiagnosticsClient.DiagnosticsSessionService;
 using Exodus.Types;
-using Exodus.Types.Common;
 
 namespace Exodus.Core.States.Diagnostics
 {

@@ -1,5 +1,4 @@
 using System.ServiceModel;
-using Exodus.Core.Browsing;
 using Exodus.Core.Configuration;
 using Exodus.Core.Helpers;
 using Exodus.Core.States.Operations;
@@ -9,7 +8,6 @@ using Exodus.DiagnosticsClient.DiagnosticsLogsService;
 using Exodus.DiagnosticsClient.DiagnosticsService;
 using Exodus.DiagnosticsClient.DiagnosticsSessionService;
 using Exodus.Types;
-using Exodus.Types.Common;
 
 namespace Exodus.Core.States.Diagnostics
 {

@@ -1,6 +1,5 @@
 using System;
 using Exodus.Connector;
-using States;
 using Exodus.Types;
 
 using Exodus.DiagnosticsClient.DiagnosticsService;

@@ -1,7 +1,6 @@
 using System;
 
 using Exodus.Core.States.Operations;
-using States;
 using Exodus.Types;
 using Exodus.Connector;
 using Exodus.Core.Helpers;

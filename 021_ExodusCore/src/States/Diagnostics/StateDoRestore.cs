@@ -3,7 +3,6 @@ using Exodus.Connector;
 using Exodus.Core.Helpers;
 using Exodus.DiagnosticsClient.DiagnosticsService;
 using Exodus.Types;
-using States;
 using Exodus.Core.States.Operations;
 
 namespace Exodus.Core.States.Diagnostics

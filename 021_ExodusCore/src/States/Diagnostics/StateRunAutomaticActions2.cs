@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using States;
 using Exodus.Connector;
 using Exodus.Types;
 using Exodus.DiagnosticsClient.DiagnosticsService;

@@ -1,6 +1,5 @@
 using System;
 using Zalvetor.Exodus.Utilities;
-using Exodus.Core.States.UI;
 
 namespace Exodus.Core.States.Operations {
     /// <summary>

@@ -1,6 +1,4 @@
 using Exodus.Connector;
-using Exodus.Connector.ExodusApi;
-using Exodus.Connector.Loggers;
 using Exodus.Types;
 using UsbUserMode;
 

@@ -1,7 +1,6 @@
 using System;
 using Exodus.Connector;
 using Exodus.Core.PortIndication;
-using Exodus.Core.States.Wizard;
 using Exodus.Types;
 using ConfigurationEnums = Exodus.Types.ConfigurationEnums;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using States;
 using Exodus.Connector;
 using Exodus.Types;
 using System.IO;

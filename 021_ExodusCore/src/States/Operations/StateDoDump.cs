@@ -1,6 +1,5 @@
 using System;
 using Exodus.Connector;
-using Exodus.Connector.ExodusApi;
 using Exodus.Types;
 using Exodus.Core.Helpers;
 

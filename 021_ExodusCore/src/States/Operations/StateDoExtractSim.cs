@@ -1,5 +1,4 @@
 using Exodus.Connector;
-using Exodus.Connector.ExodusApi;
 using Exodus.Types;
 using UsbUserMode;
 

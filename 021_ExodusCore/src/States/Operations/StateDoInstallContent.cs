@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using Exodus.Connector;
-using Exodus.Core.CommandParser;
-using Exodus.Core.CommandParser.State;
 using Exodus.Core.Helpers;
 using Exodus.Core.Properties;
 using Exodus.Types;

@@ -1,4 +1,3 @@
-using States;
 using Exodus.Connector;
 using Exodus.DiagnosticsClient.DiagnosticsService;
 using Exodus.Core.Helpers;

@@ -1,5 +1,4 @@
 using Exodus.Connector;
-using Exodus.Core.DisplayStrings;
 using Exodus.Core.Helpers;
 using Exodus.Core.States.Ufed.SelectDevice;
 using Exodus.Types;

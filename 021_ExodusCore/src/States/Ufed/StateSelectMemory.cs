@@ -1,4 +1,3 @@
-using Exodus.Core.HardwareConfigurations.StateLogic;
 using Exodus.Core.States.Select_Device.StateLogic;
 using Exodus.Core.States.Ufed.StateSupporters;
 using Exodus.Types;

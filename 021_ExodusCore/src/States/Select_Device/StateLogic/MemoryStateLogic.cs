@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Exodus.Core.Pickers;
 using Exodus.Core.States.Select_Device.SelectMemory.Filters;
 using Exodus.Core.States.Select_Device.SelectMemory.Filters.ExternalSim;
 using Exodus.Core.States.Select_Device.SelectMemory.Filters.Multimedia;

@@ -1,5 +1,5 @@
 using Exodus.Connector;
-using Exodus.Connector.GenesisIni;
+using static Exodus.Connector.GenesisIni;
 using Exodus.Core.Helpers;
 using Exodus.Core.States.Operations;
 using Exodus.Core.States.Ume.SelectDevice;

@@ -1,12 +1,11 @@
 using Exodus.Connector;
-using Exodus.Connector.GenesisIni;
+using static Exodus.Connector.GenesisIni;
 using Exodus.Core.Helpers;
 using Exodus.Core.Helpers.MCD;
 using Exodus.Core.States.Connect;
 using Exodus.Core.States.Diagnostics;
 using Exodus.Core.States.Operations;
 using Exodus.Core.States.Ume.SelectDevice;
-using Exodus.MCDClient.Communication;
 using Exodus.Types;
 using System;
 

@@ -1,6 +1,5 @@
 using Exodus.Connector;
-using Exodus.Connector.Delegates.PhoneFeatures;
-using Exodus.Connector.GenesisIni;
+using static Exodus.Connector.GenesisIni;
 using Exodus.Core.Configuration;
 using Exodus.Core.Helpers;
 using Exodus.Core.Helpers.MCD;
@@ -8,8 +7,6 @@ using Exodus.Core.States.Connect;
 using Exodus.Core.States.Diagnostics;
 using Exodus.Core.States.Operations;
 using Exodus.Core.States.Ume.SelectDevice;
-using Exodus.MCDClient.Communication;
-using Exodus.MCDClient.Communication.Proxies;
 using Exodus.Types;
 
 namespace Exodus.Core.States.Ume.PhoneToPhone

@@ -1,10 +1,9 @@
 using System;
 using Zalvetor.Exodus.Infrastructure;
-using Zalvetor.Exodus.Interfaces;
 using Exodus.Core.Configuration;
 using Exodus.Core.States.Operations;
 using Exodus.Core.States.Connect;
-using Exodus.Core.States.SelectSourceDevice;
+using Exodus.Core.States.Ume;
 using Exodus.Types;
 
 namespace Exodus.Core.States.Ufed.ExtractTypes.Logical

@@ -4,7 +4,6 @@ using Exodus.Connector;
 using Exodus.Core.Configuration;
 using Exodus.Core.States.Connect;
 using Exodus.Core.States.Operations;
-using Exodus.Core.States.SelectSourceDevice;
 using Exodus.Types;
 
 namespace Exodus.Core.States.Ufed.ExtractTypes.Logical {
