@@ -11,7 +11,7 @@ using Exodus.Core;
 using Exodus.Core.States;
 using Exodus.Types;
 using System;
-using Strings = Exodus.UMETouch.Core.Strings;
+using Strings = Exodus.UMETouch.Properties.Strings;
 
 namespace Exodus.UMETouch
 {

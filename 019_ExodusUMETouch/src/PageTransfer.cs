@@ -32,10 +32,6 @@ using Exodus.UMETouch.Dialogs.UserInteraction;
 using Exodus.UMETouch.GenesisUI;
 using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Properties;
-using Exodus.UMETouch.Strings;
-using Exodus.UMETouch.UIHelpers;
-using Exodus.UMETouch.UIStates;
-using Exodus.UMETouch.WaitingDeviceDialog;
 using Zalvetor.Exodus.Utilities;
 using Zalvetor.Exodus.UI.Controls;
 

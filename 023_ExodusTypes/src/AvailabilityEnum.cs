@@ -7,6 +7,7 @@ namespace Exodus.Types
     {
         NotCalculated,
         Available,
+        available = Available,
         Disabled,
         NotAvailable,
         Pending,

@@ -11,7 +11,12 @@ namespace Exodus.Types
             Rolling,
             Fixed,
             Predefined,
-            GuidFolderName
+            GuidFolderName,
+            Normal,
+            SameDirForSingle,
+            RootPath,
+            FolderSelection,
+            NONE
         }
 
         protected static ILog _log = log4net.LogManager.GetLogger("PhoneDataLocation");

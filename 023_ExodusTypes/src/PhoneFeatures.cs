@@ -3,7 +3,7 @@ using System;
 namespace Exodus.Types
 {
     [Flags]
-    public enum PhoneFeatures
+    public enum PhoneFeatures : long
     {
         None = 0,
         Source = 1,
@@ -22,6 +22,40 @@ namespace Exodus.Types
         Maintenance = 1 << 13,
         Statistics = 1 << 14,
         Buyback = 1 << 15,
-        Wipe = 1 << 16
+        Wipe = 1 << 16,
+        AdvancedLogicalAcquisition = 1L << 17,
+        CallLogIn = 1L << 18,
+        CallLogOut = 1L << 19,
+        Cellphone = 1L << 20,
+        ContentInstallIsSupported = 1L << 21,
+        DDDirect = 1L << 22,
+        DetectOnly = 1L << 23,
+        Enabled = 1L << 24,
+        EraseOnly = 1L << 25,
+        ExtractContact = 1L << 26,
+        ExtractDevice = 1L << 27,
+        ExtractFiles = 1L << 28,
+        HardwareFixIsSupported = 1L << 29,
+        KeepFilesOnFailure = 1L << 30,
+        LogicalAcquisition = 1L << 31,
+        LogicalExtration = 1L << 32,
+        LogicalFlowRetail = 1L << 33,
+        NvDB = 1L << 34,
+        PSA = 1L << 35,
+        PhysicalAcquisition = 1L << 36,
+        SECRETS = 1L << 37,
+        SLB = 1L << 38,
+        SupportedAppUploadList = 1L << 39,
+        SupportedAutoDetect = 1L << 40,
+        SupportedBuybackPhones = 1L << 41,
+        SupportedDiagnosticTests = 1L << 42,
+        SupportedManualSelection = 1L << 43,
+        SupportedManualSelectionFamilyList = 1L << 44,
+        SupportedPhoneFamilies = 1L << 45,
+        TBRUseGenkisEpiloge = 1L << 46,
+        UploadApps = 1L << 47,
+        UseExternalPhoneEntitiesQueries = 1L << 48,
+        UseExternalPhoneEntitiesQueriesForTargetSide = 1L << 49,
+        ZalvetorExtractSettingsOnly = 1L << 50,
     }
 }

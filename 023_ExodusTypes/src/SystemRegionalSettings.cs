@@ -21,13 +21,18 @@ namespace Exodus.Types
         {
             _dd_MM_yyyy,
             _MM_dd_yyyy,
-            _yyyy_MM_dd
+            _yyyy_MM_dd,
+            DateFormatDD_MM_YYYY = _dd_MM_yyyy,
+            DateFormatMM_DD_YYYY = _MM_dd_yyyy,
+            DateFormatYYYY_MM_DD = _yyyy_MM_dd
         }
 
         public enum TimeFormatType
         {
             _12_,
-            _24_
+            _24_,
+            TimeFormat12HH = _12_,
+            TimeFormat24HH = _24_
         }
         #endregion
 

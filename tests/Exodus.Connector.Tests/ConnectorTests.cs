@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using Exodus.Connector;
 using Exodus.Types;
 using Xunit;
@@ -95,7 +94,7 @@ namespace Exodus.Connector.Tests
         [Fact]
         public void OperationWithNoPhoneConnectedFails()
         {
-            var setup = (TransferSetup)FormatterServices.GetUninitializedObject(typeof(TransferSetup));
+            var setup = new TransferSetup { TransferType = TransferType.Backup };
             Assert.False(TransferManager.InvokeReaderState(setup, null));
             Assert.False(TransferManager.InvokePhoneMaintenance(setup, null));
             Assert.NotNull(DataSource.GetStatValue(StatIndex.Operation, StatIndex.Operation_TargetPhone, StatIndex.Operation_TargetPhone_Session_StartTime));

@@ -26,7 +26,7 @@ namespace Exodus.UMETouch.Dialogs
     using Exodus.UMETouch.Dialogs.UserManagement;
     using Exodus.UMETouch.Properties;
 
-    using Strings = Exodus.Localization.Strings;
+    using Strings = Exodus.UMETouch.Properties.Strings;
 
     /// <summary>
     /// UME settings dialog

@@ -4,5 +4,11 @@ namespace Exodus.Types.ConfigurationEnums
     {
         ContentManager,
         PhysicalAnalizer,
+        Exodus,
+        XRY,
+        LA,
+        PhoneAnalyzer,
+        ReportManager,
+        ZalvetorUFED,
     }
 }

@@ -3,6 +3,10 @@ namespace Exodus.Types.ConfigurationEnums
     public enum TraceState
     {
         Disabled,
-        Blocking
+        Blocking,
+        Off,
+        Enabled,
+        Inactive,
+        ActiveAndApply
     }
 }

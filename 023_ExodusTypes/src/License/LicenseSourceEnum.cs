@@ -5,5 +5,8 @@ namespace Exodus.Types.License
         Software,
         Dongle,
         Hub,
+        PC = Software,
+        SW = Software,
+        Adapter = Hub,
     }
 }

@@ -23,7 +23,7 @@ using Zalvetor.UFEDPermissionManager;
 using Zalvetor.Exodus.UI.Controls;
 using Zalvetor.Exodus.UI.Controls.ProgressBar;
 
-using Strings = Exodus.MeldaLin.Resources.Strings;
+using Strings = Exodus.UMETouch.Properties.Strings;
 using Zalvetor.Exodus.Utilities;
 using Zalvetor.Exodus.Activation;
 using System.Diagnostics;

@@ -31,7 +31,7 @@ namespace Exodus.UMETouch.Pages.UserManagement
 
             mState = state;
             // The caption is set at construction rather than on connect.
-            _owner.Caption = UserManagement.Strings.PageLogin_Caption;
+            _owner.Caption = Properties.Strings.PageLogin_Caption;
 
         }
         protected override void AdaptResolutions()
@@ -50,10 +50,10 @@ namespace Exodus.UMETouch.Pages.UserManagement
             switch (st)
             {
                 case RepositoryStates.RecoveredFromBackup:
-                    ShowMsgDialog(UserManagement.Strings.UsersManagement_UsersDbRecovered_Message);
+                    ShowMsgDialog(Properties.Strings.UsersManagement_UsersDbRecovered_Message);
                     break;
                 case RepositoryStates.RestoredToDefault:
-                    ShowMsgDialog(UserManagement.Strings.UsersManagement_UsersDbRestoredToDefault_Message);
+                    ShowMsgDialog(Properties.Strings.UsersManagement_UsersDbRestoredToDefault_Message);
                     break;
                 case RepositoryStates.Valid:
                     TryAuthenticate();

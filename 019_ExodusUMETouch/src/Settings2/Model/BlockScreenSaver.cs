@@ -3,6 +3,8 @@
  * the option is hidden when UfedWithHub is true.
  */
 using Exodus.Core.Helpers;
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class BlockScreenSaver : ExodusSettings2.SettingsValue<bool>

@@ -4,6 +4,8 @@
  */
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class BlueTootSetting : ExodusSettings2.SettingsValue<bool>

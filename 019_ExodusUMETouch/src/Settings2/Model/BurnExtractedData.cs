@@ -6,23 +6,25 @@ using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class BurnExtractedData : ExodusSettings2.SettingsValue<bool>
     {
         public override bool Visible
         {
-            get { return  Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
+            get { return  Properties.Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
         }
 
         public override void Initialize()
         {
-            Value = Settings.Default.BurnExtractedData;
+            Value = Properties.Settings.Default.BurnExtractedData;
         }
 
         protected override void Store()
         {
-            Settings.Default.BurnExtractedData= Value;
+            Properties.Settings.Default.BurnExtractedData= Value;
         }
     }
 }

@@ -29,13 +29,13 @@ namespace Exodus.UMETouch.Settings2.Model
     protected void SetSelectedItem()
     {
       // A stored FutureVersions is still selected even though it is not in Items.
-      SelectedItem = Settings.Default.CableToTipMappingMode;
+      SelectedItem = Exodus.Core.Properties.Settings.Default.CableToTipMappingMode;
     }
 
     protected void Store()
     {
       // Both places are updated, so the saved setting and the live CableNameMapping mode agree.
-      Settings.Default.CableToTipMappingMode = SelectedItem;
+      Exodus.Core.Properties.Settings.Default.CableToTipMappingMode = SelectedItem;
       CableNameMapping.CableTipMappingMode = SelectedItem;
     }
   }

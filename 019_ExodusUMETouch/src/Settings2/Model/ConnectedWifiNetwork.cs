@@ -7,6 +7,8 @@ using Zalvetor.Connectivity;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class ConnectedWifiNetwork : ExodusSettings2.SettingsValue<NetworkInfo>

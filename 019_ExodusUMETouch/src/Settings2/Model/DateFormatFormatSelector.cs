@@ -81,7 +81,7 @@ namespace Exodus.UMETouch.Settings2.Model
       }
 
       // Both stores are saved even when the index was invalid and nothing changed.
-      Settings.Default.Save();
+      Properties.Settings.Default.Save();
       DataSource.IniFile.Save();
     }
   }

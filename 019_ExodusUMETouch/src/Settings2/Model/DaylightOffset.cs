@@ -29,7 +29,7 @@ namespace Exodus.UMETouch.Settings2.Model
     {
       GenesisSettings.DaylightOffset = Value;
 
-      Settings.Default.Save();
+      Properties.Settings.Default.Save();
       DataSource.IniFile.Save();
     }
   }

@@ -7,23 +7,25 @@ using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class DeleteExtractedDataAfterBurning : ExodusSettings2.SettingsValue<bool>
     {
         public override bool Visible
         {
-            get { return Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
+            get { return Properties.Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
         }
 
         public override void Initialize()
         {
-            Value = Settings.Default.DeleteExtractedDataAfterBurning;
+            Value = Properties.Settings.Default.DeleteExtractedDataAfterBurning;
         }
 
         protected override void Store()
         {
-            Settings.Default.DeleteExtractedDataAfterBurning = Value;
+            Properties.Settings.Default.DeleteExtractedDataAfterBurning = Value;
         }
     }
 }

@@ -6,23 +6,25 @@ using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class EjectDiskAfterBurning : ExodusSettings2.SettingsValue<bool>
     {
         public override bool Visible
         {
-            get { return Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
+            get { return Properties.Settings.Default.ApplicationType == ApplicationType.UFED && HardwareDescriptor.IsPc; }
         }
 
         public override void Initialize()
         {
-            Value = Settings.Default.EjectDiskAfterBurning;
+            Value = Properties.Settings.Default.EjectDiskAfterBurning;
         }
 
         protected override void Store()
         {
-            Settings.Default.EjectDiskAfterBurning = Value;
+            Properties.Settings.Default.EjectDiskAfterBurning = Value;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Exodus.UMETouch.Settings2.Model
   {
     public override bool Visible
     {
-      get { return Settings.Default.AllowFeature_TabReportsSettings; } 
+      get { return Properties.Settings.Default.AllowFeature_TabReportsSettings; } 
     }
 
     public override void Initialize()

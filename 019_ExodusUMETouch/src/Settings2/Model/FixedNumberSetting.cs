@@ -15,8 +15,8 @@ namespace Exodus.UMETouch.Settings2.Model
       {
         // Shown only when both hold: the application type is Physical and the AddFixedNumber
         // feature flag is on.
-        return (Settings.Default.ApplicationType == ApplicationType.Physical) &&
-               Settings.Default.AllowFeature_AddFixedNumber;
+        return (Properties.Settings.Default.ApplicationType == ApplicationType.Physical) &&
+               Properties.Settings.Default.AllowFeature_AddFixedNumber;
       }
     }
 

@@ -48,7 +48,7 @@ namespace Exodus.UMETouch.Settings2.Model
     {
       get
       {
-        return Settings.Default.AllowFeature_TabReportsSettings;
+        return Properties.Settings.Default.AllowFeature_TabReportsSettings;
       } 
     }
 
@@ -60,7 +60,7 @@ namespace Exodus.UMETouch.Settings2.Model
     protected override System.Collections.Specialized.StringCollection
       GetLanguages()
     {
-      return Settings.Default.AdditionalReportLanguages;
+      return Properties.Settings.Default.AdditionalReportLanguages;
     }
 
     protected override void Store()
@@ -76,7 +76,7 @@ namespace Exodus.UMETouch.Settings2.Model
     protected override System.Collections.Specialized.StringCollection
       GetLanguages()
     {
-      return Settings.Default.AdditionalLanguages;
+      return Properties.Settings.Default.AdditionalLanguages;
     }
 
     protected override void SetSelectedItem()

@@ -16,6 +16,8 @@ using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Properties;
 using PnpManager=Zalvetor.Exodus.Devices.PnpManager;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class LicenseSettings : ExodusSettings2.SettingsValue<LicenseStatusInfoText>

@@ -15,6 +15,8 @@ using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class Logging_Action_SaveApplicationLogs : ExodusSettings2.SettingsAction

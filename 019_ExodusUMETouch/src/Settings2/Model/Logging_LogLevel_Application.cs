@@ -5,6 +5,8 @@
 using log4net.Core;
 using Exodus.Core.Configuration;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class Logging_LogLevel_Application : ExodusSettings2.SingleItemSelector<Level>

@@ -8,6 +8,8 @@ using System.Linq;
 using Exodus.Core.Configuration;
 using Exodus.Types.ConfigurationEnums;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class Logging_LogLevel_ChannelTrace : ExodusSettings2.SingleItemSelector<TraceState>

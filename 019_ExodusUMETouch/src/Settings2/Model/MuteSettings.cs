@@ -6,6 +6,8 @@ using Exodus.Core;
 using Exodus.Core.Helpers;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class MuteSettings : ExodusSettings2.SettingsValue<bool>

@@ -13,7 +13,7 @@ namespace Exodus.UMETouch.Settings2.Model
   {
     public override bool Visible
     {
-      get { return Settings.Default.ApplicationType == ApplicationType.PCLab; }
+      get { return Properties.Settings.Default.ApplicationType == ApplicationType.PCLab; }
     }
 
     public override void Initialize()

@@ -6,6 +6,8 @@ using Exodus.Connector;
 using Exodus.Core.Helpers;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class PlayNotificationSounds : ExodusSettings2.SettingsValue<bool>

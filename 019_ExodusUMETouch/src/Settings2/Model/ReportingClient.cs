@@ -18,7 +18,7 @@ namespace Exodus.UMETouch.Settings2.Model
     {
       get
       {
-        return Settings.Default.ApplicationType == ApplicationType.PCLab && HardwareDescriptor.IsPc == false;
+        return Properties.Settings.Default.ApplicationType == ApplicationType.PCLab && HardwareDescriptor.IsPc == false;
       }
     }
 

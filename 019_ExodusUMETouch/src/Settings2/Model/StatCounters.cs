@@ -7,6 +7,8 @@ using Exodus.Connector;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class StatCounters : ExodusSettings2.SettingsValue<string>
@@ -29,7 +31,7 @@ namespace Exodus.UMETouch.Settings2.Model
         {
             get
             {
-                return  Settings.Default.ApplicationType == ApplicationType.UME;
+                return  Properties.Settings.Default.ApplicationType == ApplicationType.UME;
             }
         }
 

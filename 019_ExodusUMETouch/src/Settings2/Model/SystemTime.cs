@@ -10,6 +10,8 @@ using Exodus.UMETouch.Properties;
 using Exodus.Core;
 using Exodus.Types;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
     public class SystemTime : ExodusSettings2.SettingsValue<DateTime>

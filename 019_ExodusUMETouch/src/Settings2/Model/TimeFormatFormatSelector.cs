@@ -58,7 +58,7 @@ namespace Exodus.UMETouch.Settings2.Model
       // 12 or 24.
       GenesisSettings.TimeFormat = (int) SelectedItem;
 
-      Settings.Default.Save();
+      Properties.Settings.Default.Save();
       DataSource.IniFile.Save();
 
       if (GenesisSettings.TimeFormat == 12)

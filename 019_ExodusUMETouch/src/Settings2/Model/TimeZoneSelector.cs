@@ -177,7 +177,7 @@ namespace Exodus.UMETouch.Settings2.Model
       GenesisSettings.TimeZone = record.Name;
       GenesisSettings.TimeZoneOffset = record.Value;
 
-      Settings.Default.Save();
+      Properties.Settings.Default.Save();
       DataSource.IniFile.Save();
 
       // The bias is the negated offset. For example, GMT+02:00 (120) gives a bias of -120 and

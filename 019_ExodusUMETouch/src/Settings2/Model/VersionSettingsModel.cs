@@ -15,24 +15,10 @@ using Exodus.Types;
 using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Properties;
 
+using ExodusSettings2 = Exodus.UMETouch.Settings2.Model;
+
 namespace Exodus.UMETouch.Settings2.Model
 {
-    public class VersionAndDate
-    {
-        public string Version { get; set; }
-        public string Date { get; set; }
-
-        /// <summary>
-        /// Copies the version string out of the descriptor, so a later change to the descriptor
-        /// does not show in this instance.
-        /// </summary>
-        public VersionAndDate(VersionDescriptor versionDescriptor, string dateString)
-        {
-            Version = versionDescriptor.Version;
-            Date = dateString;
-        }
-    }
-
     public class TabVersionSettingsModel : ExodusSettings2.SettingsValue
     {
         /// <summary>
