@@ -19,8 +19,6 @@ using Zalvetor.Exodus.Devices.AutoDetect;
 using Zalvetor.Exodus.Devices.Connectivity;
 using Zalvetor.Exodus.Devices.Hub;
 using Zalvetor.Exodus.Utilities;
-using Zalvetor.Exodus.Utilities.Behaviors;
-using Zalvetor.Exodus.Utilities.PublicContracts;
 using Zalvetor.Exodus.Utilities.WebRequestsBuilders;
 using Zalvetor.Exodus.Utilities.WebRequestsBuilders.WebBinding;
 using Zalvetor.Exodus.Utilities.WebRequestsBuilders.WebChannel;

@@ -8,7 +8,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 using System;
-using Exodus.Misc;
 using Zalvetor.Exodus.Utilities;
 using Zalvetor.Exodus.UI.Controls;
 

@@ -5,7 +5,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Exodus.Controls.Translation;
-using Exodus.Properties;
 using Exodus.Types;
 using Zalvetor.Exodus.UI.Controls;
 

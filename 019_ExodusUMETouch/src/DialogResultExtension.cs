@@ -5,7 +5,6 @@
  */
 using System.ComponentModel;
 using System.Windows.Forms;
-using Exodus.Properties;
 using Zalvetor.Exodus.UI.Controls;
 
 namespace Exodus.UMETouch

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Controls.EnumTranslations;
 using Exodus.Controls.Translation;
-using Exodus.Properties;
 using Exodus.Types;
 using System.IO;
 

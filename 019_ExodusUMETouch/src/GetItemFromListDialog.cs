@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Controls.Translation;
 using Exodus.Core.Helpers;
-using Exodus.Properties;
 using Exodus.Types;
 
 namespace Exodus.UMETouch

@@ -12,7 +12,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using Zalvetor.Exodus.Infrastructure.Cloud;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core.PortIndication;
 using Exodus.Types;

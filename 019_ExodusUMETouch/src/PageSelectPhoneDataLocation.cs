@@ -5,7 +5,6 @@
  * connect.
  */
 using System.Windows.Forms;
-using Zalvetor.Exodus.Infrastructure.Guard;
 using Exodus.Controls;
 using Exodus.Core;
 using Exodus.Core.Properties;

@@ -4,7 +4,6 @@
  * handler runs the folder picker through MiscUtils and refreshes the tooltip only on success. Next
  * hands control to the state's GoNext.
  */
-using Zalvetor.Exodus.Audit;
 using Zalvetor.Exodus.UI.Controls;
 using System.Windows.Forms;
 using Exodus.Core.Exceptions;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Exodus.Core;
-using Exodus.Core.Configuration.SharedAppData;
 using Zalvetor.Exodus.Utilities;
 
 namespace Exodus.UMETouch {

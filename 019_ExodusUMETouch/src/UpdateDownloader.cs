@@ -12,7 +12,6 @@ using System.IO;
 using System.Net;
 using System.Security.Cryptography;
 using Exodus.Core;
-using Exodus.Core.Configuration.SharedAppData;
 using Exodus.Core.Helpers;
 using Exodus.Core.Update.Contracts;
 using Exodus.MCDClient;

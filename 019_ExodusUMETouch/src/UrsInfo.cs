@@ -14,7 +14,6 @@ using Exodus.Connector.Connectors;
 using Exodus.Connector.DeviceIO;
 using Exodus.Connector.DeviceIO.Executers;
 using Exodus.Connector.SnoopyCommands;
-using Exodus.IoC;
 using Exodus.Types;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core;

@@ -32,7 +32,7 @@ namespace Exodus.UMETouch
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UrsUpdaterControl));
             this.labelStatusIndication = new System.Windows.Forms.Label();
             this.progressbarFake = new System.Windows.Forms.ProgressBar();
-            this.tableMain = new Exodus.UMETouch.DoubleBufferedTableLayoutPanel();
+            this.tableMain = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.pictureResult = new System.Windows.Forms.PictureBox();
             this.tableMain.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureResult)).BeginInit();
@@ -84,6 +84,6 @@ namespace Exodus.UMETouch
         private System.Windows.Forms.ProgressBar progressbarFake;
         private System.Windows.Forms.PictureBox pictureResult;
         private System.Windows.Forms.Label labelStatusIndication;
-        private DoubleBufferedTableLayoutPanel tableMain;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableMain;
     }
 }

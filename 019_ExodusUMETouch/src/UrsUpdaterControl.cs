@@ -11,12 +11,9 @@ using Exodus.Connector.DeviceIO;
 using Exodus.Connector.DeviceIO.Executers;
 using Exodus.Connector.SnoopyCommands;
 using Exodus.Core;
-using Exodus.IoC;
 using Exodus.Types;
-using Exodus.Utilities;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.UMETouch.Properties;
-using Zalvetor.Exodus.Utilities.Collections;
 using MethodInvoker = Zalvetor.Exodus.Utilities.MethodInvoker;
 
 namespace Exodus.UMETouch

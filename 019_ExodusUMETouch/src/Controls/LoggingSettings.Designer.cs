@@ -33,7 +33,7 @@ namespace Exodus.UMETouch.Controls
             this.lblApplicationLogsLevel = new System.Windows.Forms.Label();
             this.btnExtractApplicationLogs = new Zalvetor.Exodus.UI.Controls.ExodusButton();
             this.lblUlgLogsLevel = new System.Windows.Forms.Label();
-            this.ddlChannelTraceLevel = new Exodus.UMETouch.Controls.ExodusDropdown();
+            this.ddlChannelTraceLevel = new Exodus.UMETouch.ExodusDropdown();
             this.tableMain.SuspendLayout();
             this.SuspendLayout();
             // 

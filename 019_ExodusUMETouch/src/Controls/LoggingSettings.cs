@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Windows.Forms;
-using Zalvetor.Exodus.Infrastructure.Logging;
-using Zalvetor.Exodus.Settings;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.UMETouch.Controls.Settings;
 using Exodus.UMETouch.Dialogs;

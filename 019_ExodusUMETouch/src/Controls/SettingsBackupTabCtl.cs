@@ -10,12 +10,9 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using AdvancedLogicalPhysical.Providers;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core;
-using Exodus.UMETouch.CommonControlsAndHelper.Utils;
 using Exodus.UMETouch.Properties;
-using WindowsApplication;
 using Settings = Exodus.UMETouch.Properties.Settings;
 
 namespace Exodus.UMETouch.Controls

@@ -22,7 +22,6 @@ using Zalvetor.Exodus.UI.Controls.ExceptionHandling;
 using Zalvetor.Interop;
 using Exodus.Configuration;
 using Exodus.Connector;
-using Exodus.Connector.DataSource;
 using Exodus.Controls;
 using Exodus.Controls.Utils;
 using Exodus.Core;
@@ -30,7 +29,6 @@ using Exodus.Core.Helpers;
 using Exodus.Core.Properties;
 using Exodus.MCDClient;
 using Exodus.Types;
-using Exodus.UMETouch.CustomApps;
 using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Properties;
 

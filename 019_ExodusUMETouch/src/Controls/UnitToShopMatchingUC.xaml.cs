@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Connector;
 using Exodus.Core.Helpers;
-using Exodus.UMETouch.Controls.Dialogs;
 using Environment = System.Environment;
 
 namespace Exodus.UMETouch.Controls

@@ -235,12 +235,12 @@ namespace Exodus.UMETouch.Controls
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UrsReportingCtl));
 			this.tableMain = new System.Windows.Forms.TableLayoutPanel();
 			this.labelUrsOptions = new System.Windows.Forms.Label();
-			this.ursInfo = new Exodus.UMETouch.Controls.UrsInfo();
+			this.ursInfo = new Exodus.UMETouch.UrsInfo();
 			this.roundedPanelUrsServer = new Zalvetor.Exodus.UI.Controls.RoundedPanel();
 			this.labelUrsServerName = new System.Windows.Forms.Label();
 			this.ursUpdatePanel = new System.Windows.Forms.FlowLayoutPanel();
 			this.buttonUpdateUrs = new Zalvetor.Exodus.UI.Controls.ExodusButton();
-			this.ursUpdaterControl = new Exodus.UMETouch.Controls.UrsUpdaterControl();
+			this.ursUpdaterControl = new Exodus.UMETouch.UrsUpdaterControl();
 			this.panelUrsOptionsTransactions = new Zalvetor.Exodus.UI.Controls.RoundedPanel();
 			this.tableTransactions = new System.Windows.Forms.TableLayoutPanel();
 			this.checkboxUrsTimeDontBugMe = new System.Windows.Forms.CheckBox();

@@ -7,7 +7,6 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using Zalvetor.Exodus.Utilities.ExtensionMethods;
-using Zalvetor.UFEDPermissionManager.Converters;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 

@@ -24,7 +24,7 @@ namespace Exodus.UMETouch.GenesisUI
         private void InitializeComponent()
         {
             this.roundedDialog = new Zalvetor.Exodus.UI.Controls.RoundedDialog();
-            this.tableLayoutPanel = new DoubleBufferedTableLayoutPanel();
+            this.tableLayoutPanel = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.listBoxTopics = new System.Windows.Forms.ListBox();
             this.roundedPanelCenter = new Zalvetor.Exodus.UI.Controls.RoundedPanel();
             this.webBrowserHelp = new System.Windows.Forms.WebBrowser();
@@ -173,6 +173,6 @@ namespace Exodus.UMETouch.GenesisUI
         private System.Windows.Forms.Label labelTitle;
         private Zalvetor.Exodus.UI.Controls.ExodusButton buttonContinue;
         private System.Windows.Forms.WebBrowser webBrowserHelp;
-        private DoubleBufferedTableLayoutPanel tableLayoutPanel;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableLayoutPanel;
     }
 }

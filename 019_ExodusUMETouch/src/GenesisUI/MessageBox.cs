@@ -19,7 +19,6 @@ using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.Connector;
 using Exodus.UMETouch.Properties;
-using Exodus.UMETouch.Bindings;
 
 namespace Exodus.UMETouch.GenesisUI
 {

@@ -12,11 +12,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 
-using Exodus.UMETouch.Handlers;
 using Exodus.UMETouch.Settings2.Model;
 using Exodus.UMETouch.Dialogs.Lightbox;
 using Exodus.Core;
-using Exodus.Actions;
 using Exodus.UMETouch.Dialogs;
 
 using Zalvetor.UFEDPermissionManager;

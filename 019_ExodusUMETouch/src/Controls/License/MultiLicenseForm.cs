@@ -953,12 +953,12 @@ namespace Exodus.UMETouch.Controls.License
         private void InitializeComponent()
         {
             this.MainLayoutTable = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
-            this.groupBox_LicenseType = new Exodus.UMETouch.Controls.License.DoubleBufferedGroupBox();
+            this.groupBox_LicenseType = new Exodus.UMETouch.DoubleBufferedGroupBox();
             this.tableLayoutPanel_RB = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
             this.radioButton_Dongle = new System.Windows.Forms.RadioButton();
             this.radioButton_SW = new System.Windows.Forms.RadioButton();
             this.radioButton_Adapter = new System.Windows.Forms.RadioButton();
-            this.groupBox_LicenseData = new Exodus.UMETouch.Controls.License.DoubleBufferedGroupBox();
+            this.groupBox_LicenseData = new Exodus.UMETouch.DoubleBufferedGroupBox();
             this.DataLayoutPanel = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
             this.LicenseCtrlLabel = new System.Windows.Forms.Label();
             this.LicenseStatusLabel = new System.Windows.Forms.Label();

@@ -10,7 +10,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using Zalvetor.Exodus.Extensibility;
 using Exodus.Core;
 using Exodus.Core.Channeling;
 using Exodus.Core.Helpers;

@@ -30,9 +30,9 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LicenseCtrl));
             this.panelLicense = new DoubleBufferedPanel();
-            this.tableLicenseInfo = new Exodus.UMETouch.Dialogs.Lightbox.DoubleBufferedTableLayoutPanel();
+            this.tableLicenseInfo = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.panelSerialNum = new DoubleBufferedPanel();
-            this.tableSerialNumInfo = new Exodus.UMETouch.Dialogs.Lightbox.DoubleBufferedTableLayoutPanel();
+            this.tableSerialNumInfo = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.mSerialLabel = new System.Windows.Forms.Label();
             this.mSerialTitleLabel = new System.Windows.Forms.Label();
             this.panelLicenseStatus = new DoubleBufferedPanel();
@@ -298,7 +298,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
 
         private DoubleBufferedPanel panelLicense;
         private Zalvetor.Exodus.UI.Controls.RoundedDialog roundedDialog1;
-        private DoubleBufferedTableLayoutPanel tableLicenseInfo;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableLicenseInfo;
         private DoubleBufferedPanel panelLicenseStatus;
         protected System.Windows.Forms.Label mStatusTitleLabel;
         protected System.Windows.Forms.Label mStatusLabel;
@@ -322,6 +322,6 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
         private DoubleBufferedPanel panelSerialNum;
         protected System.Windows.Forms.Label mSerialTitleLabel;
         protected System.Windows.Forms.Label mSerialLabel;
-        private DoubleBufferedTableLayoutPanel tableSerialNumInfo;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableSerialNumInfo;
     }
 }

@@ -17,7 +17,6 @@ using Exodus.Core.PortIndication;
 using Exodus.Types;
 using Exodus.UMETouch.Settings2.Model;
 using log4net;
-using Zalvetor.Exodus.Infrastructure.Utilities;
 
 namespace Exodus.UMETouch.Dialogs.Lightbox
 {

@@ -16,7 +16,6 @@ using System.Globalization;
 
 using Zalvetor.Exodus.UI.Controls;
 
-using Exodus.Connector.DataSource;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 

@@ -8,9 +8,6 @@ using System.Windows.Forms.Integration;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Controls.Dialogs;
 using Exodus.UMETouch.Controls;
-using Exodus.UMETouch.Designers;
-using Exodus.UMETouch.Extensions;
-using Exodus.UMETouch.Infrastructure;
 using Exodus.UMETouch.Properties;
 using log4net;
 

@@ -8,7 +8,6 @@
  */
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core;
-using Exodus.Core.UsersManagement.UsersManagment;
 using System;
 using System.Windows.Forms;
 

@@ -10,7 +10,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Zalvetor.Exodus.AccessControl;
 using Zalvetor.Exodus.UI.Controls;
 using Zalvetor.Exodus.UI.Graphics;
 using Exodus.Core.UsersManagement;
@@ -19,7 +18,6 @@ using Exodus.UMETouch.Controls;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
-using Exodus.Core.UsersManagement.UsersManagment;
 
 namespace Exodus.UMETouch.Dialogs.UserManagement
 {

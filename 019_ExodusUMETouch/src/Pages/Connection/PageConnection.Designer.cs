@@ -23,14 +23,14 @@ namespace Exodus.UMETouch.Pages.Connection
 		private void InitializeComponent()
 		{
 			this.panelUserPrompt = new global::Zalvetor.Exodus.UI.Controls.SmoothPanel();
-			this.doubleBufferedTableLayoutPanel1 = new global::Exodus.UMETouch.Pages.Connection.DoubleBufferedTableLayoutPanel();
+			this.doubleBufferedTableLayoutPanel1 = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
 			this.roundedPanelPicture = new global::Zalvetor.Exodus.UI.Controls.RoundedPanel();
-			this.modelTableLayoutPanel = new global::Exodus.UMETouch.Pages.Connection.DoubleBufferedTableLayoutPanel();
+			this.modelTableLayoutPanel = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
 			this.labelModelSide = new System.Windows.Forms.Label();
 			this.pictureModel = new System.Windows.Forms.PictureBox();
 			this.labelModelName = new global::Zalvetor.Exodus.UI.Controls.AutoFontSizeLabel();
 			this.panelContent = new global::Zalvetor.Exodus.UI.Controls.RoundedPanel();
-			this.contentTableLayoutPanel = new global::Exodus.UMETouch.Pages.Connection.DoubleBufferedTableLayoutPanel();
+			this.contentTableLayoutPanel = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
 			this.labelInstructions = new System.Windows.Forms.Label();
 			this.warningPanel = new global::Zalvetor.Exodus.UI.Controls.WarningPanel();
 			this.roundedPanelHelp = new global::Zalvetor.Exodus.UI.Controls.RoundedPanel();
@@ -231,8 +231,8 @@ namespace Exodus.UMETouch.Pages.Connection
 
 		}
 
-		private DoubleBufferedTableLayoutPanel contentTableLayoutPanel;
-		private DoubleBufferedTableLayoutPanel doubleBufferedTableLayoutPanel1;
-		private DoubleBufferedTableLayoutPanel modelTableLayoutPanel;
+		private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel contentTableLayoutPanel;
+		private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel doubleBufferedTableLayoutPanel1;
+		private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel modelTableLayoutPanel;
 	}
 }

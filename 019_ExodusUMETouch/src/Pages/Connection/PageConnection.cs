@@ -16,7 +16,6 @@ using System.Xml.Serialization;
 using System.Diagnostics;
 using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Pages.Connection;
-using Zalvetor.Exodus.Diagnostics.ClientLibrary;
 using Exodus.Controls.MetaData;
 using Exodus.Core;
 using Exodus.Core.Helpers;
@@ -36,11 +35,8 @@ using PhoneDataDirectoryError = Exodus.Core.States.Connect.StateConnect.PhoneDat
 using Exodus.Core.States;
 using System.Drawing;
 using Zalvetor.Exodus.Infrastructure;
-using Exodus.IpcAddin.Buyback;
-using Exodus.BuybackCommon.Data;
 using CaptionHelper = Exodus.Core.Helpers.Controls.CaptionHelper;
 using Exodus.Core.IpcAddin.Buyback;
-using Exodus.Communication;
 using System.Resources;
 
 namespace Exodus.UMETouch.Pages.Connection

@@ -20,6 +20,11 @@ namespace Exodus.UMETouch.Pages.Diagnostics
             _handlers = handlers;
         }
 
+        public CompositeInteractionHandler(params IInteractionHandler[] handlers)
+            : this((IEnumerable<IInteractionHandler>)handlers)
+        {
+        }
+
         public bool CanHandle(InteractionBase interaction)
         {
             return _handlers.Any(h => h.CanHandle(interaction));

@@ -11,7 +11,6 @@ namespace Exodus.UMETouch.Pages.Diagnostics
     using Zalvetor.Exodus.UI.Controls;
     using Exodus.DiagnosticsClient.DiagnosticsService;
     using Exodus.UMETouch.GenesisUI.Dialogs;
-    using Exodus.UMETouch.TouchExceptions;
     using Strings = Exodus.UMETouch.Properties.Strings;
     
     #endregion

@@ -13,7 +13,6 @@ namespace Exodus.UMETouch.Pages.Diagnostics
     using System.Linq;
     using Exodus.DiagnosticsClient.DiagnosticsService;
     using Exodus.UMETouch.Dialogs.UserInteraction;
-    using Exodus.UMETouch.TouchExceptions;
     using Zalvetor.Exodus.UI.Controls;
     using Strings = Exodus.UMETouch.Properties.Strings;
     

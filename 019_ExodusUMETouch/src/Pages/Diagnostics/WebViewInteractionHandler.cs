@@ -9,7 +9,6 @@ namespace Exodus.UMETouch.Pages.Diagnostics
     #region Using Directives
 
     using Exodus.DiagnosticsClient.DiagnosticsService;
-    using Exodus.UMETouch.TouchExceptions;
     using Zalvetor.Exodus.UI.Controls;
     
     #endregion

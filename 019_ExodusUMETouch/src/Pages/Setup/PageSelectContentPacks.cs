@@ -12,8 +12,6 @@ using System.Drawing;
 using Exodus.Core.Helpers;
 using Exodus.Core.States;
 using Exodus.Types;
-using Exodus.UMETouch.Pages.Base;
-using Exodus.UMETouch.Pages.Base.ContentPackSelection;
 using Exodus.UMETouch.Properties;
 
 namespace Exodus.UMETouch.Pages.Setup

@@ -8,13 +8,10 @@
  * and buttons and then centres them vertically.
  */
 using Exodus.Types;
-using Exodus.UMETouch.DataStructures;
 using System;
 using Zalvetor.Exodus.UI.Controls;
-using Exodus.UMETouch.Forms;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Exodus.UMETouch.Pages.Setup.Dialogs;
 
 namespace Exodus.UMETouch.Pages.Setup
 {

@@ -28,7 +28,6 @@ using Exodus.Controls.Dialogs;
 using Exodus.Connector;
 using Exodus.Core.Helpers;  
 using Exodus.MCDClient;
-using Exodus.UMETouch.Operative;
 
 namespace Exodus.UMETouch.Pages.Setup
 {

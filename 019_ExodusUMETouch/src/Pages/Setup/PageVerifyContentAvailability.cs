@@ -15,7 +15,6 @@ using Exodus.Types;
 using Exodus.Core;
 using Exodus.Core.Helpers;
 using Exodus.Core.States;
-using Exodus.UMETouch.UserControls;
 
 namespace Exodus.UMETouch.Pages.Setup
 {

@@ -4,17 +4,12 @@
  * colour to three labels and fills their text and the picture from the state's transfer setup.
  * AdaptResolutions scales the panels, corners and fonts, then calls the base step last.
  */
-using Zalvetor.Exodus.Audit;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Properties;
-using Exodus.UMETouch.Signature;
-using Exodus.ConnectorInterface;
 using Exodus.Core.States.Ufed;
-using Exodus.UI.Controls;
-using Exodus.UMETouch.Helpers.DeviceConfiguration;
 
 namespace Exodus.UMETouch.Pages.UFED
 {

@@ -17,7 +17,6 @@ using Exodus.Core.ZalvetorUI.Controls;
 using Exodus.Core.Configuration;
 using Exodus.UMETouch.Controls;
 using Exodus.UMETouch.Properties;
-using Exodus.UMETouch.View;
 using Settings = Exodus.UMETouch.Properties.Settings;
 
 namespace Exodus.UMETouch.Settings2.View

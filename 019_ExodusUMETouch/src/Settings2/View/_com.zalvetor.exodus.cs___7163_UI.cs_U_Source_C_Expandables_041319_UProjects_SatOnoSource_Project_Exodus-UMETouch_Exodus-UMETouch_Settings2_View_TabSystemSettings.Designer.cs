@@ -44,8 +44,8 @@ namespace Exodus.UMETouch.Settings2.View
 			this.btnSetUnitDateTime = new ExodusButton();
 			this.btnWifiSettings = new ExodusButton();
 			this.btnDisplayMode = new ExodusButton();
-			this.ddlReportingClient = new ExodusControls.ExodusDropdown();
-			this.ddlChannelTraceLevel = new ExodusControls.ExodusDropdown();
+			this.ddlReportingClient = new Exodus.UMETouch.ExodusDropdown();
+			this.ddlChannelTraceLevel = new Exodus.UMETouch.ExodusDropdown();
 			this.btnMapUsbPorts = new ExodusButton();
 			this.exodusButtonSystemInformation = new ExodusButton();
 			this.btnTransferCounter = new ExodusButton();
@@ -215,9 +215,9 @@ namespace Exodus.UMETouch.Settings2.View
 		private System.Windows.Forms.Label lblWifiStatusPrefix;
 		private System.Windows.Forms.CheckBox checkBoxMuteWindowsAudio;
 		private System.Windows.Forms.Label lblReportTo;
-		private ExodusControls.ExodusDropdown ddlReportingClient;
+		private Exodus.UMETouch.ExodusDropdown ddlReportingClient;
 		private System.Windows.Forms.Label lblUlgLogsLevel;
-		private ExodusControls.ExodusDropdown ddlChannelTraceLevel;
+		private Exodus.UMETouch.ExodusDropdown ddlChannelTraceLevel;
 		private ExodusButton btnExtractApplicationLogs;
 		private System.Windows.Forms.TableLayoutPanel tableMain;
 		private ExodusButton btnMapUsbPorts;

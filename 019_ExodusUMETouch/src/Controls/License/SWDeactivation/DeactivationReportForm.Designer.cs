@@ -31,7 +31,7 @@ namespace Exodus.UMETouch.Controls.License.SWDeactivation
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DeactivationReportForm));
             this.roundedDialog1 = new Zalvetor.Exodus.UI.Controls.RoundedDialog();
             this.label3 = new System.Windows.Forms.Label();
-            this.doubleBufferedTableLayoutPanel1 = new Exodus.UMETouch.Controls.License.SWDeactivation.DoubleBufferedTableLayoutPanel();
+            this.doubleBufferedTableLayoutPanel1 = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.exodusButton1 = new Zalvetor.Exodus.UI.Controls.ExodusButton();
@@ -198,6 +198,6 @@ namespace Exodus.UMETouch.Controls.License.SWDeactivation
         private System.Windows.Forms.LinkLabel linkLabel_CopyPath;
         private System.Windows.Forms.LinkLabel linkLabel_Folder;
         private System.Windows.Forms.Label label3;
-        private DoubleBufferedTableLayoutPanel doubleBufferedTableLayoutPanel1;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel doubleBufferedTableLayoutPanel1;
     }
 }
