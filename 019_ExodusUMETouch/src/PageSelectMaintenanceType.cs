@@ -92,31 +92,31 @@ namespace Exodus.UMETouch
                 {
                     // When both targets are offered, two picks give phone and card flags together,
                     // and a single pick maps index 0 to phone and 1 to card; for example a list of
-                    // [1] gives FACTORY_RESET_TAIWAN_CARD.
+                    // [1] gives mtRefurbishCard.
                     if (this.m_refurbishHelper.m_refPhone && this.m_refurbishHelper.m_refCard)
                     {
                         // Only the count is checked here, not which indexes the two entries hold.
                         if (2 == this.m_refurbishHelper.m_selectRefurbish.Count)
                         {
-                            maintenanceType = _maintenance_type.FACTORY_RESET_PHONE;
-                            maintenanceType |= _maintenance_type.FACTORY_RESET_TAIWAN_CARD;
+                            maintenanceType = _maintenance_type.mtRefurbishPhone;
+                            maintenanceType |= _maintenance_type.mtRefurbishCard;
                         }
                         else if (this.m_refurbishHelper.m_selectRefurbish[0] == 0)
                         {
-                            maintenanceType = _maintenance_type.FACTORY_RESET_PHONE;
+                            maintenanceType = _maintenance_type.mtRefurbishPhone;
                         }
                         else if (1 == this.m_refurbishHelper.m_selectRefurbish[0])
                         {
-                            maintenanceType = _maintenance_type.FACTORY_RESET_TAIWAN_CARD;
+                            maintenanceType = _maintenance_type.mtRefurbishCard;
                         }
                     }
                     else if (this.m_refurbishHelper.m_refPhone)
                     {
-                        maintenanceType = _maintenance_type.FACTORY_RESET_PHONE;
+                        maintenanceType = _maintenance_type.mtRefurbishPhone;
                     }
                     else
                     {
-                        maintenanceType = _maintenance_type.FACTORY_RESET_TAIWAN_CARD;
+                        maintenanceType = _maintenance_type.mtRefurbishCard;
                     }
                 }
                 // When the state rejects the selection, the error box is shown, and closing it

@@ -14,6 +14,7 @@ using System.Security.Cryptography;
 using Exodus.Core;
 using Exodus.Core.Helpers;
 using Exodus.Core.Update.Contracts;
+using static Exodus.Core.Configuration.SharedAppData;
 using Exodus.MCDClient;
 using log4net;
 

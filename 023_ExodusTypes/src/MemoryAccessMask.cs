@@ -6,9 +6,6 @@ namespace Exodus.Types
     public enum MemoryAccessMask
     {
         Read = 1,
-        Write = 1 << 1,
-        SrcSide = Read,
-        DstSide = Write,
-        Target = DstSide
+        Write = 1 << 1
     }
 }

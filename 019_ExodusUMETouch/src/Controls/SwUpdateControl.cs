@@ -92,7 +92,7 @@ namespace Exodus.UMETouch.Controls
                 return;
             }
 
-            Trace.Assert(_model.Value.Status == Core.Update.API.UpdateStatus.HaveNothing, "No update found on the web. Button 'FromWeb' should be disabled");
+            Trace.Assert(_model.Value.Status == Core.Update.API.UpdateStatus.UpdateAvailable, "No update found on the web. Button 'FromWeb' should be disabled");
 
             // The using block disposes the download dialog after its modal ShowDialog returns.
             using (var dlg = new UpdateDownloadDialog(App.MainWindow.DialogContainer, _model.Value.Manifest))

@@ -60,7 +60,7 @@ namespace Exodus.Core.CacheBuilder
                 
                 _log.Info("TEMP_CACHE_PROB_LOG: 1.0 Entering cache step: " + sourceCacheStep.ToString() + " out of " + sourceCacheSteps.Count);
 
-                PhoneFamilyHelper.GetFilteredFamilies(sourceCacheStep, Side.Right, buildCache: true);
+                PhoneFamilyHelper.GetFilteredFamilies(sourceCacheStep, Side.Right, saveCache: true);
 
                 _log.Info("TEMP_CACHE_PROB_LOG: 1.1 Continue cache step: " + sourceCacheStep.ToString() + " out of " + sourceCacheSteps.Count);
                 
@@ -72,7 +72,7 @@ namespace Exodus.Core.CacheBuilder
             _log.DebugFormat("{0}: GetFilteredFamilies(Target)", GetType().Name);
             foreach (PhoneFeatures targetCacheStep in targetCacheSteps)
             {
-                PhoneFamilyHelper.GetFilteredFamilies(targetCacheStep, Side.Left, buildCache: true);
+                PhoneFamilyHelper.GetFilteredFamilies(targetCacheStep, Side.Left, saveCache: true);
                 EnsureLicenseValid();
                 totalProgress += progressStep;
                 yield return totalProgress;

@@ -832,7 +832,7 @@ namespace Exodus.Core.Helpers
             if (!MediaContentDistributionEnabled)
                 return false;
 
-            if (!phoneModel.IsMediaExtensionSupported(file))
+            if (!phoneModel.IsMediaExtensionSupported(file, true))
                 return false;
 
             if (file.DeliveryType == DeliveryMethod.DeliveryType.SMSLink)
@@ -840,7 +840,7 @@ namespace Exodus.Core.Helpers
 
             var contentType = file.ContentType;
             var phoneSideContentMask = phoneModel.GetContentMaskForSide(Side.Left);
-            return ((phoneSideContentMask & contentType) == EMemoryContentMask.None);
+            return ((phoneSideContentMask & (EMemoryContentMask)contentType) == EMemoryContentMask.None);
         }
 
         private static IEnumerable<ContentPackFile> GetUnsyncedApplicationFiles(IPhoneModel phoneModel,
@@ -1034,7 +1034,7 @@ namespace Exodus.Core.Helpers
                                 if (!added.ContainsKey(file.FileID))
                                 {
                                     contentTypeFileList.Add(file);
-                                    transferSetup.ReportedContentTypes |= contentPackMediaFile.ContentType;
+                                    transferSetup.ReportedContentTypes |= (EMemoryContentMask)contentPackMediaFile.ContentType;
                                     added.Add(file.FileID, 0);
                                 }
                             }

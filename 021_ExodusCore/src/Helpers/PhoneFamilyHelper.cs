@@ -432,7 +432,7 @@ namespace Exodus.Core.Helpers
                         Dictionary<int, List<string>> familiesDictionary = new Dictionary<int, List<string>>();
                         familiesData.ForEach(f => familiesDictionary[f.FamilyId] = f.Operators);
 
-                        LicenseHandler licenseHandler = LicenseHandler.Instance;
+                        ILicenseBase licenseHandler = LicenseHandler.Instance;
                         result = _ALL_FAMILIES.Where(family =>
                             {
                                 return familiesDictionary.ContainsKey(family.FamilyID);

@@ -1,7 +1,7 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Xml.Linq;
-using static Exodus.Connector.DataSource;
 using Exodus.Connector;
 
 namespace Exodus.Core.Helpers
@@ -271,7 +271,7 @@ namespace Exodus.Core.Helpers
             GenesisIni.LocalShopData.ShopAddress = serverData.ShopAddress;
             GenesisIni.LocalShopData.ShopID = serverData.ShopId;
             GenesisIni.LocalShopData.ShopName = serverData.ShopName;
-            IniFile.Save();
+            DataSource.IniFile.Save();
         }
 
         #endregion

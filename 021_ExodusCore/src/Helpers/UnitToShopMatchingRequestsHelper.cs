@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net;
 using System.Xml.Linq;
 using Exodus.Connector;
-using static Exodus.Connector.DataSource;
 using Exodus.Core.Properties;
 
 namespace Exodus.Core.Helpers
@@ -128,7 +127,7 @@ namespace Exodus.Core.Helpers
             GenesisIni.LocalShopData.ShopAddress = serverData.ShopAddress;
             GenesisIni.LocalShopData.ShopID = serverData.ShopId;
             GenesisIni.LocalShopData.ShopName = serverData.ShopName;
-            IniFile.Save();
+            DataSource.IniFile.Save();
         }
         #endregion
 

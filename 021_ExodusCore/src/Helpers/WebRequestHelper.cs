@@ -12,6 +12,11 @@ namespace Exodus.Core.Helpers
     /// </summary>
     public class WebRequestHelperException : Exception
     {
+        public WebRequestHelperException(string message)
+            : base(message)
+        {
+        }
+
         public WebRequestHelperException(string message, Exception innerException)
             : base(message, innerException)
         {

@@ -33,7 +33,7 @@ namespace Exodus.Core.Repositories
                 supportedMemory &= ~CopyMemoryMask.PhoneMediaAny;
             }
 
-            if ((MemoryAccessMask.Target == sideMask) && (((int)supportedMemory & (int)CopyMemoryMask.BlockMasks) == (int)CopyMemoryMask.PhoneMediaCard))
+            if ((MemoryAccessMask.Write == sideMask) && (((int)supportedMemory & (int)CopyMemoryMask.BlockMasks) == (int)CopyMemoryMask.PhoneMediaCard))
             {
                 supportedMemory &= ~CopyMemoryMask.PhoneMediaCard;
                 OnlyPhoneMmTarget = true;

@@ -7,7 +7,6 @@ namespace Exodus.Core.States
     using Exodus.Configuration;
     using Exodus.Core.Configuration;
     using Exodus.Core.Helpers;
-    using Exodus.Core.NewFlowModel.States;
     using Exodus.Core.Properties;
     using Exodus.Types;
     using Zalvetor.Exodus.Activation;

@@ -18,6 +18,34 @@ namespace Exodus.UMETouch.Pages.Diagnostics
     public class MultiSelectOptionsListInteractionHandler<T> : InteractionHandler<T>
         where T : MultiSelectOptionsListInteraction
     {
+        protected override LightboxDialog CreateDialog(T interaction)
+        {
+            // Built like the free-text variant, without the text box: the buttons capture the
+            // dialog variable, which is assigned before any button can be pressed.
+            MultiSelectDialog dialog = null;
+            var items = interaction.ItemsData ?? new System.Collections.Generic.Dictionary<long, string>();
+
+            var buttons = new System.Collections.Generic.List<Tuple<string, Action>>();
+            if (interaction.CancelEnable)
+            {
+                buttons.Add(new Tuple<string, Action>(
+                    interaction.CancelButtonCaption,
+                    () => SetResultAndCloseDialog(dialog, DialogResult.Cancel)));
+            }
+            buttons.Add(new Tuple<string, Action>(interaction.ButtonCaption, () => OnSend(dialog)));
+
+            dialog = new MultiSelectDialog(
+                interaction.DialogCaption,
+                interaction.Message,
+                buttons,
+                items.Select(p => new Tuple<long, string>(p.Key, p.Value ?? String.Empty)),
+                interaction.SelectedItems,
+                interaction.EnableMultiSelection,
+                interaction.SelectionRequired);
+
+            return dialog;
+        }
+
         protected static void OnSend(MultiSelectDialog dialog)
         {
             // Invalid input leaves the dialog open with no result, so the user can correct it and

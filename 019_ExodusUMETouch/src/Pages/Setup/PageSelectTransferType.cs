@@ -335,7 +335,7 @@ namespace Exodus.UMETouch.Pages.Setup
             // observed.
             dialog.ClosedEvent += dialogClosedActionHandler;
 
-            dialog.ShowDialog(App.MainWindow.DialogContainer, ContentCategoryType.Content);
+            dialog.ShowDialog(App.MainWindow.DialogContainer, ContentCategoryType.All);
         }
 
         /// <summary>

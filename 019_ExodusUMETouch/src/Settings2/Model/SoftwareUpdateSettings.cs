@@ -62,9 +62,9 @@ namespace Exodus.UMETouch.Settings2.Model
             get
             {
                 // Needs both web updates enabled and a pending update. For example, a granted
-                // license and an enabled watcher with Status NoConnection still leave this button
+                // license and an enabled watcher with Status UpgradeInformationRequestFailed still leave this button
                 // disabled.
-                return WebUpdatesEnabled && Value.Status == UpdateStatus.Update;
+                return WebUpdatesEnabled && Value.Status == UpdateStatus.UpdateAvailable;
             }
         }
 
@@ -116,21 +116,21 @@ namespace Exodus.UMETouch.Settings2.Model
             var result = new UpdateCheckResult();
 
             result.Status = _WEB_UPDATE_WATCHER.LastCheckStatus;
-            // NoConnection and LicenseMissing get their own messages. Update gets the built
+            // UpgradeInformationRequestFailed and LicenseHasExpired get their own messages. UpdateAvailable gets the built
             // version description plus the manifest. Any other status, whatever the enum defines,
             // is reported as already the latest version.
             switch (result.Status)
             {
-                case UpdateStatus.NoConnection:
+                case UpdateStatus.UpgradeInformationRequestFailed:
                     result.FriendlyMessage = Strings.Update_NoInternetConnection;
                     break;
-                case UpdateStatus.Update:
+                case UpdateStatus.UpdateAvailable:
                     result.FriendlyMessage = ConstructNewerVersionDescripion(_WEB_UPDATE_WATCHER.PendingUpdateData);
                     // The manifest is stored only in this branch; for every other status it stays
                     // null, and the getter's asserts fire if it is read.
                     result.Manifest = _WEB_UPDATE_WATCHER.PendingUpdateData;
                     break;
-                case UpdateStatus.LicenseMissing:
+                case UpdateStatus.LicenseHasExpired:
                     result.FriendlyMessage = Strings.Update_LicenseHasExpired;
                     break;
                 default :

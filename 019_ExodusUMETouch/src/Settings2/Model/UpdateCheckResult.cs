@@ -31,7 +31,7 @@ namespace Exodus.UMETouch.Settings2.Model
         {
             get
             {
-                System.Diagnostics.Trace.Assert(Status == UpdateStatus.Update, "Should not request manifest when update is not available");
+                System.Diagnostics.Trace.Assert(Status == UpdateStatus.UpdateAvailable, "Should not request manifest when update is not available");
                 System.Diagnostics.Trace.Assert(_manifest != null, "update status is UpdateAvailable, but manifest is null ");
                 return _manifest;
             }

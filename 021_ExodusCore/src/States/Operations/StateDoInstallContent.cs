@@ -48,7 +48,7 @@ namespace Exodus.Core.States.Operations
             if (applications.Count == 0)
                 return;
             var stat =
-                StatisticsCaching.Stats.GetStatus(StatIndex.InstallStatus, StatIndex.InstallContentEndTime,
+                Helpers.StatisticsCaching.Stats.GetStatus(StatIndex.InstallStatus, StatIndex.InstallContentEndTime,
                     StatIndex.InstallContentStartTime);
             if ((stat == null) || (stat == StatStatus.None))
                 return;

@@ -154,7 +154,7 @@ namespace Exodus.Core.States.Operations
                 this.Context.TransferSetup.SetContentToTransferAsAttempted();
             }
 
-            DateTime? sessionStartTime = StatisticsCaching.Stats.GetDateTime(StatIndex.Operation, StatIndex.Operation_TargetPhone,
+            DateTime? sessionStartTime = Helpers.StatisticsCaching.Stats.GetDateTime(StatIndex.Operation, StatIndex.Operation_TargetPhone,
                                                                         StatIndex.Operation_TargetPhone_Session_StartTime);
             TimeSpan deltaTimeSinceSessionStart = sessionStartTime.HasValue ? DateTime.Now - sessionStartTime.Value : TimeSpan.Zero;
             this.Context.TransferSetup.TransferDuration += deltaTimeSinceSessionStart;

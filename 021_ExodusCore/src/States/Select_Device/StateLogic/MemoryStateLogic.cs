@@ -55,7 +55,7 @@ namespace Exodus.Core.States.Select_Device.StateLogic
                 throw new ArgumentNullException("Select memory types: phone model not found");
             }
 
-            MemoryAccessMask sideMask = _side == Side.Source ? MemoryAccessMask.SrcSide : MemoryAccessMask.DstSide;
+            MemoryAccessMask sideMask = _side == Side.Source ? MemoryAccessMask.Read : MemoryAccessMask.Write;
 
             CopyMemoryMask backupPossibleMemory =
 
