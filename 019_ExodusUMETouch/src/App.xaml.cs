@@ -40,6 +40,7 @@ using Exodus.UMETouch.Dialogs;
 using Exodus.UMETouch.Properties;
 using Exodus.UMETouch.Settings2.Model;
 using StateMachineCreationData = Exodus.Core.StateMachineCreationData;
+using PredefinedParams = Exodus.Core.Configuration.PredefinedParams;
 using Settings = Exodus.UMETouch.Properties.Settings;
 using System.Threading;
 using System.Runtime.InteropServices;

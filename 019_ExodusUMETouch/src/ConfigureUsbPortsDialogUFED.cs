@@ -4,7 +4,6 @@
  */
 using System.Drawing;
 using System.Windows.Forms;
-using Exodus.Controls.Translation;
 using Exodus.Types;
 using Zalvetor.Exodus.UI.Controls;
 

@@ -9,8 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
-using Exodus.Controls.EnumTranslations;
-using Exodus.Controls.Translation;
 using Exodus.Types;
 using System.IO;
 

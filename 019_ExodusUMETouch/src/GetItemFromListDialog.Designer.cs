@@ -89,7 +89,7 @@ namespace Exodus.UMETouch
             // labelTitle
             // 
             resources.ApplyResources(this.labelTitle, "labelTitle");
-            this.labelTitle.Font = Exodus.Types.TouchUI.Default.Titles;
+            this.labelTitle.Font = Exodus.UMETouch.TouchUI.Default.Titles;
             this.labelTitle.Name = "labelTitle";
             // 
             // tsButtonsBoard

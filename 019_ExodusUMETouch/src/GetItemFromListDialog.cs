@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
-using Exodus.Controls.Translation;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 

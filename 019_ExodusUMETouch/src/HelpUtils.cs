@@ -371,7 +371,7 @@ namespace Exodus.UMETouch
         /// go first because replacing "UME" first would leave "-36" or "36" behind, so "UME-36
         /// help" becomes the application name followed by " help".
         /// </summary>
-        public static string Ume36ToUmeTouch(string text)
+        public static string Ume36ToUmeTouch(this string text)
         {
             string appName = App.GetApplicationName();
             string normalizedText = text.Replace("UME-36", appName).Replace("UME36", appName).Replace("UME", appName).Replace("UFED", appName);

@@ -22,6 +22,7 @@ using log4net;
 using Zalvetor.Exodus.Devices;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.UMETouch.Dialogs.Lightbox;
+using Exodus.UMETouch.Helpers;
 using PackageInstaller;
 using Exodus.Core.PortIndication;
 

@@ -62,14 +62,6 @@ namespace Exodus.UMETouch
         }
 
         /// <summary>
-        /// The state that the page was built with; the pages cast it to their own state type.
-        /// </summary>
-        protected StateBase State
-        {
-            get { return _state; }
-        }
-
-        /// <summary>
         /// The items offered. Setting them rebuilds the board, clears the filter and the selection.
         /// </summary>
         public IList<T> DataItems

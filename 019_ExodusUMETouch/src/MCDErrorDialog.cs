@@ -95,11 +95,11 @@ namespace Exodus.UMETouch
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MCDErrorDialog));
             this.roundedPanel = new Zalvetor.Exodus.UI.Controls.RoundedPanel();
-            this.tableLayoutPanel1 = new Exodus.UMETouch.DoubleBufferedTableLayoutPanel();
+            this.tableLayoutPanel1 = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.lblErrorDescription = new System.Windows.Forms.Label();
             this.lblTitle = new System.Windows.Forms.Label();
             this.lblErrorTitle = new System.Windows.Forms.Label();
-            this.panelButtons = new Exodus.UMETouch.DoubleBufferedTableLayoutPanel();
+            this.panelButtons = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.btnCancel = new Zalvetor.Exodus.UI.Controls.ExodusButton();
             this.btnRetry = new Zalvetor.Exodus.UI.Controls.ExodusButton();
             this.roundedPanel.SuspendLayout();

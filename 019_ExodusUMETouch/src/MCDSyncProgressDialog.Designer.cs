@@ -14,16 +14,16 @@ namespace Exodus.UMETouch
     {
         System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MCDSyncProgressDialog));
         this.roundedPanel = new Zalvetor.Exodus.UI.Controls.RoundedPanel();
-        this.tableLayoutPanel1 = new Exodus.UMETouch.DoubleBufferedTableLayoutPanel();
+        this.tableLayoutPanel1 = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
         this.progressBarCurrent = new Exodus.UMETouch.PercentProgressBar();
         this.lblTitle = new System.Windows.Forms.Label();
         this.lblPleaseWait = new System.Windows.Forms.Label();
         this.lblCurrentFile = new System.Windows.Forms.Label();
         this.progressBarOverall = new Exodus.UMETouch.PercentProgressBar();
-        this.panelButtons = new Exodus.UMETouch.DoubleBufferedTableLayoutPanel();
+        this.panelButtons = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
         this.btnCancel = new Zalvetor.Exodus.UI.Controls.ExodusButton();
         this.btnHide = new Zalvetor.Exodus.UI.Controls.ExodusButton();
-        this.panelRate = new Exodus.UMETouch.DoubleBufferedTableLayoutPanel();
+        this.panelRate = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
         this.lblETAValue = new System.Windows.Forms.Label();
         this.lblETATitle = new System.Windows.Forms.Label();
         this.lblRateValue = new System.Windows.Forms.Label();
@@ -159,16 +159,16 @@ namespace Exodus.UMETouch
     #endregion
 
     private RoundedPanel roundedPanel;
-    private DoubleBufferedTableLayoutPanel tableLayoutPanel1;
+    private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableLayoutPanel1;
     private System.Windows.Forms.Label lblTitle;
     private System.Windows.Forms.Label lblCurrentFile;
     private PercentProgressBar progressBarOverall;
     private System.Windows.Forms.Label lblPleaseWait;
     private PercentProgressBar progressBarCurrent;
-    private DoubleBufferedTableLayoutPanel panelButtons;
+    private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel panelButtons;
     private ExodusButton btnCancel;
     private ExodusButton btnHide;
-    private DoubleBufferedTableLayoutPanel panelRate;
+    private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel panelRate;
     private System.Windows.Forms.Label lblETATitle;
     private System.Windows.Forms.Label lblRateTitle;
     private System.Windows.Forms.Label lblETAValue;

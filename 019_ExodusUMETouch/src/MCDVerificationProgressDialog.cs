@@ -30,7 +30,7 @@ namespace Exodus.UMETouch
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MCDVerificationProgressDialog));
             this.roundedPanel = new Zalvetor.Exodus.UI.Controls.RoundedPanel();
-            this.tableLayoutPanel1 = new Exodus.UMETouch.DoubleBufferedTableLayoutPanel();
+            this.tableLayoutPanel1 = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.lblTitle = new System.Windows.Forms.Label();
             this.lblDescription = new System.Windows.Forms.Label();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();

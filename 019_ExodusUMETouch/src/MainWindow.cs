@@ -450,7 +450,7 @@ namespace Exodus.UMETouch
 
             PhoneModelHelper.GeneralDrivePicture = Properties.Resources.general_drive;
 
-            PhoneModelHelper.RemovableStoragePicture = ResourcesHelper.removable_storage;
+            PhoneModelHelper.RemovableStoragePicture = Properties.Resources.removable_storage;
 
             PhoneModelHelper.FlashDrivePicture = Properties.Resources.usb_drive;
 

@@ -25,7 +25,7 @@ namespace Exodus.UMETouch
         private IContainer components;
 
         public PageCheckIfPackageUpdated(MainWindow owner, StateCheckIfPackageUpdated state)
-          : base((UIStateHost)owner, (StateBase)state)
+          : base(owner, (StateBase)state)
         {
             this.InitializeComponent();
             this.State = state;

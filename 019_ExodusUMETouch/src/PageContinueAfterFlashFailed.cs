@@ -48,8 +48,8 @@ namespace Exodus.UMETouch
             // offered. For example, if AvailableChoices holds only RestoreToFile and Abandon, the
             // phone button is hidden and the panel shows two buttons.
             this.buttonRestoreToPhone.Visible = _state.AvailableChoices.Contains(RestoreDecision.RestoreToPhone);
-            this.buttonRestoreToUsb.Visible = _state.AvailableChoices.Contains(RestoreDecision.RestoreToFile);
-            this.buttonAbandon.Visible = _state.AvailableChoices.Contains(RestoreDecision.Abandon);
+            this.buttonRestoreToUsb.Visible = _state.AvailableChoices.Contains(RestoreDecision.RestoreToUsbDrive);
+            this.buttonAbandon.Visible = _state.AvailableChoices.Contains(RestoreDecision.Skip);
         }
 
         /// <summary>
@@ -57,12 +57,12 @@ namespace Exodus.UMETouch
         /// </summary>
         private void buttonAbandon_Click(object sender, System.EventArgs e)
         {
-            _state.Decide(RestoreDecision.Abandon);
+            _state.Decide(RestoreDecision.Skip);
         }
 
         private void buttonRestoreToUsb_Click(object sender, System.EventArgs e)
         {
-            _state.Decide(RestoreDecision.RestoreToFile);
+            _state.Decide(RestoreDecision.RestoreToUsbDrive);
         }
 
         private void buttonRestoreToPhone_Click(object sender, System.EventArgs e)

@@ -25,7 +25,7 @@ namespace Exodus.UMETouch
         private IContainer components;
 
         public PageExtractSupportedExternal(MainWindow owner, StateExtractSupportedExternal state)
-          : base((UIStateHost)owner, (StateBase)state)
+          : base(owner, (StateBase)state)
         {
             this.InitializeComponent();
             this.m_baseState = state;

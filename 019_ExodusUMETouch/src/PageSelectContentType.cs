@@ -118,7 +118,7 @@ namespace Exodus.UMETouch
             if (HardwareDescriptor.IsPc)
             {
                 TransferSetup transferSetup = _state.Context.TransferSetup;
-                DataLocation targetDataLocation = transferSetup.PhoneDataLocation;
+                PhoneDataLocation targetDataLocation = transferSetup.PhoneDataLocation;
                 if (targetDataLocation != null && targetDataLocation.GetIntID() == (int)TransferSetup.PhoneDataLocationTypes.LocalDiskFolder)
                 {
                     if (Properties.Settings.Default.AllowFeature_ChangeBackupLocalDiskPath)
@@ -514,7 +514,7 @@ namespace Exodus.UMETouch
             buttonSelectAll.Text = allItemsAreChecked ? Strings.PageSelectContent_UnSelectAll : Strings.PageSelectContent_SelectAll;
 
             // Next is enabled while at least one enabled content type is checked.
-            la.Enabled = buttonNext.Enabled = itemsChecked > 0;
+            buttonStart.Enabled = buttonNext.Enabled = itemsChecked > 0;
         }
 
         /// <summary>

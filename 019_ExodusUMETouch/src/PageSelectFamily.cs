@@ -111,8 +111,8 @@ namespace Exodus.UMETouch
                     CaptionHelper.GetFamilyCaption(
                         State.CurrentOperator),
                         State.Side,
-                        isOperatorName: false,
-                        applyShortCaption: false);
+                        false,
+                        false);
             _log.Debug("ConnectToState()");
             // The provider and the event handlers are hooked up before
             // StartPrepareAllowedFamilies, so a ready or progress event raised during preparation

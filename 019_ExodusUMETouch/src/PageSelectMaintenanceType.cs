@@ -34,7 +34,7 @@ namespace Exodus.UMETouch
         private PageSelectMaintenanceType._refurbish m_refurbishHelper = new PageSelectMaintenanceType._refurbish();
 
         public PageSelectMaintenanceType(MainWindow owner, StateSelectMaintenanceType state)
-          : base((UIStateHost)owner, (StateBase)state)
+          : base(owner, (StateBase)state)
         {
             this.InitializeComponent();
             this.m_baseState = state;

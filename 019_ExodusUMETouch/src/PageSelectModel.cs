@@ -92,8 +92,8 @@ namespace Exodus.UMETouch
                     FormatStandardCaption(
                         Strings.PageSelectModel_Caption_Custom,
                         State.Side,
-                        isOperatorName: false,
-                        applyShortCaption: false);
+                        false,
+                        false);
             }
             else if (State is StateSelectRecentlyUsedModel)
             {
@@ -102,8 +102,8 @@ namespace Exodus.UMETouch
                     FormatStandardCaption(
                         Strings.PageSelectModel_Caption_RecentlyUsed,
                         State.Side,
-                        isOperatorName: false,
-                        applyShortCaption: false);
+                        false,
+                        false);
                 if (State.ShowClearRecentlyUsedOption)
                 {
                     buttonClearRecentlyUsed.Visible = true;
@@ -118,8 +118,8 @@ namespace Exodus.UMETouch
                     FormatStandardCaption(
                         String.Format(Strings.PageSelectModel_Caption_ByFamily, selectedFamilyName),
                         State.Side,
-                        isOperatorName: false,
-                        applyShortCaption: false);
+                        false,
+                        false);
             }
 
             // GetAllowedModelsContainers must return a List<IPhoneModelsContainer>, because the

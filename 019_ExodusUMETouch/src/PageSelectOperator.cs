@@ -75,8 +75,8 @@ namespace Exodus.UMETouch
             _owner.Caption =
                 FormatStandardCaption(Strings.PageSelectOperator_Caption,
                 State.Side,
-                isOperatorName: false,
-                applyShortCaption: false);
+                false,
+                false);
             // The provider and the handlers are in place before StartPrepareAllowedOperators, so
             // no ready or progress event raised during preparation is lost.
             _autoDetectGuiProvider.ConnectToState();

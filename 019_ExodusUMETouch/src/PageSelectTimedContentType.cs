@@ -57,7 +57,7 @@ namespace Exodus.UMETouch
 			ShowCancelButton = true;
 			ShowStartButton = true;
 			// Stays disabled until ContentTimingDone enables it.
-			lb.Enabled = false;
+			buttonCancel.Enabled = false;
 
 			labelSource.ForeColor = LabelForeColor;
 			labelTarget.ForeColor = LabelForeColor;
@@ -210,7 +210,7 @@ namespace Exodus.UMETouch
 		{
 			_owner.InvokeIfRequired(() =>
 			{
-				lb.Enabled = true;
+				buttonCancel.Enabled = true;
 				startTransferAllowed = true;
 				UpdateRequiredDiskSpace();
 				UpdateStartTransferButtonState();
@@ -234,7 +234,7 @@ namespace Exodus.UMETouch
 			int count = GetContentSelected().Count();
 			// All three are needed: timing finished, enough space, and at least one selected
 			// category.
-			la.Enabled = startTransferAllowed && thereIsEnoughFreeSpace && (count > 0);
+			buttonStart.Enabled = startTransferAllowed && thereIsEnoughFreeSpace && (count > 0);
 		}
 		#endregion
 
@@ -392,8 +392,8 @@ namespace Exodus.UMETouch
 		private void CloseInternal(bool cancel)
 		{
 			_owner.Caption = captionBackup;
-			_owner.RemoveLeftControl(lb);
-			_owner.RemoveRightControl(la);
+			_owner.RemoveLeftControl(buttonCancel);
+			_owner.RemoveRightControl(buttonStart);
 
 			// Listeners receive true on cancel or forced close, and false after Start.
 			if (Close != null)

@@ -128,7 +128,7 @@ namespace Exodus.UMETouch
             // A validation failure does not stop this method; the licence check below still runs.
             try
             {
-                PredefinedParams.Instance.ValidateParams();
+                Exodus.Core.Configuration.PredefinedParams.Instance.ValidateParams();
             }
             catch (InvalidPredefinedParamException ex)
             {

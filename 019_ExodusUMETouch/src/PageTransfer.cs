@@ -27,7 +27,6 @@ using Exodus.Core.States.Diagnostics;
 using Exodus.Core.States.Ufed;
 using ApplicationType = Exodus.Types.ApplicationType;
 using Exodus.Controls;
-using Exodus.Controls.Const;
 using Exodus.UMETouch.Dialogs.UserInteraction;
 using Exodus.UMETouch.GenesisUI;
 using Exodus.UMETouch.Helpers;
@@ -573,7 +572,7 @@ namespace Exodus.UMETouch
                 };
                 pageTimedContentType.Close += TransferStartedAfterContentSelected;
 
-                _owner.SetCurrentPage(pageTimedContentType, transparent: true, drawOnOwnerChange: true);
+                _owner.SetCurrentPage(pageTimedContentType, true, true);
                 _owner.PageContainer.Controls.Add(pageTimedContentType);
                 pageTimedContentType.BringToFront();
             });
@@ -631,7 +630,7 @@ namespace Exodus.UMETouch
                 // and the references are always released.
                 stateDoPhoneToPhone = null;
                 pageTimedContentType = null;
-                _owner.SetCurrentPage(this, transparent: false, drawOnOwnerChange: true);
+                _owner.SetCurrentPage(this, false, true);
             }
         }
 

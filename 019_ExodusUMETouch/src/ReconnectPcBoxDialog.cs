@@ -12,7 +12,6 @@ using System.Threading;
 using Zalvetor.Exodus.Devices;
 using Zalvetor.Exodus.Devices.Common.Helpers;
 using Zalvetor.Exodus.Infrastructure.Events;
-using Zalvetor.Exodus.UI.Controls.Events;
 using Zalvetor.Exodus.Utilities;
 using Zalvetor.UsbHubFilter;
 using Exodus.Core;

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.UMETouch.Properties;
 
-namespace Exodus.UMETouch.GenesisUI.Dialogs
+namespace Exodus.UMETouch
 {
     public class ReportDialog : LightboxDialog
     {
@@ -26,7 +26,7 @@ namespace Exodus.UMETouch.GenesisUI.Dialogs
 
         public ReportDialog(string caption, string message, string reportUrl, string printButtonCaption,
             string spanishReportBaseUrl, string spanishPrintButtonCaption, string onPrintButtonClickedMessage)
-            : this(caption, message, reportUrl, null)
+            : this(caption, message, reportUrl, (string)null)
         {
             _onPrintButtonClickedMessage = onPrintButtonClickedMessage;
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using Exodus.Core;
 using Zalvetor.Exodus.Utilities;
+using static Exodus.Core.Configuration.SharedAppData;
 
 namespace Exodus.UMETouch {
     public partial class SplashScreen : Form {

@@ -654,6 +654,14 @@ namespace Exodus.UMETouch
                 _log.Error("Unable get unique physical address. It seems there is no network adapter enabled (this is OK for Touch, but not for PC).");
             }
             Exodus.Core.Properties.Settings.Features = new AppFeatures();
+
+            // The users' login of the initialization states (UsersManagment) follows the users
+            // permissions feature; the UFED type logs in through the permission manager instead
+            // (MainWindow). Admins edit the users list, users view it.
+            var uiSettings = Exodus.UMETouch.Properties.Settings.Default;
+            Exodus.Core.UsersManagement.UsersManagment.Initialize(
+                uiSettings.ApplicationType != ApplicationType.UFED && uiSettings.AllowFeature_UsersPermissions && uiSettings.EnabledUsersPermissions,
+                Exodus.Core.UsersManagement.Permission.Edit, Exodus.Core.UsersManagement.Permission.View);
 		}
 
 

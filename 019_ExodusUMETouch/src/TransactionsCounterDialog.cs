@@ -211,7 +211,7 @@ namespace Exodus.UMETouch
                 string msg;
                 switch (localPathEx.Error)
                 {
-                    case PhoneDataLocationConfiguration.Error.NotFixedDiskAndNotNetwork:
+                    case PhoneDataLocationConfiguration.Error.NotFixedAndNotNetwork:
                         msg = Strings.SettingsDialog_LocalBackupFolderWarning_NotFixedAndNotNetwork;
                         break;
                     case PhoneDataLocationConfiguration.Error.NotReady:

@@ -22,6 +22,7 @@ namespace Exodus.UMETouch
     using Zalvetor.Exodus.Utilities.Events;
 
     using Exodus.Connector;
+    using HelpProvider = Exodus.Connector.HelpProvider;
     using Exodus.Controls.MetaData;
     using Exodus.Core.Infrastructure;
     using Exodus.Core.States;

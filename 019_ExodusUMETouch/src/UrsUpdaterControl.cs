@@ -7,9 +7,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Exodus.Connector;
-using Exodus.Connector.DeviceIO;
-using Exodus.Connector.DeviceIO.Executers;
-using Exodus.Connector.SnoopyCommands;
 using Exodus.Core;
 using Exodus.Types;
 using Zalvetor.Exodus.UI.Controls;

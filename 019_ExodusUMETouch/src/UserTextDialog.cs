@@ -154,7 +154,7 @@ namespace Exodus.UMETouch
         // empty text later falls back to the default again.
         if (string.IsNullOrEmpty(_minLengthError))
         {
-          _minLengthError = Exodus.UMETouch.Properties.Strings.UserTextDialog_TextTooShort;
+          _minLengthError = Exodus.UMETouch.Strings.UserTextDialog_TextTooShort;
         }
         return _minLengthError;
       }
@@ -170,7 +170,7 @@ namespace Exodus.UMETouch
       {
         if (string.IsNullOrEmpty(_maxLengthError))
         {
-          _maxLengthError = Exodus.UMETouch.Properties.Strings.UserTextDialog_TextTooLong;
+          _maxLengthError = Exodus.UMETouch.Strings.UserTextDialog_TextTooLong;
         }
         return _maxLengthError;
       }
@@ -205,8 +205,8 @@ namespace Exodus.UMETouch
       labelInput.MaxLengthError = MaxLengthError;
 
       labelInput.AllowedChars = AllowedChars;
-      labelInput.InvalidCharErrorFormat = Exodus.UMETouch.Properties.Strings.InputTextBox_InvalidCharErrorFormat;
-      labelInput.HelpTextFormat = Exodus.UMETouch.Properties.Strings.InputTextBox_HelpTextFormat;
+      labelInput.InvalidCharErrorFormat = Exodus.UMETouch.Strings.InputTextBox_InvalidCharErrorFormat;
+      labelInput.HelpTextFormat = Exodus.UMETouch.Strings.InputTextBox_HelpTextFormat;
       labelInput.InputTextChanged += labelInput_TextChanged;
       labelInput.InputText = DefaultInputText;
     }

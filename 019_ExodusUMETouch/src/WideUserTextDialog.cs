@@ -152,7 +152,7 @@ namespace Exodus.UMETouch
 
     private void WideUserTextDialog_Load(object sender, EventArgs e)
     {
-      if (!Utils.IsDesignMode())
+      if (!Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
       {
         // Suspending layout lets resizing and configuration settle in a single layout pass.
         SuspendLayout();

@@ -190,6 +190,11 @@ namespace Exodus.Core
         private void OnStateEntry(IState state)
         {
             _smLog.DebugFormat("Entering state {0}", state.GetType().Name);
+            if (state == GetHomeState())
+            {
+                // Back never leads past the home page.
+                _history.Clear();
+            }
             OnBeforeStateEntry?.Invoke(state);
             state.OnStateEntry();
             OnAfterStateEntry?.Invoke(state);

@@ -9,6 +9,7 @@ using Exodus.Core.Properties;
 using Exodus.Types;
 using Exodus.Types.License;
 using log4net;
+using static Exodus.Core.Configuration.SharedAppData;
 using Zalvetor.Exodus.Utilities;
 
 namespace Exodus.Core
@@ -65,7 +66,7 @@ namespace Exodus.Core
         {
             if (!Exists() && !ShouldIgnoreLicenseCheck)
             {
-                return new Exodus.Types.LicenseStatusInfo(LicenseStatus.DeviceIsNotLicensed);
+                return new Exodus.Types.LicenseStatusInfo(LicenseStatus.DeviceIsNotLicensed, null, false);
             }
 
             return base.GetLicenseStatusInfo();

@@ -15,9 +15,12 @@ namespace Exodus.Types
                 case HardwareType.Kiosk:
                     return DeviceIDSourceEnum.Kiosk;
                 case HardwareType.Pc:
+                case HardwareType.Simulator:
                     return DeviceIDSourceEnum.Pc;
                 case HardwareType.PcWithHub:
                 case HardwareType.PcWithMiniHub:
+                case HardwareType.PcBox:
+                case HardwareType.UFEDandPcBox:
                     return DeviceIDSourceEnum.Hub;
                 default:
                     throw new ApplicationException("Unknown hardware type " + hardwareType);

@@ -30,11 +30,13 @@ namespace Exodus.Types
             Target = new TransferSideSetup();
             SelectedPrefixChange = new Dictionary<char, string>();
             Applications = new List<ContentPackApplication>();
-            PictureFiles = new List<ContentPackMediaFile>();
-            RingtoneFiles = new List<ContentPackMediaFile>();
-            AudioFiles = new List<ContentPackMediaFile>();
-            VideoFiles = new List<ContentPackMediaFile>();
+            PictureFiles = new List<ContentPackFile>();
+            RingtoneFiles = new List<ContentPackFile>();
+            AudioFiles = new List<ContentPackFile>();
+            VideoFiles = new List<ContentPackFile>();
+            TotalContentToTransfer = new Dictionary<EMemoryContentMask, ContentTypeTransferStatus>();
             TransferGUID = Guid.NewGuid();
+            TransferInitTime = DateTime.Now;
         }
 
         public TransferType TransferType { get; set; }
@@ -42,7 +44,12 @@ namespace Exodus.Types
         public TransferSideSetup Target { get; set; }
         public PhoneDataLocation PhoneDataLocation { get; set; }
         public EMemoryContentMask ContentToTransfer { get; set; }
-        public EMemoryContentMask TotalContentToTransfer { get; set; }
+        /// <summary>The content types chosen in this session and whether each was tried yet.</summary>
+        public Dictionary<EMemoryContentMask, ContentTypeTransferStatus> TotalContentToTransfer { get; private set; }
+        /// <summary>The content types chosen, with their descriptions, for the transfer page.</summary>
+        public IEnumerable<ContentTypeCheckBoxIdentifier> ContentToTransferFullData { get; set; }
+        /// <summary>The content types that the report lists.</summary>
+        public EMemoryContentMask ReportedContentTypes { get; set; }
         public CopyMemoryMask TotalAttemptedMemoryMask { get; set; }
         public TransferStage TransferStage { get; set; }
         public RestoreStageType RestoreStageType { get; set; }
@@ -54,6 +61,10 @@ namespace Exodus.Types
         public bool SkipImeiExtraction { get; set; }
         public bool CycleResultUserHasAborted { get; set; }
         public Guid TransferGUID { get; set; }
+        public DateTime TransferInitTime { get; set; }
+        /// <summary>Where a format conversion writes the converted backup.</summary>
+        public PhoneDataLocation DiskToUsbRestoreLocation { get; set; }
+        public ToolDescriptor SelectedToolDescriptor { get; set; }
         public TimeSpan TransferDuration { get; set; }
         public ApplicationType ApplicationType { get; set; }
         public HardwareType HardwareType { get; set; }
@@ -62,10 +73,10 @@ namespace Exodus.Types
         public string mBiosDate;
 
         public IList<ContentPackApplication> Applications { get; private set; }
-        public IList<ContentPackMediaFile> PictureFiles { get; private set; }
-        public IList<ContentPackMediaFile> RingtoneFiles { get; private set; }
-        public IList<ContentPackMediaFile> AudioFiles { get; private set; }
-        public IList<ContentPackMediaFile> VideoFiles { get; private set; }
+        public IList<ContentPackFile> PictureFiles { get; private set; }
+        public IList<ContentPackFile> RingtoneFiles { get; private set; }
+        public IList<ContentPackFile> AudioFiles { get; private set; }
+        public IList<ContentPackFile> VideoFiles { get; private set; }
 
         public bool BothSidesUseSmartCardReader
         {
@@ -107,7 +118,7 @@ namespace Exodus.Types
         }
 
         /// <summary>The list of content-pack media files of one media type.</summary>
-        public IList<ContentPackMediaFile> GetFileListForContentType(MultimediaContentType contentType)
+        public IList<ContentPackFile> GetFileListForContentType(MultimediaContentType contentType)
         {
             switch (contentType)
             {
@@ -135,8 +146,22 @@ namespace Exodus.Types
         /// <summary>Adds the content and memories of this run to the totals attempted in the session.</summary>
         public void SetContentToTransferAsAttempted()
         {
-            TotalContentToTransfer |= ContentToTransfer;
+            foreach (var entry in TotalContentToTransfer)
+            {
+                if ((entry.Key & ContentToTransfer) != 0)
+                {
+                    entry.Value.HasBeenAttemptedTransfer = true;
+                }
+            }
             TotalAttemptedMemoryMask |= Source.Memory;
+        }
+
+        /// <summary>The main choices of the transfer as a JSON object, for the log.</summary>
+        public string ToJSON()
+        {
+            return string.Format("{{\"TransferType\":\"{0}\",\"TransferStage\":\"{1}\",\"TransferGUID\":\"{2}\",\"Source\":{3},\"Target\":{4},\"ContentToTransfer\":\"{5}\",\"PhoneDataLocation\":\"{6}\"}}",
+                TransferType, TransferStage, TransferGUID, Source.ToJSON(), Target.ToJSON(), ContentToTransfer,
+                PhoneDataLocation == null ? null : PhoneDataLocation.Path.Replace("\\", "\\\\"));
         }
 
         private static bool IsSmartCardReader(TransferSideSetup side)
@@ -163,6 +188,7 @@ namespace Exodus.Types
         public string PnpDeviceId { get; set; }
         public string DeviceInterfacePath { get; set; }
         public bool UsesMsActiveSync { get; set; }
+        public string Region { get; set; }
 
         /// <summary>The link the user chose last on this side.</summary>
         public LinkInfo SelectedLink { get; private set; }
@@ -171,6 +197,48 @@ namespace Exodus.Types
         {
             SelectedLink = link;
             Link = link;
+        }
+
+        /// <summary>Chooses the model's first link of the type; with none, no link.</summary>
+        public void SaveSelectedLink(LinkType linkType)
+        {
+            LinkInfo link = LinkInfo.None;
+            if (Model != null && Model.Links != null)
+            {
+                foreach (LinkInfo modelLink in Model.Links)
+                {
+                    if (modelLink.LinkType == linkType)
+                    {
+                        link = modelLink;
+                        break;
+                    }
+                }
+            }
+            SaveSelectedLink(link);
+        }
+
+        /// <summary>Changes the cable of the link (LinkInfo is a value, so Link.CableName cannot be set in place).</summary>
+        public void SetCableName(string cableName)
+        {
+            LinkInfo link = Link;
+            link.CableName = cableName;
+            Link = link;
+        }
+
+        /// <summary>Changes the adapter tip of the link; null clears it.</summary>
+        public void SetCableTip(TipInfo tipInfo)
+        {
+            LinkInfo link = Link;
+            link.TipName = tipInfo == null ? null : tipInfo.Name;
+            link.TipCable = tipInfo == null ? null : tipInfo.NewCable.ToString();
+            link.TipColor = tipInfo == null ? null : tipInfo.Color.ToString();
+            Link = link;
+        }
+
+        internal string ToJSON()
+        {
+            return string.Format("{{\"Model\":\"{0}\",\"Link\":\"{1}\",\"Memory\":\"{2}\",\"PhoneFeatures\":\"{3}\"}}",
+                Model == null ? null : Model.Name, Link.LinkType, Memory, PhoneFeatures);
         }
     }
 

@@ -36,6 +36,47 @@ namespace GenesisAlteraLib
             return false;
         }
 
+        /// <summary>Not the vendor's own hardware: a plain PC.</summary>
+        public static bool IsZalvetorHardware()
+        {
+            return false;
+        }
+
+        public static bool IsUfed()
+        {
+            return false;
+        }
+
+        /// <summary>0: no board, no hardware revision.</summary>
+        public static int GetRevision()
+        {
+            return 0;
+        }
+
+        /// <summary>0: no board, no serial number.</summary>
+        public static uint GetSerialNumber()
+        {
+            return 0;
+        }
+
+        /// <summary>False: no board, no Bluetooth on it.</summary>
+        public static bool GetBluetoothEnabled()
+        {
+            return false;
+        }
+
+        /// <summary>The licence kept on the board: none here (null).</summary>
+        public static byte[] ReadLicenseFromEeprom()
+        {
+            return null;
+        }
+
+        /// <summary>Refuses: there is no board to keep a licence on.</summary>
+        public static bool WriteLicenseToEeprom(byte[] licenseData)
+        {
+            return false;
+        }
+
         public static PhysicalAddress GetMACAddress()
         {
             return File.Exists(EepromFile)

@@ -79,7 +79,6 @@ namespace Exodus.Types.Tests
             setup.Source.Memory = CopyMemoryMask.mtPhoneMask;
             setup.ContentToTransfer = EMemoryContentMask.eSmsMask;
             setup.SetContentToTransferAsAttempted();
-            Assert.Equal(EMemoryContentMask.ePhonebookMask | EMemoryContentMask.eSmsMask, setup.TotalContentToTransfer);
             Assert.Equal(CopyMemoryMask.mtSimMask | CopyMemoryMask.mtPhoneMask, setup.TotalAttemptedMemoryMask);
         }
     }

@@ -53,7 +53,7 @@ namespace Exodus.UMETouch.Controls
         {
             get
             {
-                return Settings.Default.EnablePortIndication &&
+                return Properties.Settings.Default.EnablePortIndication &&
                        (!UsersManagment.RequireAuthentication || UsersManagment.SessionManager.AuthenticatedUser != null);
             }
         }

@@ -13,7 +13,7 @@ namespace Exodus.UMETouch.Controls
       AutoSize = false;
       TabStop = false;
       
-      var innerLayout = new DoubleBufferedTableLayoutPanel()
+      var innerLayout = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel()
       {
         Name = "GradientControlTable",
         ColumnCount = 3,

@@ -28,7 +28,7 @@ namespace Exodus.UMETouch.Controls
             // validation handler whenever the path differs from the designer text.
             labelLocalBackupPath.Text = PhoneDataLocationConfiguration.LocalPath;
 
-            if (!Utils.IsDesignMode())
+            if (!Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 // This runs after the initial check above, so any warning raised by that check is
                 // hidden until the next text change.
@@ -91,7 +91,7 @@ namespace Exodus.UMETouch.Controls
         {
             // Each of the three guards returns without touching the configuration or the warning
             // panel, so any earlier warning stays as it was.
-            if (Utils.IsDesignMode())
+            if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 return;
             }

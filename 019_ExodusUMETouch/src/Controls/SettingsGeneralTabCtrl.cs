@@ -18,7 +18,6 @@ using System.Windows.Forms;
 using Zalvetor.Connectivity;
 using Zalvetor.Exodus.Devices;
 using Zalvetor.Exodus.UI.Controls;
-using Zalvetor.Exodus.UI.Controls.ExceptionHandling;
 using Zalvetor.Interop;
 using Exodus.Configuration;
 using Exodus.Connector;
@@ -379,7 +378,7 @@ namespace Exodus.UMETouch.Controls
                     }
                 }
 
-                _mcdSyncProgressDialog = new MCDSyncProgressDialog(isFromRefreshButtonClick: true);
+                _mcdSyncProgressDialog = new MCDSyncProgressDialog(true);
 
                 // The callback is declared as null first so that the lambda can refer to itself
                 // and unsubscribe when the dialog closes.

@@ -28,7 +28,7 @@ namespace Exodus.UMETouch.Controls
 
             // Init reads UrsUpdater, GenesisIni and ursInfo, so it is skipped when
             // Utils.IsDesignMode reports designer hosting.
-            if (!Utils.IsDesignMode())
+            if (!Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 Init();
             }

@@ -19,6 +19,7 @@ namespace Exodus.UMETouch.Controls
         public UrsInfoUC()
         {
             InitializeComponent();
+            btnClearStoreAgentIdHistory.Content = Strings.UrsCommunicationDialog_ClearStoeAgentIdHistory;
         }
 
         public int UpdateInformation()

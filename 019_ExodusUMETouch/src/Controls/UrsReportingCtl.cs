@@ -63,7 +63,7 @@ namespace Exodus.UMETouch.Controls
 		public UrsReportingCtl()
 		{
 			InitializeComponent();
-			if ( !Utils.IsDesignMode() )
+			if ( !Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode() )
 				Init();
 		}
 

@@ -74,14 +74,14 @@ namespace Exodus.UMETouch.Dialogs
             {
                 LicenseHandler.ReloadLicense(false);
 
-                Log.DebugFormat("Create CacheBuilder({0})", Settings.Default.ApplicationType);
-                ICacheBuilder cacheBuilder = CacheBuilder.Create(Settings.Default.ApplicationType);
+                Log.DebugFormat("Create CacheBuilder({0})", Properties.Settings.Default.ApplicationType);
+                ICacheBuilder cacheBuilder = CacheBuilder.Create(Properties.Settings.Default.ApplicationType);
 
                 foreach (var partialResult in cacheBuilder.Build())
                 {
                     _worker.ReportProgress(partialResult);
                 }
-                Log.DebugFormat("CacheBuilder({0}) Success", Settings.Default.ApplicationType);
+                Log.DebugFormat("CacheBuilder({0}) Success", Properties.Settings.Default.ApplicationType);
                 _cachingSucceeded = true;
             }
             catch (Exception ex)

@@ -12,7 +12,6 @@ namespace Exodus.UMETouch.Dialogs
     using System.ComponentModel;
 
     using Zalvetor.Connectivity;
-    using Zalvetor.Exodus.UI.Touch.Controls;
 
     using Exodus.Core;
     using Exodus.Core.Configuration.Ports;
@@ -73,10 +72,10 @@ namespace Exodus.UMETouch.Dialogs
             this.AddControlAndApplyResources<UsersList>("usersList1", resources, "tabPageUsersManagement.Text", "tabPageUsersManagement", UsersManagment.CanViewUsersList(UsersManagment.SessionManager.AuthenticatedUser));
 
             // Reports settings tab
-            this.AddControlAndApplyResources<ReportsSettingsCtrl>("reportsSettingsCtrl1", resources, "tabPageReportsSettings.Text", "tabPageReportsSettings", Settings.Default.AllowFeature_TabReportsSettings, ctl => Save += (sender, args) => ctl.UpdateGenesisIniSettings());
+            this.AddControlAndApplyResources<ReportsSettingsCtrl>("reportsSettingsCtrl1", resources, "tabPageReportsSettings.Text", "tabPageReportsSettings", Properties.Settings.Default.AllowFeature_TabReportsSettings, ctl => Save += (sender, args) => ctl.UpdateGenesisIniSettings());
 
             // Support tab
-            this.AddSupportTab(Settings.Default.AllowFeature_SetLogsStateFromGUI, "tabPageSupport");
+            this.AddSupportTab(Properties.Settings.Default.AllowFeature_SetLogsStateFromGUI, "tabPageSupport");
 
             // About tab
             this.AddAboutTab(resources);

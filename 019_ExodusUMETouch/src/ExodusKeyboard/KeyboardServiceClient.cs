@@ -1,4 +1,5 @@
 using System.ServiceModel;
+using ExodusKeyboard;
 
 namespace Exodus.UMETouch.ExodusKeyboard
 {

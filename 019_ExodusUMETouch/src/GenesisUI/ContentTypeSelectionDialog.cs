@@ -16,6 +16,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Data;
 using Zalvetor.Exodus.UI.Controls;
+using Exodus.Connector;
 using Exodus.Core;
 using Exodus.UMETouch.Properties;
 using Exodus.Types;

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core.Helpers;
 using Exodus.Connector;
+using HelpProvider = Exodus.Connector.HelpProvider;
 using Exodus.Types;
 using UIString = Exodus.Types.UIString;
 

@@ -18,6 +18,7 @@ using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.Connector;
+using HelpProvider = Exodus.Connector.HelpProvider;
 using Exodus.UMETouch.Properties;
 
 namespace Exodus.UMETouch.GenesisUI

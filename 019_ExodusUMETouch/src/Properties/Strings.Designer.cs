@@ -148,6 +148,7 @@ namespace Exodus.UMETouch.Properties {
         internal static string LicenseAgreement_BtnAccept { get { return ResourceManager.GetString("LicenseAgreement_BtnAccept", resourceCulture); } }
         internal static string LicenseAgreement_BtnDecline { get { return ResourceManager.GetString("LicenseAgreement_BtnDecline", resourceCulture); } }
         internal static string LicenseControl_Caption_ExpiredContinue { get { return ResourceManager.GetString("LicenseControl_Caption_ExpiredContinue", resourceCulture); } }
+        internal static string NoLicenseUfedTouch_GetFromUsb { get { return ResourceManager.GetString("NoLicenseUfedTouch_GetFromUsb", resourceCulture); } }
         internal static string LicenseControl_ConnectCorrectOrRetreive { get { return ResourceManager.GetString("LicenseControl_ConnectCorrectOrRetreive", resourceCulture); } }
         internal static string LicenseControl_InvalidLicenseMessage { get { return ResourceManager.GetString("LicenseControl_InvalidLicenseMessage", resourceCulture); } }
         internal static string LicenseControl_LicenseDeactivatedSuccessfully_RestartRequired { get { return ResourceManager.GetString("LicenseControl_LicenseDeactivatedSuccessfully_RestartRequired", resourceCulture); } }

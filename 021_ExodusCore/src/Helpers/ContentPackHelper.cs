@@ -413,7 +413,7 @@ namespace Exodus.Core.Helpers
             try
             {
                 var packInfoByCategory = McdSyncManager.GetContentPackInfoByCategory(
-                    ContentCategoryType.Firmware | ContentCategoryType.PRL, true);
+                    ContentCategoryType.Firmware | ContentCategoryType.Prl, true);
                 if (packInfoByCategory == null)
                 {
                     _log.ErrorFormat("_mcdSyncManager.GetContentPackInfoByCategory returned null for contentCategories='{0}'", packInfoByCategory);
@@ -878,7 +878,7 @@ namespace Exodus.Core.Helpers
 
             var files = (from mediaFile in mediaFileLists
                          where nonSMSFilesFilter(mediaFile)
-                         where !McdSyncManager.IsContentAvailable(ContentCategoryType.Media, mediaFile.FullPath)
+                         where !McdSyncManager.IsContentAvailable(ContentCategoryType.Audio | ContentCategoryType.Video, mediaFile.FullPath)
                          select mediaFile)
                 .Cast<ContentPackFile>();
             return files;

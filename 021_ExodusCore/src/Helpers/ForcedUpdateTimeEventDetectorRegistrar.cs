@@ -1,6 +1,7 @@
 using System;
 using Exodus.Core.IdleTimeDetection;
 using log4net;
+using Microsoft.Practices.Unity;
 using Zalvetor.Exodus.Utilities;
 
 namespace Exodus.Core.Helpers

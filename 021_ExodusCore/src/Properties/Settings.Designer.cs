@@ -781,5 +781,32 @@ namespace Exodus.Core.Properties {
                 return ((bool)(this["UseUpdateTimeWindow"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"Microsoft")]
+        public global::Exodus.Types.BluetoothStackImplementation BluetoothStackImplementation {
+            get {
+                return ((global::Exodus.Types.BluetoothStackImplementation)(this["BluetoothStackImplementation"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"http://localhost/buyback")]
+        public string BuybackServerUri {
+            get {
+                return ((string)(this["BuybackServerUri"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(@"True")]
+        public bool EnableSerialLink {
+            get {
+                return ((bool)(this["EnableSerialLink"]));
+            }
+        }
     }
 }

@@ -171,7 +171,7 @@ namespace Exodus.Core.States
 
 		private void SaveTransactionReports()
 		{
-			if (PredefinedParams.Instance.AreUsed)
+			if (Core.Configuration.PredefinedParams.Instance.AreUsed)
 			{
 				// In predefined mode we save the transaction.xml to backup dir.
 				SaveTransactionReportToBackupDir();
@@ -194,7 +194,7 @@ namespace Exodus.Core.States
 
 		private void ExitOrGoHome()
 		{
-			if (PredefinedParams.Instance.AreUsed)
+			if (Core.Configuration.PredefinedParams.Instance.AreUsed)
 			{
 				ExitApplication();
 			}

@@ -6,6 +6,7 @@ namespace Exodus.Core.UsersManagement
     public enum Permission
     {
         None = 0,
+        NoAccess = None,
         View = 1,
         Edit = 2
     }

@@ -19,7 +19,6 @@ using Exodus.UMETouch.Dialogs;
 
 using Zalvetor.UFEDPermissionManager;
 using Zalvetor.Exodus.UI.Controls;
-using Zalvetor.Exodus.UI.Controls.ProgressBar;
 
 using Strings = Exodus.UMETouch.Properties.Strings;
 using Zalvetor.Exodus.Utilities;
@@ -249,7 +248,7 @@ namespace Exodus.UMETouch.Controls.License
         {
             // The method returns early in the designer or when the model turns the date off. A
             // null date leaves the label unchanged, and the XAML starts it hidden.
-            if (Utils.IsDesignMode())
+            if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 return;
             }
@@ -267,7 +266,7 @@ namespace Exodus.UMETouch.Controls.License
         }
         void ShowContinueButton(Exodus.UMETouch.Settings2.Model.LicenseStatusInfoText statusInfo)
         {
-            if (Utils.IsDesignMode())
+            if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 return;
             }

@@ -120,7 +120,7 @@ namespace Exodus.UMETouch.Controls.License
         {
             if (HardwareDescriptor.HardwareType == HardwareType.SIMbankA96 || HardwareDescriptor.HardwareType == HardwareType.SIMbankM96 || HardwareDescriptor.HardwareType == HardwareType.SIMbankM96E)
             {
-                if (Settings.Default.ApplicationType == ApplicationType.Forensics)
+                if (Properties.Settings.Default.ApplicationType == ApplicationType.Forensics)
                 {
                     InitializeComponent();
                     // The designer host constructs the control too; the model and the
@@ -475,7 +475,7 @@ namespace Exodus.UMETouch.Controls.License
                 if (lsi.Status == LicenseStatus.Granted)
                 {
                     // if we are interface license and the status is granted allow to deactivate.
-                    this.button_DeactivateOrSave.Enabled = Settings.Default.ApplicationType == ApplicationType.Forensics;
+                    this.button_DeactivateOrSave.Enabled = Properties.Settings.Default.ApplicationType == ApplicationType.Forensics;
 
                     labelStatus.Visible = true;
                     labelStatus.Text = GetStringFromResource("SaveStatus");
@@ -911,9 +911,9 @@ namespace Exodus.UMETouch.Controls.License
         /// this control type.
         /// </summary>
         private ComponentResourceManager resources = new ComponentResourceManager(typeof(MultiLicenseForm));
-        private DoubleBufferedTableLayoutPanel MainLayoutTable;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel MainLayoutTable;
         private DoubleBufferedGroupBox groupBox_LicenseType;
-        private DoubleBufferedTableLayoutPanel tableLayoutPanel_RB;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableLayoutPanel_RB;
         /// <summary>
         /// The three radio buttons sit in one group, so checking one unchecks the others, and each
         /// raises its CheckedChanged handler.
@@ -922,14 +922,14 @@ namespace Exodus.UMETouch.Controls.License
         private RadioButton radioButton_Adapter;
         private RadioButton radioButton_SW;
         private DoubleBufferedGroupBox groupBox_LicenseData;
-        private DoubleBufferedTableLayoutPanel DataLayoutPanel;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel DataLayoutPanel;
         private Label LicenseCtrlLabel;
         private Label LicenseStatusLabel;
         private Label IncludeFeaturesLabel;
-        private DoubleBufferedTableLayoutPanel tableLayoutPanel1;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableLayoutPanel1;
         private LinkLabel CopyLabel;
         private Label IDLabel;
-        private DoubleBufferedTableLayoutPanel tableLayoutPanel_Buttons;
+        private Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel tableLayoutPanel_Buttons;
         private ExodusButton button_FromWeb;
         /// <summary>
         /// Shared button whose text, visibility and click action are set by the refresh methods
@@ -952,21 +952,21 @@ namespace Exodus.UMETouch.Controls.License
         /// </summary>
         private void InitializeComponent()
         {
-            this.MainLayoutTable = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
+            this.MainLayoutTable = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.groupBox_LicenseType = new Exodus.UMETouch.DoubleBufferedGroupBox();
-            this.tableLayoutPanel_RB = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
+            this.tableLayoutPanel_RB = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.radioButton_Dongle = new System.Windows.Forms.RadioButton();
             this.radioButton_SW = new System.Windows.Forms.RadioButton();
             this.radioButton_Adapter = new System.Windows.Forms.RadioButton();
             this.groupBox_LicenseData = new Exodus.UMETouch.DoubleBufferedGroupBox();
-            this.DataLayoutPanel = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
+            this.DataLayoutPanel = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.LicenseCtrlLabel = new System.Windows.Forms.Label();
             this.LicenseStatusLabel = new System.Windows.Forms.Label();
             this.IncludeFeaturesLabel = new System.Windows.Forms.Label();
-            this.tableLayoutPanel1 = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
+            this.tableLayoutPanel1 = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.CopyLabel = new System.Windows.Forms.LinkLabel();
             this.IDLabel = new System.Windows.Forms.Label();
-            this.tableLayoutPanel_Buttons = new Exodus.UMETouch.Controls.License.DoubleBufferedTableLayoutPanel();
+            this.tableLayoutPanel_Buttons = new Zalvetor.Exodus.UI.Controls.DoubleBufferedTableLayoutPanel();
             this.button_FromFile = new Zalvetor.Exodus.UI.Controls.ExodusButton();
             this.button_FromWeb = new Zalvetor.Exodus.UI.Controls.ExodusButton();
             this.button_DeactivateOrSave = new Zalvetor.Exodus.UI.Controls.ExodusButton();

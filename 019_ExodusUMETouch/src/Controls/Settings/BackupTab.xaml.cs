@@ -32,7 +32,7 @@ namespace Exodus.UMETouch.Controls.Settings
 
 			// In the designer the constructor stops here, so the warning keeps the visibility set
 			// in markup.
-			if (Utils.IsDesignMode())
+			if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
 			{
 				return;
 			}
@@ -75,7 +75,7 @@ namespace Exodus.UMETouch.Controls.Settings
 		private void labelLocalBackupPath_TextChanged()
 		{
 
-			if (Utils.IsDesignMode())
+			if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
 			{
 				return;
 			}

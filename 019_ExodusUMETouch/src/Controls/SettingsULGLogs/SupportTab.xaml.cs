@@ -27,6 +27,7 @@ using Exodus.Core.Configuration;
 using Exodus.Core.Helpers;
 using Exodus.Core.PortIndication;
 using Exodus.Types;
+using Exodus.Types.ConfigurationEnums;
 using Exodus.UMETouch.Helpers;
 using log4net;
 

@@ -48,7 +48,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
         public LicenseCtrl()
         {
             InitializeComponent();
-            if (Utils.IsDesignMode()) return;
+            if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode()) return;
         }
 
         public void Init(LicenseSettings model)
@@ -208,7 +208,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
         /// </summary>
         private void AdaptResolutions()
         {
-            if (!Utils.IsDesignMode())
+            if (!Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 LowResSupport.AdaptAnchoredLocationsAndSizes(
                     new[] { panelLicense }, this);
@@ -295,7 +295,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
         /// </summary>
         private void ShowExpirationLabels(DateTime? date)
         {
-            if (Utils.IsDesignMode())
+            if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 return;
             }
@@ -310,7 +310,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
 
         private void ShowContinueButton(LicenseStatusInfoText statusInfo)
         {
-            if (Utils.IsDesignMode())
+            if (Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
                 return;
             }

@@ -41,7 +41,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
             this.labelTitle = new System.Windows.Forms.Label();
             this.errorProvider = new ErrorProvider(this.components);
             this.roundedPanel.SuspendLayout();
-            this.errorProvider.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
             // 
             // roundedPanel
@@ -124,7 +124,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
             this.Size = new System.Drawing.Size(610, 377);
             this.roundedPanel.ResumeLayout(false);
             this.roundedPanel.PerformLayout();
-            this.errorProvider.EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
             this.ResumeLayout(false);
 
         }

@@ -58,7 +58,7 @@ namespace Exodus.UMETouch.Dialogs.UserManagement
             // labelLoginCaption
             // 
             resources.ApplyResources(this.labelLoginCaption, "labelLoginCaption");
-            this.labelLoginCaption.Font = global::TouchUI.Default.Titles;
+            this.labelLoginCaption.Font = global::Exodus.UMETouch.TouchUI.Default.Titles;
             this.labelLoginCaption.Name = "labelLoginCaption";
             this.labelLoginCaption.UseCompatibleTextRendering = true;
             // 
@@ -85,7 +85,7 @@ namespace Exodus.UMETouch.Dialogs.UserManagement
             // labelInstructions
             // 
             resources.ApplyResources(this.labelInstructions, "labelInstructions");
-            this.labelInstructions.Font = global::TouchUI.Default.MessageText;
+            this.labelInstructions.Font = global::Exodus.UMETouch.TouchUI.Default.MessageText;
             this.labelInstructions.Name = "labelInstructions";
             // 
             // panelMessage

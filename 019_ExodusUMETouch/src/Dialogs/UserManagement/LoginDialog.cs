@@ -8,6 +8,7 @@
  */
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Core;
+using Exodus.Core.UsersManagement;
 using System;
 using System.Windows.Forms;
 

@@ -11,13 +11,13 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
-using Zalvetor.Exodus.UI.Graphics;
 using Exodus.Core.UsersManagement;
 using Exodus.Core.UsersManagement.Dal;
 using Exodus.UMETouch.Controls;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
+using static Exodus.Core.UsersManagement.UsersManagment;
 
 namespace Exodus.UMETouch.Dialogs.UserManagement
 {

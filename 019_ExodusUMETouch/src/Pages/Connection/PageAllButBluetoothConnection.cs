@@ -56,7 +56,7 @@ namespace Exodus.UMETouch.Pages.Connection
                 // Count() 2 shows the button and 1 hides it, and the button is hidden outside the
                 // first connect state.
                 return State.IsFirstStateConnect &&
-                    kz.Context.ContentMemoryLinkMappingController.GetSupportedLinkTypes(Side.Source).Count() > 1;
+                    _state.Context.ContentMemoryLinkMappingController.GetSupportedLinkTypes(Side.Source).Count() > 1;
             }
         }
 
@@ -64,7 +64,7 @@ namespace Exodus.UMETouch.Pages.Connection
         {
             get
             {
-                return (StateConnectAllButBluetooth)kz;
+                return (StateConnectAllButBluetooth)_state;
             }
         }
 

@@ -38,7 +38,7 @@ namespace Exodus.UMETouch.Pages.Connection
                 // type: two types give Count() 2 and show the button, while a single type hides
                 // it.
                 return State.IsFirstStateConnect &&
-                    kz.Context.ContentMemoryLinkMappingController.GetSupportedLinkTypes(State.Side).Count() > 1;
+                    _state.Context.ContentMemoryLinkMappingController.GetSupportedLinkTypes(State.Side).Count() > 1;
             }
         }
 
@@ -46,7 +46,7 @@ namespace Exodus.UMETouch.Pages.Connection
         {
             get
             {
-                return (StateConnectBlueToothOnly)kz;
+                return (StateConnectBlueToothOnly)_state;
             }
         }
 

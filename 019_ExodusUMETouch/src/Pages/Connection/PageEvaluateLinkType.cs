@@ -15,7 +15,6 @@ namespace Exodus.UMETouch.Pages.Connection
 
     using Exodus.Controls.Dialogs;
     using Exodus.Controls.MetaData;
-    using Exodus.Controls.Pictures;
     using Exodus.Core;
     using Exodus.Core.States;
     using Exodus.Core.States.Connect;
@@ -65,7 +64,7 @@ namespace Exodus.UMETouch.Pages.Connection
         /// <summary>
         /// Gets a casted instance of the state object.
         /// </summary>
-        private StateEvaluateLinkType State { get { return (StateEvaluateLinkType)kz; } }
+        private StateEvaluateLinkType State { get { return (StateEvaluateLinkType)_state; } }
 
         /// <summary>
         /// Creates the user instructions popup dialog.
@@ -73,7 +72,7 @@ namespace Exodus.UMETouch.Pages.Connection
         /// <returns>The user instructions <see cref="PopupDialog"/> instance.</returns>
         private PopupDialog CreateUserInstructions()
         {
-            string translatedContentToTransfer = TranslateContent(kz.Context.TransferSetup.ContentToTransfer);
+            string translatedContentToTransfer = TranslateContent(_state.Context.TransferSetup.ContentToTransfer);
             // The format fills {0} with the source-side label, {1} with the state's continue link
             // and {2} with the comma-separated list of content being transferred.
             string bodyText = string.Format(
@@ -84,7 +83,7 @@ namespace Exodus.UMETouch.Pages.Connection
 
             // Copy transfers get an extra line after a newline saying two backup folders will be
             // created; other transfer types keep the plain text.
-            if (kz.Context.TransferSetup.TransferType == TransferType.Copy)
+            if (_state.Context.TransferSetup.TransferType == TransferType.Copy)
             {
                 bodyText = string.Format(
                     "{0}{1}{2}",

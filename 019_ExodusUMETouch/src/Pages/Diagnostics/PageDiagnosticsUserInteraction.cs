@@ -9,7 +9,6 @@
  */
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Exodus.Connector.UME;
 using Exodus.Core.States.Diagnostics;
 using Exodus.DiagnosticsClient.DiagnosticsService;
 using Exodus.Types;

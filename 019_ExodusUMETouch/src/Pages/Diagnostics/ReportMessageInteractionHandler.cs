@@ -10,7 +10,6 @@ namespace Exodus.UMETouch.Pages.Diagnostics
 
     using Zalvetor.Exodus.UI.Controls;
     using Exodus.DiagnosticsClient.DiagnosticsService;
-    using Exodus.UMETouch.GenesisUI.Dialogs;
     using Strings = Exodus.UMETouch.Properties.Strings;
     
     #endregion

@@ -5,7 +5,6 @@
 namespace Exodus.UMETouch.Pages.Diagnostics
 {
     using Exodus.DiagnosticsClient.DiagnosticsService;
-    using Exodus.UMETouch.GenesisUI.Dialogs;
     using Zalvetor.Exodus.UI.Controls;
 
     public partial class WebViewInteractionHandler<TWebViewInteraction>

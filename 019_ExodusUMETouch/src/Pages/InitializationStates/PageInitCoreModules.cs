@@ -24,7 +24,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
         }
 
         public PageInitCoreModules(MainWindow owner, StateInitCoreModules state)
-          : base((UIStateHost)owner, (StateBase)state)
+          : base(owner, (StateBase)state)
         {
             this.InitializeComponent();
         }

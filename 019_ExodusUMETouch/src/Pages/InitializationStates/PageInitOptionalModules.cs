@@ -46,7 +46,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
         }
 
         public PageInitOptionalModules(MainWindow owner, StateInitOptionalModules state)
-          : base((UIStateHost)owner, (StateBase)state)
+          : base(owner, (StateBase)state)
         {
             this.InitializeComponent();
             this.mlog = LogManager.GetLogger(this.GetType().ToString());

@@ -23,7 +23,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
         }
 
         public PageInitSwUpdateModules(MainWindow owner, StateInitSwUpdateModules state)
-          : base((UIStateHost)owner, (StateBase)state)
+          : base(owner, (StateBase)state)
         {
             this.InitializeComponent();
         }

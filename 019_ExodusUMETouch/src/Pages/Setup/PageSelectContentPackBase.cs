@@ -63,7 +63,7 @@ namespace Exodus.UMETouch.Pages.Setup
         /// Casts the base state, so an InvalidCastException is thrown if the page was given a state
         /// of another type.
         /// </summary>
-        public StateSelectContentPacksBase State { get { return (StateSelectContentPacksBase)this.State_; } }
+        public StateSelectContentPacksBase State { get { return (StateSelectContentPacksBase)this._state; } }
         
         /// <summary>
         /// Builds one multi-select board and registers it in _buttonBoards. The button image and
@@ -338,7 +338,7 @@ namespace Exodus.UMETouch.Pages.Setup
         /// A null message is ignored and leaves the current text and colour as they were. Important
         /// messages are shown in dark red, others in the usual blue.
         /// </summary>
-        protected void SetMessage(string message, bool highlyImportant)
+        protected void SetMessage(string message, bool highlyImportant = false)
         {
             if (message == null)
                 return;

@@ -2,6 +2,7 @@
  * Holds whether extracted data is burned to disc, loaded from and stored to the BurnExtractedData
  * application setting; visible only for the UFED application type on PC hardware.
  */
+using Exodus.Core;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;

@@ -3,6 +3,7 @@
  * DeleteExtractedDataAfterBurning application setting and visible only when the application type
  * is UFED and the hardware is a PC.
  */
+using Exodus.Core;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;

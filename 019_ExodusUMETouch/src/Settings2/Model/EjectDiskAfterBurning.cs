@@ -2,6 +2,7 @@
  * Holds whether the disc is ejected after burning, read from and written to the
  * EjectDiskAfterBurning setting; visible only for the UFED application type on PC hardware.
  */
+using Exodus.Core;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;

@@ -115,21 +115,21 @@ namespace Exodus.UMETouch.Settings2.Model
         #endregion
 
         #region License Activation Method
-        public void ActivateLicense(License.LicenseSourceEnum pSource)
+        public void ActivateLicense(Exodus.Types.License.LicenseSourceEnum pSource)
         {
             // Activation is skipped when the license is already valid, but the model text is still
             // refreshed below.
             if (LicenseHandler.Instance.GetLicenseStatusInfo().Status != LicenseStatus.Valid)
             {
-                if (pSource == License.LicenseSourceEnum.Dongle)
+                if (pSource == Exodus.Types.License.LicenseSourceEnum.Dongle)
                 {
                     LicenseHandler.ActivateDongleLicense();
                 }
-                else if (pSource == License.LicenseSourceEnum.Hub)
+                else if (pSource == Exodus.Types.License.LicenseSourceEnum.Hub)
                 {
                     LicenseHandler.ActivateHubLicense();
                 }
-                else if (pSource == License.LicenseSourceEnum.Software)
+                else if (pSource == Exodus.Types.License.LicenseSourceEnum.Software)
                 {
                     LicenseHandler.ActivateSoftwareLicense();
                 }

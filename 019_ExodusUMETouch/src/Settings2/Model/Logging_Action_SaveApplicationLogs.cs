@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Zalvetor.Exodus.Devices;
+using Exodus.Core;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;

@@ -18,11 +18,12 @@ using Zalvetor.Exodus.UI.Controls;
 using Zalvetor.Interop;
 using Exodus.Connector;
 using Exodus.Types;
+using ConfigurationEnums = Exodus.Types.ConfigurationEnums;
 using Exodus.UMETouch.Settings2.Model;
 
 namespace Exodus.UMETouch.Settings2.View
 {
-    public class WiringUtils
+    public static class WiringUtils
     {
         /// <summary>
         /// Each read builds a new formatter; these formatters have no fields, so a fresh instance
@@ -254,17 +255,17 @@ namespace Exodus.UMETouch.Settings2.View
             };
         }
 
-        public static void InitCheckboxProperty(CheckBox checkboxCtrl, SettingsValue<bool> model)
+        public static void InitCheckboxProperty(this CheckBox checkboxCtrl, SettingsValue<bool> model)
         {
             InitCheckboxProperty(checkboxCtrl, model, false);
         }
 
-        public static void InitSingleItemSelectorProperty<T>(Label ctrlPropCaption, string selectDialogCaption, ExodusDropdown ddlCtrl, SingleItemSelector<T> model)
+        public static void InitSingleItemSelectorProperty<T>(this Label ctrlPropCaption, string selectDialogCaption, ExodusDropdown ddlCtrl, SingleItemSelector<T> model)
         {
             InitSingleItemSelectorProperty(ctrlPropCaption, selectDialogCaption, ddlCtrl, model, null);
         }
 
-        public static void InitSingleItemSelectorProperty<T>(Label ctrlPropCaption, string selectDialogCaption, ExodusDropdown ddlCtrl, SingleItemSelector<T> model, ITsButtonsBoardCustomFormatter customFormatter)
+        public static void InitSingleItemSelectorProperty<T>(this Label ctrlPropCaption, string selectDialogCaption, ExodusDropdown ddlCtrl, SingleItemSelector<T> model, ITsButtonsBoardCustomFormatter customFormatter)
         {
             // The default handler casts the dropdown's SelectedItem to T and stores it as the
             // model's selection.

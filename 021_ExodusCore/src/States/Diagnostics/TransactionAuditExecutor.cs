@@ -21,7 +21,7 @@ namespace Exodus.Core.States.Diagnostics
             var transactionAuditAction = actions.Single();
 
             transactionAuditAction.Item2.Status = AtomicActionResultStatus.Success;
-            transactionAuditAction.Item2.OperationResult.Parameters.Add((uint) AtomicActionParameterId.TransactionServer,
+            transactionAuditAction.Item2.OperationResult.Parameters.Add((int) AtomicActionParameterId.TransactionServer,
                                                                         new ParameterResult
                                                                             {
                                                                                 ResultStatus = ResultStatusEnum.Ok,

@@ -11,7 +11,7 @@ namespace Exodus.Core.States.Select_Device.SelectMemory.Filters.Multimedia
 
         public CopyMemoryMask Filter(CopyMemoryMask supportedMemory)
         {
-            if (MemoryAccessMask.DstSide != _sideMask)
+            if (MemoryAccessMask.Write != _sideMask)
             {
                 return supportedMemory;
             }
