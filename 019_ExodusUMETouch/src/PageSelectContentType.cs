@@ -24,7 +24,6 @@ using Exodus.Core.States;
 using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Properties;
 using Exodus.Types;
-using Exodus.Types.Helpers;
 using Strings = Exodus.UMETouch.Properties.Strings;
 using Zalvetor.UFEDPermissionManager.Managers;
 using Exodus.Controls.MetaData;

@@ -10,7 +10,6 @@ using Exodus.Core;
 using Exodus.Core.Properties;
 using Exodus.Core.States;
 using Exodus.Types;
-using Exodus.Types.Helpers.ExtentionMethods;
 using Exodus.Connector;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.UMETouch.Properties;

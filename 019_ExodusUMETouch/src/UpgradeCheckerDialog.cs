@@ -47,12 +47,12 @@ namespace Exodus.UMETouch
             StartPosition = FormStartPosition.CenterScreen;
             
             mToolBar = new UpgradeCheckerToolbar(
-                form: this,
-                x: 0, y: 0, width: mSize.Width, height: Resources.toolbar_background.Height,
-                backNormal: Resources.back_normal, backPressed: Resources.back_pressed,
-                forwardNormal: Resources.forward_normal, forwardPressed: Resources.forward_pressed,
-                keyboardNormal: Resources.keyboard_normal, keyboardPressed: Resources.keyboard_pressed,
-                closeNormal: Resources.close_normal, closePressed: Resources.close_pressed);
+                this,
+                0, 0, mSize.Width, Resources.toolbar_background.Height,
+                Resources.back_normal, Resources.back_pressed,
+                Resources.forward_normal, Resources.forward_pressed,
+                Resources.keyboard_normal, Resources.keyboard_pressed,
+                Resources.close_normal, Resources.close_pressed);
             mToolBar.GoBackClicked += new EventHandler(mToolBar_GoBackClicked);
             mToolBar.GoForwardClicked += new EventHandler(mToolBar_GoForwardClicked);
             mToolBar.OpenKeyboardClicked += new EventHandler(mToolBar_OpenKeyboardClicked);

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using Exodus.DiagnosticsClient.DiagnosticsService;
 using Exodus.Connector;
 using Exodus.Types;
 using Xunit;
@@ -98,6 +100,54 @@ namespace Exodus.Connector.Tests
             Assert.False(TransferManager.InvokeReaderState(setup, null));
             Assert.False(TransferManager.InvokePhoneMaintenance(setup, null));
             Assert.NotNull(DataSource.GetStatValue(StatIndex.Operation, StatIndex.Operation_TargetPhone, StatIndex.Operation_TargetPhone_Session_StartTime));
+        }
+
+        [Fact]
+        public void PrefixChangeSetOfTheTargetFamilyAsksItsOpenParametersAndKeepsTheFixedOnes()
+        {
+            IniFile ini = DataSource.IniFile;
+            ini.SetString("PrefixChange Area code", "Params", "FA");
+            ini.SetString("PrefixChange Area code", "F", "05");
+            ini.SetString("PrefixChange Area code", "A", "2");
+            ini.SetString("PrefixChange Area code", "AMeaning", "New digit");
+            ini.SetString("PrefixChange Area code", "AMaxLen", "1");
+            ini.SetString("PrefixChange Samsung only", "Families", "Samsung");
+            var setup = new TransferSetup { TransferType = TransferType.Backup };
+            setup.Target.Model = DataSource.GetModel(DataSource.GetFamily("Nokia"), 102, null, null, null, Side.Target, TransferType.Backup);
+
+            var prefixChange = new ExodusPrefixChange();
+            prefixChange.SetPhonesInfo(setup);
+            var names = new List<string>();
+            prefixChange.GetChangeSetNames(names);
+            Assert.Equal(new[] { "Area code" }, names);
+            Assert.Equal("FA", prefixChange.GetSelectedSetParams(0));
+            string meaning = null, value = null;
+            int minLen = 0, maxLen = 0;
+            Assert.True(prefixChange.GetParamOfSelectedSet('F', ref meaning, ref value, ref minLen, ref maxLen));
+            Assert.False(prefixChange.GetParamOfSelectedSet('A', ref meaning, ref value, ref minLen, ref maxLen));
+            Assert.Equal(new object[] { "New digit", "2", 0, 1 }, new object[] { meaning, value, minLen, maxLen });
+            prefixChange.SetParamOfSelectedSet('A', "7");
+            var info = new Dictionary<char, string>();
+            prefixChange.GetPrefixChangeInfo(info);
+            Assert.Equal("05", info['F']);
+            Assert.Equal("7", info['A']);
+        }
+
+        [Fact]
+        public void DiagnosticsActionsOnNoPhoneEndWithAConnectionError()
+        {
+            var phone = new CDiagnosticPhone();
+            phone.Initialize(new TransferSetup(), Side.Source);
+            Assert.False(phone.IsPhoneReady());
+            var actions = new List<AtomicAction>
+            {
+                new AtomicAction { Operation = new OperationInfo { OperationCode = 690 } }
+            };
+            var results = new List<AtomicActionResult>();
+            Assert.Equal(BPNodeResultStatusEnum.ConnectionError, phone.Execute(actions, results));
+            Assert.Empty(results);
+            Assert.False(phone.FinalizeNeeded());
+            Assert.NotNull(phone.GetFailHelp(BPNodeResultStatusEnum.ConnectionError));
         }
 
         [Fact]

@@ -22,6 +22,11 @@ namespace Exodus.Core.Tests
             Zalvetor.Exodus.Utilities.Unity.Instance.RegisterType<IEventAggregator, EventAggregator>(new ContainerControlledLifetimeManager());
             Zalvetor.Exodus.Utilities.Unity.Instance.RegisterInstance<IDevicesConfigurator>(DevicesConfigurator.Instance);
             DevicesConfigurator.Instance.Configure(Zalvetor.Exodus.Utilities.Unity.Instance);
+            Configuration.SharedAppData.InitProgramPaths("Zalvetor", "Exodus");
+            Settings.Features = new Features.AppFeatures();
+            UsersManagement.UsersManagment.Initialize(false, UsersManagement.Permission.Edit, UsersManagement.Permission.View);
+            // The main window's part: the port lights (none on this unit).
+            PortIndication.PortIndicatorFactory.RegisterDefaultPortIndicator<NoPortLights>();
 
             var asyncService = new AsyncService(() => null, LogManager.GetLogger(typeof(AsyncService)));
             var machine = new UmeTouchStateMachine(new UmeTouchStateMachine.UmeTouchSmCreationData(Settings.Default, asyncService, null, null));
@@ -77,6 +82,119 @@ namespace Exodus.Core.Tests
 
             Assert.True(machine.CurrentState.GoHome());
             Assert.Same(home, machine.CurrentState);
+        }
+
+        [Fact]
+        public void BackupWithNoPhone_ReachesItsFailureState()
+        {
+            var machine = StartMachine();
+            var home = StartToHomePage(machine);
+
+            // The backup, flash and restore starts its backup right after the device selection, with no
+            // connection step; the licence-free transfer type runs it behind the licence check.
+            Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.OK,
+                home.SelectTransferType(StateSelectTransferTypeTriggersUme.BackupFlashRestore, TransferType.Logs));
+
+            SelectFirstDevice(machine);
+
+            var backup = Assert.IsAssignableFrom<States.Operations.StateDoBackup>(machine.CurrentState);
+            backup.Ui = new NoUi();
+            backup.AfterUIConnected();
+            WaitWhile(() => machine.CurrentState == backup);
+
+            Assert.IsType<StateContinueAfterBackupFailed>(machine.CurrentState);
+            Assert.False(backup.Success);
+        }
+
+        /// <summary>
+        /// Walks the device selection as its pages do, taking the first choice on each page.
+        /// </summary>
+        private static void SelectFirstDevice(UmeTouchStateMachine machine)
+        {
+            for (int step = 0; step < 10 && machine.CurrentState is StateWithUi; step++)
+            {
+                var state = machine.CurrentState;
+                if (state is StateSelectOperator)
+                {
+                    ((StateSelectOperator)state).IgnoreOperator();
+                }
+                else if (state is StateSelectFamilyBase)
+                {
+                    var family = (StateSelectFamilyBase)state;
+                    System.Collections.Generic.IList<IPhoneFamily> families = null;
+                    family.AllowedFamiliesReady += list => families = list;
+                    family.StartPrepareAllowedFamilies();
+                    WaitWhile(() => families == null);
+                    family.ChooseFamily(System.Linq.Enumerable.First(families, f => !f.IsDeviceToolsFamily() && !f.IsSimReaderFamily()));
+                }
+                else if (state is StateSelectModel)
+                {
+                    var model = (StateSelectModel)state;
+                    model.ChoosePhoneModelsContainer(model.GetAllowedModelsContainers()[0]);
+                }
+                else if (state is StateSelectSubModel)
+                {
+                    var subModel = (StateSelectSubModel)state;
+                    subModel.SelectModel(subModel.PhoneModelsContainer.PhoneModels[0]);
+                }
+                else if (state is StateSelectLink)
+                {
+                    var link = (StateSelectLink)state;
+                    link.SelectLink(link.GetLinks()[0]);
+                }
+                else if (state is StateSelectMemory)
+                {
+                    var memory = (StateSelectMemory)state;
+                    memory.SetSelectionResults(memory.GetSupportedMemoryTypes());
+                }
+                else if (state is StateSelectImplementator)
+                {
+                    var implementator = (StateSelectImplementator)state;
+                    implementator.SelectImplementator(implementator.GetImplementatorsInfo()[0]);
+                }
+                else
+                {
+                    return;
+                }
+            }
+        }
+
+        private static void WaitWhile(System.Func<bool> condition)
+        {
+            var until = System.DateTime.Now.AddSeconds(20);
+            while (condition() && System.DateTime.Now < until)
+            {
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        private class NoPortLights : PortIndication.BasePortIndicator
+        {
+            public override System.Collections.Generic.IEnumerable<PortIndication.IndicatedPort> InternalSetPortIndicationStatus(
+                PortIndication.PortIndicationStatus portIndicationStatus, bool swapSourceTarget, params PortIndication.IndicatedPort[] indicatedPorts)
+            {
+                return new PortIndication.IndicatedPort[0];
+            }
+        }
+
+        /// <summary>
+        /// The transfer page's part: answers every question with its first key.
+        /// </summary>
+        private class NoUi : IUICallback
+        {
+            public VirtualKey ShowMessageBox(Side side, UIString title, UIString message, ButtonInfo[] keys, Connector.HelpProvider helpProvider, bool beep = false)
+            {
+                return keys != null && keys.Length > 0 ? keys[0].virtualKey : default(VirtualKey);
+            }
+
+            public void ShowHelp(UIString title, Connector.HelpProvider helpProvider, bool beep)
+            {
+            }
+
+            public Connector.IMultimediaOperationDialog GetMMOperationDialog(Side side)
+            {
+                return null;
+            }
         }
     }
 }

@@ -9,6 +9,7 @@ using System.Globalization;
 using Zalvetor.Exodus.Utilities.ExtensionMethods;
 using Exodus.Core.Helpers;
 using Exodus.Types;
+using Exodus.Controls.Converters;
 
 namespace Exodus.UMETouch.Converters
 {

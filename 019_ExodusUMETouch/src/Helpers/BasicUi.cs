@@ -92,7 +92,20 @@ namespace Exodus.UMETouch.Helpers
                     };
                     messageBox.ShowDialog(_parentForm);
                 });
-                keyPressed.WaitOne();
+
+                // An operation asks from its own thread, which waits here. Asked on the UI thread,
+                // the wait keeps the messages flowing so that the box can be answered.
+                if (_parentForm.InvokeRequired)
+                {
+                    keyPressed.WaitOne();
+                }
+                else
+                {
+                    while (!keyPressed.WaitOne(50))
+                    {
+                        Application.DoEvents();
+                    }
+                }
             }
 
             _lastPressedKey = pressed;

@@ -1,7 +1,6 @@
 /*
- * The texts that name the product: their resources hold "$ProductName$", which is replaced by the
- * name this installation goes by (App.GetApplicationName: it depends on the hardware and the
- * application type).
+ * The texts that name the product: their resources hold "$ProductName$", which PlaceHolders
+ * replaces by the name this installation goes by.
  */
 namespace Exodus.UMETouch.Helpers
 {
@@ -34,8 +33,7 @@ namespace Exodus.UMETouch.Helpers
 
         private static string GetProductString(string name)
         {
-            var text = Strings.ResourceManager.GetString(name, Strings.Culture) ?? string.Empty;
-            return text.Replace("$ProductName$", App.GetApplicationName());
+            return PlaceHolders.ReplaceHolders(Strings.ResourceManager.GetString(name, Strings.Culture) ?? string.Empty);
         }
     }
 }

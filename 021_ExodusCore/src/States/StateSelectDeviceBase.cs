@@ -20,6 +20,7 @@ namespace Exodus.Core.States
         public StateSelectLink SelectLink;
         public StateSelectMemory SelectMemory;
         public StateSelectImplementator SelectImplementator;
+        public StateJoin MemoryDone;
         public StateJoin DeviceDone;
         public StateJoin ModelsContainerDone;
     }
@@ -62,9 +63,10 @@ namespace Exodus.Core.States
 
     /// <summary>
     /// Super-state in which the phone of one side is selected: operator, family, model (by list, recently used,
-    /// custom list or autodetection), sub-model, link, memory and implementator. Each step moves on by itself
-    /// where there is nothing to choose. The selection is written to the side's transfer setup; the state is
-    /// left with ImplementatorSelected (or ModelsContainerSelected where a container is the whole selection).
+    /// custom list or autodetection), sub-model, link, memory and, for the physical dumps, implementator. Each
+    /// step moves on by itself where there is nothing to choose. The selection is written to the side's transfer
+    /// setup; the state is left with MemoryTypeSelected or ImplementatorSelected (or ModelsContainerSelected where
+    /// a container is the whole selection).
     /// </summary>
     public abstract class StateSelectDeviceBase : SuperStateStalessImplementation<StateSelectDeviceStates, StateSelectDeviceCreationData>
     {
@@ -131,6 +133,7 @@ namespace Exodus.Core.States
                 SelectLink = CreateStateSelectLink(creationData, side),
                 SelectMemory = CreateStateSelectMemory(memoryData, side),
                 SelectImplementator = new StateSelectImplementator(substateData),
+                MemoryDone = new StateJoin(creationData, MemoryTypeSelected),
                 DeviceDone = new StateJoin(creationData, ImplementatorSelected),
                 ModelsContainerDone = new StateJoin(creationData, ModelsContainerSelected)
             };
@@ -168,8 +171,11 @@ namespace Exodus.Core.States
             SM.Configure(states.SelectLink)
                 .Permit(StateSelectLink.LinkSelected, states.SelectMemory);
 
+            // The implementator (the dump method) is chosen for the physical dumps only.
             SM.Configure(states.SelectMemory)
-                .Permit(StateSelectMemory.MemoryTypeSelected, states.SelectImplementator);
+                .PermitDynamic(StateSelectMemory.MemoryTypeSelected, () => IsDump(Context.TransferSetup.TransferType)
+                    ? (IState)states.SelectImplementator
+                    : states.MemoryDone);
 
             SM.Configure(states.SelectImplementator)
                 .Permit(StateSelectImplementator.ImplementatorSelected, states.DeviceDone);
@@ -187,6 +193,12 @@ namespace Exodus.Core.States
 
                 return states.SelectFamily;
             };
+        }
+
+        private static bool IsDump(TransferType transferType)
+        {
+            return transferType == TransferType.MemoryDump || transferType == TransferType.FileDump ||
+                   transferType == TransferType.ExtractPasswords;
         }
 
         private static void PermitUnlessSame(Stateless.StateMachine<IState, Trigger>.StateConfiguration configuration, IState from, Trigger trigger, IState to)

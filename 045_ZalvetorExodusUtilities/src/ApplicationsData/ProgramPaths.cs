@@ -36,6 +36,12 @@ namespace Zalvetor.Exodus.Utilities.ApplicationsData
             get { return Ensure(Path.Combine(CommonExodusAppDataPath, "Logs")); }
         }
 
+        /// <summary>Where the content packs that the MCD client downloads are kept.</summary>
+        public string PathMcdContentFolder
+        {
+            get { return Ensure(Path.Combine(CommonExodusAppDataPath, "MCD")); }
+        }
+
         public string BrandingPath
         {
             get { return Path.Combine(CommonExodusAppDataPath, "Branding"); }

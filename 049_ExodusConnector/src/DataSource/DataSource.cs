@@ -147,6 +147,14 @@ namespace Exodus.Connector
             IniFile.Save();
         }
 
+        /// <summary>The hardware the application runs on, as Exodus.Core tells it at start-up.</summary>
+        public static HardwareType HardwareType { get; private set; }
+
+        public static void SetHardwareType(HardwareType hardwareType)
+        {
+            HardwareType = hardwareType;
+        }
+
         /// <summary>The unit's serial number, kept on the adapter board; 0 when it holds none.</summary>
         public static long GetSerialNumber()
         {
@@ -199,6 +207,16 @@ namespace Exodus.Connector
             }
             container.PhoneModels = models;
             return container;
+        }
+
+        /// <summary>The models containers of the family: one per model name, built as GetModelsContainer builds it.</summary>
+        public static IList<IPhoneModelsContainer> GetModelsContainersList(IPhoneFamily family, string region, string operatorName,
+                                                                           string customer, Side side, TransferType transferType)
+        {
+            return ModelsOfFamily(family.FamilyID)
+                .GroupBy(m => m.RawName)
+                .Select(g => GetModelsContainer(family, g.First().AutoPk, region, operatorName, customer, side, transferType))
+                .ToList();
         }
 
         internal static IEnumerable<ProductRecord> ModelsOfFamily(int familyId)

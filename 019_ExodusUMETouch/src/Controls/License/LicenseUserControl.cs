@@ -15,6 +15,7 @@ using System.Windows.Forms;
 using Exodus.UMETouch.Settings2.Model;
 using Exodus.UMETouch.Dialogs.Lightbox;
 using Exodus.Core;
+using Exodus.Types;
 using Exodus.UMETouch.Dialogs;
 
 using Zalvetor.UFEDPermissionManager;

@@ -16,6 +16,7 @@ using System.Globalization;
 
 using Zalvetor.Exodus.UI.Controls;
 
+using static Exodus.Connector.DataSource;
 using Exodus.Core.Helpers;
 using Exodus.Types;
 

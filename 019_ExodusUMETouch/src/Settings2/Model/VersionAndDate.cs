@@ -5,7 +5,6 @@
  */
 using System;
 using Exodus.Core.Update.Contracts;
-using Exodus.UMETouch.Properties;
 
 namespace Exodus.UMETouch.Settings2.Model
 {

@@ -69,7 +69,7 @@ namespace Exodus.UMETouch.Pages.States.Operations
 				return;
 			}
 
-			var context = StateContext.Context;
+			var context = State.Context;
 			var isBuyGen = (context.TransferSetup.TransferType == Exodus.Types.TransferType.BUYGEN);
 			var isDefaultApplication = (context.Settings.ApplicationType == default(Exodus.Types.ApplicationType));
 
