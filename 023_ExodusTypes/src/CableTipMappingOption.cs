@@ -5,10 +5,15 @@ namespace Exodus.Types
     /// </summary>
     public enum CableTipMappingOption
     {
+        [DisplayName("No mapping")]
         Empty,
+        [DisplayName("Cable only")]
         CableOnly,
+        [DisplayName("Cable and tip")]
         CableAndTip,
+        [DisplayName("Tip only")]
         TipOnly,
+        [DisplayName("Future versions")]
         FutureVersions,
     }
 }

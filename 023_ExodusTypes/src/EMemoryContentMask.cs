@@ -104,7 +104,8 @@ namespace Exodus.Types
         TwitterAndFacebook = 0x400000000,
         WindowsMediaShared = 0x800000000,
         FileSystemAndExtended = 0x1000000000,
-        Memory = 0x2000000000,
+        // The content kept in the phone's memory: its media (the transfer progress groups these).
+        Memory = AllMediaMask,
         MemoryCard = 0x4000000000,
         ContentGroupMemoryCard = MemoryCard,
         SoftWipe = 0x8000000000,

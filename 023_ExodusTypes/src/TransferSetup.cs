@@ -156,6 +156,23 @@ namespace Exodus.Types
             TotalAttemptedMemoryMask |= Source.Memory;
         }
 
+        /// <summary>The folder this transaction writes its data to (the instance folder of its
+        /// PhoneDataLocation); null before a location is chosen.</summary>
+        public string GetTransactionTargetFullPath()
+        {
+            return PhoneDataLocation == null ? null : PhoneDataLocation.Path;
+        }
+
+        /// <summary>The report file of this transaction, in its target folder; null before a
+        /// location is chosen.</summary>
+        public string GetTransactionTargetReportFileName()
+        {
+            string targetPath = GetTransactionTargetFullPath();
+            return targetPath == null ? null : System.IO.Path.Combine(targetPath, TransactionReportFileName);
+        }
+
+        private const string TransactionReportFileName = "Report.xml";
+
         /// <summary>The main choices of the transfer as a JSON object, for the log.</summary>
         public string ToJSON()
         {

@@ -18,6 +18,16 @@ namespace Exodus.Core.Tests
     {
         private static UmeTouchStateMachine StartMachine()
         {
+            Register();
+            var asyncService = new AsyncService(() => null, LogManager.GetLogger(typeof(AsyncService)));
+            var machine = new UmeTouchStateMachine(new UmeTouchStateMachine.UmeTouchSmCreationData(Settings.Default, asyncService, null, null));
+            machine.Init();
+            machine.Run();
+            return machine;
+        }
+
+        private static void Register()
+        {
             // The registrations of the main program's start-up (StartupInitializer.ConfigureDependencyInjection).
             Zalvetor.Exodus.Utilities.Unity.Instance.RegisterType<IEventAggregator, EventAggregator>(new ContainerControlledLifetimeManager());
             Zalvetor.Exodus.Utilities.Unity.Instance.RegisterInstance<IDevicesConfigurator>(DevicesConfigurator.Instance);
@@ -27,19 +37,13 @@ namespace Exodus.Core.Tests
             UsersManagement.UsersManagment.Initialize(false, UsersManagement.Permission.Edit, UsersManagement.Permission.View);
             // The main window's part: the port lights (none on this unit).
             PortIndication.PortIndicatorFactory.RegisterDefaultPortIndicator<NoPortLights>();
-
-            var asyncService = new AsyncService(() => null, LogManager.GetLogger(typeof(AsyncService)));
-            var machine = new UmeTouchStateMachine(new UmeTouchStateMachine.UmeTouchSmCreationData(Settings.Default, asyncService, null, null));
-            machine.Init();
-            machine.Run();
-            return machine;
         }
 
         /// <summary>
         /// Runs the start-up to the home page: StateInitialize, the initialization super-state, and the optional
         /// modules page, which goes on once its page is connected.
         /// </summary>
-        private static StateSelectTransferType StartToHomePage(UmeTouchStateMachine machine)
+        private static StateSelectTransferType StartToHomePage(IStateMachine machine)
         {
             var init = Assert.IsType<StateInitialize>(machine.CurrentState);
             Assert.True(init.Initialize(StateInitialize.LaunchType._Normal, false));
@@ -104,6 +108,24 @@ namespace Exodus.Core.Tests
 
             Assert.IsType<StateContinueAfterBackupFailed>(machine.CurrentState);
             Assert.False(backup.Success);
+        }
+
+        [Fact]
+        public void ExtractionMachineOfTheNewFlow_StartsLogicalExtractionAtTheDataLocation()
+        {
+            Register();
+            // The main window logs the user in where the unit has no users.
+            Zalvetor.UFEDPermissionManager.Managers.UsersManager.Login();
+            var machine = new UfedNewFlowStateMachine(new StateMachineCreationData(Settings.Default,
+                new AsyncService(() => null, LogManager.GetLogger(typeof(AsyncService)))));
+            machine.Init();
+            machine.Run();
+            var home = StartToHomePage(machine);
+
+            Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.OK,
+                home.SelectTransferType(StateSelectTransferTypeTriggers.Backup, TransferType.Logs));
+
+            Assert.IsType<StateSelectPhoneDataLocation>(machine.CurrentState);
         }
 
         /// <summary>

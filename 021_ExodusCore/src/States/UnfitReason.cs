@@ -7,6 +7,12 @@ namespace Exodus.Core.States
         UnfitForFlash,
         UnfitForSource,
         UnfitForTarget,
-        Wipe
+        Wipe,
+        NoModel,
+        NotLoaded,
+        NotInstalled,
+        NotInFlashMode,
+        NotSupported,
+        PassCodeLocked
     }
 }
