@@ -14,7 +14,7 @@ runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.cons
 passed=0; failed=0
 for proj in $(grep -oE 'tests\\[^"]*\.csproj' Exodus.sln | tr '\\' /); do
   dll=$(dirname "$proj")/bin/Debug/$(basename "$proj" .csproj).dll
-  out=$(xvfb-run -a mono "$runner" "$dll" -noappdomain -parallel none 2>&1) || true
+  out=$(timeout 900 xvfb-run -a mono "$runner" "$dll" -noappdomain -parallel none 2>&1) || true
   echo "$out"
   line=$(echo "$out" | grep -E '=== TEST EXECUTION SUMMARY ===' -A3 | grep -E 'Total:' | tail -1)
   t=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/'); e=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
