@@ -28,5 +28,11 @@ namespace Zalvetor.Exodus.UI.Controls
             DoubleBuffered = true;
             SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
         }
+
+        public DoubleBufferedFlowLayoutPanel(IContainer container)
+            : this()
+        {
+            container.Add(this);
+        }
     }
 }

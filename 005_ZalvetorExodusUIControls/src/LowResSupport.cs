@@ -114,7 +114,7 @@ namespace Zalvetor.Exodus.UI.Controls
             }
         }
         //-------------------------------------------------------------------------
-        public static void AdaptSizes(Control[] controls)
+        public static void AdaptSizes(params Control[] controls)
         {
             if (IsLowRes)
             {
@@ -297,7 +297,7 @@ namespace Zalvetor.Exodus.UI.Controls
             }
         }
         //-------------------------------------------------------------------------
-        public static void AdaptRoundedDialogsTitleHeight(RoundedDialog[] dialogs)
+        public static void AdaptRoundedDialogsTitleHeight(params RoundedDialog[] dialogs)
         {
             if (IsLowRes)
             foreach (var rDialog in dialogs) rDialog.TitleHeight = (int)(rDialog.TitleHeight / YFactor);

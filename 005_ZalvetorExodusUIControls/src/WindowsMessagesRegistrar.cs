@@ -40,11 +40,11 @@ namespace Zalvetor.Exodus.UI.Controls
             }
         }
 
-        public static bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
+        public static bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
         {
             try
             {
-                return PostMessageNative(hWnd, (uint)msg, wParam, lParam);
+                return PostMessageNative(hWnd, msg, wParam, lParam);
             }
             catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
             {

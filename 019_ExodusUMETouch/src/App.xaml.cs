@@ -87,6 +87,14 @@ namespace Exodus.UMETouch
         internal static IState2PageMapping State2PageMapping { get; private set; }
 
         /// <summary>
+        /// The transfer context that the running state machine's states share.
+        /// </summary>
+        internal static IContext GetAppContext()
+        {
+            return StateMachine.CurrentState.Context;
+        }
+
+        /// <summary>
         /// Assigned in the Startup handler and also stored as Application.Current.MainWindow.
         /// InitDeviceManagement reads its handle, so it must be set before Activated fires.
         /// </summary>

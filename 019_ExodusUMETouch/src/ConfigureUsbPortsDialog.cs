@@ -278,15 +278,15 @@ namespace Exodus.UMETouch
             // poll below.
             switch (result)
             {
-                case PollResult.FAIL:
+                case PollResult.DeviceError:
                     this.ShowDeviceErrorMessage();
                     break;
 
-                case PollResult.BAD_USB_VERSION:
+                case PollResult.WrongUsbVersion:
                     this.ShowWrongUsbVersionMessage();
                     break;
 
-                case PollResult.SUCCESS:
+                case PollResult.DeviceFound:
                     // A detected port already captured as either source port is refused; the stage
                     // does not advance, so the operator retries the same stage.
                     if (this.stage.SideIsTaken(usbPortId, this.sourceUsb1Port, this.sourceUsb2Port))

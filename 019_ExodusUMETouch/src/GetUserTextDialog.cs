@@ -66,7 +66,7 @@ namespace Exodus.UMETouch
         public event CloseHandler Closed;
 
         public GetUserTextDialog(string title, string prompt, string allowedChars, int charsetMask, int minLength,
-            int maxLength, string minLengthError, string maxLengthError, string defText, VirtualKeyFlags vkFlags)
+            int maxLength, string minLengthError, string maxLengthError, string defText, VirtualKeyFlags vkFlags = VirtualKeyFlags.None)
         {
             InitializeComponent();
 

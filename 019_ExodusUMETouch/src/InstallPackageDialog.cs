@@ -231,7 +231,7 @@ namespace Exodus.UMETouch
                 {
                     InstallationHelper.InstallSelectedPackages(
                         PackageCtrl.SelectedItems.OfType<IPackageFile>(),
-                        PackageSource.RemovableDrive);
+                        PackageSource.UsbDiskDrive);
                 });
 
                 // Holds this handler until the worker finishes, processing window messages every

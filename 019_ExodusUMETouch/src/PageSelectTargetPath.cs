@@ -6,8 +6,6 @@
  */
 using Zalvetor.Exodus.UI.Controls;
 using System.Windows.Forms;
-using Exodus.Core.Exceptions;
-using Exodus.Core.Extensions;
 using Exodus.Core.States.Ufed;
 using Exodus.Types;
 using Exodus.UMETouch.Helpers;

@@ -215,12 +215,12 @@ namespace Exodus.UMETouch
         }
 
         /// <summary>
-        /// Only the NotEnoughLicenses code is refused here; any other result goes on to selection.
+        /// Only the NoLicense code is refused here; any other result goes on to selection.
         /// </summary>
         protected void SetSelectedTransferType(Trigger trigger, TransferType selectedTransferType)
         {
             var tt = State.CanSelectTransferType(selectedTransferType);
-            if (tt == StateSelectTransferType.SelectTransferTypeErrorCodes.NotEnoughLicenses)
+            if (tt == StateSelectTransferType.SelectTransferTypeErrorCodes.NoLicense)
             {
                 ShowNoLicenseError(selectedTransferType);
                 return;

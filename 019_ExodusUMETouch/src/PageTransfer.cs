@@ -432,7 +432,7 @@ namespace Exodus.UMETouch
                 case StateDoInstallContent.InstructionsId.WindowsMobileBluetooth:
                     unformattedMessage = Strings.PageTransfer_AppInstall_Instructions_WindowsMobile_Bluetooth;
                     break;
-                case StateDoInstallContent.InstructionsId.WindowsMobile:
+                case StateDoInstallContent.InstructionsId.WindowsMobileUsb:
                     unformattedMessage = Strings.PageTransfer_AppInstall_Instructions_WindowsMobile;
                     break;
                 case StateDoInstallContent.InstructionsId.Symbian:

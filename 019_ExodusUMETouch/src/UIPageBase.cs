@@ -24,7 +24,6 @@ namespace Exodus.UMETouch
     using Exodus.Connector;
     using HelpProvider = Exodus.Connector.HelpProvider;
     using Exodus.Controls.MetaData;
-    using Exodus.Core.Infrastructure;
     using Exodus.Core.States;
     using Exodus.Types;
     using Exodus.UMETouch.GenesisUI;

@@ -197,7 +197,7 @@ namespace Exodus.UMETouch
 			// dialog.
 			if (string.Equals(ext, ".cpkg", StringComparison.InvariantCultureIgnoreCase))
 			{
-				InstallationHelper.InitInstallationProcess(new FileInfo(downloader.DownloadPath), PackageSource.Update, downloadDuration);
+				InstallationHelper.InitInstallationProcess(new FileInfo(downloader.DownloadPath), PackageSource.Http, downloadDuration);
 			}
 
             // Close is routed through the GUI helper, because this handler is not marshalled with

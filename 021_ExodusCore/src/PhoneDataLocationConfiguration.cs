@@ -52,7 +52,8 @@ namespace Exodus.Core
             NotReady,
             NotWritable,
             DoesNotExist,
-            InvalidPath
+            InvalidPath,
+            None
         }
 
         private static bool CheckDriveType(DriveType driveType)

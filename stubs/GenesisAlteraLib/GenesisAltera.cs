@@ -65,6 +65,11 @@ namespace GenesisAlteraLib
             return false;
         }
 
+        /// <summary>No board, no Bluetooth to switch: GetBluetoothEnabled stays false.</summary>
+        public static void SetBluetoothEnabled(bool enabled)
+        {
+        }
+
         /// <summary>The licence kept on the board: none here (null).</summary>
         public static byte[] ReadLicenseFromEeprom()
         {

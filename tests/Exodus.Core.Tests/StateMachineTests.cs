@@ -16,7 +16,7 @@ namespace Exodus.Core.Tests
     /// </summary>
     public class StateMachineTests
     {
-        private static UmeTouchStateMachine StartMachine()
+        internal static UmeTouchStateMachine StartMachine()
         {
             Register();
             var asyncService = new AsyncService(() => null, LogManager.GetLogger(typeof(AsyncService)));
@@ -43,7 +43,7 @@ namespace Exodus.Core.Tests
         /// Runs the start-up to the home page: StateInitialize, the initialization super-state, and the optional
         /// modules page, which goes on once its page is connected.
         /// </summary>
-        private static StateSelectTransferType StartToHomePage(IStateMachine machine)
+        internal static StateSelectTransferType StartToHomePage(IStateMachine machine)
         {
             var init = Assert.IsType<StateInitialize>(machine.CurrentState);
             Assert.True(init.Initialize(StateInitialize.LaunchType._Normal, false));
@@ -131,7 +131,7 @@ namespace Exodus.Core.Tests
         /// <summary>
         /// Walks the device selection as its pages do, taking the first choice on each page.
         /// </summary>
-        private static void SelectFirstDevice(UmeTouchStateMachine machine)
+        internal static void SelectFirstDevice(UmeTouchStateMachine machine)
         {
             for (int step = 0; step < 10 && machine.CurrentState is StateWithUi; step++)
             {

@@ -1,3 +1,4 @@
+using System.IO;
 using Exodus.Types;
 using Xunit;
 
@@ -36,6 +37,28 @@ namespace Exodus.Types.Tests
             side.SetCableTip(null);
             Assert.Null(side.Link.TipName);
             Assert.Equal("Cable 2", side.Link.CableName);
+        }
+
+        [Fact]
+        public void TheTransactionTarget_IsTheChosenLocation_WithItsReportInside()
+        {
+            var setup = new TransferSetup();
+            Assert.Null(setup.GetTransactionTargetReportFileName());
+
+            string root = Path.Combine(Path.GetTempPath(), "Backup1");
+            setup.PhoneDataLocation = new PredefinedPhoneDataLocation(root);
+
+            Assert.Equal(root, setup.GetTransactionTargetFullPath());
+            Assert.Equal(root, Path.GetDirectoryName(setup.GetTransactionTargetReportFileName()));
+        }
+
+        [Fact]
+        public void EveryCableTipMappingOption_HasANameToShow()
+        {
+            foreach (CableTipMappingOption option in System.Enum.GetValues(typeof(CableTipMappingOption)))
+            {
+                Assert.False(string.IsNullOrEmpty(option.GetAttribute<DisplayNameAttribute>().Name));
+            }
         }
     }
 }

@@ -12,7 +12,6 @@ using Exodus.UMETouch.Dialogs.Lightbox;
 using Exodus.UMETouch.Helpers;
 using log4net;
 using Exodus.Core.Update.Contracts;
-using ExodusConnector = Exodus.Connector.ExodusConnector;
 
 namespace Exodus.UMETouch.Controls
 {

@@ -169,7 +169,7 @@ namespace Exodus.UMETouch.Controls
             backgroundWorker.StoppedRunning += worker_StoppedRunning;
             // The install runs on the worker while this method waits, pumping messages every 50 ms
             // so the UI keeps repainting until IsBusy clears.
-            backgroundWorker.Run(() => Core.Helpers.InstallationHelper.InstallSelectedPackages(packageList, PackageSource.FromFile));
+            backgroundWorker.Run(() => Core.Helpers.InstallationHelper.InstallSelectedPackages(packageList, PackageSource.PC));
             while (backgroundWorker.IsBusy)
             {
                 Application.DoEvents();

@@ -103,7 +103,17 @@ namespace Exodus.Controls.Controls
 
             Right, 
 
-            Down
+            Down,
+
+            // The port arrows of the port indication: into the port, out of it, both ways (drawn
+            // as Left unless the style gives them their own look).
+            In,
+
+            Out,
+
+            InOut,
+
+            InOutLeft
         }
     }
 }

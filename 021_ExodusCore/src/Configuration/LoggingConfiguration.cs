@@ -18,6 +18,14 @@ namespace Exodus.Core.Configuration
             get { return LogManager.GetLogger("WifiManager").Logger as Logger; }
         }
 
+        /// <summary>
+        /// The root logger, whose level the application log-level setting reads and sets.
+        /// </summary>
+        public static Logger RootLogger
+        {
+            get { return ((Hierarchy)LogManager.GetRepository()).Root; }
+        }
+
         public static void ConfigureLogging(ApplicationType applicationType, bool isWifiEnabled)
         {
             var targetFolder = SharedAppData.ProgramPaths.PathCommonPersistentFolder;

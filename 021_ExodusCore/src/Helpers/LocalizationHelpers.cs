@@ -40,7 +40,7 @@ namespace Exodus.Core.Helpers
             return cultureInfo.LCID;
         }
 
-        public static DataSource.ReportLanguageId ToUme36ReportLanguageId(CultureInfo cultureInfo)
+        public static DataSource.ReportLanguageId ToUme36ReportLanguageId(this CultureInfo cultureInfo)
         {
             return (DataSource.ReportLanguageId)cultureInfo.LCID;
         }

@@ -36,6 +36,32 @@ namespace Exodus.Core.PortIndication
             }
         }
 
+        /// <summary>
+        /// With swapSourceTarget set (the ports are swapped), a source port stands for its target
+        /// port and the other way round; any other port is returned as it is.
+        /// </summary>
+        protected static IndicatedPort SwapIndicatedPort(bool swapSourceTarget, IndicatedPort port)
+        {
+            if (!swapSourceTarget)
+            {
+                return port;
+            }
+            switch (port)
+            {
+                case IndicatedPort.Source: return IndicatedPort.Target;
+                case IndicatedPort.Target: return IndicatedPort.Source;
+                case IndicatedPort.UsbSource: return IndicatedPort.UsbTarget;
+                case IndicatedPort.UsbTarget: return IndicatedPort.UsbSource;
+                case IndicatedPort.SerialSource: return IndicatedPort.SerialTarget;
+                case IndicatedPort.SerialTarget: return IndicatedPort.SerialSource;
+                case IndicatedPort.AutodetectSource: return IndicatedPort.AutodetectTarget;
+                case IndicatedPort.AutodetectTarget: return IndicatedPort.AutodetectSource;
+                case IndicatedPort.ImaginaryEncryptedSource: return IndicatedPort.ImaginaryEncryptedTarget;
+                case IndicatedPort.ImaginaryEncryptedTarget: return IndicatedPort.ImaginaryEncryptedSource;
+                default: return port;
+            }
+        }
+
         /// <summary>The status last set on the port; None when none was.</summary>
         public PortIndicationStatus GetPortIndicationStatus(bool swapSourceTarget, IndicatedPort indicatedPort)
         {

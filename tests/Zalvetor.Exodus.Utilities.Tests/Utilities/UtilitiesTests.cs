@@ -109,5 +109,15 @@ namespace Zalvetor.Exodus.Utilities.Tests
                 Assert.True(second.IsExodusRunning());
             }
         }
+
+        [Fact]
+        public void ATimeout_RunsOutOnlyAfterItsInterval()
+        {
+            Assert.False(new TimeoutInterval(60000).Elapsed);
+
+            var timeout = new TimeoutInterval(0);
+            timeout.StartNow();
+            Assert.True(timeout.Elapsed);
+        }
     }
 }

@@ -11,7 +11,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Exodus.Core;
-using Exodus.Core.Channeling;
 using Exodus.Core.Helpers;
 using Exodus.Core.Properties;
 using Exodus.Core.Update.Contracts;

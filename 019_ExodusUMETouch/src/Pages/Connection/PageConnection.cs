@@ -36,7 +36,6 @@ using Exodus.Core.States;
 using System.Drawing;
 using Zalvetor.Exodus.Infrastructure;
 using CaptionHelper = Exodus.Core.Helpers.Controls.CaptionHelper;
-using Exodus.Core.IpcAddin.Buyback;
 using System.Resources;
 
 namespace Exodus.UMETouch.Pages.Connection
@@ -307,8 +306,8 @@ namespace Exodus.UMETouch.Pages.Connection
 			StringBuilder userInstructions = new StringBuilder();
 			switch( deviceType )
 			{
-				case DeviceType.WindowsMobile:
-				case DeviceType.RimAsUsbStorage:
+				case DeviceType.UsbActiveSync:
+				case DeviceType.UsbZalvetorDevice:
 					// For the BuyBack application on a PC the prompt is a fixed text without side
 					// name or location; otherwise the side-specific format is used.
 					if (Properties.Settings.Default.ApplicationType == ApplicationType.BuyBack &&
@@ -332,7 +331,7 @@ namespace Exodus.UMETouch.Pages.Connection
 					}
 					break;
 
-				case DeviceType.SerialPort:
+				case DeviceType.BuiltinSerialPort:
 					if (Properties.Settings.Default.ApplicationType == ApplicationType.BuyBack &&
 						HardwareDescriptor.IsPc)
 					{
@@ -564,7 +563,7 @@ namespace Exodus.UMETouch.Pages.Connection
 		}
 
 		/// <summary>
-		/// Folder errors map to fixed texts, apart from InvalidDirectories, which inserts the inner
+		/// Folder errors map to fixed texts, apart from General, which inserts the inner
 		/// exception message. Connect errors are format strings filled with that message, except
 		/// two that return directly; unknown values throw.
 		/// </summary>
@@ -575,25 +574,25 @@ namespace Exodus.UMETouch.Pages.Connection
 			{
 				switch( pdde.PhoneDataDirectoryError )
 				{
-					case PhoneDataDirectoryError.DoesNotExist:
+					case PhoneDataDirectoryError.DirDoesntExist_RemovableMedia:
 						return Strings.PageConnection_FolderList_DoesNotExist_RemovableDrive;
 
-					case PhoneDataDirectoryError.DoesNotExistLocalDrive:
+					case PhoneDataDirectoryError.DirDoesntExist_LocalDrive:
 						return Strings.PageConnection_FolderList_DoesNotExist_LocalDrive;
 
-					case PhoneDataDirectoryError.Empty:
+					case PhoneDataDirectoryError.DirIsEmpty_RemovableMedia:
 						return Strings.PageConnection_FolderList_Empty_RemovableDrive;
 
-					case PhoneDataDirectoryError.EmptyLocalDrive:
+					case PhoneDataDirectoryError.DirIsEmpty_LocalMedia:
 						return Strings.PageConnection_FolderList_Empty_LocalDrive;
 
-					case PhoneDataDirectoryError.ReadOnly:
+					case PhoneDataDirectoryError.RemovableDrive_ReadOnly:
 						return Strings.PageConnection_RemovableDrive_ReadOnly;
 
-					case PhoneDataDirectoryError.InsufficientRemovableDriveSize:
+					case PhoneDataDirectoryError.RemovableDrive_CannotBeUsed:
 						return Strings.PageConnection_RemovableDrive_CannotBeUsed;
 
-					case PhoneDataDirectoryError.InvalidDirectories:
+					case PhoneDataDirectoryError.General:
 						return string.Format( Strings.PageConnection_FolderList_Error, ExceptionHelper.GetMessage( pdde.InnerException ) );
 
 					default:
@@ -610,11 +609,11 @@ namespace Exodus.UMETouch.Pages.Connection
 
 				switch( connectExcetion.ConnectError )
 				{
-					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.DeviceOpenConnectedError:
+					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.DeviceOpenConnected:
 						connectErrorString = Strings.PageConnection_DeviceOpenConnectedError;
 						break;
 
-					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.DeviceConnectError:
+					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.DeviceConnect:
 						connectErrorString = Strings.PageConnection_DeviceConnectError;
 						break;
 
@@ -622,19 +621,19 @@ namespace Exodus.UMETouch.Pages.Connection
 						connectErrorString = Strings.PageConnection_ScanForConnectedDevicesError;
 						break;
 
-					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.WarningOtherUserMaybeUsingActiveSync:
+					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.OtherUserRunningActiveSync:
 						// Returned without formatting, so this text takes no inner message.
 						return Strings.PageConnection_OtherUserRunningActiveSync;
 
-					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.ActiveSyncError:
+					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.ActiveSync:
 						connectErrorString = Strings.PageConnection_ActiveSyncError;
 						break;
 
-					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.DeviceSetupError:
+					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.SetupDevice:
 						connectErrorString = Strings.PageConnection_SetupDeviceError;
 						break;
 
-					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.UnexpectedError:
+					case global::Exodus.Core.States.Connect.StateConnect.ConnectError.General:
 						// An unexpected error shows the inner exception's message by itself, with
 						// no wrapping text.
 						return ExceptionHelper.GetMessage( connectExcetion.InnerException );
@@ -647,7 +646,7 @@ namespace Exodus.UMETouch.Pages.Connection
 				if( string.IsNullOrEmpty( connectErrorString ) )
 					throw new InvalidOperationException();
 
-				// The inner exception message fills {0}; for example, DeviceConnectError becomes
+				// The inner exception message fills {0}; for example, DeviceConnect becomes
 				// its resource text with that message inserted.
 				return string.Format( connectErrorString, ExceptionHelper.GetMessage( connectExcetion.InnerException ) );
 			}
@@ -668,11 +667,11 @@ namespace Exodus.UMETouch.Pages.Connection
 			string waitDlgMessage;
 			switch( reason )
 			{
-				case StateConnect.ProgressDialogReason.Disconnect:
+				case StateConnect.ProgressDialogReason.DisconnectWindowsMobileDevice:
 					waitDlgMessage = Strings.PageConnection_DisconnectWindowsMobileDevice;
 					break;
 
-				case StateConnect.ProgressDialogReason.Connect:
+				case StateConnect.ProgressDialogReason.WaitingForActiveSync:
 					waitDlgMessage = Strings.PageConnection_WaitingForActiveSync;
 					break;
 

@@ -62,7 +62,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
             // The state passes a continuation that the page must invoke when the store-assignment
             // question is settled.
             this.State.UnitToStoreAssociationNotSet += (new Action<Action>(this.ShowUnitNotAssignedDialog));
-            // Success only logs and resumes at once; Failure shows a message box and resumes when
+            // Recovered only logs and resumes at once; RecoveryFailed shows a message box and resumes when
             // it closes; any other status returns without invoking Callback, so the state is not
             // resumed from here.
             this.State.ReportCustomFieldsUserNotification += (new Action<StateInitOptionalModules.RecoveryStatus, Action>((recoveryStatus, Callback) =>
@@ -70,11 +70,11 @@ namespace Exodus.UMETouch.Pages.InitializationStates
                 Action callback = null;
                 switch (recoveryStatus)
                 {
-                    case StateInitOptionalModules.RecoveryStatus.Success:
+                    case StateInitOptionalModules.RecoveryStatus.Recovered:
                         this.mlog.InfoFormat("{0}: {1}", Strings.PageValidateCustomFieldInReport_Caption, Strings.PageValidateCustomFieldInReport_MsgForensicIniRecovered);
                         Callback();
                         return;
-                    case StateInitOptionalModules.RecoveryStatus.Failure:
+                    case StateInitOptionalModules.RecoveryStatus.RecoveryFailed:
                         // At this point callback is always null, so a new lambda forwarding to
                         // Callback is stored and passed to the box.
                         this.ShowDialog(Strings.PageValidateCustomFieldInReport_Caption, Strings.PageValidateCustomFieldInReport_MsgForensicIniRecoveryFailed, callback ?? (callback = (() => Callback())));

@@ -16,11 +16,8 @@ using System.ServiceModel;
 
 using log4net;
 using Exodus.Core;
-using Exodus.Core.Constants;
-using Exodus.Core.Log;
 using Exodus.Core.Resources;
 using Exodus.Core.States;
-using Exodus.Core.WCF;
 using Exodus.Types;
 using Exodus.UMETouch.Controls;
 using Exodus.UMETouch.Properties;

@@ -13,7 +13,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
-using Exodus.Core.ZalvetorUI.Controls;
 using Exodus.Core.Configuration;
 using Exodus.UMETouch.Controls;
 using Exodus.UMETouch.Properties;

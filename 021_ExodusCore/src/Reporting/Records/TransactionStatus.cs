@@ -5,6 +5,11 @@ namespace Exodus.Core.Reporting.Records {
 	    Aborted = 2,
 	    Disabled = 6,
 	    BrokerCancelled = 7,
-	    UserCancelled = 8
+	    UserCancelled = 8,
+	    Skipped = 9,
+	    NotAvailable = 10,
+	    Error = 11,
+	    WithError = 12,
+	    Passed = 13
     }
 }

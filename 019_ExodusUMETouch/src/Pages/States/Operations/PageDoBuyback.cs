@@ -90,7 +90,7 @@ namespace Exodus.UMETouch.Pages.States.Operations
 					if (result == System.Windows.Forms.DialogResult.Yes)
 						DoBuyback();
 					else
-						State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.Canceled);
+						State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.UserCancelled);
 				};
 		
 				dialog.ShowDialog(_owner.DialogContainer);
@@ -152,7 +152,7 @@ namespace Exodus.UMETouch.Pages.States.Operations
 				questionDialog.Closed += (sender, e) =>
 				{
 					if (questionDialog.DialogResult == System.Windows.Forms.DialogResult.Cancel)
-						State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.Canceled);
+						State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.UserCancelled);
 					else
 					{
 						// The removal and re-add happen together under the collection's SyncRoot,
@@ -183,7 +183,7 @@ namespace Exodus.UMETouch.Pages.States.Operations
 				// Cancel on the product question stops the flow before any condition question is
 				// shown.
 				if (questionDialog.DialogResult == System.Windows.Forms.DialogResult.Cancel)
-					State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.Canceled);
+					State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.UserCancelled);
 				else
 					DisplayBuybackQuestions(questions);
 			};
@@ -211,7 +211,7 @@ namespace Exodus.UMETouch.Pages.States.Operations
 						if (result == System.Windows.Forms.DialogResult.Yes)
 							SubmitBuybackOffer();
 						else
-							State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.Canceled);
+							State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.UserCancelled);
 					};
 			
 					dialog.ShowDialog(_owner.DialogContainer);
@@ -255,7 +255,7 @@ namespace Exodus.UMETouch.Pages.States.Operations
 				dialog.Closed += (dialog2, result) =>
 				{
 					// Success is recorded only after the customer closes the receipt.
-					State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.Success);
+					State.FinishBuyback(Exodus.Core.Reporting.Records.TransactionStatus.Successful);
 				};
 				
 				dialog.ShowDialog(_owner.DialogContainer);

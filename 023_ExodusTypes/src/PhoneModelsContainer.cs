@@ -4,11 +4,10 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Exodus.Types;
 
-namespace Exodus.Connector
+namespace Exodus.Types
 {
-    internal class PhoneModelsContainer : IPhoneModelsContainer
+    public class PhoneModelsContainer : IPhoneModelsContainer
     {
         private readonly string _familyDisplayName;
         private string _altName;
@@ -18,6 +17,13 @@ namespace Exodus.Connector
         public PhoneModelsContainer(string familyDisplayName)
         {
             _familyDisplayName = familyDisplayName;
+        }
+
+        /// <summary>A container of the same family and name, with no models yet.</summary>
+        public PhoneModelsContainer(IPhoneModelsContainer other)
+            : this(other.FamilyDisplayName)
+        {
+            _altName = other.Name;
         }
 
         public string Name { get { return _altName ?? (DefaultModel == null ? string.Empty : DefaultModel.Name); } }
