@@ -1,14 +1,29 @@
 /*
- * The ports that the auto-detection GUI lights for each side: the auto-detect LED while it searches
- * and the USB connection port once a phone is found.
+ * The ports that the indicator points at for each side: the auto-detect LEDs while a phone is
+ * awaited, the connection ports when the user must plug it in.
  */
 namespace Exodus.Core.PortIndication
 {
     public static class PortsIndication
     {
-        public const IndicatedPort SourceAutoDetectLedPort = IndicatedPort.AutodetectSource;
-        public const IndicatedPort TargetAutoDetectLedPort = IndicatedPort.AutodetectTarget;
-        public const IndicatedPort SourceConnPort = IndicatedPort.UsbSource;
-        public const IndicatedPort TargetConnPort = IndicatedPort.UsbTarget;
+        public static IndicatedPort SourceAutoDetectLedPort
+        {
+            get { return IndicatedPort.AutodetectSource; }
+        }
+
+        public static IndicatedPort TargetAutoDetectLedPort
+        {
+            get { return IndicatedPort.AutodetectTarget; }
+        }
+
+        public static IndicatedPort SourceConnPort
+        {
+            get { return IndicatedPort.Source; }
+        }
+
+        public static IndicatedPort TargetConnPort
+        {
+            get { return IndicatedPort.Target; }
+        }
     }
 }

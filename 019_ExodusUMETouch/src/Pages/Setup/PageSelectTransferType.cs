@@ -16,7 +16,6 @@ using System.ServiceModel;
 
 using log4net;
 using Exodus.Core;
-using Exodus.Core.Resources;
 using Exodus.Core.States;
 using Exodus.Types;
 using Exodus.UMETouch.Controls;
