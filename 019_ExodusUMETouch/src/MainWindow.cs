@@ -28,6 +28,7 @@ namespace Exodus.UMETouch
 	using Exodus.Core;
 	using Exodus.Core.Configuration;
 	using Exodus.Core.Helpers;
+	using Exodus.Core.Helpers.Controls;
 	using Exodus.Core.License.AutomaticLicenseRenewal;
 	using Exodus.Core.PortIndication;
 	using Exodus.Core.States;

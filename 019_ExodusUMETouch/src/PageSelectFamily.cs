@@ -19,6 +19,7 @@ using Exodus.Connector;
 using Exodus.Controls;
 using Exodus.Core;
 using Exodus.Core.Helpers;
+using Exodus.Core.Helpers.Controls;
 using Exodus.Core.States;
 using Exodus.Types;
 using Exodus.Core.Properties;

@@ -17,6 +17,7 @@ using Exodus.Controls;
 using System.Drawing;
 using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
+using Exodus.Core.Helpers.Controls;
 using Exodus.Core.States;
 using Exodus.UMETouch.Properties;
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Exodus.Controls;
 using Exodus.Core;
 using Exodus.Core.Properties;
+using Exodus.Core.Helpers.Controls;
 using Exodus.Core.States;
 using Exodus.Types;
 using Exodus.Connector;

@@ -5,6 +5,7 @@
  * then sets each button's text from the model's DupName.
  */
 using System.Collections.Generic;
+using Exodus.Core.Helpers.Controls;
 using Exodus.Core.States;
 using Exodus.Types;
 using Exodus.UMETouch.Properties;

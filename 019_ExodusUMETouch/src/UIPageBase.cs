@@ -24,6 +24,7 @@ namespace Exodus.UMETouch
     using Exodus.Connector;
     using HelpProvider = Exodus.Connector.HelpProvider;
     using Exodus.Controls.MetaData;
+    using Exodus.Core.Helpers.Controls;
     using Exodus.Core.States;
     using Exodus.Types;
     using Exodus.UMETouch.GenesisUI;

@@ -1,7 +1,7 @@
 /*
  * The settings dialog of the UFED application type (MainWindow.ShowSettingsDialog picks it). Its
- * tabs are the Settings2 views over one Settings2 model: system, version and reports settings, and
- * the users' permissions. OK stores the model (Settings.Save). The model asks
+ * tabs are the Settings2 views over one Settings2 model: system, version and reports settings, the
+ * licence and the users' permissions. OK stores the model (Settings.Save). The model asks
  * for the PED password through a password prompt in the main window's dialog area, waited for in a
  * nested dispatcher frame, and reports a wrong one in a message box there.
  */
@@ -11,6 +11,7 @@ namespace Exodus.UMETouch.Dialogs
     using System.Windows.Forms;
     using System.Windows.Threading;
 
+    using Exodus.UMETouch.Controls.License;
     using Exodus.UMETouch.Dialogs.Settings;
     using Exodus.UMETouch.Settings2.Model;
     using Exodus.UMETouch.Settings2.View;
@@ -44,6 +45,8 @@ namespace Exodus.UMETouch.Dialogs
                 ctl => ctl.InitializeTabControls(_model.TabVersionSettingsModel, _model.SoftwareUpdateSettings));
             this.AddControlAndApplyResources<TabReportsSettings>("tabReportsSettings1", resources, "tabPageReportsSettings.Text", "tabPageReportsSettings",
                 Properties.Settings.Default.AllowFeature_TabReportsSettings, ctl => ctl.InitializeTabControls(_model));
+            this.AddControl<LicenseUserControl>(resources.GetString("tabPageLicense.Text") ?? "License", "licenseUserControl1", "tabPageLicense", true,
+                ctl => ctl.Init(_model.LicenseSettings));
             this.AddControl<UsersPermissions>(resources.GetString("tabPageUsersManagement.Text") ?? "Users", "usersPermissions1", "tabPageUsersPermissions",
                 Properties.Settings.Default.AllowFeature_UsersPermissions);
         }

@@ -55,12 +55,15 @@ namespace Exodus.Core.Properties {
             }
         }
         
-        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute(@"False")]
         public bool AllowFeature_BuybackAfterTransfer {
             get {
                 return ((bool)(this["AllowFeature_BuybackAfterTransfer"]));
+            }
+            set {
+                this["AllowFeature_BuybackAfterTransfer"] = value;
             }
         }
         

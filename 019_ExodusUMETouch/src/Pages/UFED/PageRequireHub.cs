@@ -9,6 +9,7 @@ using Exodus.Core.Helpers;
 using Exodus.Types;
 using Exodus.UMETouch.Helpers;
 using Exodus.UMETouch.Properties;
+using Exodus.Core.Helpers.Controls;
 using Exodus.Core.States.Ufed;
 
 namespace Exodus.UMETouch.Pages.UFED

@@ -6,7 +6,8 @@ namespace Exodus.Core.License.Fetchers
 {
     /// <summary>
     /// Looks for this device's licence file (license{deviceId}.dat) in the root of each ready
-    /// removable drive and reads the first one found.
+    /// removable drive and reads it. No such file throws LicenseMissingException, more than one
+    /// TooManyLicenseFilesException.
     /// </summary>
     internal class UsbLicenseFetcher : LicenseFetcherBase
     {
@@ -18,17 +19,22 @@ namespace Exodus.Core.License.Fetchers
         public override byte[] Fetch()
         {
             string fileName = String.Format("license{0}.dat", _serial);
-            foreach (DriveInfo drive in DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Removable && d.IsReady))
+            var paths = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Removable && d.IsReady)
+                .Select(drive => Path.Combine(drive.RootDirectory.FullName, fileName))
+                .Where(File.Exists)
+                .ToList();
+            if (paths.Count == 0)
             {
-                string path = Path.Combine(drive.RootDirectory.FullName, fileName);
-                if (File.Exists(path))
-                {
-                    LogDebug("License file found on " + drive.Name);
-                    return File.ReadAllBytes(path);
-                }
+                LogError("No license file " + fileName + " on a USB drive");
+                throw new LicenseMissingException();
             }
-            LogError("No license file " + fileName + " on a USB drive");
-            return null;
+            if (paths.Count > 1)
+            {
+                LogError("More than one license file " + fileName + " on the USB drives");
+                throw new TooManyLicenseFilesException(paths);
+            }
+            LogDebug("License file found: " + paths[0]);
+            return File.ReadAllBytes(paths[0]);
         }
     }
 }
