@@ -27,6 +27,7 @@ namespace Utilities.DorveTo
         private readonly string _threadName;
         private readonly bool _staThread;
         private readonly object _sync = new object();
+        private readonly object _notifySync = new object();
         private StateChangeHandler _onStateChange;
         private Thread _thread;
         private bool _running;
@@ -144,6 +145,8 @@ namespace Utilities.DorveTo
                 _size++;
                 Monitor.PulseAll(_sync);
             }
+            // Told at once, so a handler that waits for an idle, empty queue sees the pending message.
+            Announce();
         }
 
         private void Work()
@@ -158,15 +161,20 @@ namespace Utilities.DorveTo
                     if (!_running)
                         return;
                     message = Dequeue();
+                    _state = QueueState.ProcessingMessage;
                     Monitor.PulseAll(_sync);
                 }
-                SetState(QueueState.ProcessingMessage);
+                Announce();
                 Process(message);
                 bool idle;
                 lock (_sync)
+                {
                     idle = _running && _size == 0;
+                    if (idle)
+                        _state = QueueState.WaitingForMessage;
+                }
                 if (idle)
-                    SetState(QueueState.WaitingForMessage);
+                    Announce();
             }
         }
 
@@ -203,14 +211,27 @@ namespace Utilities.DorveTo
 
         private void SetState(QueueState state)
         {
-            StateChangeHandler handler;
             lock (_sync)
-            {
                 _state = state;
-                handler = _onStateChange;
+            Announce();
+        }
+
+        // Tells the handlers the state as it is now; one at a time, so the last call always
+        // reflects the latest state and size.
+        private void Announce()
+        {
+            lock (_notifySync)
+            {
+                StateChangeHandler handler;
+                QueueState state;
+                lock (_sync)
+                {
+                    state = _state;
+                    handler = _onStateChange;
+                }
+                if (handler != null)
+                    handler(state);
             }
-            if (handler != null)
-                handler(state);
         }
     }
 }
