@@ -5,17 +5,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Xml.Serialization;
 
 namespace Zalvetor.UFEDPermissionManager.DataObjects
 {
     public class User
     {
-        private const int SaltSize = 16;
-        private const int HashSize = 32;
-        private const int Iterations = 10000;
-
         private PermissionsCache _permissionsCache;
 
         public User()
@@ -44,13 +39,9 @@ namespace Zalvetor.UFEDPermissionManager.DataObjects
 
         public void SetPassword(string password)
         {
-            var salt = new byte[SaltSize];
-            using (var random = RandomNumberGenerator.Create())
-            {
-                random.GetBytes(salt);
-            }
+            var salt = PasswordHashing.NewSalt();
             PasswordSalt = Convert.ToBase64String(salt);
-            PasswordHash = Convert.ToBase64String(Hash(password, salt));
+            PasswordHash = Convert.ToBase64String(PasswordHashing.Hash(password, salt));
         }
 
         public bool IsPasswordValid(string password)
@@ -59,23 +50,7 @@ namespace Zalvetor.UFEDPermissionManager.DataObjects
             {
                 return false;
             }
-            var expected = Convert.FromBase64String(PasswordHash);
-            var actual = Hash(password ?? string.Empty, Convert.FromBase64String(PasswordSalt));
-            // Compares every byte, so the time taken tells nothing of where a wrong password differs.
-            int difference = expected.Length ^ actual.Length;
-            for (int i = 0; i < Math.Min(expected.Length, actual.Length); i++)
-            {
-                difference |= expected[i] ^ actual[i];
-            }
-            return difference == 0;
-        }
-
-        private static byte[] Hash(string password, byte[] salt)
-        {
-            using (var pbkdf2 = new Rfc2898DeriveBytes(password, salt, Iterations))
-            {
-                return pbkdf2.GetBytes(HashSize);
-            }
+            return PasswordHashing.Matches(password, Convert.FromBase64String(PasswordSalt), Convert.FromBase64String(PasswordHash));
         }
     }
 }

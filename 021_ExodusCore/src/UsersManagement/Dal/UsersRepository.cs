@@ -9,18 +9,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Xml.Serialization;
+using Zalvetor.UFEDPermissionManager.DataObjects;
 
 namespace Exodus.Core.UsersManagement.Dal
 {
     public class UsersRepository
     {
         public const string DefaultAdminUserName = "admin";
-
-        private const int SaltSize = 16;
-        private const int HashSize = 32;
-        private const int Iterations = 10000;
 
         private static readonly XmlSerializer Serializer = new XmlSerializer(typeof(List<StoredUser>), new XmlRootAttribute("Users"));
         private static UsersRepository _instance;
@@ -149,12 +145,8 @@ namespace Exodus.Core.UsersManagement.Dal
         /// <summary>A new random salt and the PBKDF2 hash of the password with it, as "salt:hash" in Base64.</summary>
         public static string GetPasswordHash(string password)
         {
-            var salt = new byte[SaltSize];
-            using (var random = RandomNumberGenerator.Create())
-            {
-                random.GetBytes(salt);
-            }
-            return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(Hash(password, salt));
+            var salt = PasswordHashing.NewSalt();
+            return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(PasswordHashing.Hash(password, salt));
         }
 
         private static bool IsPasswordValid(string password, string storedHash)
@@ -164,22 +156,7 @@ namespace Exodus.Core.UsersManagement.Dal
             {
                 return false;
             }
-            var expected = Convert.FromBase64String(parts[1]);
-            var actual = Hash(password ?? string.Empty, Convert.FromBase64String(parts[0]));
-            int difference = expected.Length ^ actual.Length;
-            for (int i = 0; i < Math.Min(expected.Length, actual.Length); i++)
-            {
-                difference |= expected[i] ^ actual[i];
-            }
-            return difference == 0;
-        }
-
-        private static byte[] Hash(string password, byte[] salt)
-        {
-            using (var pbkdf2 = new Rfc2898DeriveBytes(password, salt, Iterations))
-            {
-                return pbkdf2.GetBytes(HashSize);
-            }
+            return PasswordHashing.Matches(password, Convert.FromBase64String(parts[0]), Convert.FromBase64String(parts[1]));
         }
 
         private static void Copy(UserData from, StoredUser to)
