@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Exodus.Types;
 using Xunit;
@@ -55,6 +56,57 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
 
                 board.SelectItemById(2, MessageParameters.None);
                 Assert.Equal(new object[] { items[2] }, board.SelectedItems.Cast<object>());
+            }
+        }
+
+        /// <summary>
+        /// A board of its default size with 14 items, laid out from its default button images: each item's
+        /// text rectangle is its own, and a tap there selects that item.
+        /// </summary>
+        [Fact]
+        public void EachOf14ItemsHasItsOwnPlaceWhereATapSelectsIt()
+        {
+            var items = Enumerable.Range(1, 14).Select(i => new Item(i)).ToArray();
+            using (var form = new Form { ClientSize = new Size(600, 500) })
+            using (var board = new TsButtonsBoard { Items = items })
+            {
+                form.Controls.Add(board);
+                form.Show();
+                var panel = board.Controls.Cast<Control>().Single(c => c.Dock == DockStyle.Fill);
+                Size pitch = board.ReleasedButtonImage.Size + new Size(board.HorizontalSpacing, board.VerticalSpacing);
+                var places = items.Select((item, i) =>
+                {
+                    Rectangle place = board.TextRectangle;
+                    place.Offset(i % board.ButtonsInRow * pitch.Width, i / board.ButtonsInRow * pitch.Height);
+                    return place;
+                }).ToArray();
+
+                for (int i = 0; i < items.Length; i++)
+                {
+                    Assert.True(places[i].Width > 0 && places[i].Height > 0);
+                    Assert.True(panel.ClientRectangle.Contains(places[i]));
+                    Assert.DoesNotContain(places.Where((p, j) => j != i), p => p.IntersectsWith(places[i]));
+
+                    var tap = new MouseEventArgs(MouseButtons.Left, 1, places[i].X + places[i].Width / 2, places[i].Y + places[i].Height / 2, 0);
+                    foreach (string handler in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { tap });
+                    Assert.Equal(new object[] { items[i] }, board.SelectedItems.Cast<object>());
+                }
+            }
+        }
+
+        /// <summary>A list of content types, as 019's content pages fill it, paints: its rows leave room for the text.</summary>
+        [Fact]
+        public void ACheckBoxListWithItemsPaints()
+        {
+            using (var list = new CheckBoxList())
+            {
+                list.Add(1, "Contacts");
+                list.Add(2, "Photos", true, true);
+                list.Add(3, "Calendar", false, false);
+                list.Size = list.PreferredSize;
+                using (var bitmap = new Bitmap(list.Width, list.Height))
+                    list.DrawToBitmap(bitmap, new Rectangle(Point.Empty, list.Size));
             }
         }
 
