@@ -26,7 +26,7 @@ namespace Exodus.Core.Tests
             return machine;
         }
 
-        private static void Register()
+        internal static void Register()
         {
             // The registrations of the main program's start-up (StartupInitializer.ConfigureDependencyInjection).
             Zalvetor.Exodus.Utilities.Unity.Instance.RegisterType<IEventAggregator, EventAggregator>(new ContainerControlledLifetimeManager());
