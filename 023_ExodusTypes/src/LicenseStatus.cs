@@ -7,15 +7,17 @@ namespace Exodus.Types
         Expired,
         Granted,
         DeviceIsNotLicensed,
-        Full,
-        InvalidLicense,
-        LicenseInvalid,
-        LicenseNotFound,
-        License_Expired,
-        License_Usable,
-        Licensed,
-        NoLicenseFound,
-        Ok,
-        Valid,
+
+        // The names the callers read for the same states.
+        Full = Granted,
+        License_Usable = Granted,
+        Licensed = Granted,
+        Ok = Granted,
+        Valid = Granted,
+        InvalidLicense = Invalid,
+        LicenseInvalid = Invalid,
+        LicenseNotFound = Missing,
+        NoLicenseFound = Missing,
+        License_Expired = Expired,
     };
 }
