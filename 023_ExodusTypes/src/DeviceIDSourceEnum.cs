@@ -7,17 +7,19 @@ namespace Exodus.Types
     {
         Default,
         Dongle,
-        EthernetAdapter,
         Hub,
         Kiosk,
-        PCStored,
         PcId,
-        Pc = PcId,
         PcIdV2,
         Samsung,
         TouchInfoSerial,
         TouchTurnSerial,
-        TouchUnit,
-        ZalvetorTouchUnit,
+
+        // The names the licence code and the hardware mapping use for the sources DeviceIdProvider reads.
+        EthernetAdapter = Hub,
+        Pc = PcId,
+        PCStored = PcId,
+        TouchUnit = TouchTurnSerial,
+        ZalvetorTouchUnit = TouchTurnSerial,
     }
 }
