@@ -149,7 +149,34 @@ namespace Exodus.Core
                 case TransferType.Diagnostics:
                     return Exodus.Core.Properties.Settings.Features.Diagnostics.IsEnabled();
                 case TransferType.Backup:
+                case TransferType.Extraction:
+                case TransferType.CoronadoExtraction:
                     features.Add(backupFeature);
+                    break;
+                case TransferType.PhoneToPhone:
+                    features.Add(Feature.PhoneToPhone);
+                    features.Add(Feature.Transfer);
+                    break;
+                case TransferType.Restore:
+                    features.Add(Feature.Restore);
+                    break;
+                case TransferType.BackupFlashRestore:
+                    features.Add(Feature.BackupFlashRestore);
+                    break;
+                case TransferType.InstallContent:
+                    features.Add(Feature.Install);
+                    break;
+                case TransferType.Maintenance:
+                    features.Add(Feature.Maintenance);
+                    break;
+                case TransferType.Buyback:
+                    features.Add(Feature.Buyback);
+                    break;
+                case TransferType.ExtractSim:
+                    features.Add(Feature.ExtractSim);
+                    break;
+                case TransferType.AdvancedLogical:
+                    features.Add(Feature.Advanced_Logical_Acquisition);
                     break;
                 case TransferType.FileSystem:
                     features.Add(Feature.FileSystem);

@@ -57,75 +57,65 @@ namespace Exodus.Core.Tests
         }
 
         [Fact]
-        public void WithoutLicence_StartsAndLandsOnHomePageThatRefusesLicensedOperations()
+        public void WithoutLicence_StartsAndLandsOnHomePageWhoseChoicesAreOfferedAndRefused()
         {
             var machine = StartMachine();
 
             var home = StartToHomePage(machine);
 
             Assert.True(machine.IsInStateOfFirstPage());
-            Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.NoLicense,
-                home.SelectTransferType(StateSelectTransferTypeTriggers.Backup, TransferType.Backup));
-            Assert.Same(home, machine.CurrentState);
+            // The retail home page's buttons (PageSelectTransferType): each shows when the shipped list holds its
+            // transfer type; a press asks the state, which refuses the licensed operations.
+            var choices = new[]
+            {
+                new { Trigger = (Trigger)StateSelectTransferTypeTriggersKiosk.PhoneToPhone, Type = TransferType.PhoneToPhoneTransfer },
+                new { Trigger = StateSelectTransferTypeTriggers.Backup, Type = TransferType.Backup },
+                new { Trigger = StateSelectTransferTypeTriggersKiosk.Restore, Type = TransferType.Restore },
+                new { Trigger = StateSelectTransferTypeTriggersUme.BackupFlashRestore, Type = TransferType.PhoneToPhoneRestore },
+                new { Trigger = StateSelectTransferTypeTriggersUme.InstallContent, Type = TransferType.InstallContent },
+                new { Trigger = StateSelectTransferTypeTriggersUme.Maintenance, Type = TransferType.Maintenance },
+                new { Trigger = StateSelectTransferTypeTriggersUme.Buyback, Type = TransferType.Buyback },
+                new { Trigger = StateSelectTransferTypeTriggersUme.Wipe, Type = TransferType.Wipe },
+            };
+            foreach (var choice in choices)
+            {
+                Assert.Contains(choice.Type, home.Context.Settings.SupportedTransferTypes);
+                Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.NoLicense, home.SelectTransferType(choice.Trigger, choice.Type));
+                Assert.Same(home, machine.CurrentState);
+            }
+            // Diagnostics asks a licence of version 5 or later; below that, the settings allow it.
+            Assert.Contains(TransferType.Diagnostics, home.Context.Settings.SupportedTransferTypes);
+            Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.OK, home.CanSelectTransferType(TransferType.Diagnostics));
         }
 
         [Fact]
-        public void SelectingATransferType_FiresItsTrigger_AndHomeReturns()
-        {
-            var machine = StartMachine();
-            var home = StartToHomePage(machine);
-
-            // Saving the logs needs no licence; it runs the backup flow.
-            Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.OK,
-                home.SelectTransferType(StateSelectTransferTypeTriggers.Backup, TransferType.Logs));
-
-            Assert.Same(StateSelectTransferTypeTriggers.Backup, home.Context.TransferTypeSelection.Trigger);
-            var firstPage = Assert.IsAssignableFrom<SelectDeviceSubstateBase>(machine.CurrentState);
-            Assert.Equal(Side.Source, firstPage.Side);
-            Assert.False(machine.IsInStateOfFirstPage());
-
-            Assert.True(machine.CurrentState.GoHome());
-            Assert.Same(home, machine.CurrentState);
-        }
-
-        [Fact]
-        public void BackupWithNoPhone_ReachesItsFailureState()
-        {
-            var machine = StartMachine();
-            var home = StartToHomePage(machine);
-
-            // The backup, flash and restore starts its backup right after the device selection, with no
-            // connection step; the licence-free transfer type runs it behind the licence check.
-            Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.OK,
-                home.SelectTransferType(StateSelectTransferTypeTriggersUme.BackupFlashRestore, TransferType.Logs));
-
-            SelectFirstDevice(machine);
-
-            var backup = Assert.IsAssignableFrom<States.Operations.StateDoBackup>(machine.CurrentState);
-            backup.Ui = new NoUi();
-            backup.AfterUIConnected();
-            WaitWhile(() => machine.CurrentState == backup);
-
-            Assert.IsType<StateContinueAfterBackupFailed>(machine.CurrentState);
-            Assert.False(backup.Success);
-        }
-
-        [Fact]
-        public void ExtractionMachineOfTheNewFlow_StartsLogicalExtractionAtTheDataLocation()
+        public void WithoutLicence_ExtractionHomePagesRefuseEveryExtraction()
         {
             Register();
-            // The main window logs the user in where the unit has no users.
             Zalvetor.UFEDPermissionManager.Managers.UsersManager.Login();
-            var machine = new UfedNewFlowStateMachine(new StateMachineCreationData(Settings.Default,
-                new AsyncService(() => null, LogManager.GetLogger(typeof(AsyncService)))));
-            machine.Init();
-            machine.Run();
-            var home = StartToHomePage(machine);
+            var creationData = new StateMachineCreationData(Settings.Default, new AsyncService(() => null, LogManager.GetLogger(typeof(AsyncService))));
 
-            Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.OK,
-                home.SelectTransferType(StateSelectTransferTypeTriggers.Backup, TransferType.Logs));
+            // The two extraction machines of App.InitStateMachine; the buttons of their home pages
+            // (PageSelectExtractionType and its _Aware form): extract the phone, collect the SIM.
+            IStateMachine machine = null;
+            StateSelectTransferType home = null;
+            foreach (var create in new System.Func<IStateMachine>[] { () => new UfedNewFlowStateMachine(creationData), () => new AwareStateMachine(creationData) })
+            {
+                machine = create();
+                machine.Init();
+                machine.Run();
+                home = StartToHomePage(machine);
 
-            Assert.IsType<StateSelectPhoneDataLocation>(machine.CurrentState);
+                Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.NoLicense,
+                    home.SelectTransferType(StateSelectTransferTypeTriggers.Backup, TransferType.Backup));
+                Assert.Equal(StateSelectTransferType.SelectTransferTypeErrorCodes.NoLicense,
+                    home.SelectTransferType(StateSelectTransferTypeTriggersUfed.ExtractSim, TransferType.ExtractSim));
+                Assert.Same(home, machine.CurrentState);
+            }
+
+            // The aware home page also starts the extraction of the phone it detects.
+            Assert.IsType<States.Ufed.StateSelectExtractTypeAware>(home).AutodetectPhone();
+            Assert.Same(home, machine.CurrentState);
         }
 
         /// <summary>
@@ -181,7 +171,7 @@ namespace Exodus.Core.Tests
             }
         }
 
-        private static void WaitWhile(System.Func<bool> condition)
+        internal static void WaitWhile(System.Func<bool> condition)
         {
             var until = System.DateTime.Now.AddSeconds(20);
             while (condition() && System.DateTime.Now < until)
