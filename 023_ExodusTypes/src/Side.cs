@@ -8,25 +8,39 @@ namespace Exodus.Types
         SourceSide = Source,
         TargetSide = Target,
         _Target = Target,
+        // Screen and flow names of the two sides: the left, reading (In) side is the source;
+        // the right side, the phone being written and the destination are the target.
+        Left = Source,
+        In = Source,
+        Right = Target,
+        Phone = Target,
+        Destination = Target,
         All,
         Both,
         Bottom,
         Combined,
-        Destination,
         Device,
         Host,
         IUT,
-        In,
         Input,
-        Left,
         MacScan,
         None,
         Output,
         Owned,
         PC,
-        Phone,
-        Right,
         UM,
         Unknown,
+    }
+
+    public static class SideExtensions
+    {
+        /// <summary>
+        /// The name that files keep for a side (the ports.config elements, the recently-used
+        /// stores): Source and Target have several names, and ToString may give any of them.
+        /// </summary>
+        public static string FileName(this Side side)
+        {
+            return side == Side.Source ? "Source" : side == Side.Target ? "Target" : side.ToString();
+        }
     }
 }

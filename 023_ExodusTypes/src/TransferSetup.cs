@@ -97,10 +97,7 @@ namespace Exodus.Types
             switch (side)
             {
                 case Side.Target:
-                case Side.Right:
                 case Side.Output:
-                case Side.Destination:
-                case Side.Phone:
                     return Target;
                 default:
                     return Source;

@@ -68,7 +68,7 @@ namespace Exodus.Core.Configuration.Ports
         public bool TryLoadSidePorts(XElement portsConfigElm, Side side, out StringCollection sidePorts)
         {
             sidePorts = new StringCollection();
-            string sideNodeName = string.Format("{0}Ports", side);
+            string sideNodeName = string.Format("{0}Ports", side.FileName());
             XElement sideElm = portsConfigElm.Element(sideNodeName);
             if (null == sideElm)
             {
@@ -107,8 +107,8 @@ namespace Exodus.Core.Configuration.Ports
             try
             {
                 XElement doc = new XElement("PortsConfig");
-                XElement sourcePortsElm = new XElement(string.Format("{0}Ports", Side.Source));
-                XElement targetPortsElm = new XElement(string.Format("{0}Ports", Side.Target));
+                XElement sourcePortsElm = new XElement(string.Format("{0}Ports", Side.Source.FileName()));
+                XElement targetPortsElm = new XElement(string.Format("{0}Ports", Side.Target.FileName()));
 
                 foreach (var Sport in SourcePorts)
                 {

@@ -26,10 +26,6 @@ namespace Exodus.Core.Helpers.Controls
                     return Lookup("Side_Source", "Source");
                 case Side.Target:
                     return Lookup("Side_Target", "Target");
-                case Side.Left:
-                    return Lookup("Side_Left", "Left");
-                case Side.Right:
-                    return Lookup("Side_Right", "Right");
                 default:
                     return side.ToString();
             }
