@@ -12,20 +12,22 @@ namespace Exodus.Types
         Unknown,
         BlueTooth = Bluetooth,
         Usb = USB,
+        // The names the connection code gives the links that the phone models define: the serial
+        // cable (SerialChannelGenesis.dll), USB and the SIM (smart-card) reader.
+        COM = Serial,
+        RS232 = Serial,
+        SeriaLink = Serial,
+        NetLink = USB,
+        SmartCardLink = SimReader,
         BluetoothZalvetor,
-        COM,
         FullFileSystem,
         HybridCable,
         Internet,
         MemUnknown,
         Mm,
         Mmi,
-        NetLink,
         NotApplicable,
-        RS232,
         SIM_Bypass,
-        SeriaLink,
         Simulation,
-        SmartCardLink,
     }
 }

@@ -40,6 +40,19 @@ namespace Exodus.Types.Tests
         }
 
         [Fact]
+        public void SimReaderLinksOnBothSides_AreASmartCardReaderTransfer()
+        {
+            // The links a SIM reader model defines (Cable = USIMChannel.dll).
+            var setup = new TransferSetup();
+            setup.Source.Link = new LinkInfo(LinkType.SimReader, "USIMChannel.dll", null, null, null);
+            setup.Target.Link = new LinkInfo(LinkType.SimReader, "USIMChannel.dll", null, null, null);
+            Assert.True(setup.BothSidesUseSmartCardReader);
+
+            setup.Target.Link = new LinkInfo(LinkType.USB, "UsbChannel.dll", null, null, null);
+            Assert.False(setup.BothSidesUseSmartCardReader);
+        }
+
+        [Fact]
         public void TheTransactionTarget_IsTheChosenLocation_WithItsReportInside()
         {
             var setup = new TransferSetup();
