@@ -16,9 +16,6 @@ namespace Exodus.Types
             [XmlEnum("2")]
             Shortcut,
 
-            [XmlEnum("3")]
-            SMSLink,
-
             [XmlEnum("4")]
             SMSOnly,
 
@@ -29,7 +26,10 @@ namespace Exodus.Types
             SureUploadProxy,
 
             [XmlEnum("7")]
-            Byte
+            Byte,
+
+            // The name the content-pack code gives the SMS delivery that the manifest's "sms" sets.
+            SMSLink = SMS
         }
 
         public static DeliveryType ToDeliveryType(string name)
