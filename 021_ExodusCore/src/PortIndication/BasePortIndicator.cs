@@ -48,8 +48,6 @@ namespace Exodus.Core.PortIndication
             }
             switch (port)
             {
-                case IndicatedPort.Source: return IndicatedPort.Target;
-                case IndicatedPort.Target: return IndicatedPort.Source;
                 case IndicatedPort.UsbSource: return IndicatedPort.UsbTarget;
                 case IndicatedPort.UsbTarget: return IndicatedPort.UsbSource;
                 case IndicatedPort.SerialSource: return IndicatedPort.SerialTarget;

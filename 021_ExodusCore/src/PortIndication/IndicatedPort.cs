@@ -19,8 +19,9 @@ namespace Exodus.Core.PortIndication {
 		Physical_Bottom,
 		Remote,
 		Right,
-		Source,
-		Target,
 		Unit,
+		// The names that the port arrows and PortsIndication give the USB ports of the two sides.
+		Source = UsbSource,
+		Target = UsbTarget,
 	}
 }
