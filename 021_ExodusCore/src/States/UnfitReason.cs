@@ -9,10 +9,12 @@ namespace Exodus.Core.States
         UnfitForTarget,
         Wipe,
         NoModel,
-        NotLoaded,
-        NotInstalled,
-        NotInFlashMode,
         NotSupported,
-        PassCodeLocked
+        PassCodeLocked,
+        // The names that the autodetect page gives the reasons above (its messages: the device
+        // can't take apps, content, flash).
+        NotLoaded = UnfitForUploadApps,
+        NotInstalled = UnfitForInstallContent,
+        NotInFlashMode = UnfitForFlash
     }
 }
