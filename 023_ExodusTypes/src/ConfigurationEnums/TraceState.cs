@@ -4,9 +4,11 @@ namespace Exodus.Types.ConfigurationEnums
     {
         Disabled,
         Blocking,
-        Off,
-        Enabled,
-        Inactive,
-        ActiveAndApply
+        // The names that the transfer states, the support tab and the level list give the two
+        // levels.
+        Off = Disabled,
+        Inactive = Disabled,
+        Enabled = Blocking,
+        ActiveAndApply = Blocking
     }
 }

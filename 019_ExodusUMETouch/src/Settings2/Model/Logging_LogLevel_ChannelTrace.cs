@@ -28,9 +28,9 @@ namespace Exodus.UMETouch.Settings2.Model
 
         public override void Initialize()
         {
-            // Lists all enum members in declaration order, so a new TraceState member appears
-            // without further change.
-            Items = Enum.GetValues(typeof(TraceState)).OfType<TraceState>();
+            // Lists each level once (GetValues repeats a value for each of its names), so a new
+            // TraceState level appears without further change.
+            Items = Enum.GetValues(typeof(TraceState)).OfType<TraceState>().Distinct();
             SelectedItem = ChannelTraceSettings.Level;
         }
 
