@@ -11,6 +11,7 @@ namespace Exodus.Types
         Disabled,
         NotAvailable,
         Pending,
-        Unavailable,
+        // The name that the timed content page reads for the free space the state could not read.
+        Unavailable = NotAvailable,
     }
 }

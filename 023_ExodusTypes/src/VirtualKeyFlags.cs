@@ -10,7 +10,8 @@ namespace Exodus.Types
         None = 0,
         KEY_RETURN,
         KEY_ESCAPE,
-        KEY_CANCEL,
+        // The name that the prefix page reads for the text prompt's cancel (KEY_ESCAPE).
+        KEY_CANCEL = KEY_ESCAPE,
         VIRTUAL_KEY_OK,
         VIRTUAL_KEY_CANCEL,
     }

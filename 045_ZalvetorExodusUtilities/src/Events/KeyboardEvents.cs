@@ -11,7 +11,7 @@ namespace Zalvetor.Exodus.Utilities.Events
         None,
         Normal,
         Numeric,
-        Number,
+        Number = Numeric,
         ExtendedKeyboard,
         MultiSelectWithFreeTextDialog,
     }
