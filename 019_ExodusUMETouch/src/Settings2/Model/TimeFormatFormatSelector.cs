@@ -4,6 +4,7 @@
  * stores and then updates the system time format.
  */
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using Exodus.Configuration;
 using Exodus.Connector;
@@ -16,10 +17,10 @@ namespace Exodus.UMETouch.Settings2.Model
   public class TimeFormatFormatSelector : SingleItemSelector<TimeFormatEnum>
   {
     /// <summary>
-    /// Enum.GetValues returns a TimeFormatEnum array, so the cast succeeds and lists every member
-    /// in declared order.
+    /// Enum.GetValues returns a TimeFormatEnum array, so the cast succeeds; it repeats a value for
+    /// each of its names (H24 and HH24H), so each format is listed once.
     /// </summary>
-    private static readonly IEnumerable<TimeFormatEnum> possibleValues = System.Enum.GetValues(typeof (TimeFormatEnum)) as IEnumerable<TimeFormatEnum>;
+    private static readonly IEnumerable<TimeFormatEnum> possibleValues = (System.Enum.GetValues(typeof (TimeFormatEnum)) as IEnumerable<TimeFormatEnum>).Distinct();
 
     public override bool Visible
     {
