@@ -10,15 +10,6 @@ namespace Exodus.Types
         SimReader,
         FTDI,
         Unknown,
-        BlueTooth = Bluetooth,
-        Usb = USB,
-        // The names the connection code gives the links that the phone models define: the serial
-        // cable (SerialChannelGenesis.dll), USB and the SIM (smart-card) reader.
-        COM = Serial,
-        RS232 = Serial,
-        SeriaLink = Serial,
-        NetLink = USB,
-        SmartCardLink = SimReader,
         BluetoothZalvetor,
         FullFileSystem,
         HybridCable,
@@ -29,5 +20,14 @@ namespace Exodus.Types
         NotApplicable,
         SIM_Bypass,
         Simulation,
+        BlueTooth = Bluetooth,
+        Usb = USB,
+        // The names the connection code gives the links that the phone models define: the serial
+        // cable (SerialChannelGenesis.dll), USB and the SIM (smart-card) reader.
+        COM = Serial,
+        RS232 = Serial,
+        SeriaLink = Serial,
+        NetLink = USB,
+        SmartCardLink = SimReader,
     }
 }

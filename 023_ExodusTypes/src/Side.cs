@@ -5,16 +5,6 @@ namespace Exodus.Types
         Source,
         Target,
         Undefined,
-        SourceSide = Source,
-        TargetSide = Target,
-        _Target = Target,
-        // Screen and flow names of the two sides: the left, reading (In) side is the source;
-        // the right side, the phone being written and the destination are the target.
-        Left = Source,
-        In = Source,
-        Right = Target,
-        Phone = Target,
-        Destination = Target,
         All,
         Both,
         Bottom,
@@ -30,6 +20,16 @@ namespace Exodus.Types
         PC,
         UM,
         Unknown,
+        SourceSide = Source,
+        TargetSide = Target,
+        _Target = Target,
+        // Screen and flow names of the two sides: the left, reading (In) side is the source;
+        // the right side, the phone being written and the destination are the target.
+        Left = Source,
+        In = Source,
+        Right = Target,
+        Phone = Target,
+        Destination = Target,
     }
 
     public static class SideExtensions
