@@ -36,8 +36,8 @@ namespace MobileDevice.Connections.PList
         public void SendRaw(byte[] data)
         {
             var length = data.Length;
-            Send(new[] { (byte)(length >> 24), (byte)(length >> 16), (byte)(length >> 8), (byte)length });
-            Send(data);
+            base.Send(new[] { (byte)(length >> 24), (byte)(length >> 16), (byte)(length >> 8), (byte)length });
+            base.Send(data);
         }
 
         /// <summary>
