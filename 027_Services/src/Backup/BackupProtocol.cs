@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MobileDevice;
 using MobileDevice.Connections.DeviceLink;
 using Services.Interface;
@@ -86,6 +87,14 @@ namespace Services.Backup
                 }
                 running = HandleMessageInternal(target, ct, message, entries);
             }
+        }
+
+        /// <summary>
+        /// The name that the table above gives a message on the wire.
+        /// </summary>
+        protected static string GetWireName(DeviceLinkMessage type)
+        {
+            return WireNames.First(pair => pair.Value == type).Key;
         }
 
         /// <summary>

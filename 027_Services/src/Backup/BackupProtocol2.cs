@@ -346,7 +346,7 @@ namespace Services.Backup
 					throw new ServiceException("Failed to complete backup");
 				}
 			}
-			Connection.SendMessageOfType(DeviceLinkMessage.Disconnect);
+			Connection.Send(new object[] { GetWireName(DeviceLinkMessage.Disconnect) });
 		}
 		
 		private string GetFileName(string path)

@@ -1,5 +1,6 @@
 /*
- * DeviceLink message types; the names are sent on the wire as they stand (Enum.GetName).
+ * DeviceLink message types; the DLMessage names are sent on the wire as they stand (Enum.GetName), the
+ * backup messages from SendFile on under the wire names of 027's BackupProtocol table.
  */
 namespace MobileDevice.Connections.DeviceLink
 {
