@@ -1,5 +1,6 @@
-// Stand-in for the phone maker's Antares host container: runs an action of a support module after checking
-// its contract and filling its [Dependency] fields from the module (and with itself as the action contexts).
+// Stand-in for the phone maker's Antares host container: runs an action of the framework itself or of a support
+// module (after checking its contract), filling its [Dependency] fields from the module (and with itself as the
+// action contexts).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -20,7 +21,8 @@ namespace Nokia.Antares.Containers
         public void Execute(IAction action, CancellationToken token)
         {
             var type = action.GetType();
-            if (!type.GetCustomAttributes(typeof(ContractAttribute), true).Cast<ContractAttribute>().Any(this.module.VerifyContract))
+            // The framework's own actions (sleep, file stream) run for every module; a plug-in's need its contract.
+            if (type.Assembly != typeof(ActionContainer).Assembly && !type.GetCustomAttributes(typeof(ContractAttribute), true).Cast<ContractAttribute>().Any(this.module.VerifyContract))
             {
                 throw new InvalidOperationException(type.Name + " is not an action of this module.");
             }
