@@ -45,14 +45,8 @@ namespace Com.Apple.DTConfigKit
                 var items = new List<object> { Key("Label"), Str(clip.Label), Key("URL"), Str(clip.URL) };
                 if (clip.Icon != null)
                 {
-                    var encoder = new PngBitmapEncoder();
-                    encoder.Frames.Add(BitmapFrame.Create(clip.Icon));
-                    using (var png = new MemoryStream())
-                    {
-                        encoder.Save(png);
-                        items.Add(Key("Icon"));
-                        items.Add(new XElement("data", Convert.ToBase64String(png.ToArray())));
-                    }
+                    items.Add(Key("Icon"));
+                    items.Add(new XElement("data", Convert.ToBase64String(EncodePng(clip.Icon))));
                 }
                 content.Add(Payload("com.apple.webClip.managed", ".webclip" + i, items.ToArray()));
             }
@@ -69,6 +63,18 @@ namespace Com.Apple.DTConfigKit
             new XDocument(
                 new XDocumentType("plist", "-//Apple//DTD PLIST 1.0//EN", "http://www.apple.com/DTDs/PropertyList-1.0.dtd", null),
                 new XElement("plist", new XAttribute("version", "1.0"), profile)).Save(path);
+        }
+
+        // WPF's imaging (PresentationCore, which Mono lacks) is reached only here, for a web clip with an icon.
+        static byte[] EncodePng(object icon)
+        {
+            var encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create((BitmapSource)icon));
+            using (var png = new MemoryStream())
+            {
+                encoder.Save(png);
+                return png.ToArray();
+            }
         }
 
         XElement Payload(string type, string suffix, params object[] items)
@@ -120,6 +126,7 @@ namespace Com.Apple.DTConfigKit
     {
         public string Label { get; set; }
         public string URL { get; set; }
-        public BitmapSource Icon { get; set; }
+        // A WPF BitmapSource; typed object so that the profile classes load where PresentationCore is missing.
+        public object Icon { get; set; }
     }
 }
