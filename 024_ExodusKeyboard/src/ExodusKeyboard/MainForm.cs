@@ -444,6 +444,7 @@ namespace ExodusKeyboard
                 return;
             }
             _keyboard.SetInput(text);
+            Invalidate();
         }
 
         public void DoClearInput()
@@ -455,6 +456,7 @@ namespace ExodusKeyboard
             }
 
             _keyboard.ClearInput();
+            Invalidate();
         }
 
         public void DoShow(string layout)
