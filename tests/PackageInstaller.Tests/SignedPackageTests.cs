@@ -31,9 +31,11 @@ namespace PackageInstaller.Tests
             var algorithm = Encryption.Factory.CreateSignAlgorithm("RSA", _key);
             using (var builder = PackageBuilder.Factory.CreatePackageBuilder())
             {
-                Assert.True(builder.AddEntry(PackageBuilder.Factory.CreateContentForPackaging(
-                    new FileInfo(content), signatureType, algorithm, target)));
+                // The entry's finalizer deletes its signature file: it must live until the package is generated.
+                var entry = PackageBuilder.Factory.CreateContentForPackaging(new FileInfo(content), signatureType, algorithm, target);
+                Assert.True(builder.AddEntry(entry));
                 Assert.True(builder.GeneratePackage(_work, "update", "RSA", _key));
+                GC.KeepAlive(entry);
             }
             return Path.Combine(_work, "update.cpkg");
         }
