@@ -21,12 +21,12 @@ namespace MobileDevice
             get { return AMDevice.ServiceConnectionGetSocket(connection); }
         }
 
-        internal virtual int Send(byte[] buffer, int count)
+        internal int Send(byte[] buffer, int count)
         {
             return AMDevice.ServiceConnectionSend(connection, buffer, count);
         }
 
-        internal virtual int Receive(byte[] buffer, int count)
+        internal int Receive(byte[] buffer, int count)
         {
             return AMDevice.ServiceConnectionReceive(connection, buffer, count);
         }
