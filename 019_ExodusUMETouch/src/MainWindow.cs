@@ -1153,7 +1153,7 @@ namespace Exodus.UMETouch
                         {
                             MessageBox.Show(
                                 Strings.MainContainer_ApplicationIsStillRunning_Message,
-                                string.Format(Strings.MainContainer_ApplicationIsStillRunning_Caption, Settings.Default.ApplicationType));
+                                string.Format(Strings.MainContainer_ApplicationIsStillRunning_Caption, Settings.Default.ApplicationType.FirstName()));
 
                             Environment.Exit(1);
                         }

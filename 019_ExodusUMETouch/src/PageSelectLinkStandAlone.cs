@@ -19,7 +19,7 @@ namespace Exodus.UMETouch
             DataItems = ((StateSelectLinkStandAlone) _state).GetLinks();
             // The caption text embeds the state's Side value, while the page caption itself is
             // formatted with Side.None.
-            _owner.Caption = FormatStandardCaption(string.Format(Strings.PageSelectLink_Caption, ((StateSelectLinkStandAlone)_state).Side), Side.None, false, false);
+            _owner.Caption = FormatStandardCaption(string.Format(Strings.PageSelectLink_Caption, ((StateSelectLinkStandAlone)_state).Side.FirstName()), Side.None, false, false);
         }
 
         protected override void SetSetupItem(LinkInfo selectedItem)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Connector;
@@ -41,7 +42,7 @@ namespace Exodus.UMETouch
 
         void ShowCounters()
         {
-            Array transactionTypes = Enum.GetValues(typeof (TransferType));
+            var transactionTypes = Enum.GetValues(typeof (TransferType)).OfType<TransferType>().Distinct();
 
             var list = new List<string>();
             var sb = new System.Text.StringBuilder();

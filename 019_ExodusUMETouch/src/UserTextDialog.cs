@@ -7,6 +7,7 @@
  * Closed with _userInput and the result.
  */
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 
@@ -239,7 +240,7 @@ namespace Exodus.UMETouch
       EGetUserTextCharSetMask mask = (EGetUserTextCharSetMask)Mask;
 
       // combine all allowed characters from allowed chars sets.
-      foreach (EGetUserTextCharSetMask ips in Enum.GetValues(typeof(EGetUserTextCharSetMask)))
+      foreach (EGetUserTextCharSetMask ips in Enum.GetValues(typeof(EGetUserTextCharSetMask)).OfType<EGetUserTextCharSetMask>().Distinct())
       {
         if ((mask & ips) != 0)
         {

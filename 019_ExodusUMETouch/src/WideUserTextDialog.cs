@@ -7,6 +7,7 @@
  * with the stored text and a DialogResult.
  */
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Zalvetor.Exodus.UI.Controls;
 using Exodus.Types;
@@ -175,7 +176,7 @@ namespace Exodus.UMETouch
 
       // Each enum value is tested against the mask; Numbers plus Space yields AdditionalChars +
       // "0123456789" + " ". A zero-valued member can never match.
-      foreach (EGetUserTextCharSetMask itMask in Enum.GetValues(typeof(EGetUserTextCharSetMask)))
+      foreach (EGetUserTextCharSetMask itMask in Enum.GetValues(typeof(EGetUserTextCharSetMask)).OfType<EGetUserTextCharSetMask>().Distinct())
       {
         if ((mask & itMask) != 0)
         {

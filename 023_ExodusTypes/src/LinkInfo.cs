@@ -219,10 +219,10 @@ namespace Exodus.Types
                 default:
                     if (string.IsNullOrEmpty(CableName))
                     {
-                        return LinkType.ToString();
+                        return LinkType.FirstName();
                     }
 
-                    return string.Format("{0} ({1})", LinkType, CableName);
+                    return string.Format("{0} ({1})", LinkType.FirstName(), CableName);
             }
         }
 

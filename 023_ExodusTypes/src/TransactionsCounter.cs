@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using log4net;
 
@@ -311,7 +312,7 @@ namespace Exodus.Types
             string targetFilePath = Path.Combine(targetDirPath, sb.ToString());
             using (StreamWriter outfile = new StreamWriter(targetFilePath, false, Encoding.Unicode))
             {
-                var values = Enum.GetValues(typeof(TransferType));
+                var values = Enum.GetValues(typeof(TransferType)).OfType<TransferType>().Distinct();
                 ITransactionCounterInfo counterInfo;
                 foreach (TransferType transferType in values)
                 {

@@ -154,7 +154,7 @@ namespace Exodus.Connector
             IPhoneModel source = transferSetup.Source == null ? null : transferSetup.Source.Model;
             IPhoneModel target = _targetPhone ?? (transferSetup.Target == null ? null : transferSetup.Target.Model);
             var record = new XElement("Transaction",
-                new XAttribute("Type", transferSetup.TransferType),
+                new XAttribute("Type", transferSetup.TransferType.FirstName()),
                 new XAttribute("Start", DataSource.GetStatValue(StatIndex.Operation, StatIndex.Operation_TargetPhone, StatIndex.Operation_TargetPhone_Session_StartTime) ?? string.Empty),
                 new XAttribute("ReadRate", _readRate),
                 new XAttribute("WriteRate", _writeRate));

@@ -31,7 +31,7 @@ namespace Exodus.Core.Configuration
             var targetFolder = SharedAppData.ProgramPaths.PathCommonPersistentFolder;
             CreateFolders(targetFolder);
 
-            var appLogFileFullname = Path.Combine(SharedAppData.ProgramPaths.PathAppLogsFolder, applicationType.ToString() + ".log");
+            var appLogFileFullname = Path.Combine(SharedAppData.ProgramPaths.PathAppLogsFolder, applicationType.FirstName() + ".log");
             var wifiManagerLogfileFullName = Path.Combine(SharedAppData.ProgramPaths.PathAppLogsFolder, "wifi_manager.log");
 
             var logConfigDocument = new XmlDocument();

@@ -41,11 +41,11 @@ namespace Exodus.UMETouch.Settings2.Model
     }
 
     /// <summary>
-    /// Returns the enum member's Description attribute text, or the member name when it has none.
+    /// Returns the Description attribute text of the value's own (first) member, or the member name when it has none.
     /// </summary>
     public string ToTimeFormatString(TimeFormatEnum value)
     {
-      var fieldInfo = value.GetType().GetField(value.ToString());
+      var fieldInfo = value.GetType().GetField(value.FirstName());
 
       var attributes = (DescriptionAttribute[]) fieldInfo
         .GetCustomAttributes(typeof (DescriptionAttribute), false);

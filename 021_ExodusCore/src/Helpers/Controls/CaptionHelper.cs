@@ -12,10 +12,10 @@ namespace Exodus.Core.Helpers.Controls
 {
     public static class CaptionHelper
     {
-        /// <summary>The display name of the transfer type; its enum name where no text is given.</summary>
+        /// <summary>The display name of the transfer type; its own enum name where no text is given.</summary>
         public static string GetTransferTypeName(TransferType transferType)
         {
-            return Lookup("TransferType_" + transferType, transferType.ToString());
+            return Lookup("TransferType_" + transferType.FirstName(), transferType.FirstName());
         }
 
         public static string GetPageCaptionSide(Side side)

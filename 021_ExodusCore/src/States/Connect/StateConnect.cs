@@ -591,7 +591,7 @@ namespace Exodus.Core.States.Connect
             if (sourceSetup.Model != null && t.TransferStage != TransferStage.Restore)
             {
                 TimeEstimator.Instance.SourceId =
-                    sourceSetup.Model.Family.FamilyID + "-" + sourceSetup.Model.AutoPk + "-" + sourceSetup.Link.LinkType + "-MM-R";
+                    sourceSetup.Model.Family.FamilyID + "-" + sourceSetup.Model.AutoPk + "-" + sourceSetup.Link.LinkType.FirstName() + "-MM-R";
             }
             else if (sourceLocation != null)
             {
@@ -610,7 +610,7 @@ namespace Exodus.Core.States.Connect
             if (targetSetup.Model != null && t.TransferStage != TransferStage.Transfer)
             {
                 TimeEstimator.Instance.TargetId =
-                    targetSetup.Model.Family.FamilyID + "-" + targetSetup.Model.AutoPk + "-" + targetSetup.Link.LinkType + "-MM-W";
+                    targetSetup.Model.Family.FamilyID + "-" + targetSetup.Model.AutoPk + "-" + targetSetup.Link.LinkType.FirstName() + "-MM-W";
             }
             else if (sourceLocation != null)
             {
