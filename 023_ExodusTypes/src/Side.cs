@@ -31,16 +31,4 @@ namespace Exodus.Types
         Phone = Target,
         Destination = Target,
     }
-
-    public static class SideExtensions
-    {
-        /// <summary>
-        /// The name that files keep for a side (the ports.config elements, the recently-used
-        /// stores): Source and Target have several names, and ToString may give any of them.
-        /// </summary>
-        public static string FileName(this Side side)
-        {
-            return side == Side.Source ? "Source" : side == Side.Target ? "Target" : side.ToString();
-        }
-    }
 }

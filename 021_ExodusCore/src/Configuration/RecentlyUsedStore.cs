@@ -31,7 +31,7 @@ namespace Exodus.Core.Configuration
         public static RecentlyUsedStore GetStore(TransferType transferType, Side side = Side.Source)
         {
             string path = Path.Combine(SharedAppData.ProgramPaths.PathCommonPersistentFolder,
-                string.Format("recentlyUsed_{0}_{1}.xml", transferType.FirstName(), side.FileName()));
+                string.Format("recentlyUsed_{0}_{1}.xml", transferType.FirstName(), side.FirstName()));
             RecentlyUsedStore store = null;
             if (File.Exists(path))
             {

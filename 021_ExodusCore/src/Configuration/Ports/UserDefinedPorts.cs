@@ -68,7 +68,7 @@ namespace Exodus.Core.Configuration.Ports
         public bool TryLoadSidePorts(XElement portsConfigElm, Side side, out StringCollection sidePorts)
         {
             sidePorts = new StringCollection();
-            string sideNodeName = string.Format("{0}Ports", side.FileName());
+            string sideNodeName = string.Format("{0}Ports", side.FirstName());
             XElement sideElm = portsConfigElm.Element(sideNodeName);
             if (null == sideElm)
             {
@@ -107,8 +107,8 @@ namespace Exodus.Core.Configuration.Ports
             try
             {
                 XElement doc = new XElement("PortsConfig");
-                XElement sourcePortsElm = new XElement(string.Format("{0}Ports", Side.Source.FileName()));
-                XElement targetPortsElm = new XElement(string.Format("{0}Ports", Side.Target.FileName()));
+                XElement sourcePortsElm = new XElement(string.Format("{0}Ports", Side.Source.FirstName()));
+                XElement targetPortsElm = new XElement(string.Format("{0}Ports", Side.Target.FirstName()));
 
                 foreach (var Sport in SourcePorts)
                 {

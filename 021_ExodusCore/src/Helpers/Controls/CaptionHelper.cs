@@ -15,7 +15,8 @@ namespace Exodus.Core.Helpers.Controls
         /// <summary>The display name of the transfer type; its own enum name where no text is given.</summary>
         public static string GetTransferTypeName(TransferType transferType)
         {
-            return Lookup("TransferType_" + transferType.FirstName(), transferType.FirstName());
+            string name = transferType.FirstName();
+            return Lookup("TransferType_" + name, name);
         }
 
         public static string GetPageCaptionSide(Side side)
