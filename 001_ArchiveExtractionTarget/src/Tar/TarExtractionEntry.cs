@@ -38,11 +38,13 @@ namespace ArchiveExtractionTarget.Tar {
         public void Dispose()
         {
             if (tempFile != null) {
-                ArchiveTemp();
-
-                tempFile.Dispose();
-                File.Delete(tempPath);
-                tempFile = null;
+                try {
+                    ArchiveTemp();
+                } finally {
+                    tempFile.Dispose();
+                    File.Delete(tempPath);
+                    tempFile = null;
+                }
             }
         }
 
