@@ -76,7 +76,7 @@ namespace Zalvetor.Exodus.Activation
 			{
 				ActivationHelper._log.InfoFormat("Command Line: {0} {1}", filePath, cmdParams);
 
-				var proc = new System.Diagnostics.Process
+				using (var proc = new System.Diagnostics.Process
 				{
 					EnableRaisingEvents = true,
 					StartInfo =
@@ -88,16 +88,23 @@ namespace Zalvetor.Exodus.Activation
 						RedirectStandardError = true,
 						CreateNoWindow = true
 					}
-				};
-				proc.OutputDataReceived += (o, e) => { if (e.Data != null) {ActivationHelper._log.Info(e.Data); } };
-				proc.Start();
-				proc.BeginOutputReadLine();
-				proc.WaitForExit();
-
-				if (proc.ExitCode != 0)
+				})
 				{
-					ActivationHelper._log.ErrorFormat("external app exited with error: {0}", proc.StandardError.ReadToEnd());
-					return false;
+					var stderr = new System.Text.StringBuilder();
+					proc.OutputDataReceived += (o, e) => { if (e.Data != null) {ActivationHelper._log.Info(e.Data); } };
+					proc.ErrorDataReceived += (o, e) => { if (e.Data != null) { lock (stderr) { stderr.AppendLine(e.Data); } } };
+					proc.Start();
+					proc.BeginOutputReadLine();
+					proc.BeginErrorReadLine();
+					proc.WaitForExit();
+
+					if (proc.ExitCode != 0)
+					{
+						string errorText;
+						lock (stderr) { errorText = stderr.ToString(); }
+						ActivationHelper._log.ErrorFormat("external app exited with error: {0}", errorText);
+						return false;
+					}
 				}
 			}
 			catch (Exception ex)
@@ -167,7 +174,7 @@ namespace Zalvetor.Exodus.Activation
 		private static bool InvalidOrEmptyAddress(PhysicalAddress physicalAddress)
 		{
 			if (physicalAddress == null)
-				return false;
+				return true;
 
 			// zero it
 			var addr = (new PhysicalAddress(new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 })).GetAddressBytes();
