@@ -63,12 +63,12 @@ namespace Zalvetor.Exodus.Devices.Common.Models
             result = (result * 7) + Instance.GetHashCode();
             if (!string.IsNullOrEmpty(InstanceID))
             {
-                result = (result * 7) + InstanceID.GetHashCode();
+                result = (result * 7) + StringComparer.InvariantCultureIgnoreCase.GetHashCode(InstanceID);
             }
 
             if (!string.IsNullOrEmpty(DriverKey))
             {
-                result = (result * 7) + DriverKey.GetHashCode();
+                result = (result * 7) + StringComparer.InvariantCultureIgnoreCase.GetHashCode(DriverKey);
             }
 
             return result;
