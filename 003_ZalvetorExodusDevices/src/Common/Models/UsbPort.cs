@@ -47,7 +47,7 @@ namespace Zalvetor.Exodus.Devices.Common.Models
             int result = 13;
             if (!string.IsNullOrEmpty(HubPath))
             {
-                result = (result * 7) + HubPath.GetHashCode();
+                result = (result * 7) + StringComparer.InvariantCultureIgnoreCase.GetHashCode(HubPath);
             }
 
             result = (result * 7) + Number.GetHashCode();
