@@ -131,16 +131,16 @@ namespace Zalvetor.Exodus.Devices.Connectivity
         {
             var u = ExtractVolumesDriveLetters(dbv);
 
-            // Only a flags value exactly equal to DBTF_NET is reported as Remote; any other value,
+            // Any flags value with the DBTF_NET bit set is reported as Remote; any other value,
             // including zero, becomes Local.
-            PublishEventAsync<VolumeArrival, VolumeArgs>(new VolumeArgs(dbv.dbcv_flags == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
+            PublishEventAsync<VolumeArrival, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
         }
 
         private void OnVolumeRemoval(Native.DEV_BROADCAST_VOLUME dbv)
         {
             var u = ExtractVolumesDriveLetters(dbv);
 
-            PublishEventAsync<VolumeRemoval, VolumeArgs>(new VolumeArgs(dbv.dbcv_flags == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
+            PublishEventAsync<VolumeRemoval, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
         }
 
         /// <summary>
