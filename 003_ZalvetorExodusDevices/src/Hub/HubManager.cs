@@ -479,6 +479,7 @@ namespace Zalvetor.Exodus.Devices.Hub
                 if (disposing)
                 {
                     this.UnregisterEvents();
+                    this._locker.Dispose();
                 }
             }
         }
