@@ -54,6 +54,7 @@ namespace Zalvetor.Exodus.Devices
 
         private static SerialPort _serialPort;
         private static Timer _portScanningTimer;
+        private static readonly object _portScanningLock = new object();
 
         public static void Initialize(uint usbSwitchComPort, StringCollection usbSwitchPortCables)
         {
@@ -78,6 +79,10 @@ namespace Zalvetor.Exodus.Devices
                     throw new ApplicationException("USB switch not found on port >= " + UsbSwitchComPort);
                 }
 
+                if (_serialPort != null)
+                {
+                    _serialPort.Close();
+                }
                 _serialPort = new SerialPort(portName, 38400, Parity.None, 8, StopBits.One);
                 _serialPort.Open();
                 _serialPort.NewLine = "\r\n"; // for reading a response until a new line
@@ -94,6 +99,10 @@ namespace Zalvetor.Exodus.Devices
             }
             catch (Exception ex)
             {
+                if (_serialPort != null)
+                {
+                    _serialPort.Close();
+                }
                 throw new UsbSwitchControllerException(Error.InitializationFailed, ex);
             }
         }
@@ -102,12 +111,17 @@ namespace Zalvetor.Exodus.Devices
         {
             try
             {
-                InternalStopPortScanning();
+                try
+                {
+                    InternalStopPortScanning();
 
-                InternalCloseConnection(Side.Source, false);
-                InternalCloseConnection(Side.Target, false);
-
-                _serialPort.Close();
+                    InternalCloseConnection(Side.Source, false);
+                    InternalCloseConnection(Side.Target, false);
+                }
+                finally
+                {
+                    _serialPort.Close();
+                }
             }
             catch (Exception ex)
             {
@@ -272,7 +286,10 @@ namespace Zalvetor.Exodus.Devices
                 throw new UsbSwitchControllerException(Error.ConnectionExists);
             }
 
-            _portScanningTimer = new Timer(SwitchPort, side, 0, ScanTimerInterval);
+            lock (_portScanningLock)
+            {
+                _portScanningTimer = new Timer(SwitchPort, side, 0, ScanTimerInterval);
+            }
         }
 
         public static void StopPortScanning()
@@ -399,12 +416,11 @@ namespace Zalvetor.Exodus.Devices
                 return false;
             }
 
-            lock (_portScanningTimer)
+            lock (_portScanningLock)
             {
                 _portScanningTimer.Dispose();
+                _portScanningTimer = null;
             }
-
-            _portScanningTimer = null;
 
             return true;
         }
@@ -413,11 +429,17 @@ namespace Zalvetor.Exodus.Devices
         {
             var side = (Side)state;
 
-            lock (_portScanningTimer)
+            lock (_portScanningLock)
             {
+                if (_portScanningTimer == null)
+                {
+                    return;
+                }
+
                 try
                 {
                     var oldPort = (side == Side.Source) ? _usbSwitchSourcePort : _usbSwitchTargetPort;
+                    var connected = (oldPort != InvalidPort);
 
                     oldPort = (oldPort + PortsNum) % PortsNum;
                     var newPort = (oldPort + 1) % PortsNum;
@@ -431,7 +453,7 @@ namespace Zalvetor.Exodus.Devices
                         newPort = ++newPort % PortsNum;
                     }
 
-                    if (newPort == oldPort)
+                    if (newPort == oldPort && (connected || string.IsNullOrEmpty(UsbSwitchPortCables[newPort])))
                     {
                         return;
                     }
@@ -457,6 +479,10 @@ namespace Zalvetor.Exodus.Devices
                     throw new UsbSwitchControllerException(Error.BadCommand);
                 }
                 Thread.Sleep(100);
+            }
+            catch (UsbSwitchControllerException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
