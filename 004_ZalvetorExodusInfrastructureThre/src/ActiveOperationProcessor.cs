@@ -110,9 +110,9 @@ namespace Zalvetor.Exodus.Infrastructure.Threading
                         _log.Error(() => string.Format("ProcessorOperation {0} failed.",
                             capturedOperation.Execution.Method.Name), e);
 
-                        // Returning false marks the failure as unhandled, so Handle rethrows it
-                        // and it escapes the loop.
-                        return capturedOperation.OnError != null;
+                        // The failure is logged and marked as handled, so the loop goes on to
+                        // the next operation.
+                        return true;
                     });
                 }
             }

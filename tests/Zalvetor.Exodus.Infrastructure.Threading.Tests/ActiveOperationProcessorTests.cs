@@ -52,5 +52,22 @@ namespace Zalvetor.Exodus.Infrastructure.Threading.Tests
                 Assert.IsType<InvalidOperationException>(Assert.Single(reported.InnerExceptions));
             }
         }
+
+        [Fact]
+        public void FailingOperationWithoutErrorCallback_DoesNotStopTheNext()
+        {
+            using (IActiveOperationProcessor processor = new ActiveOperationProcessor(new LogsManager()))
+            {
+                var failing = new ManualResetEventSlim();
+                var nextDone = new ManualResetEventSlim();
+
+                processor.SetActiveOperation(new ProcessorOperation((token, state) => { failing.Set(); throw new InvalidOperationException("broken"); },
+                    null, null, null));
+                Assert.True(failing.Wait(5000));
+                processor.SetActiveOperation(new ProcessorOperation((token, state) => 1, null, result => nextDone.Set(), null));
+
+                Assert.True(nextDone.Wait(5000));
+            }
+        }
     }
 }
