@@ -25,6 +25,10 @@ namespace Zalvetor.Exodus.UI.Controls
         /// measurement.
         /// </summary>
         private Font actualFont;
+        /// <summary>
+        /// True when actualFont is a smaller copy created during measurement rather than Font.
+        /// </summary>
+        private bool ownsActualFont;
 
         public AutoFontSizeLabel()
         {
@@ -118,7 +122,12 @@ namespace Zalvetor.Exodus.UI.Controls
                 return;
             }
 
+            if (ownsActualFont)
+            {
+                actualFont.Dispose();
+            }
             actualFont = Font;
+            ownsActualFont = false;
             // calculate different sizing to accommodate label padding
             int height = Height - Padding.Vertical;
 
@@ -133,7 +142,17 @@ namespace Zalvetor.Exodus.UI.Controls
                     if (sizeF.Height > height)
                     {
                         var newSize = actualFont.SizeInPoints - Step;
-                        actualFont = new Font(actualFont.FontFamily, newSize, actualFont.Style, GraphicsUnit.Point);
+                        if (newSize < Step)
+                        {
+                            break;
+                        }
+                        var previousFont = actualFont;
+                        actualFont = new Font(Font.FontFamily, newSize, previousFont.Style, GraphicsUnit.Point);
+                        if (ownsActualFont)
+                        {
+                            previousFont.Dispose();
+                        }
+                        ownsActualFont = true;
                         continue;
                     }
                 }
@@ -157,7 +176,8 @@ namespace Zalvetor.Exodus.UI.Controls
             {
                 var rectangle = ClientRectangle;
                 var padding = Padding;
-                rectangle.Inflate(-padding.Horizontal, -Padding.Vertical);
+                rectangle = new Rectangle(rectangle.Left + padding.Left, rectangle.Top + padding.Top,
+                    rectangle.Width - padding.Horizontal, rectangle.Height - padding.Vertical);
                 e.Graphics.DrawString(Text, actualFont, brush, rectangle, _stringFormat);
             }
         }
