@@ -1,6 +1,6 @@
 /*
  * Arranges the visible controls of a container in rows that are centred both across and down.
- * Layout flattens the control tree with AllControls and keeps the visible controls. It then splits
+ * Layout takes the direct child controls of the container and keeps the visible ones. It then splits
  * them into rows with Chunkify, measures each row's height and width, and places the controls left
  * to right from a centred start x, moving down one row at a time.
  */
@@ -27,7 +27,7 @@ namespace Zalvetor.Exodus.UI.Controls
 		public override bool Layout(object container, LayoutEventArgs layoutEventArgs)
 		{
 			var parentControl = (Control)container;
-			var controls = (from control in AllControls(parentControl.Controls) where control.Visible select control).ToList();
+			var controls = (from Control control in parentControl.Controls where control.Visible select control).ToList();
 			var chunks = Chunkify(controls);
 			var rowHeights = new List<int>();
 			foreach (var chunk in chunks)
@@ -35,9 +35,9 @@ namespace Zalvetor.Exodus.UI.Controls
 			var rowWidths = new List<int>();
 			foreach (var chunk in chunks)
 				rowWidths.Add(chunk.Sum(ctrl => ctrl.Width) + (ColumnSpacing * chunk.Count())); 
-			// The block of rows is centred on the summed row heights; a container 200 high with
-			// rows of 40 and 30 starts at y = 100 - 35 = 65.
-			int y = parentControl.Height / 2 - rowHeights.Sum() / 2;
+			// The block of rows is centred on the summed row heights plus the spacing between rows; a
+			// container 200 high with rows of 40 and 30 and spacing 5 starts at y = 100 - 37 = 63.
+			int y = parentControl.Height / 2 - (rowHeights.Sum() + RowSpacing * (rowHeights.Count - 1)) / 2;
 			var i = 0;
 			foreach (var chunk in chunks)
 			{

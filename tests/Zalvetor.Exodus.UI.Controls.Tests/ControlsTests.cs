@@ -125,5 +125,25 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
                 Assert.Equal(0, tabs.SelectedIndex);
             }
         }
+
+        /// <summary>
+        /// A centring panel as the wide text dialog holds its rounded dialog: the dialog itself is
+        /// centred, and the controls inside it stay where the dialog placed them.
+        /// </summary>
+        [Fact]
+        public void ACenterLayoutPanelCentresADialogAndLeavesItsChildren()
+        {
+            using (var panel = new CenterLayoutPanel { Size = new Size(400, 300) })
+            {
+                var dialog = new Panel { Size = new Size(200, 100) };
+                var label = new Label { Location = new Point(10, 20), Size = new Size(50, 20) };
+                dialog.Controls.Add(label);
+                panel.Controls.Add(dialog);
+                panel.PerformLayout();
+
+                Assert.Equal(100, dialog.Top);
+                Assert.Equal(new Point(10, 20), label.Location);
+            }
+        }
     }
 }
