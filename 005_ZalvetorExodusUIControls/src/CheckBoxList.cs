@@ -135,7 +135,7 @@ namespace Zalvetor.Exodus.UI.Controls
         /// </summary>
         private int lastSelectedIndex = -1;
 
-        [DefaultValue(0), Category("Appearance"), Description("The vertical margin separating the buttons.")]
+        [DefaultValue(5), Category("Appearance"), Description("The vertical margin separating the buttons.")]
         public int VerticalButtonMargin
         {
             get { return _verticalButtonMargin; }
@@ -305,7 +305,7 @@ namespace Zalvetor.Exodus.UI.Controls
         /// </summary>
         private int GetCheckboxByPosition(int x, int y)
         {
-            if (x < 0 || x >= buttonWidth)
+            if (x < 0 || x >= buttonWidth || y < 0)
                 return -1;
             int checkboxId = y / (buttonHeight + VerticalButtonMargin);
             if (checkboxId < 0 || checkboxId >= CheckBoxes.Count)
@@ -407,7 +407,13 @@ namespace Zalvetor.Exodus.UI.Controls
                             // overload.
                             tempFont = listBox.GetMaxCommonFontSize();
                             if (tempFont.Size < maxFont.Size)
+                            {
+                                if (maxFont != font)
+                                    maxFont.Dispose();
                                 maxFont = tempFont;
+                            }
+                            else if (tempFont != font)
+                                tempFont.Dispose();
                         }
                     }
                 }
@@ -432,12 +438,15 @@ namespace Zalvetor.Exodus.UI.Controls
                         RectangleF textRectangle = GetTextRectangle(buttonRectangle, curY);
 
                         e.Graphics.DrawString(button.Text, maxFont, brush, textRectangle, stringFmt);
+                        img.Dispose();
 
                         // Advances by the shared buttonHeight, not the drawn image's height, to
                         // stay in step with hit testing.
                         curY += buttonHeight + VerticalButtonMargin;
                     }
                 }
+                if (maxFont != font)
+                    maxFont.Dispose();
             }
             else
             {
@@ -459,6 +468,7 @@ namespace Zalvetor.Exodus.UI.Controls
                     RectangleF buttonRectangle = new RectangleF(0, curY, img.Width, img.Height);
                     e.Graphics.DrawImage(img, buttonRectangle);
                     e.Graphics.DrawString(String.Format("Sample {0}", i), font, brush, buttonRectangle, stringFmt);
+                    img.Dispose();
                     curY += buttonHeight + VerticalButtonMargin;
                 }
             }
@@ -472,9 +482,11 @@ namespace Zalvetor.Exodus.UI.Controls
         /// </summary>
         public Font GetMaxCommonFontSize()
         {
-            Graphics graphics = this.CreateGraphics();
-            Font maxCommonFont = GetMaxCommonFontSize(graphics);
-            return maxCommonFont;
+            using (Graphics graphics = this.CreateGraphics())
+            {
+                Font maxCommonFont = GetMaxCommonFontSize(graphics);
+                return maxCommonFont;
+            }
         }
 
         /// <summary>
@@ -488,6 +500,7 @@ namespace Zalvetor.Exodus.UI.Controls
             Font maxFont = font;
             Image tempImage = Resources.buttonContentOn;
             RectangleF buttonRectangle = new RectangleF(0, 0, tempImage.Width, tempImage.Height);
+            tempImage.Dispose();
             RectangleF textRectangle = GetTextRectangle(buttonRectangle, 0);
 
             foreach (var button in checkBoxes)
@@ -495,7 +508,13 @@ namespace Zalvetor.Exodus.UI.Controls
                 Font textFont = GetLabelFontByRectSize(button.Text, textRectangle.Size, graphics);
 
                 if (textFont.Size < maxFont.Size && textFont.Size >= 11)
+                {
+                    if (maxFont != font)
+                        maxFont.Dispose();
                     maxFont = textFont;
+                }
+                else if (textFont != font)
+                    textFont.Dispose();
             }
 
             return maxFont;
@@ -524,7 +543,7 @@ namespace Zalvetor.Exodus.UI.Controls
             res.Width = buttonWidth;
             // Example: 3 items of height 40 with margin 5 give 3 * 40 + 2 * 5 = 130, with no
             // margin after the last row.
-            res.Height = checkBoxes.Count * buttonHeight + VerticalButtonMargin * (checkBoxes.Count - 1);
+            res.Height = checkBoxes.Count == 0 ? 0 : checkBoxes.Count * buttonHeight + VerticalButtonMargin * (checkBoxes.Count - 1);
             return res;
         }
 
@@ -571,7 +590,10 @@ namespace Zalvetor.Exodus.UI.Controls
             while (width >= rectSize.Width)
             {
                 float newSize = currentFont.SizeInPoints - 1;
+                Font previousFont = currentFont;
                 currentFont = new Font(currentFont.FontFamily, newSize, this.Font.Style);
+                if (previousFont != font)
+                    previousFont.Dispose();
                 width = MeasureDisplayStringWidth(g, text, currentFont);
             }
             return currentFont;
@@ -591,6 +613,7 @@ namespace Zalvetor.Exodus.UI.Controls
             format.SetMeasurableCharacterRanges(ranges);
 
             regions = graphics.MeasureCharacterRanges(text, font, rect, format);    // graphics might throw exception when getting an empty string.
+            format.Dispose();
             if (regions.Length == 0)
             {
                 log.Warn("MeasureDisplayStringWidth: empty region, probably a measure on an empty string.");
@@ -598,6 +621,8 @@ namespace Zalvetor.Exodus.UI.Controls
             }
 
             rect = regions[0].GetBounds(graphics);
+            foreach (Region region in regions)
+                region.Dispose();
             // Adding 1 before truncating rounds up in effect: a right edge of 120.4 gives 121.
             return (int)(rect.Right + 1.0f);
         }
