@@ -53,7 +53,8 @@ namespace Zalvetor.Exodus.UI.Controls
             boundsRectangle.Inflate(-2, -2);
 
             //fill rectangle
-            graph.FillRoundedRectangle(new SolidBrush(ItemBackColor), boundsRectangle, CornerRadius);
+            using (var backBrush = new SolidBrush(ItemBackColor))
+                graph.FillRoundedRectangle(backBrush, boundsRectangle, CornerRadius);
 
             var drawBrush = new SolidBrush(Color.White);
 
@@ -69,9 +70,14 @@ namespace Zalvetor.Exodus.UI.Controls
             RectangleF itemRectangle = new RectangleF(itemStartPoint, itemSize);
 
             graph.DrawString(item, itemFont, drawBrush, itemRectangle, StringFormat);
+            if (!ReferenceEquals(itemFont, e.Font))
+                itemFont.Dispose();
 
             if (!GetItemChecked(e.Index))
+            {
+                drawBrush.Dispose();
                 return;
+            }
 
             //measuring symbol size
             SizeF size = graph.MeasureString(CheckSymbol, e.Font);
@@ -85,6 +91,7 @@ namespace Zalvetor.Exodus.UI.Controls
 
             //drawing text
             graph.DrawString(CheckSymbol, e.Font, drawBrush, rtFirst);
+            drawBrush.Dispose();
         }
 
         private object GetItem(int index)
@@ -108,7 +115,10 @@ namespace Zalvetor.Exodus.UI.Controls
             // A 14-unit font that never fits ends at 9 after five passes.
             while (itemSize.Width > width && itemFont.Size > 9)
             {
+                var previousFont = itemFont;
                 itemFont = ResizeFont(itemFont);
+                if (!ReferenceEquals(previousFont, e.Font))
+                    previousFont.Dispose();
                 itemSize = e.Graphics.MeasureString(item, itemFont);
             }
 
