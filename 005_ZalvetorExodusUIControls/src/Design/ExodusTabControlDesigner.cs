@@ -178,10 +178,10 @@ namespace Zalvetor.Exodus.UI.Controls.Design
             // name.
             ExodusTabPage newPage = (ExodusTabPage)dh.CreateComponent(typeof(ExodusTabPage), tabName);
             newPage.Text = tabName;
+            RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["SelectedIndex"]);
             tc.Controls.Add(newPage);
             tc.SelectedTab = newPage;
 
-            RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["SelectedIndex"]);
             RaiseComponentChanged(TypeDescriptor.GetProperties(Control)["SelectedIndex"], old, tc.SelectedIndex);
         }
 
@@ -200,13 +200,13 @@ namespace Zalvetor.Exodus.UI.Controls.Design
                 return;
 
             ExodusTabPage selectedPage = tc.SelectedTab;
+            RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["SelectedIndex"]);
             tc.Controls.Remove(selectedPage);
             // The page is detached first and then destroyed through the host, so it also leaves
             // the design surface.
             dh.DestroyComponent(selectedPage);
 
-            RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["SelectedIndex"]);
-            RaiseComponentChanged(TypeDescriptor.GetProperties(Control)["SelectedIndex"], old, 0);
+            RaiseComponentChanged(TypeDescriptor.GetProperties(Control)["SelectedIndex"], old, tc.SelectedIndex);
         }
 
 
@@ -217,6 +217,15 @@ namespace Zalvetor.Exodus.UI.Controls.Design
             foreach (Control c in tc.Controls)
             {
                 names[c.Name] = null;
+            }
+
+            if (tc.Site != null && tc.Site.Container != null)
+            {
+                foreach (IComponent comp in tc.Site.Container.Components)
+                {
+                    if (comp.Site != null && comp.Site.Name != null)
+                        names[comp.Site.Name] = null;
+                }
             }
 
             // Picks the smallest free number from 1; with tabPage1 and tabPage3 present, the
