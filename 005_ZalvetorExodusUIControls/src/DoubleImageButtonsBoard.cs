@@ -38,6 +38,10 @@ namespace Zalvetor.Exodus.UI.Controls
         /// Cached read-only snapshot of the items, cleared whenever the button list is rebuilt.
         /// </summary>
         private ReadOnlyCollection<object> _items;
+        /// <summary>
+        /// Pixels currently taken off each item button's width by the second build pass.
+        /// </summary>
+        private int _narrowedBy;
 
         private IContainer components;
         private DoubleBufferedTableLayoutPanel tableLayoutMain;
@@ -172,7 +176,9 @@ namespace Zalvetor.Exodus.UI.Controls
 
             IDoubleImageButtonsBoardConverter converter = Converter ?? DefaultConverter;
 
+            _buttons.ForEach(b => { Font font = b.Font; b.Dispose(); font.Dispose(); });
             _buttons.Clear();
+            _narrowedBy = 0;
 
             foreach (object item in items)
             {
@@ -216,6 +222,8 @@ namespace Zalvetor.Exodus.UI.Controls
             Control firstItem = flowLayoutPanelButtons.Controls.Count > 0 ? flowLayoutPanelButtons.Controls[0] : DefaultButton;
             
             Size buttonTotalSize = firstItem.Size + firstItem.Margin.Size;
+            if (firstItem != DefaultButton)
+                buttonTotalSize.Width += _narrowedBy;
             
             int oldRowCount = RowCount;
             int oldColumnCount = ColumnCount;
@@ -224,6 +232,10 @@ namespace Zalvetor.Exodus.UI.Controls
 
             bool complete = false;
             bool firstTime = true;
+
+            // Index of the first item on the current page in the old layout, so that item
+            // stays in view after the grid changes.
+            int oldShowItemsCount = CurrentPage * (ColumnCount * RowCount);
 
             while (!complete)
             {
@@ -266,12 +278,9 @@ namespace Zalvetor.Exodus.UI.Controls
                     newColumnCount = viewerWidth / buttonTotalSize.Width;
 
                     foreach (DoubleImageButton b in _buttons)
-                        b.Width -= separatorPerButton;
+                        b.Width += _narrowedBy - separatorPerButton;
+                    _narrowedBy = separatorPerButton;
                 }
-
-                // Index of the first item on the current page in the old layout, so that item
-                // stays in view after the grid changes.
-                int oldShowItemsCount = CurrentPage * (ColumnCount * RowCount);
 
                 ColumnCount = newColumnCount;
                 RowCount = newRowCount;
@@ -298,6 +307,13 @@ namespace Zalvetor.Exodus.UI.Controls
                     RowCount = oldRowCount;
                     ColumnCount = oldColumnCount;
                 }
+            }
+
+            if (firstTime && _narrowedBy != 0)
+            {
+                foreach (DoubleImageButton b in _buttons)
+                    b.Width += _narrowedBy;
+                _narrowedBy = 0;
             }
 
             _pageHeight = buttonTotalSize.Height * RowCount;

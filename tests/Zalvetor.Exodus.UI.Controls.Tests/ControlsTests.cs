@@ -145,5 +145,37 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
                 Assert.Equal(new Point(10, 20), label.Location);
             }
         }
+
+        /// <summary>
+        /// A board of 30 answers that spans several pages, resized and brought back to its size: the
+        /// page shown after the resize holds the first answer seen before it, and the buttons end as
+        /// wide as after the first build.
+        /// </summary>
+        [Fact]
+        public void AResizedBoardKeepsTheViewedAnswersAndItsButtonWidths()
+        {
+            using (var form = new Form { ClientSize = new Size(800, 600) })
+            using (var board = new DoubleImageButtonsBoard { Size = new Size(500, 200) })
+            {
+                form.Controls.Add(board);
+                form.Show();
+                board.Items = Enumerable.Range(1, 30).Select(i => "Answer " + i).ToArray();
+                Func<int[]> widths = () => Descendants(board).OfType<DoubleImageButton>().Where(b => b.Tag != null).Select(b => b.Width).ToArray();
+                int[] built = widths();
+                board.CurrentPage = 3;
+                int firstViewed = 3 * board.ColumnCount * board.RowCount;
+
+                board.Size = new Size(700, 300);
+                Assert.Equal(firstViewed / (board.ColumnCount * board.RowCount), board.CurrentPage);
+
+                board.Size = new Size(500, 200);
+                Assert.Equal(built, widths());
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
     }
 }
