@@ -309,6 +309,8 @@ namespace Zalvetor.Exodus.UI.Controls
 			// with equal TabIndex have no guaranteed relative order, because List.Sort is not
 			// stable.
 			tabPages.Sort(tabPageComparer);
+			if (selectedTab != null)
+				selectedIndex = tabPages.IndexOf(selectedTab);
 
 			// Only the changed page's z-order is adjusted: it goes to the front if it is the
 			// selected page and to the back otherwise.
@@ -539,6 +541,8 @@ namespace Zalvetor.Exodus.UI.Controls
 			// Sorting right after adding keeps TabIndex order, so a page added later with a lower
 			// TabIndex lands ahead of earlier pages.
 			tabPages.Sort(tabPageComparer);
+			if (selectedTab != null)
+				selectedIndex = tabPages.IndexOf(selectedTab);
 
 			tabPage.TextChanged += childTabTextChangedDelegate;
 			tabPage.VisibleChanged += childTabVisibleChangedDelegate;
