@@ -26,6 +26,7 @@ namespace Zalvetor.Exodus.UI.Controls
 			finally
 			{
 				graphics.Restore(state);
+				path.Dispose();
 			}
 		}
 
