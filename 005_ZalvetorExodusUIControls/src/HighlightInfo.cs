@@ -30,6 +30,7 @@ namespace Zalvetor.Exodus.UI.Controls
             set
             {
                 _foreColor = value;
+                if (ForeColorBrush != null) ForeColorBrush.Dispose();
                 ForeColorBrush = new SolidBrush(_foreColor);
             }
         }
