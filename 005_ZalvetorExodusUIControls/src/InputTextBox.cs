@@ -35,6 +35,8 @@ namespace Zalvetor.Exodus.UI.Controls
         // This is required in order to increase the seconds that tool Tip Text appears on text box.
         private int _toolTipDuration = 3000;
 
+        private IntPtr _caretBitmap = IntPtr.Zero;
+
         public event TextChangedDelegate InputTextChanged
         {
             add { _onInputTextChanged += value; }
@@ -182,6 +184,7 @@ namespace Zalvetor.Exodus.UI.Controls
         private void txtInput_LostFocus(object sender, EventArgs e)
         {
             DestroyCaret();
+            ReleaseCaretBitmap(IntPtr.Zero);
         }
         /// <summary>
         /// GetFocus returns the handle of the window that now has focus, and the caret is created
@@ -203,13 +206,24 @@ namespace Zalvetor.Exodus.UI.Controls
                     }
 
                     //create caret of bitmap type
-                    CreateCaret(hWnd, bmp.GetHbitmap(), bmp.Width, bmp.Height);
+                    IntPtr hBitmap = bmp.GetHbitmap();
+                    CreateCaret(hWnd, hBitmap, bmp.Width, bmp.Height);
+                    ReleaseCaretBitmap(hBitmap);
 
                     //show the caret
                     ShowCaret(hWnd);
                 }
 
             }
+        }
+
+        private void ReleaseCaretBitmap(IntPtr replacement)
+        {
+            if (_caretBitmap != IntPtr.Zero)
+            {
+                DeleteObject(_caretBitmap);
+            }
+            _caretBitmap = replacement;
         }
 
         /// <summary>
@@ -282,11 +296,11 @@ namespace Zalvetor.Exodus.UI.Controls
 
         /// <summary>
         /// The balloon stays up for _toolTipDuration milliseconds; the mouse pointer is first moved
-        /// to the text box's Left and Top values.
+        /// to the text box's top-left corner on screen.
         /// </summary>
         private void ShowToolTip(string toolTipText)
         {
-            Cursor.Position = new Point(txtInput.Left, txtInput.Top);
+            Cursor.Position = txtInput.PointToScreen(Point.Empty);
 
             toolTipTextHelp.Show(toolTipText, txtInput, _toolTipDuration);
         }
@@ -355,5 +369,7 @@ namespace Zalvetor.Exodus.UI.Controls
         static extern IntPtr GetFocus();
         [DllImport("user32.dll")]
         static extern bool DestroyCaret();
+        [DllImport("gdi32.dll")]
+        static extern bool DeleteObject(IntPtr hObject);
     }
 }
