@@ -1,9 +1,9 @@
 /*
  * Draws a separate VerticalText string in a vertical direction, placed inside the label according
  * to TextAlign and Padding. The measured size of that string is cached in stringSize and reset
- * whenever VerticalText changes, so measuring happens only on the first paint after a change. The
- * vertical string is drawn before the base Label paint, so a non-empty Text is still drawn over it
- * as usual.
+ * whenever VerticalText or Font changes, so measuring happens only on the first paint after a
+ * change. The vertical string is drawn before the base Label paint, so a non-empty Text is still
+ * drawn over it as usual.
  */
 using System;
 using System.ComponentModel;
@@ -55,6 +55,12 @@ namespace Zalvetor.Exodus.UI.Controls
                 DrawVerticalText(e.Graphics);
             }
             base.OnPaint(e);
+        }
+
+        protected override void OnFontChanged(EventArgs e)
+        {
+            stringSize = Size.Empty;
+            base.OnFontChanged(e);
         }
 
         private void DrawVerticalText(Graphics graphics)
@@ -125,7 +131,10 @@ namespace Zalvetor.Exodus.UI.Controls
             }
 
             // draw string
-            graphics.DrawString(VerticalText, Font, new SolidBrush(ForeColor), x, y, stringFormat);
+            using (var brush = new SolidBrush(ForeColor))
+            {
+                graphics.DrawString(VerticalText, Font, brush, x, y, stringFormat);
+            }
         }
 
         protected override void Dispose(bool disposing)
