@@ -1,8 +1,8 @@
 /*
  * A transparent label that fills a rounded rectangle behind its text, optionally inside a rounded
  * ring of a second colour. The corner radius, the border width and the control size produce two
- * cached paths; UpdatePath rebuilds them whenever the radius or the bounds change. The fill brush
- * is rebuilt by UpdateBrush whenever either colour is set. OnPaint fills the border path and then
+ * cached paths; UpdatePath rebuilds them whenever the radius, the width or the bounds change. The
+ * fill brush is rebuilt by UpdateBrush whenever either colour is set. OnPaint fills the border path and then
  * the inner path, and the base label draws the text last. Because the brush starts out null,
  * nothing is filled until one of the two colours has been set.
  */
@@ -131,9 +131,14 @@ namespace Zalvetor.Exodus.UI.Controls
         public int RoundedBorderWidth
         {
             get { return roundedBorderWidth; }
-            // The setter only stores the value. The new width shows in the paths once UpdatePath
-            // next runs, after a change to the radius or the bounds.
-            set { roundedBorderWidth = value; }
+            // The paths depend on the width, so they are rebuilt before the Invalidate repaints
+            // the control.
+            set
+            {
+                roundedBorderWidth = value;
+                UpdatePath();
+                Invalidate();
+            }
         }
 
         #endregion
@@ -148,6 +153,13 @@ namespace Zalvetor.Exodus.UI.Controls
             UpdatePath();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && brush != null)
+                brush.Dispose();
+            base.Dispose(disposing);
+        }
+
         #endregion
 
         #region Private Methods
@@ -155,6 +167,12 @@ namespace Zalvetor.Exodus.UI.Controls
         private void UpdatePath()
         {
             var radius = RoundedCornerRadius;
+
+            if (roundedPath != null)
+                roundedPath.Dispose();
+            if (roundedBorderPath != null)
+                roundedBorderPath.Dispose();
+            roundedBorderPath = null;
 
             // A radius of zero or less clears roundedPath, which makes OnPaint skip all the
             // rounded drawing.
@@ -187,6 +205,8 @@ namespace Zalvetor.Exodus.UI.Controls
         {
             // Both colour setters call this, but the brush holds only the back colour; the border
             // colour is read directly in OnPaint.
+            if (brush != null)
+                brush.Dispose();
             brush = new SolidBrush(RoundedCornerBackColor);
         }
 
@@ -202,7 +222,8 @@ namespace Zalvetor.Exodus.UI.Controls
                 {
                     graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
                     if (roundedBorderWidth > 0)
-                        graphics.FillPath(new SolidBrush(_roundedBorderColor), roundedBorderPath);
+                        using (var borderBrush = new SolidBrush(_roundedBorderColor))
+                            graphics.FillPath(borderBrush, roundedBorderPath);
                     // The inner fill is drawn after the border fill and covers its centre, so only
                     // the ring of border colour stays visible.
                     graphics.FillPath(brush, roundedPath);

@@ -59,6 +59,22 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
             }
         }
 
+        /// <summary>A border width set after the label has its size shows as a ring on the next paint.</summary>
+        [Fact]
+        public void ALabelWithABorderWidthSetAfterItsSizePaints()
+        {
+            using (var label = new LabelWithRoundedBorders { Size = new Size(100, 30), RoundedCornerBackColor = Color.White })
+            {
+                label.RoundedBorderWidth = 3;
+                label.RoundedBorderColor = Color.Black;
+                using (var bitmap = new Bitmap(label.Width, label.Height))
+                {
+                    label.DrawToBitmap(bitmap, new Rectangle(Point.Empty, label.Size));
+                    Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(1, 15).ToArgb());
+                }
+            }
+        }
+
         /// <summary>
         /// A board of its default size with 14 items, laid out from its default button images: each item's
         /// text rectangle is its own, and a tap there selects that item.
