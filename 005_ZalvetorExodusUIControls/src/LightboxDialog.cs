@@ -191,9 +191,9 @@ namespace Zalvetor.Exodus.UI.Controls
                 ShowStoredDialogs();
                 base.Dispose(disposing);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                _log.Error("Error on LightboxDialog Dispose", ex);
             }
         }
 
