@@ -44,8 +44,8 @@ namespace Zalvetor.Exodus.UI.Controls
         public const double YFactor = 1.25;
 
         /// <summary>
-        /// Global switch read by most public methods. AdaptContentButton, AdaptContentButtonsBoard
-        /// and the non-null-container path of AdaptAnchoredLocationsAndSizesRec do not read it.
+        /// Global switch read by most public methods. AdaptContentButton and AdaptContentButtonsBoard
+        /// do not read it.
         /// </summary>
         public static bool IsLowRes { get; set; }
 
@@ -141,13 +141,14 @@ namespace Zalvetor.Exodus.UI.Controls
         //-------------------------------------------------------------------------
         public static void AdaptAnchoredLocationsAndSizesRec(Control container, Control child)
         {
-            // With a container, the anchor-aware arithmetic is used, and
-            // AdaptAnchoredLocationAndSize does not check IsLowRes. With no container (the root
-            // call), the IsLowRes-gated plain scaling is used.
-            if (container != null)
+            // With a container and IsLowRes set, the anchor-aware arithmetic is used, and a child
+            // that only inherits its parent's already adapted font is not shrunk again. Otherwise
+            // (the root call, or IsLowRes clear), the IsLowRes-gated plain scaling is used.
+            if (container != null && IsLowRes)
             {
                 AdaptAnchoredLocationAndSize(child, container);
-                AdaptFontSizes(new Control[] { child });
+                if (!ReferenceEquals(child.Font, container.Font))
+                    AdaptFontSizes(new Control[] { child });
             }
             else
             {
