@@ -168,15 +168,17 @@ namespace Zalvetor.Exodus.UI.Controls
 
                     float titleHeight = this.TitleHeight;
                     RectangleF rectTitle = new RectangleF(0, 0, this.Width, titleHeight);
-                    GraphicsPath pathTitle = Utils.CreatePathForRoundedRectangle(rectTitle, this.RoundedCornerRadius, Corners.Top);
-                    g.FillPath(new SolidBrush(this.TitleBackColor), pathTitle);
+                    using (GraphicsPath pathTitle = Utils.CreatePathForRoundedRectangle(rectTitle, this.RoundedCornerRadius, Corners.Top))
+                    using (SolidBrush brushTitle = new SolidBrush(this.TitleBackColor))
+                        g.FillPath(brushTitle, pathTitle);
 
                     // Content starts 3 pixels below the title; with Height 100 and TitleHeight 20
                     // it spans y 23 to 100, a height of 77.
                     float contentTop = rectTitle.Bottom + 3.0f;
                     RectangleF rectContent = new RectangleF(0, contentTop, this.Width, this.Height - contentTop);
-                    GraphicsPath pathContent = Utils.CreatePathForRoundedRectangle(rectContent, this.RoundedCornerRadius, Corners.Bottom);
-                    g.FillPath(new SolidBrush(this.ContentBackColor), pathContent);
+                    using (GraphicsPath pathContent = Utils.CreatePathForRoundedRectangle(rectContent, this.RoundedCornerRadius, Corners.Bottom))
+                    using (SolidBrush brushContent = new SolidBrush(this.ContentBackColor))
+                        g.FillPath(brushContent, pathContent);
                 }
                 finally
                 {
