@@ -107,6 +107,8 @@ namespace Zalvetor.Exodus.UI.Controls
 		private void UpdatePath()
 		{
 			int cornerRadius = RoundedCornerRadius;
+			if (roundedPath != null)
+				roundedPath.Dispose();
 			if (cornerRadius > 0)
 			{
 				// The rectangle is the size of the control, shifted half a pixel up and left; for
@@ -119,19 +121,19 @@ namespace Zalvetor.Exodus.UI.Controls
 
 		private void UpdateBrush()
 		{
+			if (brush != null)
+				brush.Dispose();
 			brush = new SolidBrush(RoundedCornerBackColor);
 		}
 
 		protected override void OnPaint(PaintEventArgs pe)
 		{
-			// Base painting runs first, so the rounded fill lands on top of whatever it draws.
-			base.OnPaint(pe);
-
-			if (roundedPath == null)
+			// Base painting runs last, so whatever it draws lands on top of the rounded fill.
+			if (roundedPath == null || brush == null)
+			{
+				base.OnPaint(pe);
 				return;
-
-			if (brush == null)
-				return;
+			}
 
 			Graphics g = pe.Graphics;
 
@@ -147,6 +149,21 @@ namespace Zalvetor.Exodus.UI.Controls
 			{
 				g.Restore(state);
 			}
+			base.OnPaint(pe);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				if (roundedPath != null)
+					roundedPath.Dispose();
+				if (brush != null)
+					brush.Dispose();
+				roundedPath = null;
+				brush = null;
+			}
+			base.Dispose(disposing);
 		}
 	}
 }
