@@ -363,6 +363,7 @@ namespace Zalvetor.Exodus.UI.Controls
                     // Width is the text width plus horizontal padding, but never less than twice
                     // the radius, so both rounded corners fit.
                     RectangleF rect = new RectangleF(left, 0, Math.Max(tabInfo.textMeasurement.Width + this.tabPadding.Horizontal, this.roundedCornerRadius * 2), tabHeight);
+                    if (tabInfo.path != null) tabInfo.path.Dispose();
                     tabInfo.path = Utils.CreatePathForRoundedRectangle(rect, this.roundedCornerRadius, Corners.Top);
                     // Text is placed at the tab's left edge plus left padding and at the top
                     // padding; it is not centered.
@@ -382,6 +383,7 @@ namespace Zalvetor.Exodus.UI.Controls
             // The bottom shape is built from a copy shifted half a pixel up and left; the button
             // panel rectangle uses the unshifted strip.
             RectangleF rectBottomBorder = new RectangleF(rectBottom.Left - 0.5f, rectBottom.Top - 0.5f, rectBottom.Width, rectBottom.Height);
+            if (this.bottomPath != null) this.bottomPath.Dispose();
             this.bottomPath = Utils.CreatePathForRoundedRectangle(rectBottomBorder, this.roundedCornerRadius, Corners.Bottom);
 
             this.buttonPanelRect = new Rectangle(
@@ -566,6 +568,7 @@ namespace Zalvetor.Exodus.UI.Controls
                 this.tabInactiveTextColor = value;
                 // Each color setter builds the brush that OnPaint uses, so every color must be
                 // assigned before the first paint, as the constructor does.
+                if (this.tabInactiveTextBrush != null) this.tabInactiveTextBrush.Dispose();
                 this.tabInactiveTextBrush = new SolidBrush(this.tabInactiveTextColor);
                 this.Invalidate(true);
             }
@@ -593,6 +596,7 @@ namespace Zalvetor.Exodus.UI.Controls
             set
             {
                 this.tabActiveTextColor = value;
+                if (this.tabActiveTextBrush != null) this.tabActiveTextBrush.Dispose();
                 this.tabActiveTextBrush = new SolidBrush(this.tabActiveTextColor);
                 this.Invalidate(true);
             }
@@ -621,6 +625,7 @@ namespace Zalvetor.Exodus.UI.Controls
             set
             {
                 this.tabInactiveBackColor = value;
+                if (this.tabInactiveBackBrush != null) this.tabInactiveBackBrush.Dispose();
                 this.tabInactiveBackBrush = new SolidBrush(this.tabInactiveBackColor);
                 this.Invalidate(true);
             }
@@ -648,6 +653,7 @@ namespace Zalvetor.Exodus.UI.Controls
             set
             {
                 this.tabActiveBackColor = value;
+                if (this.tabActiveBackBrush != null) this.tabActiveBackBrush.Dispose();
                 this.tabActiveBackBrush = new SolidBrush(this.tabActiveBackColor);
                 this.Invalidate(true);
             }
@@ -677,6 +683,7 @@ namespace Zalvetor.Exodus.UI.Controls
                     tabPage.ContentBackColor = value;
                 }
 
+                if (this.contentBackBrush != null) this.contentBackBrush.Dispose();
                 this.contentBackBrush = new SolidBrush(this.contentBackColor);
                 this.Invalidate(true);
             }
@@ -699,6 +706,7 @@ namespace Zalvetor.Exodus.UI.Controls
             set
             {
                 this.bottomBackColor = value;
+                if (this.bottomBackBrush != null) this.bottomBackBrush.Dispose();
                 this.bottomBackBrush = new SolidBrush(this.bottomBackColor);
                 this.Invalidate(true);
             }
@@ -836,6 +844,21 @@ namespace Zalvetor.Exodus.UI.Controls
 
             // Paint event subscribers draw after the tabs, content and bottom strip.
             base.OnPaint(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (this.tabInactiveTextBrush != null) this.tabInactiveTextBrush.Dispose();
+                if (this.tabActiveTextBrush != null) this.tabActiveTextBrush.Dispose();
+                if (this.tabInactiveBackBrush != null) this.tabInactiveBackBrush.Dispose();
+                if (this.tabActiveBackBrush != null) this.tabActiveBackBrush.Dispose();
+                if (this.contentBackBrush != null) this.contentBackBrush.Dispose();
+                if (this.bottomBackBrush != null) this.bottomBackBrush.Dispose();
+            }
+
+            base.Dispose(disposing);
         }
     }
 }
