@@ -49,15 +49,18 @@ namespace Zalvetor.Exodus.UI.Controls
             get { return waitingCountdown; }
         }
 
+        private bool _isCounterVisible = true;
+
         [Category("Behavior")]
         [Description("Determines whether the waiting counter control is visible or hidden.")]
         public bool IsCounterVisible
         {
-            get { return waitingCountdown.Visible; }
+            get { return _isCounterVisible; }
             set
             {
-                if (value != waitingCountdown.Visible)
+                if (value != _isCounterVisible)
                 {
+                    _isCounterVisible = value;
                     waitingCountdown.Visible = value;
                     // Hiding the counter collapses the gap column to 0 while _backSpace keeps the
                     // remembered gap, and showing the counter restores it. For example, a gap of 3
@@ -167,7 +170,7 @@ namespace Zalvetor.Exodus.UI.Controls
         {
             InitializeComponent();
 
-            _backSpace = SpaceBetweenCounterAndTooltip;
+            _backSpace = (int)tableLayoutMain.ColumnStyles[1].Width;
             // The backing field starts at the enum's zero value, which is not a named
             // ContentAlignment member, so this assignment runs the setter. With no parent yet,
             // UpdateAlign returns without moving the control.
