@@ -52,6 +52,7 @@ namespace Zalvetor.Exodus.UI.Controls
 		/// clamping moves the label sideways.
 		/// </summary>
 		private int mSpikePosition;
+		private int mSpikeShift;
 		private int roundedCornerRadius;
 		private Padding textPadding;
 		private Color labelBackColor;
@@ -386,6 +387,13 @@ namespace Zalvetor.Exodus.UI.Controls
 			AdjustSize();
 		}
 
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			if (Visible)
+				AdjustSize();
+		}
+
 		[DefaultValue(DefaultSpikeHeight)]
 		public int SpikeHeight
 		{
@@ -431,20 +439,20 @@ namespace Zalvetor.Exodus.UI.Controls
 				// The spike side faces the target: Top puts the label below it, Bottom above, Left
 				// to its right and Right to its left. A target at (50,20) sized 80x24 in the same
 				// parent with SpikeSide Top puts the label at (50,44). Bottom and Right subtract
-				// the height or width passed in.
+				// the label's final height or width.
 				switch (SpikeSide)
 				{
 					case RectangleSide.Top:
 						bounds.Offset(0, attachTo.Height);
 						break;
 					case RectangleSide.Bottom:
-						bounds.Offset(0, -height);
+						bounds.Offset(0, -(AutoSize ? PreferredSize.Height : height));
 						break;
 					case RectangleSide.Left:
 						bounds.Offset(attachTo.Width, 0);
 						break;
 					case RectangleSide.Right:
-						bounds.Offset(-width, 0);
+						bounds.Offset(-(AutoSize ? PreferredSize.Width : width), 0);
 						break;
 					default:
 						throw new ArgumentOutOfRangeException();
@@ -492,7 +500,9 @@ namespace Zalvetor.Exodus.UI.Controls
 				// ParentBounds starts at 0, the label moves to 0 and a SpikePosition of 15 becomes
 				// 7.
 				newbounds = MoveToBounds(newbounds, mParentBounds);
-				mSpikePosition += x - newbounds.Left;
+				int shift = x - newbounds.Left;
+				mSpikePosition += shift - mSpikeShift;
+				mSpikeShift = shift;
 			}
 
 			base.SetBoundsCore(newbounds.Left, newbounds.Top, newbounds.Width, newbounds.Height, specified);
