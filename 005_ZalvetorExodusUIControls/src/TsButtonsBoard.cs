@@ -225,6 +225,7 @@ namespace Zalvetor.Exodus.UI.Controls
 	        {
                 Deselect(item);
             }
+	        UpdateButtonsList();
 	    }
 
 	    /// <summary>
@@ -247,6 +248,7 @@ namespace Zalvetor.Exodus.UI.Controls
                 if (item != null)
                 {
                     Select(item);
+                    UpdateButtonsList();
                 }
                 return;
             }
@@ -265,7 +267,7 @@ namespace Zalvetor.Exodus.UI.Controls
                 return;
             }
             IEnumerable<IIdable> items =
-                _items.Select(i => i.Item as IIdable);
+                _items.Select(i => i.Item as IIdable).Where(i => i != null);
             foreach (var item in items) {
                 int uid = item.GetIntID();
                 int k = item.GetIntKey();
@@ -299,7 +301,10 @@ namespace Zalvetor.Exodus.UI.Controls
             SizeF ext;
             // Minimum size is 10pt and maximum is the label's current size. If the current font is
             // below 10pt, AppropriateFont returns it unchanged.
-            labelPage.Font = AppropriateFont(CreateGraphics(), 10.0f, labelPage.Font.Size, labelPage.Size, "99/99", labelPage.Font, out ext);
+            using (Graphics g = CreateGraphics())
+            {
+                labelPage.Font = AppropriateFont(g, 10.0f, labelPage.Font.Size, labelPage.Size, "99/99", labelPage.Font, out ext);
+            }
 
             panelNavigationButtons.Width = panelNavigationButtons.Padding.Left + buttonUp.Width;
             buttonUp.Left = panelNavigationButtons.Width - buttonUp.Width;
@@ -378,6 +383,7 @@ namespace Zalvetor.Exodus.UI.Controls
 				_buttonTextColor = value;
 				// The brush is rebuilt on every set and used for all normal button text in
 				// OnPanelPaint.
+				if (_textBrush != null) _textBrush.Dispose();
 				_textBrush = new SolidBrush(value);
 				Invalidate(true);
 			}
@@ -507,6 +513,7 @@ namespace Zalvetor.Exodus.UI.Controls
 		private void UpdateContrastText()
 		{
 			// Alpha is truncated; for example, 0.5 * 255 = 127.5 gives 127.
+			if (_textBackgroundBrush != null) _textBackgroundBrush.Dispose();
 			_textBackgroundBrush = new SolidBrush(Color.FromArgb((int) (255 * ContrastTextOpacity), ContrastTextColor));
 			Invalidate(true);
 		}
@@ -734,6 +741,7 @@ namespace Zalvetor.Exodus.UI.Controls
 		public void UpdateItemList(IEnumerable itemsList)
         {
 			RefreshItemList(itemsList);
+			_itemsAfterSearchFilter = GetFilteredItems(_includeFilter);
             UpdateButtonsList();
         }
 
@@ -907,6 +915,7 @@ namespace Zalvetor.Exodus.UI.Controls
 		private void UpdateHighlightPen()
 		{
 			// A new pen on every change; painting uses it for search underlines.
+			if (_highlightPen != null) _highlightPen.Dispose();
 			_highlightPen = new Pen(SearchHighlightColor, SearchHighlightWidth);
 			Invalidate();
 		}
@@ -1184,7 +1193,7 @@ namespace Zalvetor.Exodus.UI.Controls
 			}
 			int _y = i * (_pressedButtonImage.Height + VerticalSpacing);
 			int _x = j * (_pressedButtonImage.Width + HorizontalSpacing);
-			if (_y - y > _pressedButtonImage.Height || _x - x > _pressedButtonImage.Width)
+			if (y - _y >= _pressedButtonImage.Height || x - _x >= _pressedButtonImage.Width)
 			{
 				return null;
 			}
@@ -1332,7 +1341,9 @@ namespace Zalvetor.Exodus.UI.Controls
 					    
                             if (SelectedIsBolden && button.ItemInfo.Selected)
 					        {
-					            textFont = new Font(textFont.FontFamily, textFont.Size, FontStyle.Bold);
+					            Font boldFont = new Font(textFont.FontFamily, textFont.Size, FontStyle.Bold);
+					            textFont.Dispose();
+					            textFont = boldFont;
 					        }
 						    try
 						    {
@@ -1343,24 +1354,6 @@ namespace Zalvetor.Exodus.UI.Controls
 							    // at 13, 12, 11, 10 and 9, and is drawn at 9pt.
 							    while (true)
 							    {
-								    if (ContrastText)
-								    {
-									    using (var textDrawingFormat = new StringFormat(_textDrawingFormat))
-									    {
-										    var ranges = new[] {new CharacterRange(0, text.Length)};
-										    textDrawingFormat.SetMeasurableCharacterRanges(ranges);
-										    // One range covering the whole text gives a single
-										    // region. Its bounds, grown by 2 pixels on each side
-										    // and moved 1 up and left, become a rounded background
-										    // with radius 2 behind the text.
-										    Region[] regions = g.MeasureCharacterRanges(text, textFont, textRec, textDrawingFormat);
-										    Region region = regions[0]; // contains one region
-										    RectangleF bounds = region.GetBounds(g);
-										    bounds.Inflate(2, 2);
-										    bounds.Offset(-1, -1);
-										    g.FillPath(_textBackgroundBrush, Utils.CreatePathForRoundedRectangle(bounds, 2));
-									    }
-								    }
                                     var lastTailingSpaceOrLastWord = false;
                                     var startIndex = 0;
                                     for (int i = 0; i <= text.Length; i++)
@@ -1393,7 +1386,27 @@ namespace Zalvetor.Exodus.UI.Controls
                                     {
                                         break;
                                     }
-							        textFont = new Font(textFont.FontFamily, smallerSize, textFont.Style, GraphicsUnit.Point);
+							        Font smallerFont = new Font(textFont.FontFamily, smallerSize, textFont.Style, GraphicsUnit.Point);
+							        textFont.Dispose();
+							        textFont = smallerFont;
+							    }
+							    if (ContrastText)
+							    {
+								    using (var textDrawingFormat = new StringFormat(_textDrawingFormat))
+								    {
+									    var ranges = new[] {new CharacterRange(0, text.Length)};
+									    textDrawingFormat.SetMeasurableCharacterRanges(ranges);
+									    // One range covering the whole text gives a single
+									    // region. Its bounds, grown by 2 pixels on each side
+									    // and moved 1 up and left, become a rounded background
+									    // with radius 2 behind the text.
+									    Region[] regions = g.MeasureCharacterRanges(text, textFont, textRec, textDrawingFormat);
+									    Region region = regions[0]; // contains one region
+									    RectangleF bounds = region.GetBounds(g);
+									    bounds.Inflate(2, 2);
+									    bounds.Offset(-1, -1);
+									    g.FillPath(_textBackgroundBrush, Utils.CreatePathForRoundedRectangle(bounds, 2));
+								    }
 							    }
 							    g.DrawString(text, textFont, (button.ItemInfo.HighlightData != null && button.ItemInfo.HighlightData.Active) ? button.ItemInfo.HighlightData.ForeColorBrush : _textBrush, textRec, _textDrawingFormat);
 							    //highlight underline
@@ -1664,7 +1677,7 @@ namespace Zalvetor.Exodus.UI.Controls
             {
                 SetIncludeFilter(IncludeFilter + e.KeyChar);
             }
-            else if (e.KeyChar == '\r' && EnableEnterKeySelect && _allButtons.Count > 0)
+            else if (e.KeyChar == '\r' && EnableEnterKeySelect && _allButtons.Count > 0 && _allButtons[0].Visible)
             {
                 var itemInfo = _allButtons[0].ItemInfo; 
                 if (!itemInfo.Selected)
@@ -1678,6 +1691,7 @@ namespace Zalvetor.Exodus.UI.Controls
 
                 pressedButton = null;
                 isCursorInPressedButton = false;
+                Invalidate(true);
             }
         }
 
@@ -1900,6 +1914,12 @@ namespace Zalvetor.Exodus.UI.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (_textBrush != null) _textBrush.Dispose();
+                if (_textBackgroundBrush != null) _textBackgroundBrush.Dispose();
+                if (_highlightPen != null) _highlightPen.Dispose();
             }
             base.Dispose(disposing);
         }

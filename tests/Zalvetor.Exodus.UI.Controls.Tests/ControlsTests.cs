@@ -59,6 +59,17 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
             }
         }
 
+        /// <summary>An id past the end of a board of plain texts matches no item.</summary>
+        [Fact]
+        public void SelectingByIdPastTheEndOfPlainItemsSelectsNothing()
+        {
+            using (var board = new TsButtonsBoard { Items = new[] { "Contacts", "Photos" } })
+            {
+                board.SelectItemById(5, MessageParameters.Select);
+                Assert.Empty(board.SelectedItems);
+            }
+        }
+
         /// <summary>A border width set after the label has its size shows as a ring on the next paint.</summary>
         [Fact]
         public void ALabelWithABorderWidthSetAfterItsSizePaints()
