@@ -51,6 +51,11 @@ namespace Zalvetor.Exodus.UI.Controls
             // A caret belongs to the thread, so destroying it on focus loss leaves the next
             // focused window free to create its own.
             DestroyCaret();
+            if (_caretBitmap != IntPtr.Zero)
+            {
+                DeleteObject(_caretBitmap);
+                _caretBitmap = IntPtr.Zero;
+            }
         }
 
         private void txtInput_GotFocus(object sender, EventArgs e)
@@ -66,7 +71,13 @@ namespace Zalvetor.Exodus.UI.Controls
                 {
                     grf.Clear(Color.FromArgb(167, 116, 78)); //Use Black instead to have a vertical black bar
                 }
-                CreateCaret(focus, memory.GetHbitmap(), memory.Width, memory.Height);
+                IntPtr caretBitmap = memory.GetHbitmap();
+                CreateCaret(focus, caretBitmap, memory.Width, memory.Height);
+                if (_caretBitmap != IntPtr.Zero)
+                {
+                    DeleteObject(_caretBitmap);
+                }
+                _caretBitmap = caretBitmap;
                 // A newly created caret starts hidden, so ShowCaret is needed to make it visible.
                 ShowCaret(focus);
             }
@@ -155,7 +166,7 @@ namespace Zalvetor.Exodus.UI.Controls
 
         private void ShowToolTip(string toolTipText)
         {
-            Cursor.Position = new Point(txtInput.Left, txtInput.Top);
+            Cursor.Position = txtInput.PointToScreen(Point.Empty);
 
             // The balloon stays for _toolTipDuration milliseconds, and DiscardInvalidInput hides
             // it again on the next keypress.
@@ -331,6 +342,10 @@ namespace Zalvetor.Exodus.UI.Controls
         private int _minLength;
         private int _maxLength;
         private int _toolTipDuration = 3000;
+        private IntPtr _caretBitmap = IntPtr.Zero;
+
+        [DllImport("gdi32.dll")]
+        static extern bool DeleteObject(IntPtr hObject);
 
         [DllImport("user32.dll")]
         static extern bool CreateCaret(IntPtr hWnd, IntPtr hBitmap, int nWidth, int nHeight);
