@@ -17,6 +17,7 @@ namespace Zalvetor.Interop
         private Thread rapiWaitThread;
         private bool rapiInitActive = false;
         private bool rapiCancelled = false;
+        private readonly object rapiLock = new object();
 
         private RapiFinishedEventHandler rapiFinished;
 
@@ -58,26 +59,29 @@ namespace Zalvetor.Interop
 
         public void Cancel()
         {
-            if (!this.rapiInitActive)
+            lock (this.rapiLock)
             {
-                return;
-            }
+                if (!this.rapiInitActive)
+                {
+                    return;
+                }
 
-            this.rapiInitActive = false;
-            this.rapiCancelled = true;
-            if (this.rapiEvent != null)
-            {
-                this.rapiEvent.Set();
-            }
+                this.rapiInitActive = false;
+                this.rapiCancelled = true;
+                if (this.rapiEvent != null)
+                {
+                    this.rapiEvent.Set();
+                }
 
-            int hr = NativeMethods.CeRapiUninit();
-            if (hr == E_FAIL)
-            {
-                throw new RapiNotInitializedException();
-            }
+                int hr = NativeMethods.CeRapiUninit();
+                if (hr == E_FAIL)
+                {
+                    throw new RapiNotInitializedException();
+                }
 
-            Marshal.ThrowExceptionForHR(hr);
-            this.rapiEvent = null;
+                Marshal.ThrowExceptionForHR(hr);
+                this.rapiEvent = null;
+            }
         }
 
         private void RapiThreadProc(object threadDataObj)
@@ -139,6 +143,12 @@ namespace Zalvetor.Interop
                             threadData.sessionId,
                             threadData.sessionId.Length * 2);
 
+                        if (result != ERROR_SUCCESS)
+                        {
+                            throw new Win32Exception(
+                                result, "Unable to set LastSessionId registry value on the device.");
+                        }
+
                         if (this.rapiFinished != null)
                         {
                             this.rapiFinished(this.rapiInit.rapiInitErrorCode, threadData.sessionId == lastSessionId);
@@ -163,9 +173,15 @@ namespace Zalvetor.Interop
             }
             finally
             {
-                this.rapiInitActive = false;
-                NativeMethods.CeRapiUninit();
-                this.rapiEvent = null;
+                lock (this.rapiLock)
+                {
+                    if (this.rapiInitActive)
+                    {
+                        this.rapiInitActive = false;
+                        NativeMethods.CeRapiUninit();
+                        this.rapiEvent = null;
+                    }
+                }
             }
         }
 
