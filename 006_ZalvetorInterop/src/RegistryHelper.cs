@@ -125,7 +125,7 @@ namespace Zalvetor.Interop
             }
             
             ((RegistryKey)tmp).Close();
-            return registryKey.OpenSubKey(subkey, true);
+            return registryKey.OpenSubKey(subkey, permissionCheck != RegistryKeyPermissionCheck.ReadSubTree);
         }
 
         /// <summary>
