@@ -52,7 +52,7 @@ namespace Zalvetor.Interop
         {
             string deviceQuery = string.Format(
                 "ASSOCIATORS OF {{Win32_PnPEntity.DeviceID='{0}'}} WHERE ResultClass=Win32_DiskDrive",
-                deviceId);
+                EscapeString(deviceId));
 
             try
             {
@@ -71,7 +71,11 @@ namespace Zalvetor.Interop
                             + " WHERE ResultClass=Win32_LogicalDisk", drive.Path.RelativePath);
 
                         var logicalSearcher = new ManagementObjectSearcher(logicalQuery);
-                        return logicalSearcher.Get();
+                        var logicalDisks = logicalSearcher.Get();
+                        if (logicalDisks.Count > 0)
+                        {
+                            return logicalDisks;
+                        }
                     }
                 }
             }
