@@ -27,7 +27,10 @@ namespace msclr
         if (disposing)
         {
           if (_ip != IntPtr.Zero)
+          {
             Marshal.FreeHGlobal(_ip);
+            _ip = IntPtr.Zero;
+          }
         }
         else
         {
