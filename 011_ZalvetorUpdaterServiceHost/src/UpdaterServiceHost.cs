@@ -48,10 +48,9 @@ namespace Zalvetor.UpdaterService.Host {
             {
                 _updaterBootstrapper.Stop();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                if (_updaterBootstrapper != null)
-                    _updaterBootstrapper.Stop();
+                ServiceLogger.Log.Error(ex);
             }
         }
     }
