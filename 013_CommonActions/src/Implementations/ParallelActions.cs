@@ -39,6 +39,7 @@ namespace Common.Actions.Implementations
             foreach (var manualResetEvent in manualResetEvents)
             {
                 manualResetEvent.WaitOne();
+                manualResetEvent.Dispose();
             }
 
             lock (resultLock)
