@@ -28,7 +28,7 @@ namespace DemofyExodus
         public void IniWriteValue(string Section, string Key, string Value)
         {
             long writeIniRes = WritePrivateProfileString(Section, Key, Value, Path);
-            if (writeIniRes == 0)
+            if ((writeIniRes & 0xFFFFFFFF) == 0)
             {
                 throw new Exception("Failed to write INI file");
             }
