@@ -94,12 +94,14 @@ namespace DemofyExodus
             {
                 ShowError("value for key " + key + " is null");
                 Trace.Fail("Failed");
+                return;
             }
 
             if (!Uri.IsWellFormedUriString(value, UriKind.RelativeOrAbsolute))
             {
                 ShowError("value for key" + key + " is not valid uri");
                 Trace.Fail("Failed");
+                return;
             }
 
             var configFilePath = Path.Combine(appFolder, @"Exodus.ZalvetorTouch.exe.config");
@@ -111,6 +113,7 @@ namespace DemofyExodus
             {
                 ShowError("Cant find " + key + " element in config file");
                 Trace.Fail("Failed");
+                return;
             }
 
             var elmValue = uriSettingElm.XPathSelectElement("value");
