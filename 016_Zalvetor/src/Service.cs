@@ -87,7 +87,7 @@ namespace Zalvetor
                         if (ex.NativeErrorCode != 1060) // ERROR_SERVICE_DOES_NOT_EXIST
                         {
                             ExceptionDialog.Show(ex);
-                            throw;
+                            return 1;
                         }
                     }
 
@@ -95,20 +95,22 @@ namespace Zalvetor
                     Install(devices);
 
                     // Start the service to execute DevPreinstall() as SYSTEM.
-                    System.ServiceProcess.ServiceController controller = new ServiceController(StaticName);
-                    controller.Start();
-
-                    // Wait until the serivce is running or stopped.
-                    while ((controller.Status != System.ServiceProcess.ServiceControllerStatus.Running) && (controller.Status != System.ServiceProcess.ServiceControllerStatus.Stopped))
+                    using (System.ServiceProcess.ServiceController controller = new ServiceController(StaticName))
                     {
-                        System.Threading.Thread.Sleep(1000);
-                        controller.Refresh();
-                    }
+                        controller.Start();
 
-                    // Stop the service if it was successful.
-                    if (controller.Status != System.ServiceProcess.ServiceControllerStatus.Stopped)
-                    {
-                        controller.Stop();
+                        // Wait until the serivce is running or stopped.
+                        while ((controller.Status != System.ServiceProcess.ServiceControllerStatus.Running) && (controller.Status != System.ServiceProcess.ServiceControllerStatus.Stopped))
+                        {
+                            System.Threading.Thread.Sleep(1000);
+                            controller.Refresh();
+                        }
+
+                        // Stop the service if it was successful.
+                        if (controller.Status != System.ServiceProcess.ServiceControllerStatus.Stopped)
+                        {
+                            controller.Stop();
+                        }
                     }
 
                     // Remove DevPreinstall service.
@@ -145,10 +147,11 @@ namespace Zalvetor
                 serviceInstaller.Install(state);
 
                 // Add devices parameter to ImagePath value.
-                Microsoft.Win32.RegistryKey serviceKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(String.Format("System\\CurrentControlSet\\Services\\{0}", StaticName), Microsoft.Win32.RegistryKeyPermissionCheck.ReadWriteSubTree, System.Security.AccessControl.RegistryRights.FullControl);
-
-                string imagePath = serviceKey.GetValue("ImagePath") as string;
-                serviceKey.SetValue("ImagePath", String.Format("{0} /service /devices {1}", imagePath, devices));
+                using (Microsoft.Win32.RegistryKey serviceKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(String.Format("System\\CurrentControlSet\\Services\\{0}", StaticName), Microsoft.Win32.RegistryKeyPermissionCheck.ReadWriteSubTree, System.Security.AccessControl.RegistryRights.FullControl))
+                {
+                    string imagePath = serviceKey.GetValue("ImagePath") as string;
+                    serviceKey.SetValue("ImagePath", String.Format("{0} /service /devices {1}", imagePath, devices));
+                }
             }
 
 
