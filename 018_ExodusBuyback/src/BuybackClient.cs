@@ -194,7 +194,10 @@ namespace Exodus.Buyback
 
         public BuybackProductDescriptor[] GetProductDescriptors(int familyId, int autoPK)
         {
-            return ProductResponse.GetProductDescriptors(familyId.ToString(), autoPK.ToString()).Models.First().Products.Select(productDescriptor => new BuybackProductDescriptor(productDescriptor.Id, productDescriptor.Name)).ToArray();
+            ProductDescriptorsResponse data = ProductResponse.GetProductDescriptors(familyId.ToString(), autoPK.ToString());
+            if (data.Models == null || !data.Models.Any()) return new BuybackProductDescriptor[0];
+
+            return data.Models.First().Products.Select(productDescriptor => new BuybackProductDescriptor(productDescriptor.Id, productDescriptor.Name)).ToArray();
         }
 
         public BuybackOffer GetOffer(BuybackProductDescriptor productDescriptor, BuybackQuestion[] questions)
