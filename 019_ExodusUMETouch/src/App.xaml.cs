@@ -276,9 +276,9 @@ namespace Exodus.UMETouch
                     (launchType == StateInitialize.LaunchType.PostInstall && !postInstallCommitStatus)) // commit is handled by the next launch and after we did re-point the user/shortcut relevant folders
                 {
                     AdminTasks.RestoreApplicationSettings();
-                    // -1 equals ExodusReturnValues.Restart, so the constructor passes this result
-                    // to RestartTheApplication before calling Environment.Exit.
-                    if (restoreSettingsAndExit) return -1; // we restore the settings and exit
+                    // Success is non-null, so the constructor passes this result straight to
+                    // Environment.Exit without a relaunch.
+                    if (restoreSettingsAndExit) return (int)ExodusReturnValues.Success; // we restore the settings and exit
                 }
 
                 var touchSettings = Settings.Default;
