@@ -113,6 +113,10 @@ namespace Exodus.UMETouch.Controls
         {
           _log.Error("Error on RefreshMessageHtml", ex);
         }
+        finally
+        {
+          client.Dispose();
+        }
       }){IsBackground = true, Name = "RefreshMessageHtml"};
       thread.Start();
     }
