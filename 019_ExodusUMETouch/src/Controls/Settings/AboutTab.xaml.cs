@@ -114,7 +114,7 @@ namespace Exodus.UMETouch.Controls.Settings
                 // caught below, and the label is hidden.
                 this.labelImageVersion.Text = string.Format(Strings.SettingsDialog_About_ImageVersion, StateInitialize.ImageVersion);
                 // Dedalus hardware never shows the image version, even when one is available.
-                if (!string.IsNullOrEmpty(this.labelImageVersion.Text) && HardwareDescriptor.HardwareType != HardwareType.Dedalus)
+                if (!string.IsNullOrEmpty(StateInitialize.ImageVersion) && HardwareDescriptor.HardwareType != HardwareType.Dedalus)
                 {
                     this.labelImageVersion.Visibility = Visibility.Visible;
                 }
