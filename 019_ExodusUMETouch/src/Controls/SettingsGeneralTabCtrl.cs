@@ -95,7 +95,8 @@ namespace Exodus.UMETouch.Controls
             unitToShopMatchingCtrl1.Visible = UnitToShopMatchingHelper.Enabled;
 
             // Both start hidden. The Transfer branch below only sets their Checked state, and OnOK
-            // saves both in Transfer mode whatever their visibility.
+            // saves both in Transfer mode whatever their visibility, the overwrite option only
+            // when AllowFeature_AppendPB is on.
             checkBoxOverwriteSynced.Visible = false;
             checkBoxEraseAndroidAccs.Visible = false;
             checkBoxUserFilterContent.Visible = Settings.AllowFeature_FilterUserContent;
@@ -265,7 +266,8 @@ namespace Exodus.UMETouch.Controls
           
             if (Settings.ApplicationType == ApplicationType.Transfer)
             {
-                GenesisSettings.EnableOverwriteInSyncPhone = checkBoxOverwriteSynced.Checked;
+                if (Exodus.Core.Properties.Settings.Default.AllowFeature_AppendPB)
+                    GenesisSettings.EnableOverwriteInSyncPhone = checkBoxOverwriteSynced.Checked;
                 GenesisSettings.EnableAndroidOverwriteAll = checkBoxEraseAndroidAccs.Checked;
               
                 if (checkBoxUseFixedNumbers.Visible)
