@@ -52,6 +52,7 @@ namespace Exodus.UMETouch.Controls
             {
                 ursUpdaterControl.DisconnectFromUpdater();
                 checkboxUrsTimeDontBugMe.CheckedChanged -= checkboxUrsTimeDontBugMe_CheckedChanged;
+                UrsUpdater.TimeLimit = checkboxUrsTimeLimit.Checked ? _ursTimeLimit : 0;
             }
 
             return true;
