@@ -87,6 +87,7 @@ namespace Exodus.UMETouch.Controls
             catch (Exception ex)
             {
                 Log.Error("OnSave: Failed to save settings.", ex);
+                MessageBox.Show(ex.Message);
             }
         }
 
