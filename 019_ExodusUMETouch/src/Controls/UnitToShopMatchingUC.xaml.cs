@@ -239,6 +239,7 @@ namespace Exodus.UMETouch.Controls
                 // Declining the found shop loops back to the code prompt rather than cancelling.
                 ShowEnterShopCodeDialog();
             }
+            dialog.Dispose();
         }
 
         private void HideWaitDialog()
