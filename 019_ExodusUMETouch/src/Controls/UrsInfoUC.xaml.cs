@@ -32,6 +32,7 @@ namespace Exodus.UMETouch.Controls
             if (transCount != -1)
             {
                 labelPendingBefore.Text = String.Format(Strings.UrsCommunicationDialog_PendingTransactions, transCount);
+                labelPendingBefore.Visibility = Visibility.Visible;
                 labelPendingBeforePanel.Visibility = Visibility.Visible;
             }
             else
