@@ -159,9 +159,8 @@ namespace Exodus.UMETouch.Controls
 		private void UrsUpdateFinished( bool success )
 		{
 			ursInfo.UpdateInformation(  );
-			// After success the button stays disabled; after failure it is enabled again so the
-			// user can retry.
-			buttonUpdateUrs.Enabled = !success;
+			// The button is enabled again after either outcome so the user can send, ping or retry.
+			buttonUpdateUrs.Enabled = true;
 		}
 
 		/// <summary>
