@@ -470,11 +470,11 @@ namespace Exodus.UMETouch.Controls
 
                 if (!found)
                 {
-                    return false;
+                    return true;
                 }
             }
 
-            return true;
+            return updatedNetworksList.Count == 0;
         }
 
         private void IndicateLongOperationEnd()
@@ -519,7 +519,7 @@ namespace Exodus.UMETouch.Controls
                             tsButtonsBoardWifiNetworks.Select(newItem);
                     }
                 }
-                if (tsButtonsBoardWifiNetworks.PagesCount >= currentPage)
+                if (tsButtonsBoardWifiNetworks.PagesCount > currentPage)
                 {
                     tsButtonsBoardWifiNetworks.CurrentPage = currentPage;
                 }
