@@ -212,7 +212,8 @@ namespace Exodus.UMETouch.Controls.WpfSettingsTabControls
 
 			if (Settings.ApplicationType == ApplicationType.Genesis)
 			{
-				GenesisSettings.EnableOverwriteInSyncPhone = this.checkBoxOverwriteSynced.Checked;
+				if (Exodus.Core.Properties.Settings.Default.AllowFeature_AppendPB)
+					GenesisSettings.EnableOverwriteInSyncPhone = this.checkBoxOverwriteSynced.Checked;
 				GenesisSettings.EnableAndroidOverwriteAll = checkBoxEraseAndroidAccs.Checked;
 
 				if (checkBoxUseFixedNumbers.Visible)
