@@ -203,6 +203,7 @@ namespace Exodus.UMETouch
             // that whole list.
             IList<IPhoneModelsContainer> modelsContainerList = _store.GetAllowedModelsContainers(selectedFamily, _side);
             List<IPhoneModelsContainer> containersToAddToSide = new List<IPhoneModelsContainer>();
+            List<IPhoneModelsContainer> boardContainers = new List<IPhoneModelsContainer>(modelsContainerList);
             IList<StoredModelInfo> familyModels = _store.GetModelInfosByFamily(_side, selectedFamily);
 
             Dictionary<StoredModelInfo, ModelCache> models = new Dictionary<StoredModelInfo, ModelCache>();
@@ -221,9 +222,9 @@ namespace Exodus.UMETouch
 
             }
 
-            // Keeps, in each allowed container, only the models whose AutoPk matches a stored
-            // entry, clearing ToRemove on that entry; containers with no match keep their full
-            // list and start unselected.
+            // Copies, from each allowed container, only the models whose AutoPk matches a stored
+            // entry, clearing ToRemove on that entry; containers with no match stay on the board
+            // with their full list and start unselected.
             foreach (IPhoneModelsContainer modelContainer in modelsContainerList)
             {
                 PhoneModelsContainer newModelsContainer = null;
@@ -250,10 +251,10 @@ namespace Exodus.UMETouch
 
                 if (null != newModelsContainer)
                 {
-                    // The container itself now holds only the matched models, and it is
-                    // preselected on the model board.
-                    modelContainer.PhoneModels = newModelsContainer.PhoneModels;
-                    containersToAddToSide.Add(modelContainer);
+                    // A copy holding only the matched models takes the container's place on the
+                    // board, and it is preselected on the model board.
+                    boardContainers[modelsContainerList.IndexOf(modelContainer)] = newModelsContainer;
+                    containersToAddToSide.Add(newModelsContainer);
                 }
             }
 
@@ -275,10 +276,10 @@ namespace Exodus.UMETouch
                 containerModels.RemoveAt(indicesToRemove[i]);
             }
 
-            PhoneModelHelper.SortModelsList(modelsContainerList as List<IPhoneModelsContainer>);
+            PhoneModelHelper.SortModelsList(boardContainers);
             // Items are set before SelectedItems so the preselected containers are already on the
             // board.
-            tsButtonsBoardModels.Items = modelsContainerList;
+            tsButtonsBoardModels.Items = boardContainers;
             tsButtonsBoardModels.SelectedItems = containersToAddToSide;
 
             SwitchToModels();
