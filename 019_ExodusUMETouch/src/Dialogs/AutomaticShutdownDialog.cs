@@ -130,8 +130,10 @@ namespace Exodus.UMETouch.Dialogs
 			// ShowDialog blocks until the countdown ends or Cancel is pressed, so the counter is
 			// final when read below.
 			dialog.ShowDialog();
+			bool canceled = dialog.ShutdownCanceled;
+			dialog.Dispose();
 
-			if (dialog.ShutdownCanceled)
+			if (canceled)
 			{
 				AutomaticShutdownManager.Start();
 			}
