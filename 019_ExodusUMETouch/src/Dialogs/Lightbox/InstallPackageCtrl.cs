@@ -169,11 +169,15 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
 
         protected override void Dispose(bool disposing)
         {
-            // Only the designer container is released here; child controls in Controls are
-            // released by base.Dispose.
+            // The designer container and a board taken out of its panel are released here; child
+            // controls in Controls are released by base.Dispose.
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && mListView != null && mListView.Parent == null)
+            {
+                mListView.Dispose();
             }
             base.Dispose(disposing);
         }
