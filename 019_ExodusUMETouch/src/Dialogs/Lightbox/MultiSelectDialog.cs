@@ -159,7 +159,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
                 var itemData = entry.Item1;
                 var item = new ItemWrapper<long>(entry.Item2, itemData);
 
-                checkedListBox.Items.Add(item);
+                int itemIndex = checkedListBox.Items.Add(item);
 
                 if (preSelectedItems.Contains(itemData))
                 {
@@ -168,7 +168,7 @@ namespace Exodus.UMETouch.Dialogs.Lightbox
                     // checked.
                     if (_allowMultiSelect || !foundSelectedItem)
                     {
-                        checkedListBox.SetItemChecked(checkedListBox.Items.Count - 1, true);
+                        checkedListBox.SetItemChecked(itemIndex, true);
                         foundSelectedItem = true;
                     }
                 }
