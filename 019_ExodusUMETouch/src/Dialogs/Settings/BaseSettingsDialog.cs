@@ -92,18 +92,23 @@ namespace Exodus.UMETouch.Dialogs.Settings
                 control.ResumeLayout();
                 control.ResumeDrawing();
                 var host = new System.Windows.Forms.Integration.WindowsFormsHost {Child = control};
-                PopUp.PopupShowed += popup =>
+                Action<PopUp> onPopupShowed = popup =>
                     {
                         if (popup != _popup)
                         {
                             host.Visibility = Visibility.Hidden;
                         }
                     };
-                PopUp.PopupClosed += popup => { host.Visibility = Visibility.Visible; };
+                Action<PopUp> onPopupClosed = popup => { host.Visibility = Visibility.Visible; };
+                PopUp.PopupShowed += onPopupShowed;
+                PopUp.PopupClosed += onPopupClosed;
                 _popup.Showing += () => { host.Visibility = Visibility.Visible; };
                 _popup.Closed += () =>
                 {
                     Log.DebugFormat("Disposing Settings tab: {0}", controlName);
+
+                    PopUp.PopupShowed -= onPopupShowed;
+                    PopUp.PopupClosed -= onPopupClosed;
 
                     if (host.Child != null && !host.Child.IsDisposed)
                     {
