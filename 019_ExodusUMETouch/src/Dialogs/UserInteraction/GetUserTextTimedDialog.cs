@@ -142,7 +142,7 @@ namespace Exodus.UMETouch.Dialogs.UserInteraction
       AdaptResolutions();
 
       labelTitle.Text = title;
-      labelInput.Text = defText;
+      labelInput.Text = _isAsteriskMode ? new string(AsteriskChar, (defText ?? string.Empty).Length) : defText;
       // The default text seeds both the label and the stored input so that the two start at the
       // same length, which TextIsTooLong relies on.
       _userInput = defText;
