@@ -45,7 +45,10 @@ namespace Exodus.UMETouch.Dialogs.UserInteraction
                         // A null response stream means no callback, the same as a failure.
                         if (imageStream != null)
                         {
-                            requestAttributes.OnImageLoaded(new Bitmap(imageStream));
+                            using (var sourceImage = new Bitmap(imageStream))
+                            {
+                                requestAttributes.OnImageLoaded(new Bitmap(sourceImage));
+                            }
                         }
                     }
                 }
