@@ -111,9 +111,9 @@ namespace Exodus.UMETouch
         private void SetSelectedItem(object selectedItem)
         {
             bool modified = false;
-            // The comparison is by reference. The first assignment from null never raises the
+            // The comparison uses Equals. The first assignment from null never raises the
             // event, while a change to null does.
-            if (_selectedItem != null && _selectedItem != selectedItem)
+            if (_selectedItem != null && !object.Equals(_selectedItem, selectedItem))
             {
                 modified = true;
             }
