@@ -93,10 +93,10 @@ namespace Exodus.UMETouch.GenesisUI
           // same record again.
           listContentTypes.Add(i, Exodus.Connector.DataSource.GetString(checkBoxIDs[ci.type]), true, true);
           // Each label sits 10 pixels right of the list and is centred on its row: with
-          // ButtonHeight 40 and margin 5, record i = 2 lands at y = 20 + 45 × 2 = 110.
+          // ButtonHeight 40 and margin 5, row 2 lands at y = 20 + 45 × 2 = 110.
           labelContentTypeSize = new Label()
           {
-            Location = new System.Drawing.Point(listContentTypes.Right + 10, (listContentTypes.ButtonHeight / 2) + (listContentTypes.ButtonHeight + listContentTypes.VerticalButtonMargin) * i),
+            Location = new System.Drawing.Point(listContentTypes.Right + 10, (listContentTypes.ButtonHeight / 2) + (listContentTypes.ButtonHeight + listContentTypes.VerticalButtonMargin) * (listContentTypes.CheckBoxes.Count - 1)),
             Text = SizeToString(ci.size),
             Font = labelMessageText.Font,
             AutoSize = true
