@@ -276,7 +276,7 @@ namespace Exodus.UMETouch.GenesisUI
 			buttonBrowseBack = new ExodusButton
 			{
 				AutoSize = true,
-				Name = "buttonFullHelpView",
+				Name = "buttonBrowseBack",
 				Text = "Browse Back",
 				Visible = false,
 			};
