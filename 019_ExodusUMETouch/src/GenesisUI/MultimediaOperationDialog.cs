@@ -288,7 +288,7 @@ namespace Exodus.UMETouch.GenesisUI
 
         public void SetFileProgressPosition(ulong fileProgressPosition, bool forceUpdate)
         {
-            if (_lastFileSize > 0) // otherwise divison by zero
+            if (_lastFileSize > 0 && !forceUpdate) // otherwise divison by zero
             {
                 // Throttle on the caller's thread: size 1000, Maximum 175, position 10 gives 1, a
                 // move of 1 below step 2, so it is skipped; reaching the file's size always passes
