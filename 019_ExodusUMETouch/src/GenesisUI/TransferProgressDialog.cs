@@ -222,6 +222,7 @@ namespace Exodus.UMETouch.GenesisUI
                 }
                 _lastFileNumber = optionalFileNumber;
                 _lastFileSize = fileSize;
+                _prevPosition = 0;
                 // Each new file is one item, so the bar moves one step.
                 UpdateProgressBar();
             });
@@ -234,7 +235,7 @@ namespace Exodus.UMETouch.GenesisUI
             // Throttle applied before any marshaling, so positions that would not move the bar
             // cost nothing. Example: a 200-byte file with a Maximum of 50 and position 100 gives
             // 25.
-            if (_lastFileSize > 0)
+            if (_lastFileSize > 0 && !forceUpdate)
             {
                 int value = (int)((((double)fileProgressPosition) / _lastFileSize) * progressBar.Maximum);
                 if (_prevPosition == value)
@@ -386,7 +387,7 @@ namespace Exodus.UMETouch.GenesisUI
                 {
                     // The group estimate is spread evenly over its items. Example: 10 minutes for
                     // 120 items gives 600 / 120 = 5 seconds per item.
-                    double curTotalSec = curEstTime.Hours * 3600 + curEstTime.Minutes * 60 + curEstTime.Seconds;
+                    double curTotalSec = curEstTime.Days * 86400.0 + curEstTime.Hours * 3600 + curEstTime.Minutes * 60 + curEstTime.Seconds;
                     double curItemTotalSec = curTotalSec / currentContent.ItemCount;
                     curItemEstTime = TimeSpan.FromSeconds(curItemTotalSec);
                 }
