@@ -253,6 +253,11 @@ namespace Exodus.UMETouch
             ParagraphMode curParMode = ParagraphMode.Regular;
             foreach (string l in lines)
             {
+                if (IsSeperatorLine(l))
+                {
+                    sb.Append("<div style=\"border-top:1px solid black; margin-top:10px; margin-bottom:10px;\"></div>");
+                    continue;
+                }
                 string text = l.Replace("->", "→").Replace("<-", "←");
                 int ordinal = 0;
                 ParagraphMode newParMode;
