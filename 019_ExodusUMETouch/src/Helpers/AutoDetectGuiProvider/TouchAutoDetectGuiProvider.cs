@@ -63,6 +63,10 @@ namespace Exodus.UMETouch.Helpers.AutoDetectGuiProvider
             _log.Debug("StopAutoDetectCountDownNow()");
             Application.Current.InvokeIfRequired(() => 
             {
+                if (_countdownPopUp == null)
+                {
+                    return;
+                }
                 // Both fields are cleared along with closing the popup, which leaves
                 // ShowAutoDetectCountDown free to build a new one.
                 _countdown.Timeout = null;
@@ -192,21 +196,38 @@ namespace Exodus.UMETouch.Helpers.AutoDetectGuiProvider
             // task, so the port indication and success message below are not delayed.
             if (_countdown != null)
             {
+                var countdownPopUp = _countdownPopUp;
                 Task.Factory.StartNew(() =>
                                           {
                                               // Checked again inside the task, because another
                                               // event may close the popup between scheduling and
                                               // running.
-                                              if (_countdown == null)
+                                              var remaining = TimeSpan.Zero;
+                                              var stillShown = false;
+                                              Application.Current.InvokeIfRequired(() =>
+                                              {
+                                                  if (_countdown != null && _countdownPopUp == countdownPopUp)
+                                                  {
+                                                      remaining = _countdown.Remaining;
+                                                      stillShown = true;
+                                                  }
+                                              });
+                                              if (!stillShown)
                                               {
                                                   return;
                                               }
-                                              var sleepTime = _countdown.Remaining.Subtract(MinCountdownDisplayWhenDetected);
+                                              var sleepTime = remaining.Subtract(MinCountdownDisplayWhenDetected);
                                               if (sleepTime.TotalSeconds > 0)
                                               {
                                                   Thread.Sleep(sleepTime);
                                               }
-                                              StopAutoDetectCountDownNow();
+                                              Application.Current.InvokeIfRequired(() =>
+                                              {
+                                                  if (_countdownPopUp == countdownPopUp)
+                                                  {
+                                                      StopAutoDetectCountDownNow();
+                                                  }
+                                              });
                                           });
             }
 
