@@ -70,6 +70,7 @@ namespace Exodus.UMETouch.Helpers
                 _log.ErrorFormat("MsInfo32 exit code: {0}", process.ExitCode);
             }
 
+            process.Dispose();
             OnExportProcessStopped();
         }
 
