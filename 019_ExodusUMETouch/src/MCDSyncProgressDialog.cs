@@ -40,6 +40,7 @@ namespace Exodus.UMETouch
         /// previous one is disposed.
         /// </summary>
         private static readonly AutoResetEvent _instanceLock = new AutoResetEvent(true);
+        private bool _ownsInstanceLock;
 
         private static readonly string DownloadingFileString;
         private static readonly string ProcessingFileString;
@@ -137,7 +138,7 @@ namespace Exodus.UMETouch
             if (DateTime.UtcNow >= _lastETAUpdate.AddSeconds(1) && e.TimeRemaining != TimeSpan.MaxValue)
             {
                 _lastETAUpdate = DateTime.UtcNow;
-                this.GUI(() => lblETAValue.Text = string.Format("{0:D2}:{1:D2}:{2:D2}", e.TimeRemaining.Hours, e.TimeRemaining.Minutes, e.TimeRemaining.Seconds));
+                this.GUI(() => lblETAValue.Text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)e.TimeRemaining.TotalHours, e.TimeRemaining.Minutes, e.TimeRemaining.Seconds));
             }
 
             // The overall bar is not throttled and follows every event.
@@ -211,6 +212,7 @@ namespace Exodus.UMETouch
             {
                 return;
             }
+            _ownsInstanceLock = true;
 
             // Handlers are attached before the dialog is shown and the sync is started, so early
             // progress and completion events reach this dialog.
@@ -235,12 +237,12 @@ namespace Exodus.UMETouch
             UpdateCurrentProcessingFile(e);
             // While a file is being processed the current bar runs as a marquee until
             // FileProcessComplete switches it back to blocks.
-            progressBarCurrent.Style = ProgressBarStyle.Marquee;
+            this.GUI(() => progressBarCurrent.Style = ProgressBarStyle.Marquee);
         }
 
         private void OnMCDFileDownloadManager_FileProcessComplete(FileDownloadRequest e)
         {
-            progressBarCurrent.Style = ProgressBarStyle.Blocks;
+            this.GUI(() => progressBarCurrent.Style = ProgressBarStyle.Blocks);
         }
 
         protected override void Dispose(bool disposing)
@@ -257,7 +259,11 @@ namespace Exodus.UMETouch
             base.Dispose(disposing);
             // The lock is released last, so the next dialog can only show once this one has been
             // torn down.
-            _instanceLock.Set();
+            if (_ownsInstanceLock)
+            {
+                _ownsInstanceLock = false;
+                _instanceLock.Set();
+            }
         }
 
         private void OnButtonHide_Click(Object sender, EventArgs e)
