@@ -598,7 +598,6 @@ namespace Exodus.UMETouch
         {
             try
             {
-                base.OnClosing(e); 
                 // A negative Top is reset to 0 before anything else.
                 if (this.Top < 0)
                 {
@@ -1703,7 +1702,7 @@ namespace Exodus.UMETouch
                 var result = new StringBuilder();
                 matches.All(m =>
                 {
-                    result.AppendFormat("{0}{1}", m, result.Length == 0 ? string.Empty : "#");
+                    result.AppendFormat("{0}{1}", result.Length == 0 ? string.Empty : "#", m);
                     return true;
                 });
                 return result.ToString();
@@ -1868,7 +1867,7 @@ namespace Exodus.UMETouch
                 if (Settings.Default.PromptUserForExitConfirmation == true && 
                     App.IsRestartInProgress == false)
                 {
-                    shouldExit = true;
+                    shouldExit = GetUserExitConfirmation();
                 }
 
                 if (shouldExit && !Exodus.Core.HardwareDescriptor.IsPc)
@@ -1944,7 +1943,7 @@ namespace Exodus.UMETouch
 
                 if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appName)))
                 {
-                    var frmAsm = Assembly.LoadFrom(appName);
+                    var frmAsm = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appName));
                     var frmType = frmAsm.GetTypes().SingleOrDefault(t => t.Name.Equals("FrmMain"));
                     var ui = Activator.CreateInstance(frmType);
                     var initMethodInfo = ui.GetType().GetMethod("Initialize", BindingFlags.Instance | BindingFlags.Public);
