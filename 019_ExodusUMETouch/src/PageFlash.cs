@@ -92,6 +92,7 @@ namespace Exodus.UMETouch
             State.OnFailure += new StateDoFlash.FailureDelegate(State_OnFailure);
             State.OnUrsTransactionsLimitHit += new UrsUpdater.UrsTransactionsLimitHitDelegate(State_OnUrsTransactionsLimitHit);
             State.OnAutomaticallyUpdatingUrs += new MethodInvoker(State_OnAutomaticallyUpdatingUrs);
+            State.OnExternalProcExited += State_OnExternalProcExited;
 
             // The updater control is connected right away but stays hidden until an automatic
             // update starts.
@@ -140,6 +141,7 @@ namespace Exodus.UMETouch
             State.OnFailure -= new StateDoFlash.FailureDelegate(State_OnFailure);
             State.OnUrsTransactionsLimitHit -= new UrsUpdater.UrsTransactionsLimitHitDelegate(State_OnUrsTransactionsLimitHit);
             State.OnAutomaticallyUpdatingUrs -= new MethodInvoker(State_OnAutomaticallyUpdatingUrs);
+            State.OnExternalProcExited -= State_OnExternalProcExited;
 
             ursUpdaterControl.DisconnectFromUpdater();
         }

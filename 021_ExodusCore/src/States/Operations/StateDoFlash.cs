@@ -42,6 +42,7 @@ namespace Exodus.Core.States.Operations
         public event FailureDelegate OnFailure;
         public event UrsUpdater.UrsTransactionsLimitHitDelegate OnUrsTransactionsLimitHit;
         public event MethodInvoker OnAutomaticallyUpdatingUrs;
+        public event MethodInvoker OnExternalProcExited;
 
         /// <summary>
         /// Text logged with a failed flash for the service.
@@ -100,6 +101,11 @@ namespace Exodus.Core.States.Operations
 
                 _externalProcess = Process.Start(toolPath);
                 mLog.InfoFormat("Flashing tool {0} started", toolPath);
+                if (_externalProcess != null)
+                {
+                    _externalProcess.EnableRaisingEvents = true;
+                    _externalProcess.Exited += (sender, e) => { if (OnExternalProcExited != null) OnExternalProcExited(); };
+                }
             }
             catch (Exception ex) when (ex is Win32Exception || ex is FileNotFoundException || ex is InvalidOperationException)
             {
