@@ -670,6 +670,11 @@ namespace Exodus.UMETouch
 
         private void OnTerminateQuestionClosed(VirtualKey vk)
         {
+            if (vk != VirtualKey.VK_YES)
+            {
+                return;
+            }
+
             _state.SelectionCanceled();
         }
 
