@@ -4,8 +4,8 @@
  * through this.GUI. That step subscribes to the state's ready and progress events, sets the
  * caption and asks the state to start building the list. The list arrives later through
  * AllowedFamiliesReady, where a family ending in "- AUTORUN" is chosen at once; otherwise the
- * auto-detect provider starts handling events. EnableAutoDetect is subscribed once, in the
- * constructor, and is removed in DisconnectFromState.
+ * auto-detect provider starts handling events. EnableAutoDetect is subscribed in the
+ * constructor and again on each connect, and is removed in DisconnectFromState.
  */
 using System;
 using System.Collections.Generic;
@@ -104,6 +104,8 @@ namespace Exodus.UMETouch
         private void ContinueConnectToState()
         {
             base.ConnectToState();
+            State.EnableAutoDetect -= State_EnableAutoDetect;
+            State.EnableAutoDetect += State_EnableAutoDetect;
             State.AllowedFamiliesReady += State_AllowedFamiliesReady;
             State.Progress += State_OnGeneratingAllowedFamiliesProgress;
 
