@@ -42,10 +42,11 @@ namespace Exodus.UMETouch
 		private string captionBackup;
 		private readonly Color LabelForeColor = Exodus.UMETouch.Properties.Settings.Default.LabelForeColor;
 		/// <summary>
-		/// Snapshot taken once in ConnectToState; the space check reads its free space, which
-		/// TargetFreeSpaceUpdated does not change.
+		/// Snapshot taken once in ConnectToState; the space check reads the latest free space,
+		/// kept in targetFreeSpace and refreshed by TargetFreeSpaceUpdated.
 		/// </summary>
 		private StateSelectContentTypesBase.ContentTypesDescriptor OriginalDescriptor { get; set; }
+		private SpaceQuantityDescriptor targetFreeSpace;
 		#endregion
 
 		public PageSelectTimedContentType(MainWindow owner, StateSelectTimedContentTypes state)
@@ -101,10 +102,10 @@ namespace Exodus.UMETouch
 			labelInfo.Width = parent.Width;
 
 			const int offset = 10;
-			// The title height is added as an offset, but the remaining space is split over the
-			// full parent height. Example: parent 200, title 20, picture 100, info 30 gives Top =
-			// 20 + (200 - 100 - 10 - 30) / 2 = 50, and labelInfo.Top = 160.
-			picture.Top = labelTitle.Height + (parent.Height - picture.Height - offset - labelInfo.Height) / 2;
+			// The title height is added as an offset and the space left below the title is split
+			// evenly. Example: parent 200, title 20, picture 100, info 30 gives Top =
+			// 20 + (200 - 20 - 100 - 10 - 30) / 2 = 40, and labelInfo.Top = 150.
+			picture.Top = labelTitle.Height + (parent.Height - labelTitle.Height - picture.Height - offset - labelInfo.Height) / 2;
 			labelInfo.Top = picture.Top + picture.Height + offset;
 		}
 		#endregion
@@ -169,7 +170,7 @@ namespace Exodus.UMETouch
 						if (data.EstimatedTime.Ticks > 0)
 						{
 							button.ItemsSizeText = string.Format("{0}: {1:00}:{2:00}:{3:00}",
-							data.TimeLocalizedText, data.EstimatedTime.Hours, data.EstimatedTime.Minutes, data.EstimatedTime.Seconds);
+							data.TimeLocalizedText, (int)data.EstimatedTime.TotalHours, data.EstimatedTime.Minutes, data.EstimatedTime.Seconds);
 						}
 					}
 					else
@@ -200,7 +201,7 @@ namespace Exodus.UMETouch
 					{
 						// avoid infinite loop
 						button.Selected = isSelected;
-						UpdateStartTransferButtonState();
+						UpdateRequiredDiskSpace();
 					}
 				}
 			});
@@ -226,6 +227,8 @@ namespace Exodus.UMETouch
 			_owner.InvokeIfRequired(() =>
 			{
 				UpdateTotalFreeDiskSpace(space);
+				targetFreeSpace = space;
+				UpdateRequiredDiskSpace();
 			});
 		}
 
@@ -259,6 +262,7 @@ namespace Exodus.UMETouch
 		private void InitContentTypesSelector()
 		{
 			boardContentTypes.Items = OriginalDescriptor.ContentTypes;
+			targetFreeSpace = OriginalDescriptor.TargetFreeSpaceQuantity;
 			UpdateTotalFreeDiskSpace(OriginalDescriptor.TargetFreeSpaceQuantity);
 			UpdateRequiredDiskSpace();
 		}
@@ -312,7 +316,7 @@ namespace Exodus.UMETouch
 				.All(s => 
 				{
 
-					seconds += s.EstimatedTime.Hours * 3600 + s.EstimatedTime.Minutes * 60 + s.EstimatedTime.Seconds;
+					seconds += (long)s.EstimatedTime.Days * 86400 + s.EstimatedTime.Hours * 3600 + s.EstimatedTime.Minutes * 60 + s.EstimatedTime.Seconds;
 					return true;
 				});
 			string estimatedTimeAsString;
@@ -329,13 +333,13 @@ namespace Exodus.UMETouch
 			}
 			buttonTotalAndRequired.ContentTypeText = string.Format("{0}: {1}",
 				Strings.PageSelectTimedContentType_TotalEstimatedTime, estimatedTimeAsString);
-			if (OriginalDescriptor.TargetFreeSpaceQuantity.AvailabilityStatus == AvailabilityEnum.Available)
+			if (targetFreeSpace.AvailabilityStatus == AvailabilityEnum.Available)
 			{
 				// Strictly greater, so free space exactly equal to the required bytes counts as
 				// not enough.
-				thereIsEnoughFreeSpace = OriginalDescriptor.TargetFreeSpaceQuantity.TotalSizeInBytes > requiredSpace.TotalSizeInBytes;
+				thereIsEnoughFreeSpace = targetFreeSpace.TotalSizeInBytes > requiredSpace.TotalSizeInBytes;
 			}
-			else if (OriginalDescriptor.TargetFreeSpaceQuantity.AvailabilityStatus == AvailabilityEnum.Unavailable)
+			else if (targetFreeSpace.AvailabilityStatus == AvailabilityEnum.Unavailable)
 			{
 				// When free space cannot be read, the check is skipped and space counts as enough.
 				thereIsEnoughFreeSpace = true;
