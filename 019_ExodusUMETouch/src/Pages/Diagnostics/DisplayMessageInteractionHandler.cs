@@ -37,7 +37,7 @@ namespace Exodus.UMETouch.Pages.Diagnostics
                 new UIString(interaction.DialogCaption ?? string.Empty),
                 new UIString(interaction.Message),
                 buttons,
-                new Dictionary<VirtualKey, DialogResult> { { VirtualKey.NullInput, DialogResult.None }, { VirtualKey.Escape, DialogResult.Cancel } },
+                new Dictionary<VirtualKey, DialogResult> { { VirtualKey.NullInput, DialogResult.OK }, { VirtualKey.Escape, DialogResult.Cancel } },
                 null);
 
             // Any virtual key press closes the box through the handler below.
