@@ -50,6 +50,12 @@ namespace Exodus.UMETouch.Pages.Diagnostics
 
             Clear();
 
+            if (_dialog != null)
+            {
+                // cleanup previous dialog
+                _dialog.Dispose();
+            }
+
             _dialog = CreateDialog(typedInteraction);
             // Runs for user closes and timeout closes alike; the subclass reads the dialog's
             // DialogResult to tell them apart.
