@@ -223,9 +223,9 @@ namespace Exodus.UMETouch.Pages
             // The arrow shows only when the source is requested and the target dialog is visible.
             pictureBoxArrow.Visible = State.AskForSourceImei && _targetVisible;
             labelSourceInfo.Text = GetDeviceCaption(Side.Source,true);
-            // The source caption depends on AskForSourceImei, while the target caption follows
+            // The source caption follows _sourceVisible, and the target caption follows
             // _targetVisible.
-            labelSourceInfo.Visible = State.AskForSourceImei;
+            labelSourceInfo.Visible = _sourceVisible;
             labelTargetInfo.Text = GetDeviceCaption(Side.Target, true);
             labelTargetInfo.Visible = _targetVisible;
             _owner.Caption = FormatStandardCaption(Strings.PageProvideImei_Caption, Side.Both);
