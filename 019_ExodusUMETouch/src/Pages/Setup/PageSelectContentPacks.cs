@@ -98,6 +98,8 @@ namespace Exodus.UMETouch.Pages.Setup
             if (_state.Context.TransferSetup.TransferType == TransferType.Migration)
             {
                 buttonNext.Enabled = ContentPackHelper.SelectedContentPacks.Count > 0;
+                if (ShowStartButton)
+                    buttonStart.Enabled = ContentPackHelper.SelectedContentPacks.Count > 0;
             }
         }
 
