@@ -31,8 +31,8 @@ namespace Exodus.UMETouch
     public class ReconnectPcBoxDialog : LightboxDialog
     {
         /// <summary>
-        /// Every new instance clears this. ReInitializePnpManager does its port work only while it
-        /// is set and clears it again once that work succeeds.
+        /// Every new instance clears this and a hub disconnection sets it. ReInitializePnpManager
+        /// does its port work only while it is set and clears it again once that work succeeds.
         /// </summary>
         public static bool IsPnpReInitializationRequired { get; private set; }
         /// <summary>
@@ -136,6 +136,8 @@ namespace Exodus.UMETouch
 
         private void OnHubDisconnected(ZalvetorHubArgs args)
         {
+            IsPnpReInitializationRequired = true;
+
             if (Properties.Settings.Default.ApplicationType == ApplicationType.UFED)
             {
                 Caption = Strings.ReconnectPcBoxDialog_UFED_Caption;
