@@ -4,8 +4,8 @@
  * hub-disconnected event, so the dialog appears on an invalid serial and hides on a valid serial
  * or a disconnect. The static _dialogLock is reset whenever a show starts and set again in
  * HideDialog, and IsVisible reads it. Before showing, the dialog waits on
- * PageAutodetect.ShowingLock, either at once or on a background thread that posts the show back to
- * the calling thread's context.
+ * PageAutodetect.ShowingLock, either at once or on a background thread that posts the show to the
+ * parent's thread.
  */
 using System;
 using System.Threading;
@@ -34,7 +34,7 @@ namespace Exodus.UMETouch
         /// <summary>
         /// True when the lock cannot be taken without waiting.
         /// </summary>
-        public static bool IsVisible => !_dialogLock.WaitOne(0);
+        public static bool IsVisible => !(_dialogLock.WaitOne(0) && _dialogLock.Set());
 
         public SerialAuthenticationDialog(Control parent)
         {
@@ -144,21 +144,19 @@ namespace Exodus.UMETouch
                 _dialogLock.Reset();
                 // If ShowingLock is free it is taken and the dialog is shown through the parent's
                 // Invoke. Otherwise a background thread blocks on the lock and then posts the show
-                // to the SynchronizationContext captured here, which is the UI context only when
-                // this is called from the UI thread.
+                // to the parent's thread through BeginInvoke.
                 if (PageAutodetect.ShowingLock.WaitOne(0))
                 {
                     _parent.Invoke(new Action(() => RunShowDialog(parent)));
                 }
                 else
                 {
-                    var uiThreadContext = SynchronizationContext.Current;
                     new Thread(() =>
                     {
                         try
                         {
                             PageAutodetect.ShowingLock.WaitOne();
-                            uiThreadContext.Post(target =>
+                            _parent.BeginInvoke(new Action(() =>
                             {
                                 try
                                 {
@@ -166,15 +164,17 @@ namespace Exodus.UMETouch
                                 }
                                 catch (Exception ee)
                                 {
-                                    // Failures on the posted show and on the waiting thread are
-                                    // only logged; nothing else observes them.
+                                    // A failure on the posted show or on the waiting thread is
+                                    // logged and sets the dialog lock again.
                                     _log.Error("Error on SerialAuthenticationDialog ShowDialog Post thread", ee);
+                                    _dialogLock.Set();
                                 }
-                            }, null);
+                            }));
                         }
                         catch (Exception ee)
                         {
                             _log.Error("Error on SerialAuthenticationDialog ShowDialog thread", ee);
+                            _dialogLock.Set();
                         }
                     })
                     { IsBackground = true }.Start();
