@@ -32,7 +32,7 @@ namespace Exodus.UMETouch.Settings2.Model
       SelectedItem = Exodus.Core.Properties.Settings.Default.CableToTipMappingMode;
     }
 
-    protected void Store()
+    protected override void Store()
     {
       // Both places are updated, so the saved setting and the live CableNameMapping mode agree.
       Exodus.Core.Properties.Settings.Default.CableToTipMappingMode = SelectedItem;
