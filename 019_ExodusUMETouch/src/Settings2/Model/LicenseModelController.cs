@@ -63,9 +63,10 @@ namespace Exodus.UMETouch.Settings2.Model
         /// </summary>
         private void FireChangedEvent(string pPropertyName)
         {
-            if (mModelChangedHandler != null)
+            ModelChangedDelegate handler = mModelChangedHandler;
+            if (handler != null)
             {
-                mModelChangedHandler(pPropertyName);
+                handler(pPropertyName);
             }
         }
 
