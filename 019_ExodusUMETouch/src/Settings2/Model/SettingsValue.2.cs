@@ -115,8 +115,9 @@ namespace Exodus.UMETouch.Settings2.Model
         {
             if (!EnableOnChangeEvent)
                 return;
-            if (_changed != null)
-                _changed();
+            Action changed = _changed;
+            if (changed != null)
+                changed();
         }
 
         protected virtual void Store()
@@ -125,9 +126,10 @@ namespace Exodus.UMETouch.Settings2.Model
 
         protected void RaisePreviewChangeEvent(EventArgs e)
         {
-            if (_previewChangeEvent != null)
+            PreviewChangeEventHandler previewChange = _previewChangeEvent;
+            if (previewChange != null)
             {
-                _previewChangeEvent(this, e);
+                previewChange(this, e);
             }
         }
     }
