@@ -32,6 +32,13 @@ namespace Exodus.UMETouch.Settings2.Model
         protected Win32Exception(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            ErrorCode = info.GetInt32("ErrorCode");
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorCode", ErrorCode);
         }
 
         public override string ToString()
