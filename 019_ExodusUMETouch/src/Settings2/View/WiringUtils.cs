@@ -194,7 +194,8 @@ namespace Exodus.UMETouch.Settings2.View
                     // The dialog is closed before Done is raised, so the subscriber runs with the
                     // wait dialog already gone.
                     LongOpDialog.Close();
-                    Done(state);
+                    if (Done != null)
+                        Done(state);
                 }
             }
 
@@ -209,7 +210,8 @@ namespace Exodus.UMETouch.Settings2.View
                     // As in OnDone, the dialog is closed before the error is passed on to Error
                     // subscribers.
                     LongOpDialog.Close();
-                    Error(state, error);
+                    if (Error != null)
+                        Error(state, error);
                 }
             }
 
