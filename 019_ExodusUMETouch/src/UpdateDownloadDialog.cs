@@ -133,7 +133,7 @@ namespace Exodus.UMETouch
                         double tKBytesPerSec = tBytesPerSec / 1024;
                         string tKBytesPerSecStr = tKBytesPerSec > 10 ? Math.Floor(tKBytesPerSec).ToString("0") : tKBytesPerSec.ToString("0.0");
 
-                        if (length > 0)
+                        if (length > 0 && tBytesPerSec > 0)
                         {
                             // Some calcs
                             long tBytesLeft = length - position;
@@ -290,9 +290,10 @@ namespace Exodus.UMETouch
 
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
 		{
-			// Every close path, not just the Cancel button, aborts the downloader before the
-			// form's closing logic runs.
-			CancelDownload();
+			// Every close path except a finished download, not just the Cancel button, aborts the
+			// downloader before the form's closing logic runs.
+			if (DialogResult != DialogResult.OK)
+				CancelDownload();
 			base.OnClosing(e);
 		}
 
