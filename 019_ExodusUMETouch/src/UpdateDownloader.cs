@@ -212,7 +212,7 @@ public class UpdateDownloader
             }
             
             // In order to avoid blocking time only if aborted
-            AutomaticShutdownManager.Stop();
+            AutomaticShutdownManager.Start();
             request.Abort();
         }
         finally
