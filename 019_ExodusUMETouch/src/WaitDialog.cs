@@ -94,7 +94,7 @@ internal partial class WaitDialog : LightboxDialog
         get { return buttonCancel.Visible; }
         set
         {
-            if (value == buttonCancel.Visible) return;
+            if (Visible && value == buttonCancel.Visible) return;
 
             buttonCancel.Visible = value;
         }
@@ -117,7 +117,7 @@ internal partial class WaitDialog : LightboxDialog
         get { return progressBar.Visible; }
         set
         {
-            if (value == progressBar.Visible) return;
+            if (Visible && value == progressBar.Visible) return;
 
             progressBar.Visible = value;
 
