@@ -149,6 +149,7 @@ namespace Exodus.UMETouch
       // OK is enabled only at or above the minimum length; with MinLength 3, "ab" disables it and
       // "abc" enables it.
       mYesButton.Enabled = args.NewText.Length >= MinLength;
+      _userInput = args.NewText;
     }
 
     private void WideUserTextDialog_Load(object sender, EventArgs e)
