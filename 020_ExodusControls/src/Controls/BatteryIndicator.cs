@@ -138,6 +138,9 @@ namespace Exodus.Controls.Controls
             if (AutoRefresh)
                 _timerQueryBatteryStatus.Start();
 
+            Loaded += (s, e) => _timerQueryBatteryStatus.IsEnabled = AutoRefresh;
+            Unloaded += (s, e) => _timerQueryBatteryStatus.Stop();
+
             // Reads the power status once so the gauge shows real values before the first tick.
             UpdateBatteryState();
         }
