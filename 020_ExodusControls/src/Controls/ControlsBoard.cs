@@ -37,7 +37,8 @@ namespace Exodus.Controls.Controls
 
         /// <summary>
         /// Makes the next CurrentPage assignment reslice the items even when the page number stays
-        /// the same. It is set after an auto-fit resize and cleared by the CurrentPage setter.
+        /// the same. It is set after an auto-fit resize or a new ItemsSource, and cleared by the
+        /// CurrentPage setter.
         /// </summary>
         private bool _forceUpdate;
 
@@ -288,6 +289,7 @@ namespace Exodus.Controls.Controls
             // still 0, page 1 would clamp to 0. UpdatePageItems, reached from the CurrentPage
             // setter, then works out the real page count.
             this.PageCount = 1;
+            this._forceUpdate = true;
             this.CurrentPage = 1;
         }
 
@@ -379,6 +381,9 @@ namespace Exodus.Controls.Controls
                 // Wrapped read-only so the template cannot change the page list.
                 PageItems = new ReadOnlyCollection<object>(pageItems);
             }
+
+            if (CurrentPage > PageCount)
+                CurrentPage = PageCount;
         }
 
         /// <summary>
