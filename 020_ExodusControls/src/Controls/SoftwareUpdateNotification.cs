@@ -35,6 +35,10 @@ namespace Exodus.Controls.Controls
         /// </summary>
         private readonly object _showHideLock;
         /// <summary>
+        /// Handler currently attached to the view model, kept so it can be detached later.
+        /// </summary>
+        private Action<bool> _onNewerVersionAvailabilityChanged;
+        /// <summary>
         /// Time after a user close during which show requests are dropped; the static constructor
         /// sets it to one day.
         /// </summary>
@@ -184,8 +188,9 @@ namespace Exodus.Controls.Controls
             {
                 iupdateNotification = e.OldValue as IUpdateNotificationViewModel;
                 if (iupdateNotification != null)
-                    iupdateNotification.NewerVersionAvailabilityChanged -= onNewerVersionAvailabilityChanged;
+                    iupdateNotification.NewerVersionAvailabilityChanged -= updateNotification._onNewerVersionAvailabilityChanged;
             }
+            updateNotification._onNewerVersionAvailabilityChanged = onNewerVersionAvailabilityChanged;
 
             // The assignment inside the condition is what points the captured variable at the new
             // view model.
@@ -197,6 +202,15 @@ namespace Exodus.Controls.Controls
                 updateNotification.Unloaded += (s, arg) =>
                 {
                     iupdateNotification.NewerVersionAvailabilityChanged -= onNewerVersionAvailabilityChanged;
+                };
+                // Reattaches the current handler when the control loads again.
+                updateNotification.Loaded += (s, arg) =>
+                {
+                    if (updateNotification._onNewerVersionAvailabilityChanged == onNewerVersionAvailabilityChanged)
+                    {
+                        iupdateNotification.NewerVersionAvailabilityChanged -= onNewerVersionAvailabilityChanged;
+                        iupdateNotification.NewerVersionAvailabilityChanged += onNewerVersionAvailabilityChanged;
+                    }
                 };
             }
         }
