@@ -56,6 +56,14 @@ namespace Exodus.Controls.Controls
                 // not missed.
                 WifiManager.Instance.WirelessPeriodicStatusNotification += UpdateState;
                 WifiManager.Instance.StartPeriodicRadioNotifications();
+
+                // Follows the status only while the control is in a live visual tree.
+                Loaded += (s, e) =>
+                {
+                    WifiManager.Instance.WirelessPeriodicStatusNotification -= UpdateState;
+                    WifiManager.Instance.WirelessPeriodicStatusNotification += UpdateState;
+                };
+                Unloaded += (s, e) => WifiManager.Instance.WirelessPeriodicStatusNotification -= UpdateState;
             }
             else
             { RadioStatus = RadioStatuses.Off; }
