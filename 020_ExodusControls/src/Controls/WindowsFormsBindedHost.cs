@@ -57,29 +57,33 @@ namespace Exodus.Controls.Controls
                 // finalizer disposes it later if it is still reachable.
                 if (child != null) { windowsFormsHost.Child = child; }
             }
+            else { windowsFormsHost.Child = null; }
         }
 
         ~WindowsFormsBindedHost()
         {
-            // de-initialize objects binded to this host
-            if (Child != null)
+            // de-initialize objects binded to this host, on the thread that owns them
+            Dispatcher.BeginInvoke(new Action(() =>
             {
-                // The IsDisposed checks here and below prevent a second Dispose on a control that
-                // is already disposed.
-                if (!Child.IsDisposed) { Child.Dispose(); }
-                Child = null;
-            }
-
-            // Covers children that were replaced earlier and are still alive.
-            foreach (var wr in _childrenToDispose)
-            {
-                var control = wr.Target as System.Windows.Forms.Control;
-                if (control != null)
+                if (Child != null)
                 {
-                    if (!control.IsDisposed) { control.Dispose(); }
+                    // The IsDisposed checks here and below prevent a second Dispose on a control that
+                    // is already disposed.
+                    if (!Child.IsDisposed) { Child.Dispose(); }
+                    Child = null;
                 }
-            }
-            _childrenToDispose.Clear();
+
+                // Covers children that were replaced earlier and are still alive.
+                foreach (var wr in _childrenToDispose)
+                {
+                    var control = wr.Target as System.Windows.Forms.Control;
+                    if (control != null)
+                    {
+                        if (!control.IsDisposed) { control.Dispose(); }
+                    }
+                }
+                _childrenToDispose.Clear();
+            }));
         }
     }
 }
