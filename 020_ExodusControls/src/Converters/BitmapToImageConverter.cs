@@ -9,11 +9,15 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
 using System.Windows.Markup;
+using System.Runtime.InteropServices;
 
 namespace Exodus.Controls.Converters
 {
     public class BitmapToImageConverter : BaseValueConverter
     {
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// Converts bitmap to image
         /// </summary>
@@ -26,8 +30,16 @@ namespace Exodus.Controls.Converters
                 {
                     // GetHbitmap creates a GDI bitmap handle from the Bitmap. Int32Rect.Empty
                     // takes the whole image and the empty size options keep its size.
-                    var convertedValue = Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                    return convertedValue;
+                    IntPtr hBitmap = bmp.GetHbitmap();
+                    try
+                    {
+                        var convertedValue = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        return convertedValue;
+                    }
+                    finally
+                    {
+                        DeleteObject(hBitmap);
+                    }
                 }
             }
             // Non-bitmap input, including null, is returned as it came.
