@@ -292,6 +292,7 @@ namespace Exodus.Controls.Dialogs
 
         private void OnParentLoaded(object sender, System.Windows.RoutedEventArgs e)
         {
+            ((System.Windows.FrameworkElement)sender).Loaded -= OnParentLoaded;
             CompleteShow();
         }
 
@@ -350,7 +351,6 @@ namespace Exodus.Controls.Dialogs
 
                 // unbind all
                 System.Windows.Data.BindingOperations.ClearAllBindings(this);
-                System.Windows.Data.BindingOperations.ClearAllBindings(AdornedElement);
 
                 // unregister events
                 var parent = AdornedElement as System.Windows.FrameworkElement;
