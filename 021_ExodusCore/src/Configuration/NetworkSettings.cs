@@ -178,7 +178,9 @@ namespace Exodus.Core.Configuration
         {
             var settings = new NetworkSettings(NetworkInterface);
             var isValid = true;
-            if (settings.IsAutoIP != IsAutoIP)
+            if (settings.IsAutoIP != IsAutoIP ||
+                (!IsAutoIP && (settings.IPAddress != IPAddress || settings.SubnetMask != SubnetMask ||
+                               settings.DefaultGateway != DefaultGateway)))
             {
                 if (IsAutoIP)
                 {
@@ -195,7 +197,9 @@ namespace Exodus.Core.Configuration
                 }
             }
 
-            if (settings.IsAutoDNS != IsAutoDNS)
+            if (settings.IsAutoDNS != IsAutoDNS ||
+                (!IsAutoDNS && (settings.PreferredDNSServer != PreferredDNSServer ||
+                                settings.AlternateDNSServer != AlternateDNSServer)))
             {
                 if (IsAutoDNS)
                 {
@@ -317,10 +321,13 @@ namespace Exodus.Core.Configuration
 
             process.OutputDataReceived -= outputDataReceived;
 
-            if (process.ExitCode != 0)
+            var exitCode = process.ExitCode;
+            process.Dispose();
+
+            if (exitCode != 0)
             {
                 _log.ErrorFormat("Error running netsh with arguments [{0}]. ExitCode='{1}'. Output: {2}",
-                    arguments, process.ExitCode, output);
+                    arguments, exitCode, output);
                 return false;
             }
 
