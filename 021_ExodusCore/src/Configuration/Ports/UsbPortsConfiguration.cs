@@ -64,29 +64,35 @@ namespace Exodus.Core.Configuration.Ports
                 mLog.Error(e);
             }
 
-            SourcePorts.Clear();
-            SourcePorts.Add(sourceUsb1);
-            if (sourceUsb1 != sourceUsb2)
-            {
-                SourcePorts.Add(sourceUsb2);
-            }
-
-            TargetPorts.Clear();
-            TargetPorts.Add(targetUsb1);
-            if (targetUsb1 != targetUsb2)
-            {
-                TargetPorts.Add(targetUsb2);
-            }
-
-            PortsConfiguration.Save();
             try
             {
-                PnpManager.Instance.SetPersistentFakingOnAllPorts(FakeMode.BlackListAndFakeOnlyErrorCodes);
-                PnpManager.Instance.InitializeUsbPortInfo(UsbSourcePortIds, UsbTargetPortIds, UsbAdditionalPortIds);
+                SourcePorts.Clear();
+                SourcePorts.Add(sourceUsb1);
+                if (sourceUsb1 != sourceUsb2)
+                {
+                    SourcePorts.Add(sourceUsb2);
+                }
+
+                TargetPorts.Clear();
+                TargetPorts.Add(targetUsb1);
+                if (targetUsb1 != targetUsb2)
+                {
+                    TargetPorts.Add(targetUsb2);
+                }
+
+                PortsConfiguration.Save();
             }
-            catch (Exception e)
+            finally
             {
-                mLog.Error(e);
+                try
+                {
+                    PnpManager.Instance.SetPersistentFakingOnAllPorts(FakeMode.BlackListAndFakeOnlyErrorCodes);
+                    PnpManager.Instance.InitializeUsbPortInfo(UsbSourcePortIds, UsbTargetPortIds, UsbAdditionalPortIds);
+                }
+                catch (Exception e)
+                {
+                    mLog.Error(e);
+                }
             }
         }
 
