@@ -125,6 +125,7 @@ namespace Exodus.Core.Configuration.Ports
             catch (Exception ex)
             {
                 _log.Error("Failed to save ports config", ex);
+                throw;
             }
         }
     }
