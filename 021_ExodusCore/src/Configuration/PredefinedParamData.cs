@@ -31,7 +31,8 @@ namespace Exodus.Core.Configuration
 
         public override void ValidateValue()
         {
-            ParamValue = ParamValue.Trim();
+            ParamValue = (ParamValue ?? string.Empty).Trim();
+            base.ValidateValue();
             string backupPath = ParamValue;
             if (!Path.IsPathRooted(backupPath))
             {
