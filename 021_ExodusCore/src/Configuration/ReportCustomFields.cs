@@ -117,7 +117,7 @@ namespace Exodus.Core.Configuration
                 forensicIni.Delete(FORENSIC_SECTION_NAME, key, true);
             }
 
-            for (int i = genesisStaleFinal; i > 0; i--)
+            for (int i = genesisSectioFieldsCount; i > numOfFieldsFromLatestUserEdit; i--)
             {
                 string key =  FIELD_NAME_PREFIX + i;
                 key += GENESIS_FIELD_NAME_SUFFIX;
