@@ -85,14 +85,16 @@ namespace Exodus.Core.ControllerMemoryLinkMapping
         {
             TransferSideSetup transferSideSetupExtracted = _transferSetup.GetSide(Side);
             var memoryTypeToContentTypeDict = new List<ContentMemoryLinkRelation>();
-            IPhoneModel mySelectedModel = transferSideSetupExtracted.Model;
+            IPhoneModel mySelectedModel = transferSideSetupExtracted != null ? transferSideSetupExtracted.Model : null;
             if (mySelectedModel == null)
             {
                 _log.Error("GetContentTypesFromPhoneToPhone Error: selectedModel is null");
+                return memoryTypeToContentTypeDict;
             }
             if (transferSideSetupExtracted == null)
             {
                 _log.Error("GetContentTypesFromPhoneToPhone Error: transferSideSetup is null");
+                return memoryTypeToContentTypeDict;
             }
             CopyMemoryMask currentMemoryType = transferSideSetupExtracted.Memory;
             LinkInfo currentLink = transferSideSetupExtracted.Link;
