@@ -16,6 +16,7 @@ namespace Exodus.Core
             proc.StartInfo.Arguments = @"disable ""PCI\VEN_8086&DEV_10D3""";
             proc.Start();
             proc.WaitForExit();
+            proc.Dispose();
             
             // Enable
             proc = new Process();
@@ -23,6 +24,7 @@ namespace Exodus.Core
             proc.StartInfo.Arguments = @"enable ""PCI\VEN_8086&DEV_10D3""";
             proc.Start();
             proc.WaitForExit();
+            proc.Dispose();
         }
     }
 }
