@@ -446,7 +446,7 @@ namespace Exodus.Configuration
             {
                 try
                 {
-                    DataSource.IniFile.SetString("Miscellaneous", "TimeZoneOffset", value.Value.ToString());
+                    DataSource.IniFile.SetString("Miscellaneous", "TimeZoneOffset", value.HasValue ? value.Value.ToString() : string.Empty);
                 }
                 catch (Exception ex)
                 {
