@@ -228,12 +228,12 @@ namespace Exodus.Core.Helpers
         #region Public interface
         public static bool ContentPacksExist
         {
-            get { return _mcdSyncManager.AnyContentExists(); }
+            get { return McdSyncManager.AnyContentExists(); }
         }
 
         public static bool ContentExist(ContentCategoryType contentCategoryType)
         {
-            return _mcdSyncManager.ContentCategoryExists(contentCategoryType);
+            return McdSyncManager.ContentCategoryExists(contentCategoryType);
         }
 
         public static Dictionary<string, ContentPackPRLFile> PRLFiles
@@ -567,7 +567,7 @@ namespace Exodus.Core.Helpers
                 foreach (var maintenanceFile in MaintenanceFiles)
                 {
                     var prlFile = maintenanceFile as ContentPackPRLFile;
-                    if (prlFile != null)
+                    if (prlFile != null && !_PRLFiles.ContainsKey(ParseContentID(prlFile.ContentID)))
                         _PRLFiles.Add(ParseContentID(prlFile.ContentID), prlFile);
                     var firmwareFile = maintenanceFile as ContentPackFirmwareFile;
                     if (firmwareFile != null)
@@ -1064,8 +1064,8 @@ namespace Exodus.Core.Helpers
                         {
                             var buf = new char[50];
                             var reader = new StreamReader(stream);
-                            reader.Read(buf, 0, 50);
-                            return new string(buf);
+                            var read = reader.Read(buf, 0, 50);
+                            return new string(buf, 0, read);
                         }
                     }
                 }
@@ -1091,12 +1091,13 @@ namespace Exodus.Core.Helpers
                         foreach (var application in contentPackEx.ContentPack.Applications)
                             if (application.DeliveryType == DeliveryMethod.DeliveryType.SMSLink)
                             {
-                                if ((!usedApplicationIds.ContainsKey(application.ContentId)) || (string.IsNullOrEmpty(application.ContentId)))
+                                if ((string.IsNullOrEmpty(application.ContentId)) || (!usedApplicationIds.ContainsKey(application.ContentId)))
                                 {
                                     if (content.Length > 0)
                                         content = content + ";";
                                     content = content + application.ContentId;
-                                    usedApplicationIds.Add(application.ContentId, 0);
+                                    if (!string.IsNullOrEmpty(application.ContentId))
+                                        usedApplicationIds.Add(application.ContentId, 0);
                                 }
                             }
 
@@ -1219,7 +1220,7 @@ namespace Exodus.Core.Helpers
                 }
 
                 // Media Files
-                var arrayOfMediaFiles = doc.Elements("mediaFile");
+                var arrayOfMediaFiles = doc.Descendants("mediaFile");
 
                 foreach (var fileElement in arrayOfMediaFiles)
                 {
