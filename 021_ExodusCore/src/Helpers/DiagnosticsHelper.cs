@@ -80,7 +80,7 @@ namespace Exodus.Core.Helpers
                 EMemoryContentMask.Flash |
                 EMemoryContentMask.EFS |
                 EMemoryContentMask.NVRAM;
-            SetFlashingSingleResult(actionResult, 7511, TestSet(contentSelected, otherMask));
+            SetFlashingSingleResult(actionResult, 7513, TestSet(contentSelected, otherMask));
         }
 
         private static string TestSet(EMemoryContentMask mask, EMemoryContentMask bit)
@@ -122,7 +122,7 @@ namespace Exodus.Core.Helpers
             }
 
             // OK to download
-            writeOrReadPhaseResultID = readPhase ? 7517 : 7523;
+            writeOrReadPhaseResultID = readPhase ? 7519 : 7525;
             if (Stats.HasValue(StatIndex.DEV_IS_OK_ERR, actionIndex, StatIndex.STATUS))
             {
                 bool toDownload = Stats.GetBool(StatIndex.DEV_IS_OK_ERR, actionIndex, StatIndex.STATUS);
