@@ -178,7 +178,8 @@ namespace Exodus.Core.Helpers
                     continue;
                 }
 
-                if (fullFamily.Operators.Contains(operatorName) ||
+                if (fullFamily.Operators == null ||
+                    fullFamily.Operators.Contains(operatorName) ||
                     fullFamily.Operators.Contains("ALL"))
                 {
                     families.Add(fullFamily.Family);
