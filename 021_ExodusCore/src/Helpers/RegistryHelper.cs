@@ -30,7 +30,10 @@ namespace Exodus.Core.Helpers
             {
                 return false;
             }
-            regValue = regKey.GetValue(valueName);
+            using (regKey)
+            {
+                regValue = regKey.GetValue(valueName);
+            }
             if (regValue == null) return false;
 
             return true;
@@ -70,18 +73,23 @@ namespace Exodus.Core.Helpers
                 _log.Error("Failed to create licensed device ID key");
                 return;
             }
-            if (value != null)
+            using (regKey)
             {
-                regKey.SetValue(registryValueName, value);
+                if (value != null)
+                {
+                    regKey.SetValue(registryValueName, value);
+                }
             }
         }
 
         public static void DeleteRegistryValue(RegistryKey registryKey, string registryKeyName, string registryValueName)
         {
-            var regKey = registryKey.OpenSubKey(registryKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree);
-            if (regKey != null && regKey.GetValue(registryValueName) != null)
+            using (var regKey = registryKey.OpenSubKey(registryKeyName, RegistryKeyPermissionCheck.ReadWriteSubTree))
             {
-                regKey.DeleteValue(registryValueName);
+                if (regKey != null && regKey.GetValue(registryValueName) != null)
+                {
+                    regKey.DeleteValue(registryValueName);
+                }
             }
         }
 
