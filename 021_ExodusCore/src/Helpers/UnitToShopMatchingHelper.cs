@@ -336,7 +336,21 @@ namespace Exodus.Core.Helpers
 
         private void OnUpdateServerDataForShopResponse(IAsyncResult ar)
         {
-            OnServerShopDataUpdated(ServerShopData);
+            try
+            {
+                var response = WebRequestHelper.ResponseToString(ar);
+                var errorEl = XElement.Parse(response).Element("error");
+                if (errorEl != null)
+                {
+                    ServerResponseError?.Invoke(errorEl.Value);
+                    return;
+                }
+                OnServerShopDataUpdated(ServerShopData);
+            }
+            catch (Exception ex)
+            {
+                OnExceptionOccured(ex, "OnUpdateShopInfoResponse");
+            }
         }
 
         private void OnServerShopDataUpdated(UnitShopData serverShopData)
