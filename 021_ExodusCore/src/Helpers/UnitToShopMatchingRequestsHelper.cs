@@ -206,7 +206,22 @@ namespace Exodus.Core.Helpers
 
         private void OnUpdateServerDataForShopResponse(IAsyncResult ar)
         {
-            OnServerShopDataUpdated(ServerShopData);
+            string response = string.Empty;
+            try
+            {
+                response = WebRequestHelper.ResponseToString(ar);
+
+                var updatedShopData = ParseServerShopData(response);
+
+                if (updatedShopData != null)
+                {
+                    OnServerShopDataUpdated(ServerShopData);
+                }
+            }
+            catch (WebRequestHelperException ex)
+            {
+                OnExceptionOccured(ex, "OnUpdateShopInfoResponse");
+            }
         }
 
         private void OnServerShopDataUpdated(UnitShopData serverShopData)
