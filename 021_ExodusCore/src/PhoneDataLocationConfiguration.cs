@@ -72,6 +72,9 @@ namespace Exodus.Core
             action(string.IsNullOrEmpty(folderName), new ArgumentNullException("LocalPath"));
             action(!Directory.Exists(folderName), new LocalPathException(folderName, Error.DoesNotExist));
 
+            Uri uri;
+            if (Uri.TryCreate(folderName, UriKind.Absolute, out uri) && uri.IsUnc) return;
+
             DriveInfo info = null;
             try
             {
