@@ -51,6 +51,7 @@ namespace Exodus.Core
                     return _IsBootRequired;
                 }
 
+                NetworkChange.NetworkAvailabilityChanged -= new NetworkAvailabilityChangedEventHandler(NetworkChange_NetworkAvailabilityChanged);
                 NetworkChange.NetworkAvailabilityChanged += new NetworkAvailabilityChangedEventHandler(NetworkChange_NetworkAvailabilityChanged);        
 
                 Shell shell = new Shell();
