@@ -184,7 +184,7 @@ namespace Exodus.Core.States
                 }
                 else if (totalFitPhoneModelCount == 0)
                 {
-                    OnSingleAutodetectUnfit(unfitReason, null);
+                    OnSingleAutodetectUnfit(unfitReason, modelsContainers.First(container => container.PhoneModels.Any()));
                 }
             }
             else if (totalPhoneModelCount > 1)
@@ -236,7 +236,7 @@ namespace Exodus.Core.States
             }
 
             // 0 is the default value when the phoneTransferSetup is null
-            if (transferType == 0 || Enum.IsDefined(typeof(TransferType), transferType))
+            if (transferType == 0 || !Enum.IsDefined(typeof(TransferType), transferType))
             {
                 return UnfitReason.Unknown;
             }
