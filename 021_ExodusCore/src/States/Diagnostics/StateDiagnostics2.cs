@@ -258,7 +258,18 @@ namespace Exodus.Core.States.Diagnostics
 
             if (communicationObject.State != CommunicationState.Faulted)
             {
-                communicationObject.Close();
+                try
+                {
+                    communicationObject.Close();
+                }
+                catch (CommunicationException)
+                {
+                    communicationObject.Abort();
+                }
+                catch (TimeoutException)
+                {
+                    communicationObject.Abort();
+                }
             }
             else
             {
