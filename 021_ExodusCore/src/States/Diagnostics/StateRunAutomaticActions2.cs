@@ -174,7 +174,7 @@ namespace Exodus.Core.States.Diagnostics
         {
             VirtualKey keyPressed = ShowMessage(cancelBtnText, Strings.Diagnostics, txtError, showRetry, helpProvider);
 
-            _userAbortedOperation = showRetry && abortOnCancel && (keyPressed != VirtualKey.DiagnosticsRetry);
+            _userAbortedOperation = abortOnCancel && (keyPressed != VirtualKey.DiagnosticsRetry);
 
             return showRetry && keyPressed == VirtualKey.DiagnosticsRetry;
         }
@@ -256,7 +256,7 @@ namespace Exodus.Core.States.Diagnostics
 
                 if (_userAbortedOperation)
                 {
-                    PrepareTrigger(result, Abort);
+                    _exitTrigger = Abort;
                 }
 
                 if (_criticalActionFailed)
