@@ -96,6 +96,10 @@ namespace Exodus.Core.States.Operations
                 ShowError(e.Error);
                 return false;
             }
+            finally
+            {
+                MediaBurner.OnBurnProgressUpdate -= MediaBurner_OnBurnProgressUpdate;
+            }
         }
 
         protected override void FinalizeTransferStage(bool transactionStatus)
