@@ -53,7 +53,7 @@ namespace Exodus.Core.States.Operations
 
             //if restore was the last stage and we just done bringing data to target
             //then we don't need phone data on PC and we need to clear it to save disk space
-            if (setup.TransferStage == TransferStage.Restore_Stage_Filesystem)
+            if (transactionStatus && setup.TransferStage == TransferStage.Restore_Stage_Filesystem)
             {
                 ClearPhoneDataLocation();
             }
