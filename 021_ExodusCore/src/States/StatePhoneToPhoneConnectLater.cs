@@ -99,6 +99,7 @@ namespace Exodus.Core.States
             };
 
             _stateDoBackup = states.DoBackup;
+            _stateDoRestore = states.DoRestore;
 
             return states;
         }
@@ -128,10 +129,15 @@ namespace Exodus.Core.States
 
         protected override IStateOperationBase GetResultsReportingState()
         {
-            return _stateDoBackup;
+            if (!_stateDoBackup.Success)
+                return _stateDoBackup;
+
+            return _stateDoRestore;
         }
 
         StateDoBackup _stateDoBackup;
+
+        StateDoRestore _stateDoRestore;
     }
 
     #endregion
