@@ -452,7 +452,7 @@ namespace Exodus.Core.States
                 .Where(c => FlagUtilities.IsSet(contentToTransfer, c.ContentType));
 
             SetContentToTransfer(contentToTransfer);
-			SetSelection(contentTypes);
+			SetSelection(contentTypes.Where(c => FlagUtilities.IsAnySet(contentToTransfer, c)));
 
 			if (transferSetup.BothSidesUseMsActiveSync || transferSetup.BothSidesUseSmartCardReader)
             {
