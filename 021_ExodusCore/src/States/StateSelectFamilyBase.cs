@@ -84,7 +84,11 @@ namespace Exodus.Core.States
             var task = new Task(this.PrepareAllowedFamilies, () =>
                     {
                         this.AllowedFamiliesReady.Raise(_allowedFamilies);
-                    }, _ => { });
+                    }, error =>
+                    {
+                        mLog.Error("Failed to prepare allowed families: " + error);
+                        this.AllowedFamiliesReady.Raise(new List<IPhoneFamily>());
+                    });
             this.Start(task);
         }
 
