@@ -69,7 +69,7 @@ namespace Exodus.Core.States
 
         private bool LinkAlreadySet()
         {
-            TransferSideSetup source = Context.TransferSetup.GetSide(Side.Source);
+            TransferSideSetup source = Context.TransferSetup.GetSide(m_side);
             bool shouldReturn = source.Link.LinkType != LinkType.Unknown && source.Link.LinkType != LinkType.NotApplicable
                                 && source.Model.SelectedLink != LinkType.Unknown
                                 && source.Model.SelectedLink != LinkType.NotApplicable;
