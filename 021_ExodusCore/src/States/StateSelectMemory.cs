@@ -69,8 +69,7 @@ namespace Exodus.Core.States
                 return;
             }
 
-            if (_stateLogic.SkipStateByTransferType(_context.TransferSetup.TransferType) ||
-                _predefinedParams.AreUsed)
+            if (_stateLogic.SkipStateByTransferType(_context.TransferSetup.TransferType))
             {
                 SetNotRequiresUiAndFire(MemoryTypeSelected);
                 return;
