@@ -278,7 +278,7 @@ namespace Exodus.Core.States
 
 			if(content.EstimatedTime.Milliseconds > 0)
 			{
-				content.EstimatedTime = new TimeSpan(content.EstimatedTime.Hours, content.EstimatedTime.Minutes, content.EstimatedTime.Seconds + 1);
+				content.EstimatedTime = new TimeSpan(content.EstimatedTime.Days, content.EstimatedTime.Hours, content.EstimatedTime.Minutes, content.EstimatedTime.Seconds + 1);
 			}
 
 			mLog.DebugFormat("Content {0} timing: {1}", content.ContentType, content.EstimatedTime);
