@@ -46,6 +46,7 @@ namespace Exodus.Core.States
             Action<Exception> onError = err =>
             {
                 mLog.Error("Error on VerifyContentAvailability thread", err);
+                OnVerificationFinishedInternal(_contentPackHelper.SelectedContentPacks);
             };
 
             var task = new Task(VerifyContentAvailabilityInternal, onCompleted, onError);
