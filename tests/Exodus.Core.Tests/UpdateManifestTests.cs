@@ -86,6 +86,24 @@ namespace Exodus.Core.Tests
         }
 
         [Fact]
+        public void AfterAnUnreadableManifest_TheNextCheckReportsTheLatestVersion()
+        {
+            var tampered = CreateSignedManifest();
+            tampered.updateSetupUri = "http://elsewhere/setup.exe";
+            var watcher = CreateWatcher(tampered);
+            string serverFile = Path.Combine(_folder, "published_update.xml");
+            string published = File.ReadAllText(serverFile);
+
+            File.WriteAllText(serverFile, "not a manifest");
+            watcher.QueryServerForUpdateData();
+            Assert.Equal(UpdateStatus.NoUpgradeInformation, watcher.LastCheckStatus);
+
+            File.WriteAllText(serverFile, published);
+            watcher.QueryServerForUpdateData();
+            Assert.Equal(UpdateStatus.LatestVersion, watcher.LastCheckStatus);
+        }
+
+        [Fact]
         public void PlaceholderKeyRefusesEveryManifest()
         {
             Assert.False(new SignatureValidator("<UPDATE_MANIFEST_PUBLIC_KEY>").IsValid(CreateSignedManifest()));

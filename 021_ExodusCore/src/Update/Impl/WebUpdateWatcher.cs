@@ -111,11 +111,11 @@ namespace Exodus.Core.Update.Impl
 
         public void QueryServerForUpdateData()
         {
-            _queryServerForUpdateDataFinishedSignal.Reset();
             if(Monitor.TryEnter(_queryServerForUpdateDataLock, millisecondsTimeout: 0))
             {
                 try
                 {
+                    _queryServerForUpdateDataFinishedSignal.Reset();
                     _log.Debug("WebUpdateWatcher: Starting to query server for new version...");
                     if (!TryDownloadServerManifests())
                     {
@@ -123,6 +123,7 @@ namespace Exodus.Core.Update.Impl
                         return;
                     }
 
+                    var noUpgradeInformation = false;
                     if (_filesToWatch != null)
                     {
                         foreach (UpdateFileMetaData updateFile in _filesToWatch)
@@ -135,6 +136,7 @@ namespace Exodus.Core.Update.Impl
                             UpdateManifest candidateManifest;
                             if (!ManifestSerializer<Contracts.UpdateManifest>.TryDeserialize(updateFile.LocalUri, out candidateManifest))
                             {
+                                noUpgradeInformation = true;
                                 _updateCheckResult = new UpdateCheckResult(UpdateStatus.NoUpgradeInformation);
                                 continue;
                             }
@@ -153,15 +155,15 @@ namespace Exodus.Core.Update.Impl
                         }
                     }
 
-                    if(_updateCheckResult == null || _updateCheckResult.Status != UpdateStatus.NoUpgradeInformation)
+                    if(!noUpgradeInformation)
                     {
                         _updateCheckResult = new UpdateCheckResult(UpdateStatus.LatestVersion);
                     }
                 }
                 finally
                 {
-                    Monitor.Exit(_queryServerForUpdateDataLock);
                     _queryServerForUpdateDataFinishedSignal.Set();
+                    Monitor.Exit(_queryServerForUpdateDataLock);
                     _log.Debug("WebUpdateWatcher: Finished querying server for new version.");
                 }
             }
