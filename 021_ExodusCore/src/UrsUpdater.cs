@@ -174,12 +174,26 @@ namespace Exodus.Core
 				{
 					if (userInvolved)
 						SleepIfNeeded(startedStopwatch);
-					if (_onFinished != null)
-						_onFinished(true, false, ex.Message);
+					try
+					{
+						if (_onFinished != null)
+							_onFinished(true, false, ex.Message);
+					}
+					catch
+					{
+					}
 				}
 				catch (Exception e)
 				{
 					_log.Error("Error on PingUrs thread", e);
+					try
+					{
+						if (_onFinished != null)
+							_onFinished(true, false, e.Message);
+					}
+					catch
+					{
+					}
 				}
 				finally
 				{
@@ -232,6 +246,14 @@ namespace Exodus.Core
 				catch (Exception ex)
 				{
 					_log.Error("Error on UpdateUrs", ex);
+					try
+					{
+						if (_onFinished != null)
+							_onFinished(false, false, ex.Message);
+					}
+					catch
+					{
+					}
 				}
 				finally
 				{
