@@ -117,7 +117,7 @@ namespace Exodus.MCDClient
         {
             try
             {
-                using (var stream = new FileStream(file, FileMode.Open))
+                using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     var md5 = MD5.Create();
                     var md5Result = md5.ComputeHash(stream);
