@@ -57,7 +57,10 @@ namespace Exodus.MCDClient
                 var contentCategoriesBasePath = Path.GetDirectoryName(contentPackCategoriesManifestFilePath);
                 if (contentCategoriesBasePath == null) throw new ArgumentNullException(@"contentPackCategoriesManifestFilePath");
                 
-                contentCategoriesManifest = new ContentCategoriesManifest(new FileStream(contentPackCategoriesManifestFilePath, FileMode.Open), Path.GetFullPath(contentCategoriesBasePath));
+                using (var manifestStream = new FileStream(contentPackCategoriesManifestFilePath, FileMode.Open))
+                {
+                    contentCategoriesManifest = new ContentCategoriesManifest(manifestStream, Path.GetFullPath(contentCategoriesBasePath));
+                }
             }
             catch (XmlException)
             {
