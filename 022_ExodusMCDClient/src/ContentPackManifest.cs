@@ -454,13 +454,13 @@ namespace Exodus.MCDClient
                     return true;
 
                 Dictionary<int, MatchElement> mapping;
-                // A model must hit both its FamilyID and its AutoPk. A family listed only by rules
-                // without autoPk gets an empty inner map, so every model of that family fails
-                // here.
+                // A model must hit its FamilyID, and then either its AutoPk or a rule for that
+                // family that has no autoPk.
                 if (mappingFamilyIDToAutoPk.TryGetValue(model.Family.FamilyID, out mapping))
                 {
                     MatchElement matchElement;
-                    if (mapping.TryGetValue(model.AutoPk, out matchElement))
+                    if (mapping.TryGetValue(model.AutoPk, out matchElement) ||
+                        (matchElement = matches.FirstOrDefault(m => m.FamilyId == model.Family.FamilyID && m.AutoPk == null)) != null)
                     {
                         // A rule with an spg attribute also requires the model's SmartPhoneGroup,
                         // compared case-insensitively. Example: rule familyId 7, autoPk 42, spg

@@ -6,6 +6,9 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using System.Xml;
+using Exodus.Connector;
+using Exodus.Types;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 using Zalvetor.Exodus.Utilities.WebRequestsBuilders;
@@ -144,6 +147,20 @@ namespace Exodus.MCDClient.Tests
 
             Assert.Equal(DownloadStatus.SerialNotRegistered, manager.IsContentXmlSynced(out synced));
             Assert.False(synced);
+        }
+
+        [Fact]
+        public void ARuleWithOnlyAFamilyIdMatchesEveryModelOfThatFamily()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<content><match familyId=\"1\" /></content>");
+            var section = new ContentPackManifest.ContentSection(doc.DocumentElement);
+            IPhoneModel n95 = DataSource.GetModelsContainer(DataSource.GetFamily("Nokia"), 102, null, null, null,
+                Side.Target, TransferType.Backup).DefaultModel;
+            ContentPackManifest.MatchElement rule = null;
+
+            Assert.True(section.CheckMatch(n95, ref rule));
+            Assert.Same(section.Matches[0], rule);
         }
 
         public void Dispose()
