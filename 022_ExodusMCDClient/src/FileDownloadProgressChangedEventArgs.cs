@@ -39,7 +39,7 @@ namespace Exodus.MCDClient
             if (totalTime.TotalSeconds >= 1)
             {
                 BytesPerSecond = (e.BytesReceived / totalTime.TotalSeconds);
-                if (BytesPerSecond > 0)
+                if (BytesPerSecond > 0 && e.TotalBytesToReceive >= 0)
                     TimeRemaining = TimeSpan.FromSeconds((e.TotalBytesToReceive - e.BytesReceived) / BytesPerSecond);
             }
         }
