@@ -123,6 +123,14 @@ namespace Exodus.MCDClient
 
             if (result != null)
             {
+                lock (_downloadsLock)
+                {
+                    _downloads.Clear();
+                }
+                _totalCount = 0;
+                _totalBytesToReceive = 0;
+                _currentDownloadIndex = -1;
+
                 _overallDownloadCompleteResult.Combine(result);
                 RaiseFileDownloadComplete(result);
                 RaiseOverallDownloadComplete(_overallDownloadCompleteResult);
@@ -269,6 +277,10 @@ namespace Exodus.MCDClient
                 {
                     _downloads.Clear();
                 }
+
+                _totalCount = 0;
+                _totalBytesToReceive = 0;
+                _currentDownloadIndex = -1;
 
                 RaiseOverallDownloadComplete(_overallDownloadCompleteResult);
             }
