@@ -135,6 +135,8 @@ namespace Exodus.MCDClient
                 if (forceReadLocalMCD && (_contentPackInfoByCategory == null) && File.Exists(_mcdPaths.CategoriesXmlPath))
                 {
                     ReadCategoriesXml(expandedWaitForCategories);
+                    if (!SyncInProgress)
+                        UnlockAllCategories();
                 }
             }
 
@@ -250,6 +252,10 @@ namespace Exodus.MCDClient
                 if (syncSucceeded)
                 {
                     LoadCategoriesXml(contentCategories);
+                }
+                else
+                {
+                    FinilizeSync(OverallFileDownloadCompleteEventArgs.ContentSyncCancelled);
                 }
 
             }
@@ -639,11 +645,11 @@ namespace Exodus.MCDClient
             int randomHour = r.Next(0, diff.Hours);
 
             DateTime utcNow = DateTime.UtcNow;
-            DateTime localTimeOfToday = new DateTime(utcNow.Year, utcNow.Month, utcNow.Day, 0, 0, 0, DateTimeKind.Local);
+            DateTime localTimeOfToday = utcNow.ToLocalTime().Date;
             var localTimeOfTodayWindowStart = localTimeOfToday.Add(windowStart);
             var localTimeOfTodayWindowStartPlusRandom = localTimeOfTodayWindowStart.AddHours(randomHour);
             DateTime utcWakeupTime;
-            if (localTimeOfTodayWindowStartPlusRandom < utcNow)
+            if (localTimeOfTodayWindowStartPlusRandom < utcNow.ToLocalTime())
             {
                 utcWakeupTime = localTimeOfTodayWindowStartPlusRandom.AddDays(1).ToUniversalTime();
             }

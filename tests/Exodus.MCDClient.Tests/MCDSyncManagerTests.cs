@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml;
 using Exodus.Connector;
 using Exodus.Types;
@@ -147,6 +148,19 @@ namespace Exodus.MCDClient.Tests
 
             Assert.Equal(DownloadStatus.SerialNotRegistered, manager.IsContentXmlSynced(out synced));
             Assert.False(synced);
+        }
+
+        [Fact]
+        public void GetContentPackInfoByCategory_ReturnsAfterAForcedReadOfACategoriesFileThatDoesNotParse()
+        {
+            Directory.CreateDirectory(Path.Combine(_folder, "content"));
+            File.WriteAllText(Path.Combine(_folder, "content", "categories.xml"), "<contentCategories>");
+            var manager = new MCDSyncManager(() => "SERIAL1", _baseUrl, _folder,
+                new MCDFileDownloadManager(new WebClientBuilder(), "1.0"), true);
+
+            Assert.Null(manager.GetContentPackInfoByCategory(ContentCategoryType.Audio, true));
+            var later = Task.Run(() => manager.GetContentPackInfoByCategory(ContentCategoryType.Audio));
+            Assert.True(later.Wait(5000), "the call waits on category locks that are never released");
         }
 
         [Fact]
