@@ -40,7 +40,10 @@ namespace Exodus.MCDClient
 
                 if (e.FileDownloadRequest != null)
                 {
-                    _completeBytesReceived += e.FileDownloadRequest.FileSize;
+                    if (FileDownloadRequests.Count > 0)
+                    {
+                        _completeBytesReceived += FileDownloadRequests[FileDownloadRequests.Count - 1].FileSize;
+                    }
                     FileDownloadRequests.Add(e.FileDownloadRequest);
                 }
             }
