@@ -79,8 +79,9 @@ namespace Exodus.MCDClient
             if (_thread != null)
             {
                 _stop = true;
-                if (_waitHandles != null)
-                    SetEvent(_waitHandles[1]);
+                var waitHandles = _waitHandles;
+                if (waitHandles != null)
+                    SetEvent(waitHandles[1]);
 
                 if (!_thread.Join(1000))
                 {
