@@ -68,8 +68,8 @@ namespace Exodus.MCDClient
 		/// <returns></returns>
 		public static string UnzipString(byte[] compressed, out string error)
 		{
-			// The decompressed bytes are read in 1024-byte pages, and each page is decoded to
-			// UTF-8 and appended in turn.
+			// The decompressed bytes are read in 1024-byte pages, and each page is decoded from
+			// UTF-8 by one decoder that carries partial characters across pages, then appended.
 			const int pageSize = 1024;
 			error = string.Empty;
 
@@ -80,6 +80,8 @@ namespace Exodus.MCDClient
 					using (GZipInputStream zipStream = new GZipInputStream(memoryStream))
 					{
 						byte[] pageContent = new byte[pageSize];
+						Decoder decoder = Encoding.UTF8.GetDecoder();
+						char[] pageText = new char[Encoding.UTF8.GetMaxCharCount(pageSize)];
 						StringBuilder decompressed = new StringBuilder(String.Empty);
 						// Read returns 0 at end of stream, which ends the loop; input that is not
 						// valid GZip throws and reaches the catch.
@@ -87,9 +89,12 @@ namespace Exodus.MCDClient
 
 						while (pageChars > 0)
 						{
-							decompressed.Append(Encoding.UTF8.GetString(pageContent, 0, pageChars));
+							int charCount = decoder.GetChars(pageContent, 0, pageChars, pageText, 0);
+							decompressed.Append(pageText, 0, charCount);
 							pageChars = zipStream.Read(pageContent, 0, pageSize);
 						}
+
+						decompressed.Append(pageText, 0, decoder.GetChars(pageContent, 0, 0, pageText, 0, true));
 
 						return decompressed.ToString();
 					}
