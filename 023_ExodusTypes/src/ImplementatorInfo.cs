@@ -50,13 +50,16 @@ namespace Exodus.Types
 
         public override int GetHashCode()
         {
-            return Name.GetHashCode() ^ (DumpMethodStr == null ? 0 : DumpMethodStr.GetHashCode());
+            return (Name == null ? 0 : Name.GetHashCode()) ^ (DumpMethodStr == null ? 0 : DumpMethodStr.GetHashCode());
         }
 
         public int GetIntID()
         {
             int impIDInt = int.MinValue;
-            int.TryParse(DumpMethodStr, out impIDInt);
+            if (!int.TryParse(DumpMethodStr, out impIDInt))
+            {
+                impIDInt = int.MinValue;
+            }
             return impIDInt;
         }
         public int GetIntKey()
