@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Zalvetor.Exodus.Utilities;
 using log4net;
 using Microsoft.Win32;
@@ -521,7 +522,7 @@ namespace Exodus.Types
                 return false;
             }
 
-            if (supportedFormats.ToLower().IndexOf("*." + fileExt.ToLower()) >= 0) 
+            if (Regex.IsMatch(supportedFormats, @"\*\." + Regex.Escape(fileExt) + @"(?!\w)", RegexOptions.IgnoreCase))
             {
                 return true;
             }
@@ -733,8 +734,15 @@ info = new ImplementatorInfo()
                     return null;
                 }
 
-                DateTime res = new DateTime(year, month, day);
-                return res;
+                try
+                {
+                    DateTime res = new DateTime(year, month, day);
+                    return res;
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                    return null;
+                }
             }
         }
 
@@ -750,11 +758,17 @@ info = new ImplementatorInfo()
                 hklmKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, is64Bit ? RegistryView.Registry64 : RegistryView.Registry32);
                 if(is64Bit)
                 {
-                    installed = hklmKey.OpenSubKey("Software\\WOW6432Node\\Apple Inc.\\Apple Mobile Device Support") != null;
+                    using (RegistryKey subKey = hklmKey.OpenSubKey("Software\\WOW6432Node\\Apple Inc.\\Apple Mobile Device Support"))
+                    {
+                        installed = subKey != null;
+                    }
                 }
                 else
                 {
-                    installed = hklmKey.OpenSubKey("Software\\Apple Inc.\\Apple Mobile Device Support") != null;
+                    using (RegistryKey subKey = hklmKey.OpenSubKey("Software\\Apple Inc.\\Apple Mobile Device Support"))
+                    {
+                        installed = subKey != null;
+                    }
                 }
             }
             finally
@@ -1051,6 +1065,7 @@ info = new ImplementatorInfo()
 
         private bool IsMMMemorySupported(bool forWriting)
         {
+            IEnumerable<MemoryTypeField> memoryTypes = MemoryTypes;
             if (!m_isMMMemoryTypeApproved)
             {
                 return true;
