@@ -116,7 +116,10 @@ namespace Exodus.Types
             st.wMinute = (short)pSystemDateTime.Minute;
             st.wSecond = (short)pSystemDateTime.Second;
 
-            SetLocalTime(ref st);
+            if (!SetLocalTime(ref st))
+            {
+                throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
+            }
         }
 
         public static bool SetTimeZone(TimeZoneInformation tzi)
@@ -143,12 +146,12 @@ namespace Exodus.Types
                 TimeZoneInformation tzi = new TimeZoneInformation();
                 tzi.standardName = item.StandardName;
                 tzi.daylightName = item.DaylightName;
-                tzi.bias = (int)(item.BaseUtcOffset.TotalMinutes);
+                tzi.bias = -(int)(item.BaseUtcOffset.TotalMinutes);
                 tzis.Add(item.DisplayName, tzi);
             }
 
             // sort dictionary by utc offset length
-            var SortedTimeZones = from keyValue in tzis orderby keyValue.Value.bias descending select keyValue;
+            var SortedTimeZones = from keyValue in tzis orderby keyValue.Value.bias ascending select keyValue;
             Dictionary<string, TimeZoneInformation> returnValueTZIS = new Dictionary<string, TimeZoneInformation>();
             foreach (var entry in SortedTimeZones)
             {
