@@ -81,6 +81,10 @@ namespace Exodus.Types
                 {
                     return null;
                 }
+                catch (ArgumentException)
+                {
+                    return null;
+                }
             }
         }
 
