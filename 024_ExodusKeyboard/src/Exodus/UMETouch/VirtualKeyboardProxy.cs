@@ -93,9 +93,17 @@ namespace Exodus.UMETouch
                 // client then throws, and the catch below handles it.
                 TcpClient socket = Connect();
 
-                SendData( socket, command );
-
-                socket.Close();
+                try
+                {
+                    SendData( socket, command );
+                }
+                finally
+                {
+                    if ( socket != null )
+                    {
+                        socket.Close();
+                    }
+                }
             }
             catch 
             {
