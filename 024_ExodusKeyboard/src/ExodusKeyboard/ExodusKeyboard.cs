@@ -178,8 +178,8 @@ namespace ExodusKeyboard
 
 		protected override void OnDrawUp(Graphics gfx)
 		{
-			var image = global::ExodusKeyboard.Properties.Resources.keyboard_closing_x;
-			gfx.DrawImage(image, Rectangle.Left, Rectangle.Top, image.Width, image.Height);
+			using (var image = global::ExodusKeyboard.Properties.Resources.keyboard_closing_x)
+				gfx.DrawImage(image, Rectangle.Left, Rectangle.Top, image.Width, image.Height);
 		}
 		protected override void OnDrawDown(Graphics gfx)
 		{
@@ -263,6 +263,8 @@ namespace ExodusKeyboard
 					// waits for the next client, so only one client is served at a time.
 					if (_keepRunning)
 					{
+						reader.Close();
+						_client.Close();
 						if (!AcceptClient())
 							return;
 
@@ -287,7 +289,7 @@ namespace ExodusKeyboard
 					return false;
 				Trace.Fail(ex.GetType().Name + " Message:" + ex.Message);
 			}
-			return true;
+			return false;
 		}
 
 		/// <summary>
