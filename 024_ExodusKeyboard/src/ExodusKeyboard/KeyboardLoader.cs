@@ -22,8 +22,10 @@ namespace ExodusKeyboard {
 		internal static Dictionary<string, Layout> Load(InputBox inputBox, ShiftKey shiftKey, ReturnKey returnKey) {
 			var layouts = new Dictionary<string, Layout>();
 
-			var xmlReader = XmlReader.Create(mFileName);
-			var xml = XElement.Load(xmlReader);
+			XElement xml;
+			using (var xmlReader = XmlReader.Create(mFileName)) {
+				xml = XElement.Load(xmlReader);
+			}
 
 			Trace.Assert(xml.Name == "Keyboard", "KeyboardConfig.xml is invalid file (failed to find Keyboard element)");
 
