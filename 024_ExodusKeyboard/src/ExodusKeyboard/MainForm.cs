@@ -60,7 +60,7 @@ namespace ExodusKeyboard
         /// SendKeys treats these characters as modifiers or grouping, so virtualKeyboard_KeyPressed
         /// wraps them in braces to send them literally, e.g. "+" becomes "{+}".
         /// </summary>
-        static string[] mSpecialKeys = new[] { "+", "^", "%", "~", "(", ")" };
+        static string[] mSpecialKeys = new[] { "+", "^", "%", "~", "(", ")", "{", "}", "[", "]" };
 
         protected override CreateParams CreateParams
         {
