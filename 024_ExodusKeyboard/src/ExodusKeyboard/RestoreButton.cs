@@ -14,8 +14,9 @@ namespace ExodusKeyboard {
 		}
 
 		protected override void OnDrawUp(System.Drawing.Graphics gfx) {
-			var bmp = Resources.keyboard_icon;
-			gfx.DrawImage(bmp, Rectangle.Left, Rectangle.Top, bmp.Width, bmp.Height);
+			using (var bmp = Resources.keyboard_icon) {
+				gfx.DrawImage(bmp, Rectangle.Left, Rectangle.Top, bmp.Width, bmp.Height);
+			}
 		}
 
 		protected override void OnDrawDown(System.Drawing.Graphics gfx) {
