@@ -100,6 +100,7 @@ namespace ExodusKeyboard
         private void GetTaskBarInfo( out TaskBarEdge taskBarEdge, out Int32 height, out bool autoHide )
         {
             APPBARDATA appBarData = new APPBARDATA();
+            appBarData.cbSize = Marshal.SizeOf( typeof( APPBARDATA ) );
 
             // Defaults: if uEdge matches no case, the result is Bottom with height 0 and no
             // auto-hide.
@@ -147,6 +148,7 @@ namespace ExodusKeyboard
             // A new struct is used so the rectangle and edge from the first query are not passed
             // into the state query.
             appBarData = new APPBARDATA();
+            appBarData.cbSize = Marshal.SizeOf( typeof( APPBARDATA ) );
 
             // The state comes back in the return value, not in the struct.
             uint lState = SHAppBarMessage( (int) ABMsg.ABM_GETSTATE, ref appBarData );
