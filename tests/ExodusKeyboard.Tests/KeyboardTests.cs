@@ -91,6 +91,28 @@ namespace ExodusKeyboard.Tests
         }
 
         [Fact]
+        public void TappingTheGapBeforeARowSendsNothingAndKeepsShift()
+        {
+            using (var host = new Form())
+            {
+                IntPtr handle = host.Handle;
+                var keyboard = LoadKeyboardIn(ProgramDir, host);
+                keyboard.DisplayState = KeyboardDisplayState.Normal;
+                keyboard.OnSizeChanged(EventArgs.Empty);
+                var sent = new System.Collections.Generic.List<string>();
+                keyboard.KeyPressed += key => sent.Add(key);
+                var q = keyboard.CurrentLayout.Keys.SelectMany(row => row).First(k => k.KeyCode == "q");
+
+                Tap(keyboard, FindKey(keyboard, KeyType.Shift));
+                Tap(keyboard, FindKey(keyboard, KeyType.None));
+                Tap(keyboard, q);
+                Application.DoEvents();
+
+                Assert.Equal(new[] { "Q" }, sent);
+            }
+        }
+
+        [Fact]
         public void AMissingLayoutsFileIsReportedByName()
         {
             string empty = Path.Combine(Path.GetTempPath(), "ExodusKeyboardTests-" + Guid.NewGuid().ToString("N"));

@@ -228,7 +228,10 @@ namespace ExodusKeyboard
                     fontColor = Color.FromArgb(0xE6, 0xE6, 0xE6);
                 }
 
-                g.DrawString(text, font, new SolidBrush(fontColor), x, y);
+                using (Brush brush = new SolidBrush(fontColor))
+                    g.DrawString(text, font, brush, x, y);
+                if (KeyType == KeyType.ToggleAlphaToNumeric)
+                    font.Dispose();
 
             }
 
@@ -506,17 +509,18 @@ namespace ExodusKeyboard
                 
                 y += LowResSupport.AdaptVertically(2);
 
-                // Drops characters from the front until the measured text, less twice the padding,
+                // Drops characters from the front until the measured text, plus twice the padding,
                 // fits the box width, so the newest characters and the cursor stay visible.
-                // Example: with Width 395 and padding 10, text measuring 430 gives 410 > 395, so
-                // characters are removed until the text measures at most 415.
-                while (strSize.Width - 2 * InputTextHorizontalPadding > Width)
+                // Example: with Width 395 and padding 10, text measuring 380 gives 400 > 395, so
+                // characters are removed until the text measures at most 375.
+                while (strSize.Width + 2 * InputTextHorizontalPadding > Width)
                 {
                     text = text.Remove(0, 1);
                     strSize = g.MeasureString(text, font);
                 }
 
-                g.DrawString(text, font, new SolidBrush(fontColor), x, y);
+                using (Brush brush = new SolidBrush(fontColor))
+                    g.DrawString(text, font, brush, x, y);
             }
 
             /// <summary>
@@ -897,6 +901,8 @@ namespace ExodusKeyboard
                     return;
                 case KeyType.InputBox:
                     return;
+                case KeyType.None:
+                    return;
                 default:
                        if (KeyPressed != null)
                     {
@@ -937,6 +943,7 @@ namespace ExodusKeyboard
                 // Cleared so that the first tick of this hold switches the timer to the faster
                 // repeat interval.
                 _repeatStarted = false;
+                _keyPressedTimer.Interval = KeyPressedInitialInterval;
                 _keyPressedTimer.Start();
             }
             _parentControl.Invalidate();
