@@ -17,6 +17,7 @@ namespace msclr
           if (d != null)
             d.Dispose();
         }
+        _clean_up_list.Clear();
       }
 
       protected virtual void Dispose(bool disposing)
