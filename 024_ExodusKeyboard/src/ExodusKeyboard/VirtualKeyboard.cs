@@ -335,6 +335,7 @@ namespace ExodusKeyboard
                     if (KeyType == KeyType.Backspace)
                         x = Location.X + 10;
                     gfx.DrawImage(img, new Rectangle(x, y, img.Width, img.Height));
+                    img.Dispose();
                 }
             }
             #endregion Drawing
