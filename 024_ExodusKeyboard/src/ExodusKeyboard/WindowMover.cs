@@ -56,7 +56,8 @@ namespace ExodusKeyboard
             int margin = 5;
             // Insets the image by 5 px on every side, e.g. a 100x60 area draws the image at 90x50.
             var r = new Rectangle( mDrawArea.X + margin, mDrawArea.Y + margin, mDrawArea.Width - (margin * 2), mDrawArea.Height - (margin * 2) );
-            gfx.DrawImage( Resources.scrollpad, r );
+            using ( var image = Resources.scrollpad )
+                gfx.DrawImage( image, r );
         }
 
         public void OnMouseDown( MouseEventArgs e )
