@@ -47,6 +47,7 @@ namespace Exodus.UMETouch.Controls
             {
                 // Subscribe to the Wireless manager events.
                 WifiManager.Instance.WirelessPeriodicStatusNotification += WirelessPeriodicStatusNotification;
+                this.Disposed += (s, a) => WifiManager.Instance.WirelessPeriodicStatusNotification -= WirelessPeriodicStatusNotification;
 
                 // Init the wireless peridic status notifications
                 WifiManager.Instance.StartPeriodicRadioNotifications();
