@@ -125,9 +125,9 @@ namespace Exodus.UMETouch.Controls
             try
             {
                 labelImageVersion.Text = String.Format(Strings.SettingsDialog_About_ImageVersion, StateInitialize.ImageVersion);
-                // The label is shown only when the formatted text is non-empty and the hardware is
-                // not EX.
-                labelImageVersion.Visible = !string.IsNullOrEmpty(labelImageVersion.Text) && HardwareDescriptor.HardwareType != Exodus.Types.HardwareType.EX;
+                // The label is shown only when an image version is known and the hardware is not
+                // EX.
+                labelImageVersion.Visible = !string.IsNullOrEmpty(StateInitialize.ImageVersion) && HardwareDescriptor.HardwareType != Exodus.Types.HardwareType.EX;
             }
             catch
             {
