@@ -119,9 +119,8 @@ namespace Exodus.UMETouch.Controls
         private void UrsUpdateFinished(bool success)
         {
             ursInfo.UpdateInformation();
-            // Only a failure re-enables the button, so staff can retry; after a success it stays
-            // disabled.
-            buttonUpdateUrs.Enabled = !success;
+            // The button is enabled again after either outcome so staff can send, check or retry.
+            buttonUpdateUrs.Enabled = true;
         }
 
         private void buttonUrsTimeLess_Click(object sender, EventArgs e)
