@@ -121,8 +121,8 @@ namespace Exodus.UMETouch.Controls.Settings
 		private void UrsUpdateFinished(bool success)
 		{
 			ursInfo.UpdateInformation();
-			// Only a failure re-enables the button, so staff can retry.
-			buttonUpdateUrs.IsEnabled = !success;
+			// Enabled again after either outcome, so staff can send, check or retry.
+			buttonUpdateUrs.IsEnabled = true;
 		}
 
 		private void buttonUrsTimeLess_Click(object sender, RoutedEventArgs e)
