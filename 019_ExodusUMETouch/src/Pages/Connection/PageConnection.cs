@@ -109,7 +109,7 @@ namespace Exodus.UMETouch.Pages.Connection
 			buttonConnectLater = new ButtonMetadata( "buttonConnectLater", Strings.PageConnection_ConnectLater, true, true );
 			buttonContinue = new ButtonMetadata( "buttonContinue", Strings.ButtonContinue_Text + " »", true, true );
 			buttonFullHelpView = new ButtonMetadata( "buttonFullHelpView", "Enlarge Help", visible_: false, enabled_: true );
-			buttonBrowseBack = new ButtonMetadata( "buttonFullHelpView", "Browse Back", visible_: false, enabled_: true );
+			buttonBrowseBack = new ButtonMetadata( "buttonBrowseBack", "Browse Back", visible_: false, enabled_: true );
 
 			// Starts with an empty caption for both sides until a device-info event supplies the
 			// real waiting caption.
