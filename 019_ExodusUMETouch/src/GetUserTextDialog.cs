@@ -83,9 +83,9 @@ namespace Exodus.UMETouch
             AdaptResolutions();
 
             this.labelTitle.Text = title;
-            // The default text is shown unmasked even in password mode, and it counts toward both
-            // length limits.
-            this.labelInput.Text = defText;
+            // The default text is masked in password mode, and it counts toward both length
+            // limits.
+            this.labelInput.Text = _isAsteriskMode ? new string('*', (defText ?? string.Empty).Length) : defText;
             _userInput = defText;
 
             this.labelPrompt.Text = prompt;
