@@ -595,7 +595,7 @@ namespace Exodus.Core.Helpers
         {
             try
             {
-                using (var stream = new FileStream(file, FileMode.Open))
+                using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     var md5 = MD5.Create();
                     byte[] hash = md5.ComputeHash(stream);
