@@ -119,6 +119,7 @@ namespace Exodus.Core.States.Diagnostics
         {
             if (ex != null)
             {
+                OnException(BPNodeResultStatusEnum.OtherException, ex);
                 return false;
             }
 
