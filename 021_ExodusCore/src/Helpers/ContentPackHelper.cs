@@ -570,7 +570,7 @@ namespace Exodus.Core.Helpers
                     if (prlFile != null && !_PRLFiles.ContainsKey(ParseContentID(prlFile.ContentID)))
                         _PRLFiles.Add(ParseContentID(prlFile.ContentID), prlFile);
                     var firmwareFile = maintenanceFile as ContentPackFirmwareFile;
-                    if (firmwareFile != null)
+                    if (firmwareFile != null && !_Firmwares.ContainsKey(ParseContentID(firmwareFile.ContentID)))
                         _Firmwares.Add(ParseContentID(firmwareFile.ContentID), firmwareFile);
                 }
                 _log.Info("ContentPackHelper.LoadMaintenanceFiles() - loaded");
