@@ -1405,7 +1405,8 @@ namespace Zalvetor.Exodus.UI.Controls
 									    RectangleF bounds = region.GetBounds(g);
 									    bounds.Inflate(2, 2);
 									    bounds.Offset(-1, -1);
-									    g.FillPath(_textBackgroundBrush, Utils.CreatePathForRoundedRectangle(bounds, 2));
+									    using (GraphicsPath path = Utils.CreatePathForRoundedRectangle(bounds, 2))
+										    g.FillPath(_textBackgroundBrush, path);
 								    }
 							    }
 							    g.DrawString(text, textFont, (button.ItemInfo.HighlightData != null && button.ItemInfo.HighlightData.Active) ? button.ItemInfo.HighlightData.ForeColorBrush : _textBrush, textRec, _textDrawingFormat);
