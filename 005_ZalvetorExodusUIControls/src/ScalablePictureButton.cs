@@ -64,6 +64,7 @@ namespace Zalvetor.Exodus.UI.Controls
 			{
 				// OnPaint draws with textBrush rather than ForeColor, so the brush must be
 				// replaced here for a new color to show.
+				if (textBrush != null) textBrush.Dispose();
 				textBrush = new SolidBrush(value);
 				base.ForeColor = value;
 			}
@@ -370,5 +371,12 @@ namespace Zalvetor.Exodus.UI.Controls
 
             base.SetBoundsCore(x, y, width, height, specified);
         }
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && textBrush != null)
+				textBrush.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }
