@@ -6,6 +6,10 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Xml;
+using Exodus.Connector;
+using Exodus.Types;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 using Zalvetor.Exodus.Utilities.WebRequestsBuilders;
@@ -144,6 +148,33 @@ namespace Exodus.MCDClient.Tests
 
             Assert.Equal(DownloadStatus.SerialNotRegistered, manager.IsContentXmlSynced(out synced));
             Assert.False(synced);
+        }
+
+        [Fact]
+        public void GetContentPackInfoByCategory_ReturnsAfterAForcedReadOfACategoriesFileThatDoesNotParse()
+        {
+            Directory.CreateDirectory(Path.Combine(_folder, "content"));
+            File.WriteAllText(Path.Combine(_folder, "content", "categories.xml"), "<contentCategories>");
+            var manager = new MCDSyncManager(() => "SERIAL1", _baseUrl, _folder,
+                new MCDFileDownloadManager(new WebClientBuilder(), "1.0"), true);
+
+            Assert.Null(manager.GetContentPackInfoByCategory(ContentCategoryType.Audio, true));
+            var later = Task.Run(() => manager.GetContentPackInfoByCategory(ContentCategoryType.Audio));
+            Assert.True(later.Wait(5000), "the call waits on category locks that are never released");
+        }
+
+        [Fact]
+        public void ARuleWithOnlyAFamilyIdMatchesEveryModelOfThatFamily()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<content><match familyId=\"1\" /></content>");
+            var section = new ContentPackManifest.ContentSection(doc.DocumentElement);
+            IPhoneModel n95 = DataSource.GetModelsContainer(DataSource.GetFamily("Nokia"), 102, null, null, null,
+                Side.Target, TransferType.Backup).DefaultModel;
+            ContentPackManifest.MatchElement rule = null;
+
+            Assert.True(section.CheckMatch(n95, ref rule));
+            Assert.Same(section.Matches[0], rule);
         }
 
         public void Dispose()

@@ -59,6 +59,33 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
             }
         }
 
+        /// <summary>An id past the end of a board of plain texts matches no item.</summary>
+        [Fact]
+        public void SelectingByIdPastTheEndOfPlainItemsSelectsNothing()
+        {
+            using (var board = new TsButtonsBoard { Items = new[] { "Contacts", "Photos" } })
+            {
+                board.SelectItemById(5, MessageParameters.Select);
+                Assert.Empty(board.SelectedItems);
+            }
+        }
+
+        /// <summary>A border width set after the label has its size shows as a ring on the next paint.</summary>
+        [Fact]
+        public void ALabelWithABorderWidthSetAfterItsSizePaints()
+        {
+            using (var label = new LabelWithRoundedBorders { Size = new Size(100, 30), RoundedCornerBackColor = Color.White })
+            {
+                label.RoundedBorderWidth = 3;
+                label.RoundedBorderColor = Color.Black;
+                using (var bitmap = new Bitmap(label.Width, label.Height))
+                {
+                    label.DrawToBitmap(bitmap, new Rectangle(Point.Empty, label.Size));
+                    Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(1, 15).ToArgb());
+                }
+            }
+        }
+
         /// <summary>
         /// A board of its default size with 14 items, laid out from its default button images: each item's
         /// text rectangle is its own, and a tap there selects that item.
@@ -124,6 +151,58 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
 
                 Assert.Equal(0, tabs.SelectedIndex);
             }
+        }
+
+        /// <summary>
+        /// A centring panel as the wide text dialog holds its rounded dialog: the dialog itself is
+        /// centred, and the controls inside it stay where the dialog placed them.
+        /// </summary>
+        [Fact]
+        public void ACenterLayoutPanelCentresADialogAndLeavesItsChildren()
+        {
+            using (var panel = new CenterLayoutPanel { Size = new Size(400, 300) })
+            {
+                var dialog = new Panel { Size = new Size(200, 100) };
+                var label = new Label { Location = new Point(10, 20), Size = new Size(50, 20) };
+                dialog.Controls.Add(label);
+                panel.Controls.Add(dialog);
+                panel.PerformLayout();
+
+                Assert.Equal(100, dialog.Top);
+                Assert.Equal(new Point(10, 20), label.Location);
+            }
+        }
+
+        /// <summary>
+        /// A board of 30 answers that spans several pages, resized and brought back to its size: the
+        /// page shown after the resize holds the first answer seen before it, and the buttons end as
+        /// wide as after the first build.
+        /// </summary>
+        [Fact]
+        public void AResizedBoardKeepsTheViewedAnswersAndItsButtonWidths()
+        {
+            using (var form = new Form { ClientSize = new Size(800, 600) })
+            using (var board = new DoubleImageButtonsBoard { Size = new Size(500, 200) })
+            {
+                form.Controls.Add(board);
+                form.Show();
+                board.Items = Enumerable.Range(1, 30).Select(i => "Answer " + i).ToArray();
+                Func<int[]> widths = () => Descendants(board).OfType<DoubleImageButton>().Where(b => b.Tag != null).Select(b => b.Width).ToArray();
+                int[] built = widths();
+                board.CurrentPage = 3;
+                int firstViewed = 3 * board.ColumnCount * board.RowCount;
+
+                board.Size = new Size(700, 300);
+                Assert.Equal(firstViewed / (board.ColumnCount * board.RowCount), board.CurrentPage);
+
+                board.Size = new Size(500, 200);
+                Assert.Equal(built, widths());
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
     }
 }

@@ -119,6 +119,7 @@ namespace Exodus.Core.States.Diagnostics
         {
             if (ex != null)
             {
+                OnException(BPNodeResultStatusEnum.OtherException, ex);
                 return false;
             }
 
@@ -174,7 +175,7 @@ namespace Exodus.Core.States.Diagnostics
         {
             VirtualKey keyPressed = ShowMessage(cancelBtnText, Strings.Diagnostics, txtError, showRetry, helpProvider);
 
-            _userAbortedOperation = showRetry && abortOnCancel && (keyPressed != VirtualKey.DiagnosticsRetry);
+            _userAbortedOperation = abortOnCancel && (keyPressed != VirtualKey.DiagnosticsRetry);
 
             return showRetry && keyPressed == VirtualKey.DiagnosticsRetry;
         }
@@ -256,7 +257,7 @@ namespace Exodus.Core.States.Diagnostics
 
                 if (_userAbortedOperation)
                 {
-                    PrepareTrigger(result, Abort);
+                    _exitTrigger = Abort;
                 }
 
                 if (_criticalActionFailed)
