@@ -71,27 +71,22 @@ namespace ExodusKeyboard.Tests
         [Fact]
         public void ALetterKeyIsSentShiftedOnceAfterShift()
         {
-            using (var host = new Form())
-            {
-                IntPtr handle = host.Handle;
-                var keyboard = LoadKeyboardIn(ProgramDir, host);
-                keyboard.DisplayState = KeyboardDisplayState.Normal;
-                keyboard.OnSizeChanged(EventArgs.Empty);
-                var sent = new System.Collections.Generic.List<string>();
-                keyboard.KeyPressed += key => sent.Add(key);
-                var q = keyboard.CurrentLayout.Keys.SelectMany(row => row).First(k => k.KeyCode == "q");
-
-                Tap(keyboard, FindKey(keyboard, KeyType.Shift));
-                Tap(keyboard, q);
-                Tap(keyboard, q);
-                Application.DoEvents();
-
-                Assert.Equal(new[] { "Q", "q" }, sent);
-            }
+            Assert.Equal(new[] { "Q", "q" }, SentAfterTapping(Shift, LetterQ, LetterQ));
         }
 
         [Fact]
         public void TappingTheGapBeforeARowSendsNothingAndKeepsShift()
+        {
+            Assert.Equal(new[] { "Q" }, SentAfterTapping(Shift, Gap, LetterQ));
+        }
+
+        private static readonly Func<VirtualKeyboard, VirtualKeyboard.Key> Shift = keyboard => FindKey(keyboard, KeyType.Shift);
+        private static readonly Func<VirtualKeyboard, VirtualKeyboard.Key> Gap = keyboard => FindKey(keyboard, KeyType.None);
+        private static readonly Func<VirtualKeyboard, VirtualKeyboard.Key> LetterQ =
+            keyboard => keyboard.CurrentLayout.Keys.SelectMany(row => row).First(k => k.KeyCode == "q");
+
+        /// <summary>Taps the keys, found before the first tap, on a keyboard of normal size and gives back what it sent.</summary>
+        private static string[] SentAfterTapping(params Func<VirtualKeyboard, VirtualKeyboard.Key>[] keys)
         {
             using (var host = new Form())
             {
@@ -101,14 +96,12 @@ namespace ExodusKeyboard.Tests
                 keyboard.OnSizeChanged(EventArgs.Empty);
                 var sent = new System.Collections.Generic.List<string>();
                 keyboard.KeyPressed += key => sent.Add(key);
-                var q = keyboard.CurrentLayout.Keys.SelectMany(row => row).First(k => k.KeyCode == "q");
 
-                Tap(keyboard, FindKey(keyboard, KeyType.Shift));
-                Tap(keyboard, FindKey(keyboard, KeyType.None));
-                Tap(keyboard, q);
+                foreach (var key in keys.Select(find => find(keyboard)).ToArray())
+                    Tap(keyboard, key);
                 Application.DoEvents();
 
-                Assert.Equal(new[] { "Q" }, sent);
+                return sent.ToArray();
             }
         }
 
