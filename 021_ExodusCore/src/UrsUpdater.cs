@@ -174,26 +174,12 @@ namespace Exodus.Core
 				{
 					if (userInvolved)
 						SleepIfNeeded(startedStopwatch);
-					try
-					{
-						if (_onFinished != null)
-							_onFinished(true, false, ex.Message);
-					}
-					catch
-					{
-					}
+					NotifyFailure(true, ex.Message);
 				}
 				catch (Exception e)
 				{
 					_log.Error("Error on PingUrs thread", e);
-					try
-					{
-						if (_onFinished != null)
-							_onFinished(true, false, e.Message);
-					}
-					catch
-					{
-					}
+					NotifyFailure(true, e.Message);
 				}
 				finally
 				{
@@ -234,32 +220,34 @@ namespace Exodus.Core
 				{
 					if (userInvolved)
 						SleepIfNeeded(startedStopwatch);
-					try
-					{
-						if (_onFinished != null)
-							_onFinished(false, false, ex.Message);
-					}
-					catch
-					{
-					}
+					NotifyFailure(false, ex.Message);
 				}
 				catch (Exception ex)
 				{
 					_log.Error("Error on UpdateUrs", ex);
-					try
-					{
-						if (_onFinished != null)
-							_onFinished(false, false, ex.Message);
-					}
-					catch
-					{
-					}
+					NotifyFailure(false, ex.Message);
 				}
 				finally
 				{
 					FinishProcessing();
 				}
 			});
+		}
+
+		/// <summary>
+		/// Reports a failed ping or update; a subscriber that throws is ignored, so the failure
+		/// cannot escape the worker thread.
+		/// </summary>
+		private void NotifyFailure(bool pingOnly, string message)
+		{
+			try
+			{
+				if (_onFinished != null)
+					_onFinished(pingOnly, false, message);
+			}
+			catch
+			{
+			}
 		}
 
 		private static void SleepIfNeeded(Stopwatch startedStopwatch)
