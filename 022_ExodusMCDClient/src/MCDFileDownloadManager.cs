@@ -127,9 +127,7 @@ namespace Exodus.MCDClient
                 {
                     _downloads.Clear();
                 }
-                _totalCount = 0;
-                _totalBytesToReceive = 0;
-                _currentDownloadIndex = -1;
+                ResetTotals();
 
                 _overallDownloadCompleteResult.Combine(result);
                 RaiseFileDownloadComplete(result);
@@ -175,13 +173,21 @@ namespace Exodus.MCDClient
             }
             else
             {
-                _totalCount = 0;
-                _totalBytesToReceive = 0;
-                _currentDownloadIndex = -1;
+                ResetTotals();
 
                 CleanCurrentDownloader();
                 RaiseOverallDownloadComplete(_overallDownloadCompleteResult);
             }
+        }
+
+        /// <summary>
+        /// Clears the counts of the batch that has ended, so the next batch starts from zero.
+        /// </summary>
+        private void ResetTotals()
+        {
+            _totalCount = 0;
+            _totalBytesToReceive = 0;
+            _currentDownloadIndex = -1;
         }
 
         private void CleanCurrentDownloader()
@@ -278,9 +284,7 @@ namespace Exodus.MCDClient
                     _downloads.Clear();
                 }
 
-                _totalCount = 0;
-                _totalBytesToReceive = 0;
-                _currentDownloadIndex = -1;
+                ResetTotals();
 
                 RaiseOverallDownloadComplete(_overallDownloadCompleteResult);
             }
