@@ -51,11 +51,19 @@ namespace Zalvetor.Exodus.UI.Controls
             // A caret belongs to the thread, so destroying it on focus loss leaves the next
             // focused window free to create its own.
             DestroyCaret();
+            ReleaseCaretBitmap(IntPtr.Zero);
+        }
+
+        /// <summary>
+        /// Deletes the caret bitmap in use, if any, and keeps the replacement in its place.
+        /// </summary>
+        private void ReleaseCaretBitmap(IntPtr replacement)
+        {
             if (_caretBitmap != IntPtr.Zero)
             {
                 DeleteObject(_caretBitmap);
-                _caretBitmap = IntPtr.Zero;
             }
+            _caretBitmap = replacement;
         }
 
         private void txtInput_GotFocus(object sender, EventArgs e)
@@ -73,11 +81,7 @@ namespace Zalvetor.Exodus.UI.Controls
                 }
                 IntPtr caretBitmap = memory.GetHbitmap();
                 CreateCaret(focus, caretBitmap, memory.Width, memory.Height);
-                if (_caretBitmap != IntPtr.Zero)
-                {
-                    DeleteObject(_caretBitmap);
-                }
-                _caretBitmap = caretBitmap;
+                ReleaseCaretBitmap(caretBitmap);
                 // A newly created caret starts hidden, so ShowCaret is needed to make it visible.
                 ShowCaret(focus);
             }
