@@ -105,10 +105,6 @@ namespace Exodus.Core.Configuration
             int forensicSectioFieldsCount = forensicIni.GetAllKeys(FORENSIC_SECTION_NAME).Length;
             int genesisSectioFieldsCount = genesisIni.GetAllKeys(GENESIS_SECTION_NAME).Length;
 
-            int genesisStale = genesisSectioFieldsCount - numOfFieldsFromLatestUserEdit;
-
-            int genesisStaleFinal = genesisStale > 0 ? genesisStale : 0;
-
             // START INDICES FROM 1 !!!
             // delete all fields which are no longer needed
             for (int i = forensicSectioFieldsCount; i > 0; i--)
