@@ -1940,10 +1940,11 @@ namespace Exodus.UMETouch
             try
             {
                 var appName = "DeviceManagement.WinFormsTester.exe";
+                var appPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appName);
 
-                if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appName)))
+                if (File.Exists(appPath))
                 {
-                    var frmAsm = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appName));
+                    var frmAsm = Assembly.LoadFrom(appPath);
                     var frmType = frmAsm.GetTypes().SingleOrDefault(t => t.Name.Equals("FrmMain"));
                     var ui = Activator.CreateInstance(frmType);
                     var initMethodInfo = ui.GetType().GetMethod("Initialize", BindingFlags.Instance | BindingFlags.Public);
