@@ -11,7 +11,7 @@ namespace Utils {
       var tmpName = Path.Combine(Path.GetTempPath(), RootTmpFolderName, originalFileName);
       while (File.Exists(tmpName) || Directory.Exists(tmpName)) //file with the same name as the uniqFileName already exists (must be much more impossiblr)
       {
-        tmpName = Path.GetTempPath() + Guid.NewGuid() + "_" + originalFileName;
+        tmpName = Path.Combine(Path.GetTempPath(), RootTmpFolderName, Guid.NewGuid() + "_" + originalFileName);
       }
 
       return tmpName;
