@@ -287,7 +287,7 @@ namespace Services.Backup
 			}
 
 			LogInfo("Creating directory: {0}", directory);
-			entries.Add(directory, new BackupEntry {LocalPath = directory, Deleted = false, Type = BackupEntry.EntryType.Folder});
+			entries[directory] = new BackupEntry {LocalPath = directory, Deleted = false, Type = BackupEntry.EntryType.Folder};
 			Connection.SendStatusResponseMessage(CODE_SUCCESS, null, null);
 		}
 
@@ -303,6 +303,11 @@ namespace Services.Backup
 				BackupEntry entry;
 				if (entries.TryGetValue(name, out entry) && !entry.Deleted) {
 					entry.LocalPath = destination;
+					var newName = GetFileName(destination);
+					if (newName != name) {
+						entries.Remove(name);
+						entries[newName] = entry;
+					}
 				}
 			}
 
