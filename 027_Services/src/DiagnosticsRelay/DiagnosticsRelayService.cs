@@ -47,7 +47,7 @@ namespace Services.DiagnosticsRelay
                 throw new ServiceException("Extraction parameters must be specified with sources to extract");
             }
 
-            extractedFiles = 1 + GetIORegSourceNames(extractionParameters.IORegSources).Count();
+            extractedFiles = (extractionParameters.DiagnosticsSources == DiagnosticsType.None ? 0 : 1) + GetIORegSourceNames(extractionParameters.IORegSources).Count();
             extractedFilesComplete = 0;
 
             ExtractDiagnostics(target, extractionParameters.DiagnosticsSources, ct);
