@@ -57,10 +57,13 @@ namespace Services.SyslogRelay
 					throw new ServiceException("Service is not running");
 				}
 				
-			} while(lines.Count == 0);
-
-			// Pull out the log message
-			return lines.Dequeue();
+				// Pull out the log message
+				lock (lines) {
+					if (lines.Count > 0) {
+						return lines.Dequeue();
+					}
+				}
+			} while(true);
 		}
 		
 		private void ReadProc()
@@ -87,7 +90,9 @@ namespace Services.SyslogRelay
 								break;
 							}
 							if (temp != string.Empty) {
-								lines.Enqueue(temp);
+								lock (lines) {
+									lines.Enqueue(temp);
+								}
 								LogDebug(temp);
 							}
 						}
