@@ -190,7 +190,7 @@ namespace iPhoneConfiguationReader
 				{
 					if (respLines.Any(s => s.Trim() == ">"))
 					{
-						respLines = respLines.Take(respLines.Length - 1).ToArray();
+						respLines = respLines.Where(s => s.Trim() != ">").ToArray();
 						hasMore = false;
 					}
 					lines.AddRange(
@@ -206,6 +206,20 @@ namespace iPhoneConfiguationReader
 			return lines;
 		}
 		
+		private static int CompareVersions(string left, string right)
+		{
+			string[] l = left.Split('.');
+			string[] r = right.Split('.');
+			for (int i = 0; i < Math.Max(l.Length, r.Length); i++)
+			{
+				int a = 0, b = 0;
+				if (i < l.Length) int.TryParse(l[i], out a);
+				if (i < r.Length) int.TryParse(r[i], out b);
+				if (a != b) return a.CompareTo(b);
+			}
+			return 0;
+		}
+		
 		public bool IsApplicationCompatible(string applicationPath)
 		{
 			int service;
@@ -217,7 +231,7 @@ namespace iPhoneConfiguationReader
 			
 			AppDescriptor app = new AppDescriptor(data);
 			
-			if (app.MinimumOSVersion.CompareTo(OSVersion) > 0)
+			if (CompareVersions(app.MinimumOSVersion, OSVersion) > 0)
 			{
 				// Worts case scenario device can be updated
 				return false;
@@ -234,10 +248,12 @@ namespace iPhoneConfiguationReader
 				error = _device.CheckDeviceCapabilities(service, app.RequiredCapabilities);
 				if (error != Error.Success)
 				{
+					_device.StopService(service);
 					return false;
 				}
 			}
 
+			_device.StopService(service);
 			return true;
 		}
 		
@@ -257,6 +273,7 @@ namespace iPhoneConfiguationReader
 			error = _device.TransferApplication(service, appDir.FullName);
 			if (error != Error.Success)
 			{
+				_device.StopService(service);
 				throw new DeviceReadException(_device.Identifier, "Error while transferring application");
 			}
 			
@@ -275,6 +292,7 @@ namespace iPhoneConfiguationReader
 			error = _device.InstallApplication(service, appDir.Name);
 			if (error != Error.Success)
 			{
+				_device.StopService(service);
 				throw new DeviceReadException(_device.Identifier, "Error while installing application");
 			}
 			
@@ -296,6 +314,7 @@ namespace iPhoneConfiguationReader
 			Error error = _device.UninstallApplication(service, applicationIdentifier);
 			if (error != Error.Success)
 			{
+				_device.StopService(service);
 				throw new DeviceReadException(_device.Identifier, "Error while uninstalling application");
 			}
 			
