@@ -22,8 +22,8 @@ namespace iPhoneConfiguationReader
         {
             string iTunesProgramsPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
             string originalPath = Environment.GetEnvironmentVariable("PATH");
-            string newPath = ";" + Path.Combine(iTunesProgramsPath, @"Common Files\Apple\Mobile Device Support") +
-                           Path.Combine(iTunesProgramsPath, @"Common Files\Apple\Apple Application Support") + originalPath;
+            string newPath = Path.Combine(iTunesProgramsPath, @"Common Files\Apple\Mobile Device Support") + ";" +
+                           Path.Combine(iTunesProgramsPath, @"Common Files\Apple\Apple Application Support") + ";" + originalPath;
             Environment.SetEnvironmentVariable("PATH", newPath);
 
         }
@@ -73,11 +73,12 @@ namespace iPhoneConfiguationReader
             }
             else if (desc.Action == DeviceAction.Detached)
             {
-                if (this.DeviceDisconnected != null)
+                DeviceInfo seenInfo;
+                if (this.DeviceDisconnected != null && _seenDevices.TryGetValue(desc.Device.Identifier, out seenInfo))
                 {
                     this.DeviceDisconnected(this, new DeviceConnectEventArgs
                     {
-                        DeviceInfo = _seenDevices[desc.Device.Identifier]
+                        DeviceInfo = seenInfo
                     });
                 }
                 _seenDevices.Remove(desc.Device.Identifier);
@@ -115,6 +116,7 @@ namespace iPhoneConfiguationReader
                             DeviceId = device.Identifier
                         });
                     }
+                    device.Disconnect();
                     return;
                 }
             }
