@@ -26,8 +26,11 @@ namespace MobileDeviceFiles
 
 		public static Delegate LoadFunction<T>(string dllName, string functionName)
 		{
-			DllLoader.callerModule = DllLoader.LoadLibrary(dllName);
+			if(DllLoader.callerModule == IntPtr.Zero)
+				DllLoader.callerModule = DllLoader.LoadLibrary(dllName);
 			IntPtr procAddress = DllLoader.GetProcAddress(DllLoader.callerModule, functionName);
+			if(procAddress == IntPtr.Zero)
+				return null;
         		return Marshal.GetDelegateForFunctionPointer(procAddress, typeof(T));
 		}		
 		
@@ -53,6 +56,8 @@ namespace MobileDeviceFiles
 		private DeviceListener m_DeviceListener;
 		private String m_bundleName;
 		private bool m_isDeviceStarted;
+		private bool m_isHandlerAttached;
+		private ManualResetEvent m_deviceEvent;
 		private String m_logFile = String.Empty;
 		
 		public FileAccess(String logFile)
@@ -181,17 +186,20 @@ namespace MobileDeviceFiles
 			try {
 				m_bundleName = bundleName;
 
-				ManualResetEvent deviceEvent = new ManualResetEvent(false);
-				m_DeviceListener.DeviceNotification += (d, t) =>
-				{
-					if (t == DeviceListener.DeviceNotificationType.Connected)
+				m_deviceEvent = new ManualResetEvent(false);
+				if(!m_isHandlerAttached) {
+					m_DeviceListener.DeviceNotification += (d, t) =>
 					{
-						m_Device = d;
-						deviceEvent.Set();
-					}
-				};
+						if (t == DeviceListener.DeviceNotificationType.Connected)
+						{
+							m_Device = d;
+							m_deviceEvent.Set();
+						}
+					};
+					m_isHandlerAttached = true;
+				}
                 		m_DeviceListener.Start();
-				deviceEvent.WaitOne();
+				m_deviceEvent.WaitOne();
 				
 				m_isDeviceStarted = true;
 			}
@@ -208,15 +216,6 @@ namespace MobileDeviceFiles
 				return true;
 			
 			try {
-					m_DeviceListener.DeviceNotification -= (d, t) =>
-					{
-						if (t == DeviceListener.DeviceNotificationType.Connected)
-						{
-							m_Device = d;
-							ManualResetEvent deviceEvent = new ManualResetEvent(false);
-							deviceEvent.Set();
-						}
-					};
 				m_DeviceListener.Stop();
 				m_isDeviceStarted = false;
 			}
