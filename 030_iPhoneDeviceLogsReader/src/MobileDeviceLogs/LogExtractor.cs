@@ -35,7 +35,7 @@ namespace MobileDeviceLogs
 			ManualResetEvent deviceEvent = new ManualResetEvent(false);
 			DeviceListener listener = new DeviceListener();
 			
-			listener.DeviceNotification +=
+			Action<Device, DeviceListener.DeviceNotificationType> handler =
 			    (d, nt) =>
 			    {
 				if (nt == DeviceListener.DeviceNotificationType.Connected)
@@ -45,19 +45,21 @@ namespace MobileDeviceLogs
 				}
 			    };
 
+			listener.DeviceNotification += handler.Invoke;
+
 			listener.Start();
-			deviceEvent.WaitOne();
-			bool ret = RunServices(device, services, path);
-			listener.DeviceNotification -=
-			    (d, nt) =>
-			    {
-				if (nt == DeviceListener.DeviceNotificationType.Connected)
-				{
-					device = d;
-					deviceEvent.Set();
-				}
-			    };
-			listener.Stop();
+			bool ret;
+			try
+			{
+				deviceEvent.WaitOne();
+				ret = RunServices(device, services, path);
+			}
+			finally
+			{
+				listener.DeviceNotification -= handler.Invoke;
+				listener.Stop();
+				deviceEvent.Dispose();
+			}
 			return ret;
 		}
 		
