@@ -23,8 +23,9 @@ namespace iPhoneDeviceLogsReader {
 		public void Dispose()
 		{
 			if (_domain != null) {
-				AppDomain.Unload(_domain);
+				AppDomain domain = _domain;
 				_domain = null;
+				AppDomain.Unload(domain);
 			}
 		}
 	}

@@ -28,7 +28,12 @@ namespace iPhoneDeviceLogsReader {
 			} catch(Exception e) {
 				Console.WriteLine("\nEXCEPTION from ReadDeviceLogs() : " + e.Message);
 				ret = false;
-				throw e;
+				throw;
+			} finally {
+				justTimer.Stop();
+				justTimer.Elapsed -= new System.Timers.ElapsedEventHandler(justTimer_Tick);
+				justTimer.Dispose();
+				configMgr.Dispose();
 			}
 			
 			return ret;
