@@ -228,6 +228,7 @@ namespace MobileDevice.Apple
 
 			if (err != IntPtr.Zero) {
 				String errDesc = ToManagedType<String>(ErrorCopyDescription(err), true);
+				Release(err);
 				throw new MobileDeviceException(errDesc);
 			} else
 				return ToManagedType<Byte[]>(data, true);
@@ -242,6 +243,7 @@ namespace MobileDevice.Apple
 
 			if (err != IntPtr.Zero) {
 				String errDesc = ToManagedType<String>(ErrorCopyDescription(err), true);
+				Release(err);
 				throw new MobileDeviceException(errDesc);
 			} else
 				return ToManagedType(plist, true);
@@ -273,7 +275,7 @@ namespace MobileDevice.Apple
 				} else if (typeId == DateGetTypeID()) {
 					result = (T)CFDateToDateTime(value);
 				} else {
-					String description = CoreFoundation.ToManagedType<String>(CoreFoundation.CopyTypeIDDescription(typeId));
+					String description = CoreFoundation.ToManagedType<String>(CoreFoundation.CopyTypeIDDescription(typeId), true);
 					throw new TypeLoadException("Can't convert type ID " + typeId + "(" + description + ")");
 				}
 			} finally {
@@ -312,7 +314,7 @@ namespace MobileDevice.Apple
 				(type == CFNumberType.kCFNumberLongType) || (type == CFNumberType.kCFNumberCFIndexType) ||
 				(type == CFNumberType.kCFNumberNSIntegerType)) {
 				Int32 val;
-				NumberGetValue(value, type, out val);
+				NumberGetValue(value, CFNumberType.kCFNumberSInt32Type, out val);
 				return val;
 
 			} else if ((type == CFNumberType.kCFNumberSInt64Type) || (type == CFNumberType.kCFNumberLongLongType)) {
@@ -459,11 +461,9 @@ namespace MobileDevice.Apple
 			int i = 0;
 			foreach (KeyValuePair<Object, Object> kvp in value) {
 				IntPtr k = MobileDevice.Apple.CoreFoundation.ToCFType(kvp.Key);
-				CoreFoundation.Retain(k);
 				keys[i] = k;
 
 				IntPtr v = MobileDevice.Apple.CoreFoundation.ToCFType(kvp.Value);
-				CoreFoundation.Retain(v);
 				vals[i] = v;
 				i++;
 			}
@@ -483,7 +483,6 @@ namespace MobileDevice.Apple
 
 			for (int i = 0; i < total; i++) {
 				IntPtr val = MobileDevice.Apple.CoreFoundation.ToCFType(value.GetValue(i));
-				CoreFoundation.Retain(val);
 				values[i] = val;
 			}
 
