@@ -46,6 +46,10 @@ namespace Nokia.Antares.Wp8.TouchTest
                 
                 throw new DeviceTestResponseException((DeviceTestErrorReason)errorCode);
             }
+            catch (DeviceTestResponseException)
+            {
+                throw;
+            }
             catch (System.Exception exception)
             {
                 throw new DeviceTestResponseException("Unexpected exception occur during TouchpadTest result reading", exception);
