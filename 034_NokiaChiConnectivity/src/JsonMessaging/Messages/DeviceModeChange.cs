@@ -45,6 +45,7 @@ namespace Nokia.Chi.Connectivity.JsonMessaging.Messages
             }
             catch (Exception ex) {
                 Console.WriteLine("DeviceModeChange error:" + ex.Message);
+                return false;
                 
             }
             
