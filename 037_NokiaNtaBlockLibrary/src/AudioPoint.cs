@@ -119,7 +119,7 @@ namespace Nokia.NtaBlockLibrary
             if (this == null)
                 return base.ToString();
             else
-                return String.Format("channel{0}, frequency={1}Hz, level={2}%", channel, audioFrequency, audioLevel / 256);
+                return String.Format("channel{0}, frequency={1}Hz, level={2}%", channel, audioFrequency, unchecked((Int16)audioLevel) / 256.0);
         }
     }
 }
