@@ -7,7 +7,7 @@ namespace Nokia.NtaBlockLibrary
     /// </summary>
     public sealed class AudioSignalExternalLoopResponse : ResponseSubBlock
     {
-         List<AudioPoint> audioPoints;
+         List<AudioPoint> audioPoints = new List<AudioPoint>();
         
         /// <summary>
         /// Parameterless Constructor is required for making class serializable
