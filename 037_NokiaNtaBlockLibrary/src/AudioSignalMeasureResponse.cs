@@ -52,7 +52,7 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public ushort NumberOfAudioPoints
         {
-            get { return (ushort)audioPoints.Count; }
+            get { return (ushort)(audioPoints == null ? 0 : audioPoints.Count); }
         }
 
         /// <summary>
