@@ -40,12 +40,13 @@ namespace Nokia.NtaBlockLibrary
         {
             // If the file exists overwrite it.
             // If the file already exists, it is completely overwritten
-            FileStream fs = new FileStream(fileName, FileMode.Create);
+            using (FileStream fs = new FileStream(fileName, FileMode.Create))
+            {
+                XmlSerializer xmlSerializer = new XmlSerializer(GetType());
 
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(BlockSequence));
-
-            xmlSerializer.Serialize(fs, this);
-            fs.Close();
+                xmlSerializer.Serialize(fs, this);
+                fs.Close();
+            }
         }
 
         /// <returns>Object containing a copy of this class.</returns>
@@ -55,7 +56,7 @@ namespace Nokia.NtaBlockLibrary
             StringWriter sw = new StringWriter(builder);
 
             // Prepare serializer
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(BlockSequence));
+            XmlSerializer xmlSerializer = new XmlSerializer(GetType());
 
             // Serialize
             xmlSerializer.Serialize(sw, this);
