@@ -35,9 +35,11 @@ namespace Nokia.NtaBlockLibrary
 
         public void Save(string fileName)
         {
-            TextWriter tw = new StreamWriter(fileName, false);
-            Save(tw);
-            tw.Close();
+            using (TextWriter tw = new StreamWriter(fileName, false))
+            {
+                Save(tw);
+                tw.Close();
+            }
         }
 
         public void Save(TextWriter writer)
@@ -48,9 +50,11 @@ namespace Nokia.NtaBlockLibrary
 
         public static BlockSequenceList Load(string fileName)
         {
-            TextReader tr = new StreamReader(fileName);
-            BlockSequenceList result = Load(tr);
-            return result;
+            using (TextReader tr = new StreamReader(fileName))
+            {
+                BlockSequenceList result = Load(tr);
+                return result;
+            }
         }
 
         static void serializer_UnknownElement(object sender, XmlElementEventArgs e)
