@@ -84,7 +84,7 @@ namespace Nokia.NtaBlockLibrary
         {
             get
             {
-                return (UInt16)i_samples.Count;
+                return (UInt16)(i_samples == null ? 0 : i_samples.Count);
             }
         }
 
