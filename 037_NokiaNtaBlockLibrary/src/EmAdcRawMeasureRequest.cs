@@ -42,6 +42,7 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public EmAdcRawMeasureRequest()
         {
+            this.adcChannelReadings = new List<EmAdcChannelReading>();
         }
 
         /// <summary>
