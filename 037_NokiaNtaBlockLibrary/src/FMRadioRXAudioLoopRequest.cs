@@ -21,6 +21,28 @@ namespace Nokia.NtaBlockLibrary
 
         public FMRadioRXAudioLoopRequest() { }
 
+        private FMRadioRXAudioLoopRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.rfSource = (FMRadioRFSource)info.GetValue("rfSource", typeof(FMRadioRFSource));
+            this.frequency = info.GetUInt32("frequency");
+            this.time = info.GetUInt16("time");
+            this.outputGain = info.GetUInt16("outputGain");
+            this.outputChannel = (AudioOutputChannel)info.GetValue("outputChannel", typeof(AudioOutputChannel));
+            this.fm_mode = (FMRadioMode)info.GetValue("fm_mode", typeof(FMRadioMode));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("rfSource", this.rfSource);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("time", this.time);
+            info.AddValue("outputGain", this.outputGain);
+            info.AddValue("outputChannel", this.outputChannel);
+            info.AddValue("fm_mode", this.fm_mode);
+        }
+
         public FMRadioRXAudioLoopRequest(FMRadioRFSource rfSource,
                                       uint frequency,
                                       ushort stepTime,
