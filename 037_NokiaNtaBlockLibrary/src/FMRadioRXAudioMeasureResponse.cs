@@ -31,7 +31,7 @@ namespace Nokia.NtaBlockLibrary
 
         public ushort DataLength
         {
-            get { return (ushort) additionalData.Count; }
+            get { return (ushort) (additionalData == null ? 0 : additionalData.Count); }
         }
 
         public List<ushort> AdditionalData
@@ -42,7 +42,7 @@ namespace Nokia.NtaBlockLibrary
 
         public ushort NumberOfAudioPoints
         {
-            get { return (ushort) audioPoints.Count; }
+            get { return (ushort) (audioPoints == null ? 0 : audioPoints.Count); }
         }
 
         public List<AudioPoint> AudioPoints
