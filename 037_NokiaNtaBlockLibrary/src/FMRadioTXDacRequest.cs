@@ -40,6 +40,8 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public FMRadioTXDacRequest()
         {
+            audioPoints = new List<AudioPoint>();
+            txPowerControlData = new List<ushort>();
         }
 
         /// <summary>
