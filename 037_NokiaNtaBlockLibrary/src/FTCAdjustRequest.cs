@@ -18,7 +18,11 @@ namespace Nokia.NtaBlockLibrary
         public RFMode System
         {
             get { return this.system; }
-            set { this.system = value; }
+            set
+            {
+                CheckFTCValue(value, this.ftc);
+                this.system = value;
+            }
         }
         
         [PropertyOrder(2)]
