@@ -80,11 +80,20 @@ namespace Nokia.NtaBlockLibrary
         {
             base.GetObjectData(info, context);
             info.AddValue("Time", time);
+            info.AddValue("SampleCount", sampleCount);
+            info.AddValue("IntegrationCount", integrationCount);
         }
 
         private GpsRXCnoRequest(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             time = info.GetUInt16("Time");
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == "SampleCount")
+                    sampleCount = info.GetByte("SampleCount");
+                else if (entry.Name == "IntegrationCount")
+                    integrationCount = info.GetByte("IntegrationCount");
+            }
         }
         #endregion
     }
