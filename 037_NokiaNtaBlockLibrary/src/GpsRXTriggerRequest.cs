@@ -90,12 +90,25 @@ namespace Nokia.NtaBlockLibrary
             base.GetObjectData(info, context);
             info.AddValue("triggerLevel", triggerLevel);
             info.AddValue("timeout", timeout);
+            info.AddValue("sampleCount", sampleCount);
+            info.AddValue("integrationCount", integrationCount);
         }
 
         private GpsRXTriggerRequest(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             triggerLevel = info.GetInt16("triggerLevel");
             timeout = info.GetUInt16("timeout");
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == "sampleCount")
+                {
+                    sampleCount = info.GetByte("sampleCount");
+                }
+                else if (entry.Name == "integrationCount")
+                {
+                    integrationCount = info.GetByte("integrationCount");
+                }
+            }
         }
         #endregion
     }
