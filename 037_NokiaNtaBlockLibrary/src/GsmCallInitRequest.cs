@@ -106,6 +106,29 @@ namespace Nokia.NtaBlockLibrary
             this.imsi = imsi;
         }
 
+        private GsmCallInitRequest(SerializationInfo info, StreamingContext context)
+            : base()
+        {
+            this.rfBand = (GsmBand)info.GetValue("rfBand", typeof(GsmBand));
+            this.bcchChannel = info.GetString("bcchChannel");
+            this.callDirection = (CallDurationType)info.GetValue("callDirection", typeof(CallDurationType));
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+            this.mcc = info.GetUInt16("mcc");
+            this.mnc = info.GetUInt16("mnc");
+            this.imsi = info.GetUInt64("imsi");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("bcchChannel", this.bcchChannel);
+            info.AddValue("callDirection", this.callDirection, typeof(CallDurationType));
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+            info.AddValue("mcc", this.mcc);
+            info.AddValue("mnc", this.mnc);
+            info.AddValue("imsi", this.imsi);
+        }
+
         public enum CallDurationType : ushort
         {
             [XmlEnum("0")]
