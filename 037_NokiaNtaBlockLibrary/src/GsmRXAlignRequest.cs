@@ -83,7 +83,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            var timeMils = this.duration * 3.66412213740458e-06 * 1000.0;
+            var timeMils = this.duration * (60.0 / 13.0);
             return timeMils;
         }
     }
