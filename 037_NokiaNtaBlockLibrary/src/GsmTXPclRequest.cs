@@ -136,6 +136,14 @@ namespace Nokia.NtaBlockLibrary
             {
                 throw new NtaBlockException("String conversion failure", ee);
             }
+            catch (FormatException ee)
+            {
+                throw new NtaBlockException("String conversion failure", ee);
+            }
+            catch (OverflowException ee)
+            {
+                throw new NtaBlockException("String conversion failure", ee);
+            }
 
             try
             {
