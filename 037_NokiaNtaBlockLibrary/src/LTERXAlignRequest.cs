@@ -98,8 +98,8 @@ namespace Nokia.NtaBlockLibrary
         /// <returns></returns>
         public double GetTimeInMilliseconds()
         {
-            // 3.66412213740458e-006 = 1/ (4 * DSP clock frequency)
-            double time = this.duration * 3.66412213740458e-006 * 1000.0; // [s] --> [ms]
+            // Duration is given in LTE sub frames of 1 ms each
+            double time = this.duration * 1.0; // [sub frames] --> [ms]
             return time;
         }
         #endregion
