@@ -128,8 +128,8 @@ namespace Nokia.NtaBlockLibrary
         public double GetTimeInMilliseconds()
         {
             // unit of measure [LTE_SampleRates]
-            // 3.66412213740458e-006 = 1/ (4 * DSP clock frequency)
-            double time = (this.Time * 3.66412213740458e-006) * 1000.0; // [s] --> [ms]
+            // 1 / 1.92e6 = LTE sample period [s]
+            double time = (this.Time / 1.92e6) * 1000.0; // [s] --> [ms]
             return time;
         }
     }
