@@ -143,6 +143,7 @@ namespace Nokia.NtaBlockLibrary
         public LteRXRssiRequest(string rfBand, string channel, IQSelect iqSelect,
                                   short expectedLevel, LteSubFrames sFActivity,
                                     RFSignalPath  rfSignalPath) 
+            : base(rfBand, channel)
         {
             this.IQSelect = iqSelect;            
             ExpectedLevel = expectedLevel;
@@ -162,6 +163,7 @@ namespace Nokia.NtaBlockLibrary
           short expectedLevel, 
           string strSFActivity,
           RFSignalPath  rfSignalPath) 
+          : base(rfBand, channel)
         {
           // This local shadows the SFActivity property, which is why the assignment further down
           // uses this.SFActivity.
@@ -174,7 +176,7 @@ namespace Nokia.NtaBlockLibrary
           catch (System.ArgumentException e)
           {
               // Only an ArgumentException from the conversion is wrapped, and it is kept as the
-              // inner exception; other exceptions pass through unchanged, and no field is set
+              // inner exception; other exceptions pass through unchanged, and no field of this class is set
               // before the conversion succeeds.
               throw new NtaBlockException("String conversion failure", e);
           }

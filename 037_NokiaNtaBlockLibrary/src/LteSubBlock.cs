@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
+using Nokia.NtaBlockLibrary.Utility;
 
 namespace Nokia.NtaBlockLibrary
 {
@@ -23,6 +24,11 @@ namespace Nokia.NtaBlockLibrary
         {
             this.RFBand = rfBand;
             this.Channel = channel;
+        }
+
+        protected LteSubBlock(string strRFBand, string channel)
+            : this(StringConversions.ConvertToLteBand(strRFBand), channel)
+        {
         }
 
         [PropertyOrder(1)]

@@ -19,6 +19,11 @@ namespace Nokia.NtaBlockLibrary.Utility
             return Parse<GsmTimeSlots>(value);
         }
 
+        public static LteBand ConvertToLteBand(string value)
+        {
+            return Parse<LteBand>(value);
+        }
+
         public static LteSubFrames ConvertToLteSubFrames(string value)
         {
             return Parse<LteSubFrames>(value);
