@@ -95,7 +95,7 @@ namespace Nokia.NtaBlockLibrary.SignalAdaption
         /// <summary>
         /// 3 special slots time for TDSCDMA
         /// </summary>
-        public static double tdscdma3SpecialSlotsTimeSec = tdscdmaFrameTimeSec - (tdscdmaSlotTimeSec * 7);
+        public static double tdscdma3SpecialSlotsTimeSec = tdscdmaSubFrameTimeSec - (tdscdmaSlotTimeSec * 7);
 
         /// <summary>
         /// LTE Sample rate [s]
