@@ -179,6 +179,7 @@ namespace Nokia.NtaBlockLibrary
             info.AddValue("channel", channel);
             info.AddValue("level", level);
             info.AddValue("time", time);
+            info.AddValue("rfSignalPath", rfSignalPath);
         }
 
         /// <summary>
@@ -192,6 +193,13 @@ namespace Nokia.NtaBlockLibrary
             channel = info.GetString("channel");
             level = info.GetInt16("level");
             time = info.GetUInt32("time");
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == "rfSignalPath")
+                {
+                    rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+                }
+            }
         }
 
         /// <summary>
@@ -228,7 +236,7 @@ namespace Nokia.NtaBlockLibrary
         /// <returns>Time in Milliseconds</returns>
         public double GetTimeInMilliseconds()
         {
-            double time = this.time * (1.28) * 10 * 1000 * 1000 * 1000;
+            double time = this.time / 256.0 / (1.28 * 1000 * 1000) * 1000;
             return time;
         }
 
