@@ -76,6 +76,7 @@ namespace Nokia.NtaBlockLibrary
             RssiTs4 = rssiTs4;
             RssiTs5 = rssiTs5;
             RssiTs6 = rssiTs6;
+            RssiTs7 = rssiTs7;
             }
         #region ISubBlock members
 
@@ -165,6 +166,17 @@ namespace Nokia.NtaBlockLibrary
             {
             get { return rssiTs6; }
             set { rssiTs6 = value; }
+            }
+
+        private Int16 rssiTs7;
+        /// <summary>
+        /// Gets and sets the RSSI measure for average over all slots as a Int16 and
+        /// unit power in [dBm].
+        /// </summary>
+        public Int16 RssiTs7
+            {
+            get { return rssiTs7; }
+            set { rssiTs7 = value; }
             }
 
         private RFSignalPath rfSignalPath;
