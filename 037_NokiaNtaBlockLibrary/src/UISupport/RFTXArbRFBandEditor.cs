@@ -28,6 +28,10 @@ namespace Nokia.NtaBlockLibrary.UISupport
 
         void lisBox_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (lisBox.SelectedIndex < 0)
+            {
+                return;
+            }
             index = (short)lisBox.SelectedIndex;
 
             edSvc.CloseDropDown();
@@ -74,6 +78,7 @@ namespace Nokia.NtaBlockLibrary.UISupport
                 if (edSvc != null)
                 {
                     lisBox.Items.Clear();
+                    index = -1;
                     switch (system)
                     {
                         case RFMode.GSM:								
@@ -102,7 +107,7 @@ namespace Nokia.NtaBlockLibrary.UISupport
                     edSvc.DropDownControl(lisBox);
                 }
             }
-            return bandArr[index];
+            return index >= 0 ? bandArr[index] : value;
         }
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
