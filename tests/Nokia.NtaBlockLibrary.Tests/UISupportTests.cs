@@ -63,7 +63,7 @@ namespace Nokia.NtaBlockLibrary.Tests
             Assert.Equal("Band3", converter.ConvertTo(new Context(lte), null, (short)2, typeof(string)));
             Assert.Equal("Band1", converter.ConvertTo(new Context(lte), null, (short)999, typeof(string)));
             Assert.Equal((short)LteBand.Band7, converter.ConvertFrom(new Context(lte), null, "band7"));
-            Assert.Equal((short)0, converter.ConvertFrom(new Context(lte), null, "GSM900"));
+            Assert.Throws<ArgumentException>(() => converter.ConvertFrom(new Context(lte), null, "GSM900"));
         }
 
         [Fact]

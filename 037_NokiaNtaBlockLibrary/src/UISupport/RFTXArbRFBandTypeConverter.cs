@@ -279,9 +279,9 @@ namespace Nokia.NtaBlockLibrary.UISupport
             break;
         }
       }
-      catch (Exception e) { System.Diagnostics.Debug.WriteLine(e.ToString()); }
-      // Reached for an unknown System or after any parse failure, which is only written to debug
-      // output; the band then becomes 0 and the edit is not refused.
+      catch (Exception e) { System.Diagnostics.Debug.WriteLine(e.ToString()); throw; }
+      // Reached for an unknown System; a parse failure is written to debug output and passed on
+      // so the edit is refused. For an unknown System the band becomes 0.
       return (short)0;
     }
     #endregion
