@@ -169,7 +169,7 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetTimeInMilliseconds()
         {
-            double timeInMilliseconds = this.duration * 3.66412213740458e-6 * 1000;
+            double timeInMilliseconds = this.duration;
             return timeInMilliseconds;
         }
     }
