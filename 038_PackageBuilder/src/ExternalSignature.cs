@@ -73,7 +73,7 @@ namespace PackageBuilder
                 resourcesFolder = Path.Combine(targetPackage.ResourcesPath, mInnerDirectoryName);
                 Directory.CreateDirectory(resourcesFolder);
 
-                signFilePath = resourcesFolder + mInnerFileName;
+                signFilePath = resourcesFolder + "\\" + mInnerFileName;
                 mSignFile.CopyTo(signFilePath);
             }
             catch
