@@ -127,9 +127,9 @@ namespace PackageBuilder
 								{
 									zip.AddDirectoryByName(dir);
 								}
-								catch (ArgumentException e)
+								catch (ArgumentException)
 								{
-									if (!e.Message.Equals("An item with the same key has already been added."))
+									if (!zip.ContainsEntry(dir.TrimEnd('\\', '/') + "/"))
 									{
 										throw;
 									}
