@@ -97,7 +97,7 @@ namespace PackageInstaller
                 }
                 catch (Exception exc)
                 {
-                    _log.InfoFormat("Extract: CreateDirectory(tmpExtractedFolder = {0}) failed with exc: {1}", tmpExtractedFolder, exc.ToString());
+                    _log.InfoFormat("Extract: CreateDirectory(tmpExtractedFolder = {0}) failed with exc: {1}", tmpFileName, exc.ToString());
                     throw exc;
                 }
                 FileInfo parentExtractedItem = null;
