@@ -131,7 +131,7 @@ namespace PackageInstaller
                     {
                         if (subItemsToInstall.Contains(kvpair.Key))
                         {
-                            mItems[kvpair.Key] = kvpair.Value;
+                            mItems[Path.Combine(rootPackage.FileInfo.Name, kvpair.Key)] = kvpair.Value;
                         }
                     }
                 }                
