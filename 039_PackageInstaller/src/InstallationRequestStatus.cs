@@ -148,6 +148,7 @@ namespace PackageInstaller
                         bool.TryParse(entry.Attribute("IsSucceed").Value.Trim(), out iStatus.IsSucceed);
                         iStatus.Message = entry.Attribute("Message").Value.Trim();
                         mItemStatuses[itemStatus.Name] = itemStatus;
+                        rootUnitStatus.SubItemsStatuses.Add(itemStatus);
                     }
                 }                    
             }
