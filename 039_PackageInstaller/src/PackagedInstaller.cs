@@ -49,7 +49,8 @@ namespace PackageInstaller
 
             try
             {
-                Process installProc = new Process();
+                using (Process installProc = new Process())
+                {
 
                 if (!string.IsNullOrEmpty(mWorkingFolder))
                 {
@@ -59,15 +60,16 @@ namespace PackageInstaller
 
                 if (!string.IsNullOrEmpty(mCommandLine))
                 {
+                    string commandLine = mCommandLine;
 
                     if (!string.IsNullOrEmpty(LogFolderPath) )
                     {
                         //need to override the "LOG" of the exe!!
-                        mCommandLine = mCommandLine.Replace("/LOG", string.Format("/LOG=\"{0}\\ExodusSetup.log\"", LogFolderPath));
+                        commandLine = commandLine.Replace("/LOG", string.Format("/LOG=\"{0}\\ExodusSetup.log\"", LogFolderPath));
                     }
 
-                    _log.Info("PackagedInstaller. Running PackagedInstaller with params: " + mCommandLine);
-                    installProc.StartInfo.Arguments = mCommandLine;
+                    _log.Info("PackagedInstaller. Running PackagedInstaller with params: " + commandLine);
+                    installProc.StartInfo.Arguments = commandLine;
                 }
 
                 string fileToRun = string.Empty;
@@ -78,7 +80,7 @@ namespace PackageInstaller
                 {
                     fileToRun = Path.Combine(mOnUnitUri, this.Name);
                     
-                    File.Copy(mExtractedItem.FullName, fileToRun);
+                    File.Copy(mExtractedItem.FullName, fileToRun, true);
                     _log.InfoFormat("Extracted file {0} copied to target {1} ", mExtractedItem.FullName, fileToRun);
                 }
                 else
@@ -111,6 +113,7 @@ namespace PackageInstaller
                         _log.Error(fileToRun + " exited with code " + installProc.ExitCode);
                         return false;
                     }
+                }
                 }
 
             }
