@@ -70,9 +70,11 @@ namespace Utilities.DorveTo
             Claim.IsNotNull(enumerable);
 
             var enumerator = enumerable.GetEnumerator();
-            // The result of MoveNext is not checked, so an empty sequence yields whatever Current
-            // reports.
-            enumerator.MoveNext();
+            // An empty sequence yields default(T) instead of reading Current.
+            if (!enumerator.MoveNext())
+            {
+                return default(T);
+            }
             return enumerator.Current;
         }
 
