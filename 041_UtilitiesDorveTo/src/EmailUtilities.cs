@@ -31,6 +31,7 @@ namespace Utilities.DorveTo
                             secureString = new SecureString(passwordPointer, pass.Length); 
                         }
                     }
+                    secureString.Dispose();
 
                     client = new SmtpClient
                     {
@@ -70,7 +71,10 @@ namespace Utilities.DorveTo
             
             // Send blocks until the server accepts the message and throws SmtpException on
             // failure.
-            client.Send(email);
+            using (client)
+            {
+                client.Send(email);
+            }
         }
 
         /// <summary>
