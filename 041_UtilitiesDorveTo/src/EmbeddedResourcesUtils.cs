@@ -29,11 +29,11 @@ namespace Utilities.DorveTo
         public static Stream GetEmbeddedFile(string fileName, Assembly assembly)
         {
             string assemblyName = assembly.GetName().Name;
-            // Backslashes become dots, so "Templates\a.txt" in assembly MyLib is looked up as
+            // Slashes and backslashes become dots, so "Templates\a.txt" in assembly MyLib is looked up as
             // "MyLib.Templates.a.txt". This only matches when the project's default namespace
             // equals the assembly's simple name. GetManifestResourceStream returns null when
             // nothing matches, and the match is case-sensitive.
-            fileName = fileName.Replace('\\', '.');
+            fileName = fileName.TrimStart('/').Replace('\\', '.').Replace('/', '.');
             // The resource name contains the project namespace in it.
             return assembly.GetManifestResourceStream(assemblyName + "." + fileName);
         }
@@ -61,8 +61,8 @@ namespace Utilities.DorveTo
                 return null;
 
             // StreamReader detects a byte order mark and otherwise decodes the content as UTF-8.
-            StreamReader reader = new StreamReader(stream);
-            return reader.ReadToEnd();
+            using (StreamReader reader = new StreamReader(stream))
+                return reader.ReadToEnd();
         }
 
         /// <summary>
