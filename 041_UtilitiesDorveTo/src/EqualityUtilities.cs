@@ -95,8 +95,9 @@ namespace Utilities.DorveTo
 			{
 				return false;
 			}
-			IEnumerator<T> enumerator = left.GetEnumerator();
-			IEnumerator<T> enumerator2 = right.GetEnumerator();
+			using (IEnumerator<T> enumerator = left.GetEnumerator())
+			using (IEnumerator<T> enumerator2 = right.GetEnumerator())
+			{
 			while (enumerator.MoveNext())
 			{
 				enumerator2.MoveNext();
@@ -110,6 +111,7 @@ namespace Utilities.DorveTo
 				{
 					return false;
 				}
+			}
 			}
 			return true;
 		}
