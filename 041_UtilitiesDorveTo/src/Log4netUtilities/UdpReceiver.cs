@@ -72,7 +72,8 @@ namespace Utilities.DorveTo.Log4netUtilities
                                 // this should happen only after all other return paths from this function
                                 // so an endless loop shouldn't be generated
                                 byte[] bytes = listener.EndReceive(ar, ref groupEP);
-                                string received_data = Encoding.ASCII.GetString(bytes, 0, bytes.Length);
+                                // log4net's UdpAppender encodes with Encoding.Default unless configured otherwise.
+                                string received_data = Encoding.Default.GetString(bytes, 0, bytes.Length);
 
                                 XmlLayoutSchemaLog4jEventReceived(received_data);
                             }
