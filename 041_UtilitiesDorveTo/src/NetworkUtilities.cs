@@ -40,7 +40,7 @@ namespace Utilities.DorveTo
                 string[] argListMethod = new string[2];
                 int sessionId = Convert.ToInt32(process["SessionId"]);
                 process.InvokeMethod("GetOwner", argListMethod);
-                if (argListMethod[0].Equals(credentials.UserName, StringComparison.CurrentCultureIgnoreCase))
+                if (string.Equals(argListMethod[0], credentials.UserName, StringComparison.CurrentCultureIgnoreCase))
                 {
                     return sessionId;
                 }
