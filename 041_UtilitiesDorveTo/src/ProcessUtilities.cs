@@ -171,7 +171,11 @@ namespace Utilities.DorveTo
             List<IPAddress> localIPList = new List<IPAddress>(Dns.GetHostAddresses(""));
             localIPList.Add(System.Net.IPAddress.Parse("127.0.0.1"));
 
-            return localIPList.Contains(IPAddress.Parse(hostName));
+            IPAddress parsedAddress;
+            if (IPAddress.TryParse(hostName, out parsedAddress))
+                return localIPList.Contains(parsedAddress);
+
+            return Dns.GetHostAddresses(hostName).Any(a => localIPList.Contains(a));
         }
         #endregion
 
@@ -272,6 +276,7 @@ namespace Utilities.DorveTo
                             string message = string.Format("Process [{0}] with parameters [{1}] was terminated due to timeout of [{2}] msec", process.StartInfo.FileName, formattedArgs, timeOut.Value);
                             throw new Exception(message);
                         }
+                        process.WaitForExit();
                     }
                     else
                     {
