@@ -56,7 +56,7 @@ namespace Utilities.DorveTo.PublishSubscribe
         /// <param name="eventArguments">Event arguments for this eventType.</param>
         public override void Publish(Identifier serverIdentifier, object eventType, object eventArguments)
         {
-            if (publisherIdentifier == null)
+            if (serverIdentifier == null)
             {
                 throw new ArgumentNullException("serverIdentifier");
             }
@@ -79,7 +79,7 @@ namespace Utilities.DorveTo.PublishSubscribe
         /// <param name="eventArguments">Event arguments for this eventType.</param>
         public override void Publish(Identifier serverIdentifier, ISubscriberBase subscriber, object eventType, object eventArguments)
         {
-            if (publisherIdentifier == null)
+            if (serverIdentifier == null)
             {
                 throw new ArgumentNullException("serverIdentifier");
             }
