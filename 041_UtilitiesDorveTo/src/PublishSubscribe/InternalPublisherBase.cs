@@ -426,12 +426,15 @@ namespace Utilities.DorveTo.PublishSubscribe
             lock (subscribersList)
             {
                 UnsubscribeAllImp();
-                publisherOwnerList.Clear();
-
-                lock (publisherList)
+                lock (publisherOwnerList)
                 {
-                    publisherList.Remove(publisherIdentifier);
+                    publisherOwnerList.Clear();
                 }
+            }
+
+            lock (publisherList)
+            {
+                publisherList.Remove(publisherIdentifier);
             }
         }
 
@@ -512,7 +515,10 @@ namespace Utilities.DorveTo.PublishSubscribe
             }
             catch (Exception)
             {
-                Unsubscribe(serverIdentifier, subsData.ClientIdentifier, eventType);
+                lock (subscribersList)
+                {
+                    Unsubscribe(serverIdentifier, subsData.ClientIdentifier, eventType);
+                }
             }
         }
 
@@ -557,7 +563,11 @@ namespace Utilities.DorveTo.PublishSubscribe
         {
             try
             {
-                var owner= publisherOwnerList[serverIdentifier];
+                IPublisherOwner owner;
+                lock (publisherOwnerList)
+                {
+                    owner = publisherOwnerList[serverIdentifier];
+                }
                 var args = new PublishSubscribeFailureEventArgs(msg, exception);
 
                 if (failureType == PublihserFailureType.Notification)
