@@ -400,7 +400,11 @@ namespace Utilities.DorveTo.PublishSubscribe
         {
             try
             {
-                ISubscriberOwner subscriberOwner = this.subscriberOwnerList[clientID];
+                ISubscriberOwner subscriberOwner;
+                lock (this.subscriberOwnerList)
+                {
+                    subscriberOwner = this.subscriberOwnerList[clientID];
+                }
                 PublishSubscribeFailureEventArgs eventArgs = new PublishSubscribeFailureEventArgs(msg, exception);
 
                 if (failureType == SubscriberFailureType.Notification)
