@@ -305,7 +305,10 @@ namespace Utilities.DorveTo.PublishSubscribe
                 publisher.Unsubscribe(testSubscribers[0], TestEnum.Ev1);
                 lock(this)
                 {
-                    Monitor.Wait(this, 10000);
+                    if (!this.wasPublisherUnsubscriptionFail)
+                    {
+                        Monitor.Wait(this, 10000);
+                    }
                 }
                 publisher.Unsubscribe(testSubscribers[0], TestEnum.Ev2);
                 Thread.Sleep(1000);
@@ -564,7 +567,7 @@ namespace Utilities.DorveTo.PublishSubscribe
         }
         public void TestPublisherRequestsDuringNotificationSyncSubscriberASyncPublisher()
         {
-            TestSubscriberOrPublisherRequestsDuringNotification(true, false, false);
+            TestSubscriberOrPublisherRequestsDuringNotification(false, true, false);
         }
         public void TestPublisherRequestsDuringNotificationASyncSubscriberASyncPublisher()
         {
@@ -573,7 +576,7 @@ namespace Utilities.DorveTo.PublishSubscribe
 
         public void TestPublisherRequestsDuringNotificationASyncSubscriberSyncPublisher()
         {
-            TestSubscriberOrPublisherRequestsDuringNotification(false, false, false);
+            TestSubscriberOrPublisherRequestsDuringNotification(true, false, false);
         }
 
         public void TestMultipleEventTypes ()
@@ -632,6 +635,8 @@ namespace Utilities.DorveTo.PublishSubscribe
                         Monitor.Wait(this);
                     }
                 }
+                testEndSubscriber.Dispose();
+                testEndPublisher.Dispose();
             }
             finally
             {
@@ -858,7 +863,10 @@ namespace Utilities.DorveTo.PublishSubscribe
                 // wait for the subscription failure notification
                 lock(this)
                 {
-                    Monitor.Wait(this, 10000);
+                    if (!this.wasPublisherSubscriptionFail)
+                    {
+                        Monitor.Wait(this, 10000);
+                    }
                 }
             }
             finally
