@@ -263,7 +263,7 @@ namespace Utilities.DorveTo
 
 				for (int i = 0; i < parameters.Length; i++)
 				{
-					if (miParameters[i].ParameterType != parameters[i].GetType())
+					if (parameters[i] == null ? (miParameters[i].ParameterType.IsValueType && Nullable.GetUnderlyingType(miParameters[i].ParameterType) == null) : miParameters[i].ParameterType != parameters[i].GetType())
 					{
 						return seed;
 					}
