@@ -36,7 +36,7 @@ namespace Utilities.DorveTo
                     return before;
                 }
 
-                return (before + after) / 2;
+                return after;
             }
 
             return InnerCompute(s, t);
