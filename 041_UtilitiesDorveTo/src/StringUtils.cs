@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace Utilities.DorveTo
@@ -139,7 +140,7 @@ namespace Utilities.DorveTo
         {
             List<double> result = new List<double>();
             // Split always returns at least one element, so an empty source gives one empty string
-            // that double.Parse rejects with FormatException; Parse uses the current culture and
+            // that double.Parse rejects with FormatException; Parse uses the invariant culture and
             // accepts spaces around each number, as in "1, 2.5".
             string [] values = source.Split(new char[]{','});
             
@@ -147,7 +148,7 @@ namespace Utilities.DorveTo
             {
                 foreach(string value in values)
                 {
-                    result.Add(double.Parse(value));
+                    result.Add(double.Parse(value, CultureInfo.InvariantCulture));
                 }
             }
 
