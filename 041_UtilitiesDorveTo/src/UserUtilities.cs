@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using System.DirectoryServices;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
@@ -32,7 +33,15 @@ namespace Utilities.DorveTo
             {
                 // The computer's children also include groups and services, so only entries whose
                 // schema class is User are kept, and their names are returned.
-                usernames = computerEntry.Children.Cast<DirectoryEntry>().Where(childEntry => childEntry.SchemaClassName == "User").Select(childEntry => childEntry.Name).ToList();
+                usernames = new List<string>();
+                foreach (DirectoryEntry childEntry in computerEntry.Children)
+                {
+                    using (childEntry)
+                    {
+                        if (childEntry.SchemaClassName == "User")
+                            usernames.Add(childEntry.Name);
+                    }
+                }
             }
             return usernames;
         }
@@ -45,6 +54,15 @@ namespace Utilities.DorveTo
         {
             string curUser = Environment.UserName;
             string curUserAppData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+
+            string userProfile = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+            string profilesRoot = Path.GetDirectoryName(userProfile);
+
+            if (!string.IsNullOrEmpty(profilesRoot) && curUserAppData.StartsWith(userProfile, StringComparison.OrdinalIgnoreCase))
+            {
+                string relativeAppData = curUserAppData.Substring(userProfile.Length).TrimStart(Path.DirectorySeparatorChar);
+                return GetUsers().Select(u => Path.Combine(profilesRoot, u, relativeAppData)).ToList();
+            }
 
             return GetUsers().Select(u => curUserAppData.Replace(curUser, u)).ToList();
         }
