@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.ServiceProcess;
 
 using System.Security.Principal;
+using System.Text.RegularExpressions;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
@@ -106,6 +107,9 @@ namespace Utilities.DorveTo
         [DllImport("Kernel32.dll")]
         internal static extern int GetLastError();
 
+        [DllImport("kernel32.dll", SetLastError=true)]
+        internal static extern bool CloseHandle(IntPtr handle);
+
         #endregion
 
         
@@ -114,9 +118,11 @@ namespace Utilities.DorveTo
         {
             try
             {
-                ServiceController svc = new ServiceController(ServiceName);
-                TimeSpan t = new System.TimeSpan(0, MinutesToWait, 0);
-                svc.WaitForStatus(ServiceControllerStatus.Running, t);
+                using (ServiceController svc = new ServiceController(ServiceName))
+                {
+                    TimeSpan t = new System.TimeSpan(0, MinutesToWait, 0);
+                    svc.WaitForStatus(ServiceControllerStatus.Running, t);
+                }
 
                 return true;
             }
@@ -158,7 +164,7 @@ namespace Utilities.DorveTo
 
             if (!Success)
             {
-                int lastError = GetLastError();
+                int lastError = Marshal.GetLastWin32Error();
 
                 if (WindowsMangerErrorMessage != null)
                 {
@@ -184,6 +190,7 @@ namespace Utilities.DorveTo
             tp.Attr  = SE_PRIVILEGE_ENABLED; 
             LookupPrivilegeValue(null, SE_SHUTDOWN_NAME, ref tp.Luid); 
             AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero); 
+            CloseHandle(htok);
             retVal = ExitWindowsEx(flg, 0); 
             return retVal; 
         }
@@ -250,11 +257,14 @@ namespace Utilities.DorveTo
 
         public static void ReplaceInEnvironmentVariable(string VariableName, string ValueToReplace, string newValue)
         {
-            string environmentVariable = GetEnvironmentVariable(VariableName).ToLower();
+            string environmentVariable = GetEnvironmentVariable(VariableName);
+            if (environmentVariable == null)
+            {
+                return;
+            }
             ValueToReplace = ValueToReplace.ToLower();
-            newValue = newValue.ToLower();
 
-            string strippedVariable = environmentVariable.Replace(ValueToReplace, newValue);
+            string strippedVariable = Regex.Replace(environmentVariable, Regex.Escape(ValueToReplace), m => newValue, RegexOptions.IgnoreCase);
 
             UpdateEnvironmentVariable(VariableName, strippedVariable);
         }
@@ -322,6 +332,7 @@ namespace Utilities.DorveTo
                 {
                     WindowsMangerErrorMessage(exception.ToString());
                 }
+                throw;
             }
         }
 
@@ -394,16 +405,17 @@ namespace Utilities.DorveTo
                 System.Security.Permissions.RegistryPermission FullReg = new System.Security.Permissions.RegistryPermission(
                      System.Security.Permissions.RegistryPermissionAccess.AllAccess, RootKey);
 
-                Microsoft.Win32.RegistryKey RootKeyRemote = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, sServer);
-                RootKeyRemote = RootKeyRemote.OpenSubKey(RegistryPath);
-                
-                if (RootKeyRemote.GetValue(RegKey) != null)
+                using (Microsoft.Win32.RegistryKey RootKeyRemote = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, sServer))
+                using (Microsoft.Win32.RegistryKey subKey = RootKeyRemote.OpenSubKey(RegistryPath))
                 {
-                    return RootKeyRemote.GetValue(RegKey).ToString();
-                }
-                else
-                {
-                    return string.Empty;
+                    if (subKey.GetValue(RegKey) != null)
+                    {
+                        return subKey.GetValue(RegKey).ToString();
+                    }
+                    else
+                    {
+                        return string.Empty;
+                    }
                 }
                 
             }
@@ -432,10 +444,11 @@ namespace Utilities.DorveTo
                 System.Security.Permissions.RegistryPermission FullReg = new System.Security.Permissions.RegistryPermission(
                      System.Security.Permissions.RegistryPermissionAccess.AllAccess, registryHive.ToString());
 
-                Microsoft.Win32.RegistryKey RootKeyRemote = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(registryHive, sServer);
-                RootKeyRemote = RootKeyRemote.OpenSubKey(RegistryPath, true);
-
-                RootKeyRemote.SetValue(RegKey, Value, registryValueKind);
+                using (Microsoft.Win32.RegistryKey RootKeyRemote = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(registryHive, sServer))
+                using (Microsoft.Win32.RegistryKey subKey = RootKeyRemote.OpenSubKey(RegistryPath, true))
+                {
+                    subKey.SetValue(RegKey, Value, registryValueKind);
+                }
                 
             }
             catch (Exception exception)
@@ -444,6 +457,7 @@ namespace Utilities.DorveTo
                 {
                     WindowsMangerErrorMessage(exception.ToString());
                 }
+                throw;
             }
         }
 
@@ -461,9 +475,10 @@ namespace Utilities.DorveTo
                 System.Security.Permissions.RegistryPermission FullReg = new System.Security.Permissions.RegistryPermission(
                      System.Security.Permissions.RegistryPermissionAccess.AllAccess, registryHive.ToString());
 
-                Microsoft.Win32.RegistryKey RootKeyRemote = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(registryHive, sServer);
-
-                RootKeyRemote.CreateSubKey(registryPath);
+                using (Microsoft.Win32.RegistryKey RootKeyRemote = Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(registryHive, sServer))
+                using (Microsoft.Win32.RegistryKey createdKey = RootKeyRemote.CreateSubKey(registryPath))
+                {
+                }
 
             }
             catch (Exception exception)
@@ -593,12 +608,17 @@ namespace Utilities.DorveTo
 
                 GDI32.SelectObject(hdcDest, hBitmap);
 
-                // 0x00CC0020 is SRCCOPY
-                GDI32.BitBlt(hdcDest, 0, 0, GDI32.GetDeviceCaps(hdcSrc, 8), GDI32.GetDeviceCaps(hdcSrc, 10), hdcSrc, 0, 0, 0x00CC0020);
+                try
+                {
+                    // 0x00CC0020 is SRCCOPY
+                    GDI32.BitBlt(hdcDest, 0, 0, GDI32.GetDeviceCaps(hdcSrc, 8), GDI32.GetDeviceCaps(hdcSrc, 10), hdcSrc, 0, 0, 0x00CC0020);
 
-                SaveImageAs(hBitmap, fileName, imageFormat);
-
-                Cleanup(hBitmap, hdcSrc, hdcDest);
+                    SaveImageAs(hBitmap, fileName, imageFormat);
+                }
+                finally
+                {
+                    Cleanup(hBitmap, hdcSrc, hdcDest);
+                }
             }
 
             private static void Cleanup(int hBitmap, int hdcSrc, int hdcDest)
@@ -610,13 +630,16 @@ namespace Utilities.DorveTo
 
             private static void SaveImageAs(int hBitmap, string fileName, ImageFormat imageFormat)
             {
-                if (!Directory.GetParent(Path.GetDirectoryName(fileName)).Exists)
+                if (!Directory.Exists(Path.GetDirectoryName(fileName)))
                 {
-                    Directory.GetParent(Path.GetDirectoryName(fileName)).Create();
+                    Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                 }
 
-                Bitmap bmp = new Bitmap(Image.FromHbitmap(new IntPtr(hBitmap)),Image.FromHbitmap(new IntPtr(hBitmap)).Width, Image.FromHbitmap(new IntPtr(hBitmap)).Height);
-                bmp.Save(fileName, imageFormat);
+                using (Image img = Image.FromHbitmap(new IntPtr(hBitmap)))
+                using (Bitmap bmp = new Bitmap(img, img.Width, img.Height))
+                {
+                    bmp.Save(fileName, imageFormat);
+                }
             }
         }
 
