@@ -89,6 +89,8 @@ namespace Utilities.DorveTo
                 {
                     // Expand file path
                     XmlSchemaExternal external = (XmlSchemaExternal)obj;
+                    if (string.IsNullOrEmpty(external.SchemaLocation))
+                        continue;
                     string subName = Path.Combine(subBase, external.SchemaLocation);
 
                     // Continue search for new includes in this file...
@@ -161,7 +163,7 @@ namespace Utilities.DorveTo
         public static void RemoveIllegalXmlContent(StringBuilder xml)
         {
             AssertBase<ClaimException>.IsNotNull(xml, "Argument can't be null");
-            xml.Replace("&#x0", String.Empty); // causes font issue in word report
+            xml.Replace("&#x0;", String.Empty); // causes font issue in word report
         }
 
         public static string GetXmlNamespace(string fileName)
