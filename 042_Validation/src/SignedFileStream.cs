@@ -30,11 +30,11 @@ namespace Validation
         public override int Read(byte[] array, int offset, int count)
         {
             int ret;
-            if (Position + offset >= Length)
+            if (Position >= Length)
                 ret = 0;
             else
             {
-                long remaining = Length - offset - Position;
+                long remaining = Length - Position;
                 if (remaining > count)
                     ret = base.Read(array, offset, count);
                 else
