@@ -171,10 +171,10 @@ namespace Zalvetor.Connectivity
                             _log.DebugFormat(@"connection attempt was initiated with profile {0}, but was connected different profile",
                                 _profileNameOfAttemptedNetworkConnection);
                             // Reached when a network reports connected without an IP and none of
-                            // its profiles match the remembered attempt. The remembered profile is
-                            // deleted and the name cleared, so the same attempt is not acted on
-                            // again on the next poll.
-                            TryDeleteProfile(wlanInterface, _profileNameOfAttemptedNetworkConnection);
+                            // its profiles match the remembered attempt. The connection is restarted
+                            // with the remembered profile and the name cleared, so the same attempt
+                            // is not acted on again on the next poll.
+                            Connect(_profileNameOfAttemptedNetworkConnection);
                             _profileNameOfAttemptedNetworkConnection = string.Empty;
                         }
                     }
