@@ -174,6 +174,7 @@ namespace Zalvetor.WindowScroller
     /// <include file="IncludeDocumentation.xml" path="Documents/Members[@name='OnMouseDown']/*" />
     protected override void OnMouseDown(MouseEventArgs e)
     {
+      offsetSnapTimer.Stop();
       int mouseContentOffset = (int) (e.Y/Ratio);
       if (mouseContentOffset < ViewportOffset || mouseContentOffset > ViewportOffset + ViewportHeight)
       {
