@@ -173,7 +173,7 @@ namespace iPhoneConfiguationReader
             catch (Exception ex)
             {
                 WriteLogToFile("EXCEPTION from TryPair() : " + ex.ToString() + " Message: " + ex.Message);
-                throw ex;
+                throw;
             }
 
             return configMgr.Value.mOperationSuccessful;
@@ -192,7 +192,7 @@ namespace iPhoneConfiguationReader
             catch (Exception ex)
             {
                 WriteLogToFile("EXCEPTION from ReadDeviceInfoAndLogs() : " + ex.ToString() + " Message: " + ex.Message);
-                throw ex;
+                throw;
             }
 
             this.mStrLog = configMgr.Value.mStrLog;
@@ -214,7 +214,7 @@ namespace iPhoneConfiguationReader
             catch (Exception ex)
             {
                 WriteLogToFile("EXCEPTION from SetAPN() : " + ex.Message);
-                throw ex;
+                throw;
             }
 
             return (configMgr.Value.mNumOfDeletedConfigs);
@@ -234,7 +234,7 @@ namespace iPhoneConfiguationReader
             catch (Exception ex)
             {
                 WriteLogToFile("EXCEPTION from InstallApp() : " + ex.Message);
-                throw ex;
+                throw;
             }
 
             return configMgr.Value.mOperationSuccessful;
@@ -255,7 +255,7 @@ namespace iPhoneConfiguationReader
             catch (Exception ex)
             {
                 WriteLogToFile("EXCEPTION from UninstallApp() : " + ex.Message);
-                throw ex;
+                throw;
             }
 
             return configMgr.Value.mOperationSuccessful;
@@ -278,7 +278,7 @@ namespace iPhoneConfiguationReader
             catch (Exception ex)
             {
                 WriteLogToFile("EXCEPTION from InstallWebClip() : " + ex.Message);
-                throw ex;
+                throw;
             }
 
             return configMgr.Value.mOperationSuccessful;
