@@ -78,6 +78,10 @@ namespace Nokia.Antares.Wp8.AccelerometerTest
                     GravityZ = responseSequence.GravityZ
                 };
             }
+            catch (DeviceTestResponseException)
+            {
+                throw;
+            }
             catch (System.Exception genericException)
             {
                 throw new DeviceTestResponseException("ReadGravityCoordinatesQuery failed: " + genericException.Message, genericException);
