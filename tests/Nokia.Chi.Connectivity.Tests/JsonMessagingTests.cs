@@ -108,5 +108,16 @@ namespace Nokia.Chi.Connectivity.Tests
             Assert.Equal("SwReset", (string)parameters["ResetMethod"]);
             ((IReleasable)messaging).Release();
         }
+
+        [Fact]
+        public void DeviceModeChange_NoAnswer_ReportsFailure()
+        {
+            var connection = new ScriptedConnection();
+            var messaging = Open(connection);
+
+            // No reply is queued, so the connection fails the send as a lost phone would.
+            Assert.False(new DeviceModeChange(messaging).Set(DeviceModeChange.DeviceMode.Test, DeviceModeChange.ResetMethod.SwReset, TimeSpan.FromSeconds(1)));
+            ((IReleasable)messaging).Release();
+        }
     }
 }
