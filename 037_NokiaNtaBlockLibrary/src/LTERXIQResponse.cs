@@ -86,7 +86,7 @@ namespace Nokia.NtaBlockLibrary
 
         public ushort VectorLength
         {
-            get { return (ushort)i_sf1.Count; }
+            get { return (ushort)(i_sf1 == null ? 0 : i_sf1.Count); }
         }
 
         public IQSelect IQSelect { get; set; }
