@@ -132,7 +132,7 @@ namespace Nokia.NtaBlockLibrary
 
         public UInt16 VectorLength
         {
-            get { return (UInt16)(this.i_sf1.Count); }
+            get { return (UInt16)(this.i_sf1 == null ? 0 : this.i_sf1.Count); }
         }
 
         public IQSelect IQSelect { get; set; }
