@@ -34,6 +34,22 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private FMRadioRXRssiRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.rfSource = (FMRadioRFSource)info.GetValue("rfSource", typeof(FMRadioRFSource));
+            this.frequency = info.GetUInt32("frequency");
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("rfSource", this.rfSource);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("time", this.time);
+        }
+
         /// <summary>
         /// 
         /// </summary>
