@@ -38,6 +38,24 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private FMRadioRXRFTriggerRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.rfSource = (FMRadioRFSource)info.GetValue("rfSource", typeof(FMRadioRFSource));
+            this.frequency = info.GetUInt32("frequency");
+            this.triggerLevel = info.GetInt16("triggerLevel");
+            this.timeout = info.GetUInt16("timeout");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("rfSource", this.rfSource);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("triggerLevel", this.triggerLevel);
+            info.AddValue("timeout", this.timeout);
+        }
+
         /// <summary>
         /// 
         /// </summary>
