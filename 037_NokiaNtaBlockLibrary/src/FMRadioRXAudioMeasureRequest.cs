@@ -44,6 +44,24 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private FMRadioRXAudioMeasureRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.rfSource = (FMRadioRFSource)info.GetValue("rfSource", typeof(FMRadioRFSource));
+            this.frequency = info.GetUInt32("frequency");
+            this.time = info.GetUInt16("time");
+            this.audioFrequencies = (List<ushort>)info.GetValue("audioFrequencies", typeof(List<ushort>));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("rfSource", this.rfSource);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("time", this.time);
+            info.AddValue("audioFrequencies", this.audioFrequencies);
+        }
+
         /// <summary>
         /// 
         /// </summary>
