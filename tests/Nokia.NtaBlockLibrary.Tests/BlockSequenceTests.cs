@@ -74,6 +74,18 @@ namespace Nokia.NtaBlockLibrary.Tests
         }
 
         [Fact]
+        public void BlockResponseClonesWithItsStatus()
+        {
+            var response = new BlockResponse { Name = "results", Status = 3 };
+            response.Items.Add(new BlockItem("adc", new EmAdcRawMeasureRequest(EmChargeMode.ChargingOff, 100, new List<EmAdcChannelReading>())));
+
+            var clone = Assert.IsType<BlockResponse>(response.Clone());
+
+            Assert.Equal(3, clone.Status);
+            Assert.Single(clone.Items);
+        }
+
+        [Fact]
         public void StringConstructorRejectsUnknownTimeSlotText()
         {
             var error = Assert.Throws<NtaBlockException>(() =>
