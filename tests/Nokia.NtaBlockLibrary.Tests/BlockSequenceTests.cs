@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Nokia.NtaBlockLibrary;
 using Nokia.NtaBlockLibrary.InstrumentSubBlocks;
 using Xunit;
@@ -83,6 +84,21 @@ namespace Nokia.NtaBlockLibrary.Tests
 
             Assert.Equal(3, clone.Status);
             Assert.Single(clone.Items);
+        }
+
+        [Fact]
+        public void FMRadioLoopRequestKeepsItsSettingsThroughBinarySerialization()
+        {
+            var formatter = new BinaryFormatter();
+            var stream = new MemoryStream();
+            formatter.Serialize(stream, new FMRadioRXAudioLoopRequest(FMRadioRFSource.Internal, 98500, 100, 5, 2, FMRadioMode.Stereo));
+            stream.Position = 0;
+
+            var request = (FMRadioRXAudioLoopRequest)formatter.Deserialize(stream);
+
+            Assert.Equal(FMRadioRFSource.Internal, request.RfSource);
+            Assert.Equal(98500u, request.Frequency);
+            Assert.Equal(FMRadioMode.Stereo, request.FM_Mode);
         }
 
         [Fact]
