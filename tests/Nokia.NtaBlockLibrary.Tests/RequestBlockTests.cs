@@ -1,0 +1,36 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using Xunit;
+
+namespace Nokia.NtaBlockLibrary.Tests
+{
+    public class RequestBlockTests
+    {
+        private static T RoundTrip<T>(T block)
+        {
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, block);
+                stream.Position = 0;
+                return (T)formatter.Deserialize(stream);
+            }
+        }
+
+        [Fact]
+        public void BinarySerializedRequestsKeepTheirFields()
+        {
+            var call = RoundTrip(new GsmCallInitRequest(GsmBand.GSM1800, "600", GsmCallInitRequest.CallDurationType.MS, -5120, 244, 5, 123456789));
+            Assert.Equal(GsmBand.GSM1800, call.RFBand);
+            Assert.Equal("600", call.BcchChannel);
+            Assert.Equal(GsmCallInitRequest.CallDurationType.MS, call.CallDirection);
+            Assert.Equal(123456789UL, call.IMSI);
+
+            var cno = RoundTrip(new GpsRXCnoRequest { SampleCount = 5, IntegrationCount = 3, Time = 100 });
+            Assert.Equal(new object[] { (byte)5, (byte)3, (ushort)100 }, new object[] { cno.SampleCount, cno.IntegrationCount, cno.Time });
+
+            var trigger = RoundTrip(new GpsRXTriggerRequest { SampleCount = 7, IntegrationCount = 2, Timeout = 50 });
+            Assert.Equal(new object[] { (byte)7, (byte)2, (ushort)50 }, new object[] { trigger.SampleCount, trigger.IntegrationCount, trigger.Timeout });
+        }
+    }
+}
