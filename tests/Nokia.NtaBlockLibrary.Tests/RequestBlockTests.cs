@@ -32,5 +32,13 @@ namespace Nokia.NtaBlockLibrary.Tests
             var trigger = RoundTrip(new GpsRXTriggerRequest { SampleCount = 7, IntegrationCount = 2, Timeout = 50 });
             Assert.Equal(new object[] { (byte)7, (byte)2, (ushort)50 }, new object[] { trigger.SampleCount, trigger.IntegrationCount, trigger.Timeout });
         }
+
+        [Fact]
+        public void AlignTimeInMillisecondsFollowsTheDurationUnit()
+        {
+            // GSM frames of 60/13 ms; LTE sub frames of 1 ms.
+            Assert.Equal(60.0, new GsmRXAlignRequest(GsmBand.GSM900, "1", 13, 0).GetTimeInMilliseconds(), 9);
+            Assert.Equal(5.0, new LteRXAlignRequest(LteBand.Band1, "300", 5, 0).GetTimeInMilliseconds(), 9);
+        }
     }
 }
