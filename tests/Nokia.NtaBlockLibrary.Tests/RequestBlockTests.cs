@@ -40,5 +40,15 @@ namespace Nokia.NtaBlockLibrary.Tests
             Assert.Equal(60.0, new GsmRXAlignRequest(GsmBand.GSM900, "1", 13, 0).GetTimeInMilliseconds(), 9);
             Assert.Equal(5.0, new LteRXAlignRequest(LteBand.Band1, "300", 5, 0).GetTimeInMilliseconds(), 9);
         }
+
+        [Fact]
+        public void StringConstructorsWrapModulationTextThatIsNoNumber()
+        {
+            Assert.Throws<NtaBlockException>(() =>
+                new GsmTXPclRequest("GSM900", "1", GsmTxDataTypes.AllZero, "TS0", "GMSK", 0, 0, 0, 0, 0, 0, 0, 0));
+            var dac = new ushort[1];
+            Assert.Throws<NtaBlockException>(() =>
+                new GsmTXDacRequest("GSM900", "1", "TS0", "70000", GsmTxDataTypes.AllZero, 1, dac, dac, dac, dac, dac, dac, dac, dac, 1));
+        }
     }
 }
