@@ -62,6 +62,11 @@ namespace Nokia.NtaBlockLibrary
             : base(rfBand, channel)
         {
         }
+
+        protected LtetddSubBlock(string strRFBand, string channel)
+            : base(strRFBand, channel)
+        {
+        }
     }
 
     /// <summary>

@@ -63,6 +63,7 @@ namespace Nokia.NtaBlockLibrary
         /// <param name="sFActivity">Describes which radio subframes [0...9] materialize in the signal.</param>
         /// <param name="rfSignalPath">Tells which RF signal path (antenna) is selected. When MainPath is selected measurement is done using Main antenna path and when Diveristy path is selected diversity antenna path is used for measurement. LTE1 MainPath (0) and LTE2 DIversityPath (1)</param>
         public LtetddRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, short expectedLevel, LteSubFrames sFActivity, RFSignalPath rfSignalPath)
+            : base(rfBand, channel)
         {
             this.IQSelect = iqSelect;
             this.ExpectedLevel = expectedLevel;
@@ -80,6 +81,7 @@ namespace Nokia.NtaBlockLibrary
         /// <param name="strSFActivity">Describes which radio subframes [0...9] materialize in the signal.</param>
         /// <param name="rfSignalPath">Tells which RF signal path (antenna) is selected. When MainPath is selected measurement is done using Main antenna path and when Diveristy path is selected diversity antenna path is used for measurement. LTE1 MainPath (0) and LTE2 DIversityPath (1)</param>
         public LtetddRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, short expectedLevel, String strSFActivity, RFSignalPath rfSignalPath)
+            : base(rfBand, channel)
         {
             Nokia.NtaBlockLibrary.LteSubFrames sf;
             try
