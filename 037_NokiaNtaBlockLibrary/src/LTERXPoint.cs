@@ -92,7 +92,7 @@ namespace Nokia.NtaBlockLibrary
         public LteRXPoint(string strRFBand, string channel, 
                              short level, uint time, RFSignalPath rfSignalPath)
         {
-            RFBand = rfBand;
+            RFBand = StringConversions.ConvertToLteBand(strRFBand);
             Channel = channel;
             Level = level;
             Time = time;
