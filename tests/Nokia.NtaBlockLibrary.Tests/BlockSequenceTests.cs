@@ -108,5 +108,14 @@ namespace Nokia.NtaBlockLibrary.Tests
                 new GsmTXPclRequest("GSM900", "1", GsmTxDataTypes.AllZero, "TS9", "0", 0, 0, 0, 0, 0, 0, 0, 0));
             Assert.IsAssignableFrom<System.ArgumentException>(error.InnerException);
         }
+
+        [Fact]
+        public void LteRssiRequestsFromTextKeepBandAndChannel()
+        {
+            var fdd = new LteRXRssiRequest("Band7", "3100", IQSelect.IQ, 0, "SF0, SF5", RFSignalPath.MainPath);
+            var tdd = new LtetddRXRssiRequest("Band7", "3100", IQSelect.IQ, 0, "SF0", RFSignalPath.MainPath);
+
+            Assert.Equal(new object[] { LteBand.Band7, "3100", LteBand.Band7, "3100" }, new object[] { fdd.RFBand, fdd.Channel, tdd.RFBand, tdd.Channel });
+        }
     }
 }
