@@ -117,5 +117,13 @@ namespace Nokia.NtaBlockLibrary.Tests
 
             Assert.Equal(new object[] { LteBand.Band7, "3100", LteBand.Band7, "3100" }, new object[] { fdd.RFBand, fdd.Channel, tdd.RFBand, tdd.Channel });
         }
+
+        [Fact]
+        public void MeasurementTimesConvertToMilliseconds()
+        {
+            Assert.Equal(1.0, new TdScdmaRXPoint("I", "10055", 0, 256 * 1280, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
+            Assert.Equal(1.0, new LteRXPoint(LteBand.Band7, "3100", 0, 1920, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
+            Assert.Equal(10.0, new LtetddRXAlignRequest(LteBand.Band38, "38000", RFSignalPath.MainPath, 0, 10, 0).GetTimeInMilliseconds(), 9);
+        }
     }
 }
