@@ -1,7 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Globalization;
 using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using Nokia.NtaBlockLibrary.UISupport;
 using Xunit;
 
@@ -18,6 +21,15 @@ namespace Nokia.NtaBlockLibrary.Tests
             public void OnComponentChanged() { }
             public bool OnComponentChanging() { return true; }
             public object GetService(Type serviceType) { return null; }
+        }
+
+        private sealed class DropDown : IServiceProvider, IWindowsFormsEditorService
+        {
+            public int Pick;
+            public object GetService(Type serviceType) { return this; }
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { if (Pick >= 0) ((ListBox)control).SelectedIndex = Pick; }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
         }
 
         // The property grid asks only for browsable properties; base-class properties come first by their order.
@@ -64,6 +76,19 @@ namespace Nokia.NtaBlockLibrary.Tests
             Assert.Equal("Band1", converter.ConvertTo(new Context(lte), null, (short)999, typeof(string)));
             Assert.Equal((short)LteBand.Band7, converter.ConvertFrom(new Context(lte), null, "band7"));
             Assert.Throws<ArgumentException>(() => converter.ConvertFrom(new Context(lte), null, "GSM900"));
+        }
+
+        // The grid keeps one editor per property, so a later drop-down closed without a pick must keep the value.
+        [Fact]
+        public void ArbBandEditorKeepsBandWhenDropDownClosesWithoutPick()
+        {
+            var lte = new ArbTXRequest { System = RFMode.LTE };
+            var editor = (UITypeEditor)TypeDescriptor.GetProperties(lte)["RFBand"].GetEditor(typeof(UITypeEditor));
+            var dropDown = new DropDown { Pick = 2 };
+
+            Assert.Equal((short)LteBand.Band3, editor.EditValue(new Context(lte), dropDown, (short)0));
+            dropDown.Pick = -1;
+            Assert.Equal((short)LteBand.Band5, editor.EditValue(new Context(lte), dropDown, (short)LteBand.Band5));
         }
 
         [Fact]
