@@ -56,7 +56,7 @@ namespace Exodus.Core.Helpers
                     _log.InfoFormat("Package {0} from {1}", package.FileInfo.FullName, source);
                     foreach (var item in package.Items)
                     {
-                        request.Items[item.Key] = item.Value;
+                        request.Items[Path.Combine(package.FileInfo.FullName, item.Key)] = item.Value;
                     }
                 }
 
