@@ -96,5 +96,21 @@ namespace PackageInstaller.Tests
 
             Assert.True(PackageInstaller.Factory.CreatePackageFile(new FileInfo(path)).IsCorrupted);
         }
+
+        [Fact]
+        public void RequestWithTwoCopiesOfAPackageKeepsTheItemOfEach()
+        {
+            var first = new FileInfo(BuildPackage(Path.Combine(_work, "installed.txt"), SignatureType.Internal));
+            var request = PackageInstaller.Factory.CreateInstallationRequest();
+            foreach (var file in new[] { first, first.CopyTo(Path.Combine(_work, "copy.cpkg")) })
+                foreach (var item in PackageInstaller.Factory.CreatePackageFile(file).Items)
+                    request.Items[Path.Combine(file.Name, item.Key)] = item.Value;
+            request.TargetFolder = _work;
+
+            var dequeued = PackageInstaller.Factory.CreateInstallationRequest(request.Serialize().ToString());
+
+            Assert.Equal(2, dequeued.InstallUnits.Count());
+        }
+
     }
 }
