@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Ionic.Zip;
 using PackageBuilder;
 using PackageInstaller;
@@ -112,5 +113,18 @@ namespace PackageInstaller.Tests
             Assert.Equal(2, dequeued.InstallUnits.Count());
         }
 
+        [Fact]
+        public void DequeuedStatusKeepsItsItemStatuses()
+        {
+            var serialized = new XDocument(new XElement("InstallUnits",
+                new XElement("RootPackage", new XAttribute("FullPath", "update.cpkg"), new XAttribute("AttemptToInstall", true),
+                    new XAttribute("IsSucceed", false), new XAttribute("Message", ""),
+                    new XElement("InstallItemStatus", new XAttribute("Name", @"root\a\hello.txt"), new XAttribute("AttemptToInstall", true),
+                        new XAttribute("IsSucceed", false), new XAttribute("Message", "Item is corrupted")))));
+
+            var status = PackageInstaller.Factory.CreateInstallationRequestStatus(serialized.ToString());
+
+            Assert.True(XNode.DeepEquals(serialized, status.Serialize()));
+        }
     }
 }
