@@ -10,5 +10,11 @@ namespace Utilities.DorveTo.Tests
         {
             Assert.Null(CollectionUtilities.GetFirst(new string[0]));
         }
+
+        [Fact]
+        public void IsLocalAddress_TakesAHostName()
+        {
+            Assert.True(ProcessUtilities.IsLocalAddress("localhost"));
+        }
     }
 }
