@@ -1,3 +1,4 @@
+using System.Threading;
 using Utilities.DorveTo;
 using Xunit;
 
@@ -15,6 +16,14 @@ namespace Utilities.DorveTo.Tests
         public void IsLocalAddress_TakesAHostName()
         {
             Assert.True(ProcessUtilities.IsLocalAddress("localhost"));
+        }
+
+        [Fact]
+        public void ExecuteProcess_WithTimeout_HandsOverEveryOutputLine()
+        {
+            int lines = 0;
+            ProcessUtilities.ExecuteProcess("/bin/sh", "-c \"seq 1 20000\"", true, 60000, false, (s, e) => { if (e.Data != null) Interlocked.Increment(ref lines); }, null);
+            Assert.Equal(20000, lines);
         }
     }
 }
