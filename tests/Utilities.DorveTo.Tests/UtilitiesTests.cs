@@ -13,6 +13,12 @@ namespace Utilities.DorveTo.Tests
         }
 
         [Fact]
+        public void GetEmbeddedFileContent_TakesAPathWithSlashes()
+        {
+            Assert.Equal("embedded", EmbeddedResourcesUtils.GetEmbeddedFileContent("/Data/Embedded.txt", typeof(UtilitiesTests).Assembly));
+        }
+
+        [Fact]
         public void IsLocalAddress_TakesAHostName()
         {
             Assert.True(ProcessUtilities.IsLocalAddress("localhost"));
