@@ -347,11 +347,15 @@ namespace Utilities.DorveTo.PublishSubscribe
             lock (this.subscriberNotificationHandlerList)
             {
                 this.UnsubscribeAll();
-                this.subscriberOwnerList.Clear();
-                lock (subscriberList)
+                lock (this.subscriberOwnerList)
                 {
-                    subscriberList.Remove(this.subscriberIdentifier);
+                    this.subscriberOwnerList.Clear();
                 }
+            }
+
+            lock (subscriberList)
+            {
+                subscriberList.Remove(this.subscriberIdentifier);
             }
         }
 
