@@ -7,6 +7,16 @@ namespace Utilities.DorveTo.Tests
     public class XMLUtilitiesTests
     {
         [Fact]
+        public void RemoveIllegalXmlContent_RemovesWholeNullCharacterReference()
+        {
+            var xml = new StringBuilder("<a>x&#x0;y</a>");
+
+            XMLUtilities.RemoveIllegalXmlContent(xml);
+
+            Assert.Equal("<a>xy</a>", xml.ToString());
+        }
+
+        [Fact]
         public void ValidateXML_SchemaWithImportByNamespaceOnly_Validates()
         {
             string xsd = Path.Combine(Path.GetTempPath(), "XMLUtilitiesTests.xsd");
