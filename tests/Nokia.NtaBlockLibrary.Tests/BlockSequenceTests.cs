@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using Nokia.NtaBlockLibrary;
 using Nokia.NtaBlockLibrary.InstrumentSubBlocks;
 using Xunit;
@@ -87,21 +86,6 @@ namespace Nokia.NtaBlockLibrary.Tests
         }
 
         [Fact]
-        public void FMRadioLoopRequestKeepsItsSettingsThroughBinarySerialization()
-        {
-            var formatter = new BinaryFormatter();
-            var stream = new MemoryStream();
-            formatter.Serialize(stream, new FMRadioRXAudioLoopRequest(FMRadioRFSource.Internal, 98500, 100, 5, 2, FMRadioMode.Stereo));
-            stream.Position = 0;
-
-            var request = (FMRadioRXAudioLoopRequest)formatter.Deserialize(stream);
-
-            Assert.Equal(FMRadioRFSource.Internal, request.RfSource);
-            Assert.Equal(98500u, request.Frequency);
-            Assert.Equal(FMRadioMode.Stereo, request.FM_Mode);
-        }
-
-        [Fact]
         public void StringConstructorRejectsUnknownTimeSlotText()
         {
             var error = Assert.Throws<NtaBlockException>(() =>
@@ -118,12 +102,5 @@ namespace Nokia.NtaBlockLibrary.Tests
             Assert.Equal(new object[] { LteBand.Band7, "3100", LteBand.Band7, "3100" }, new object[] { fdd.RFBand, fdd.Channel, tdd.RFBand, tdd.Channel });
         }
 
-        [Fact]
-        public void MeasurementTimesConvertToMilliseconds()
-        {
-            Assert.Equal(1.0, new TdScdmaRXPoint("I", "10055", 0, 256 * 1280, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
-            Assert.Equal(1.0, new LteRXPoint(LteBand.Band7, "3100", 0, 1920, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
-            Assert.Equal(10.0, new LtetddRXAlignRequest(LteBand.Band38, "38000", RFSignalPath.MainPath, 0, 10, 0).GetTimeInMilliseconds(), 9);
-        }
     }
 }

@@ -31,14 +31,20 @@ namespace Nokia.NtaBlockLibrary.Tests
 
             var trigger = RoundTrip(new GpsRXTriggerRequest { SampleCount = 7, IntegrationCount = 2, Timeout = 50 });
             Assert.Equal(new object[] { (byte)7, (byte)2, (ushort)50 }, new object[] { trigger.SampleCount, trigger.IntegrationCount, trigger.Timeout });
+
+            var loop = RoundTrip(new FMRadioRXAudioLoopRequest(FMRadioRFSource.Internal, 98500, 100, 5, 2, FMRadioMode.Stereo));
+            Assert.Equal(new object[] { FMRadioRFSource.Internal, 98500u, FMRadioMode.Stereo }, new object[] { loop.RfSource, loop.Frequency, loop.FM_Mode });
         }
 
         [Fact]
-        public void AlignTimeInMillisecondsFollowsTheDurationUnit()
+        public void TimesInMillisecondsFollowTheirUnits()
         {
-            // GSM frames of 60/13 ms; LTE sub frames of 1 ms.
+            // GSM frames of 60/13 ms; LTE sub frames of 1 ms; TD-SCDMA 1/256 chips at 1.28 Mcps; LTE samples at 1.92 MHz.
             Assert.Equal(60.0, new GsmRXAlignRequest(GsmBand.GSM900, "1", 13, 0).GetTimeInMilliseconds(), 9);
             Assert.Equal(5.0, new LteRXAlignRequest(LteBand.Band1, "300", 5, 0).GetTimeInMilliseconds(), 9);
+            Assert.Equal(10.0, new LtetddRXAlignRequest(LteBand.Band38, "38000", RFSignalPath.MainPath, 0, 10, 0).GetTimeInMilliseconds(), 9);
+            Assert.Equal(1.0, new TdScdmaRXPoint("I", "10055", 0, 256 * 1280, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
+            Assert.Equal(1.0, new LteRXPoint(LteBand.Band7, "3100", 0, 1920, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
         }
 
         [Fact]
