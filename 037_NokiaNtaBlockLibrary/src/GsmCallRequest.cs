@@ -24,6 +24,28 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private GsmCallRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.channelCoding = (GsmChannelCodingEnum)info.GetValue("channelCoding", typeof(GsmChannelCodingEnum));
+            this.rfBand = (GsmBand)info.GetValue("rfBand", typeof(GsmBand));
+            this.trafficChannel = info.GetString("trafficChannel");
+            this.modulation = (GsmModulation)info.GetValue("modulation", typeof(GsmModulation));
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+            this.txPowerControlLevel = info.GetUInt16("txPowerControlLevel");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("channelCoding", this.channelCoding);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("trafficChannel", this.trafficChannel);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+            info.AddValue("txPowerControlLevel", this.txPowerControlLevel);
+        }
+
         [UISupport.PropertyOrder(0)]
         public override SubBlockType SubBlockType
         {

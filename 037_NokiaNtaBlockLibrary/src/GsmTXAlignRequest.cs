@@ -18,6 +18,20 @@ namespace Nokia.NtaBlockLibrary
 
         public GsmTXAlignRequest() { }
 
+        private GsmTXAlignRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.duration = info.GetUInt16("duration");
+            this.configPattern = info.GetUInt16("configPattern");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("duration", this.duration);
+            info.AddValue("configPattern", this.configPattern);
+        }
+
         private GsmTXAlignRequest(GsmBand rfBand, string channel)
             : base(rfBand, channel) { }
         

@@ -48,6 +48,42 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private GsmTXDacRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.tSActivity = (GsmTimeSlots)info.GetValue("tSActivity", typeof(GsmTimeSlots));
+            this.modulation = info.GetUInt16("modulation");
+            this.burstLength = info.GetUInt16("burstLength");
+            this.dataType = (GsmTxDataTypes)info.GetValue("dataType", typeof(GsmTxDataTypes));
+            this.dataSize = info.GetUInt16("dataSize");
+            this.tS_0_DAC = (UInt16[])info.GetValue("tS_0_DAC", typeof(UInt16[]));
+            this.tS_1_DAC = (UInt16[])info.GetValue("tS_1_DAC", typeof(UInt16[]));
+            this.tS_2_DAC = (UInt16[])info.GetValue("tS_2_DAC", typeof(UInt16[]));
+            this.tS_3_DAC = (UInt16[])info.GetValue("tS_3_DAC", typeof(UInt16[]));
+            this.tS_4_DAC = (UInt16[])info.GetValue("tS_4_DAC", typeof(UInt16[]));
+            this.tS_5_DAC = (UInt16[])info.GetValue("tS_5_DAC", typeof(UInt16[]));
+            this.tS_6_DAC = (UInt16[])info.GetValue("tS_6_DAC", typeof(UInt16[]));
+            this.tS_7_DAC = (UInt16[])info.GetValue("tS_7_DAC", typeof(UInt16[]));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("tSActivity", this.tSActivity);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("burstLength", this.burstLength);
+            info.AddValue("dataType", this.dataType);
+            info.AddValue("dataSize", this.dataSize);
+            info.AddValue("tS_0_DAC", this.tS_0_DAC);
+            info.AddValue("tS_1_DAC", this.tS_1_DAC);
+            info.AddValue("tS_2_DAC", this.tS_2_DAC);
+            info.AddValue("tS_3_DAC", this.tS_3_DAC);
+            info.AddValue("tS_4_DAC", this.tS_4_DAC);
+            info.AddValue("tS_5_DAC", this.tS_5_DAC);
+            info.AddValue("tS_6_DAC", this.tS_6_DAC);
+            info.AddValue("tS_7_DAC", this.tS_7_DAC);
+        }
+
         private GsmTXDacRequest(GsmBand band, string channel)
             : base(band, channel)
         {

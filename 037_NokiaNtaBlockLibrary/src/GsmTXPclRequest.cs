@@ -42,6 +42,40 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private GsmTXPclRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.tSActivity = (GsmTimeSlots)info.GetValue("tSActivity", typeof(GsmTimeSlots));
+            this.modulation = info.GetUInt16("modulation");
+            this.burstLength = info.GetUInt16("burstLength");
+            this.dataType = (GsmTxDataTypes)info.GetValue("dataType", typeof(GsmTxDataTypes));
+            this.tS_0_PCL = info.GetUInt16("tS_0_PCL");
+            this.tS_1_PCL = info.GetUInt16("tS_1_PCL");
+            this.tS_2_PCL = info.GetUInt16("tS_2_PCL");
+            this.tS_3_PCL = info.GetUInt16("tS_3_PCL");
+            this.tS_4_PCL = info.GetUInt16("tS_4_PCL");
+            this.tS_5_PCL = info.GetUInt16("tS_5_PCL");
+            this.tS_6_PCL = info.GetUInt16("tS_6_PCL");
+            this.tS_7_PCL = info.GetUInt16("tS_7_PCL");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("tSActivity", this.tSActivity);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("burstLength", this.burstLength);
+            info.AddValue("dataType", this.dataType);
+            info.AddValue("tS_0_PCL", this.tS_0_PCL);
+            info.AddValue("tS_1_PCL", this.tS_1_PCL);
+            info.AddValue("tS_2_PCL", this.tS_2_PCL);
+            info.AddValue("tS_3_PCL", this.tS_3_PCL);
+            info.AddValue("tS_4_PCL", this.tS_4_PCL);
+            info.AddValue("tS_5_PCL", this.tS_5_PCL);
+            info.AddValue("tS_6_PCL", this.tS_6_PCL);
+            info.AddValue("tS_7_PCL", this.tS_7_PCL);
+        }
+
         private GsmTXPclRequest(GsmBand rfBand, string channel)
             : base(rfBand, channel)
         {
