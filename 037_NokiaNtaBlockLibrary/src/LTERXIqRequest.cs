@@ -94,6 +94,26 @@ namespace Nokia.NtaBlockLibrary
 
         public LteRXIqRequest() { }
 
+        private LteRXIqRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.sFActivity = (LteSubFrames)info.GetValue("sFActivity", typeof(LteSubFrames));
+            this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.bandwidth = info.GetInt16("bandwidth");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("sFActivity", this.sFActivity);
+            info.AddValue("iqSelect", this.iqSelect);
+            info.AddValue("expectedLevel", this.expectedLevel);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("bandwidth", this.bandwidth);
+        }
+
         private LteRXIqRequest(LteBand rfBand, string channel)
             : base(rfBand, channel)
         {

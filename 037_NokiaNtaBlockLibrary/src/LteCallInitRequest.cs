@@ -10,6 +10,7 @@ namespace Nokia.NtaBlockLibrary {
     using System.Xml.Serialization;
     using System.Xml.Schema;
     using System;
+    using System.Runtime.Serialization;
     using System.ComponentModel;
     using Nokia.NtaBlockLibrary.UISupport;
     
@@ -66,6 +67,33 @@ namespace Nokia.NtaBlockLibrary {
         /// Leaves every field at its initializer or type default.
         /// </summary>
         public LteCallInitRequest() {
+        }
+
+        private LteCallInitRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.protocol = (LteProtocol)info.GetValue("protocol", typeof(LteProtocol));
+            this.rfBand = (LteBand)info.GetValue("rfBand", typeof(LteBand));
+            this.downLinkChannel = info.GetString("downLinkChannel");
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+            this.authentication = (EnableMode)info.GetValue("authentication", typeof(EnableMode));
+            this.nas_Security = (EnableMode)info.GetValue("nas_Security", typeof(EnableMode));
+            this.as_Security = (EnableMode)info.GetValue("as_Security", typeof(EnableMode));
+            this.milenage = (EnableMode)info.GetValue("milenage", typeof(EnableMode));
+            this.opc = info.GetString("opc");
+            this.secretKey = info.GetString("secretKey");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("protocol", this.protocol);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("downLinkChannel", this.downLinkChannel);
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+            info.AddValue("authentication", this.authentication);
+            info.AddValue("nas_Security", this.nas_Security);
+            info.AddValue("as_Security", this.as_Security);
+            info.AddValue("milenage", this.milenage);
+            info.AddValue("opc", this.opc);
+            info.AddValue("secretKey", this.secretKey);
         }
         
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 
 namespace Nokia.NtaBlockLibrary
@@ -30,6 +31,37 @@ namespace Nokia.NtaBlockLibrary
         public LteCallRequest()
         {
         }
+
+        private LteCallRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.protocol = (LteProtocol)info.GetValue("protocol", typeof(LteProtocol));
+            this.rfBand = (Nokia.NtaBlockLibrary.LteBand)info.GetValue("rfBand", typeof(Nokia.NtaBlockLibrary.LteBand));
+            this.downLinkChannel = info.GetString("downLinkChannel");
+            this.txClosedLoopPower = info.GetInt16("txClosedLoopPower");
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+            this.modulation = (Nokia.NtaBlockLibrary.LteModulation)info.GetValue("modulation", typeof(Nokia.NtaBlockLibrary.LteModulation));
+            this.bandwidth = info.GetUInt16("bandwidth");
+            this.resourceBlocks = info.GetUInt16("resourceBlocks");
+            this.resourceBlockStartIndex = info.GetUInt16("resourceBlockStartIndex");
+            this.networkSignalValue = (Nokia.NtaBlockLibrary.LteNetworkSignalValueEnum)info.GetValue("networkSignalValue", typeof(Nokia.NtaBlockLibrary.LteNetworkSignalValueEnum));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("protocol", this.protocol);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("downLinkChannel", this.downLinkChannel);
+            info.AddValue("txClosedLoopPower", this.txClosedLoopPower);
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("bandwidth", this.bandwidth);
+            info.AddValue("resourceBlocks", this.resourceBlocks);
+            info.AddValue("resourceBlockStartIndex", this.resourceBlockStartIndex);
+            info.AddValue("networkSignalValue", this.networkSignalValue);
+        }
+
         #region Public members and properties
         /// <summary>
         /// Sub block key

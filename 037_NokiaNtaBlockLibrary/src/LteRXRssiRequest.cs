@@ -7,6 +7,7 @@
  * it cannot be parsed.
  */
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using Nokia.NtaBlockLibrary.UISupport;
 using System.Xml.Serialization;
@@ -56,6 +57,26 @@ namespace Nokia.NtaBlockLibrary
     /// </summary>
     public LteRXRssiRequest()
     {
+    }
+
+    private LteRXRssiRequest(SerializationInfo info, StreamingContext context)
+      : base(info, context)
+    {
+      this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+      this.expectedLevel = info.GetInt16("expectedLevel");
+      this.sFActivity = (LteSubFrames)info.GetValue("sFActivity", typeof(LteSubFrames));
+      this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+      this.bandwidth = info.GetInt16("bandwidth");
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+      base.GetObjectData(info, context);
+      info.AddValue("iqSelect", this.iqSelect);
+      info.AddValue("expectedLevel", this.expectedLevel);
+      info.AddValue("sFActivity", this.sFActivity);
+      info.AddValue("rfSignalPath", this.rfSignalPath);
+      info.AddValue("bandwidth", this.bandwidth);
     }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -18,6 +19,20 @@ namespace Nokia.NtaBlockLibrary
 
         protected LteSubBlock()
         {
+        }
+
+        protected LteSubBlock(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.rfBand = (LteBand)info.GetValue("rfBand", typeof(LteBand));
+            this.channel = info.GetString("channel");
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("channel", this.channel);
         }
 
         protected LteSubBlock(LteBand rfBand, string channel)
@@ -55,6 +70,11 @@ namespace Nokia.NtaBlockLibrary
     public abstract class LtetddSubBlock : LteSubBlock
     {
         protected LtetddSubBlock()
+        {
+        }
+
+        protected LtetddSubBlock(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 
 namespace Nokia.NtaBlockLibrary
@@ -24,6 +25,26 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public LtetddRXRssiRequest()
         {
+        }
+
+        private LtetddRXRssiRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+            this.radioFrameActivity = (Nokia.NtaBlockLibrary.LteSubFrames)info.GetValue("radioFrameActivity", typeof(Nokia.NtaBlockLibrary.LteSubFrames));
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.bandwidth = info.GetInt16("bandwidth");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("iqSelect", this.iqSelect);
+            info.AddValue("expectedLevel", this.expectedLevel);
+            info.AddValue("radioFrameActivity", this.radioFrameActivity);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("bandwidth", this.bandwidth);
         }
 
         /// <summary>

@@ -151,6 +151,52 @@ namespace Nokia.NtaBlockLibrary
         public LtetddTXDbmRequest()
         { }
 
+        private LtetddTXDbmRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.dataSize = info.GetUInt16("dataSize");
+            this.modulation = (LteModulation)info.GetValue("modulation", typeof(LteModulation));
+            this.resourceBlocks = info.GetUInt16("resourceBlocks");
+            this.resourceBlockStartIndex = info.GetUInt16("resourceBlockStartIndex");
+            this.cyclicPrefix = info.GetUInt16("cyclicPrefix");
+            this.sf0Power = info.GetInt16("sf0Power");
+            this.sf1Power = info.GetInt16("sf1Power");
+            this.sf2Power = info.GetInt16("sf2Power");
+            this.sf3Power = info.GetInt16("sf3Power");
+            this.sf4Power = info.GetInt16("sf4Power");
+            this.sf5Power = info.GetInt16("sf5Power");
+            this.sf6Power = info.GetInt16("sf6Power");
+            this.sf7Power = info.GetInt16("sf7Power");
+            this.sf8Power = info.GetInt16("sf8Power");
+            this.sf9Power = info.GetInt16("sf9Power");
+            this.radioFrameActivity = (LteSubFrames)info.GetValue("radioFrameActivity", typeof(LteSubFrames));
+            this.bandwidth = info.GetInt16("bandwidth");
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("dataSize", this.dataSize);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("resourceBlocks", this.resourceBlocks);
+            info.AddValue("resourceBlockStartIndex", this.resourceBlockStartIndex);
+            info.AddValue("cyclicPrefix", this.cyclicPrefix);
+            info.AddValue("sf0Power", this.sf0Power);
+            info.AddValue("sf1Power", this.sf1Power);
+            info.AddValue("sf2Power", this.sf2Power);
+            info.AddValue("sf3Power", this.sf3Power);
+            info.AddValue("sf4Power", this.sf4Power);
+            info.AddValue("sf5Power", this.sf5Power);
+            info.AddValue("sf6Power", this.sf6Power);
+            info.AddValue("sf7Power", this.sf7Power);
+            info.AddValue("sf8Power", this.sf8Power);
+            info.AddValue("sf9Power", this.sf9Power);
+            info.AddValue("radioFrameActivity", this.radioFrameActivity);
+            info.AddValue("bandwidth", this.bandwidth);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+        }
+
         /// <summary>
         /// Initializes a new instance of the class.
         /// </summary>

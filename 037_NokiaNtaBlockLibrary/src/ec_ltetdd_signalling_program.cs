@@ -72,6 +72,24 @@ namespace Nokia.NtaBlockLibrary
         public LtetddRXAlignRequest()
         { }
 
+        private LtetddRXAlignRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.duration = info.GetUInt16("duration");
+            this.configPattern = info.GetUInt16("configPattern");
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("duration", this.duration);
+            info.AddValue("configPattern", this.configPattern);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("expectedLevel", this.expectedLevel);
+        }
+
         /// <summary>
         /// Initializes a new instance of the class.
         /// </summary>

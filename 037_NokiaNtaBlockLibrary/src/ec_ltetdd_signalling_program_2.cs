@@ -136,6 +136,26 @@ namespace Nokia.NtaBlockLibrary
         public LtetddRXIqRequest()
         { }
 
+        private LtetddRXIqRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.radioFrameActivity = (LteSubFrames)info.GetValue("radioFrameActivity", typeof(LteSubFrames));
+            this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.bandwidth = info.GetInt16("bandwidth");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("radioFrameActivity", this.radioFrameActivity);
+            info.AddValue("iqSelect", this.iqSelect);
+            info.AddValue("expectedLevel", this.expectedLevel);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("bandwidth", this.bandwidth);
+        }
+
         /// <summary>
         /// Initializes a new instance of the class.
         /// </summary>
@@ -244,6 +264,28 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public LtetddRXWaitRequest()
         { }
+
+        private LtetddRXWaitRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.timeout = info.GetUInt16("timeout");
+            this.triggerLevel = info.GetInt16("triggerLevel");
+            this.triggerMode = (TriggerMode)info.GetValue("triggerMode", typeof(TriggerMode));
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+            this.bandwidth = info.GetInt16("bandwidth");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("timeout", this.timeout);
+            info.AddValue("triggerLevel", this.triggerLevel);
+            info.AddValue("triggerMode", this.triggerMode);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("iqSelect", this.iqSelect);
+            info.AddValue("bandwidth", this.bandwidth);
+        }
 
         /// <summary>
         /// Initializes a new instance of the class.
