@@ -8,6 +8,7 @@ namespace Nokia.NtaBlockLibrary {
     using System.Xml.Serialization;
     using System.Xml.Schema;
     using System;
+    using System.Runtime.Serialization;
     using System.ComponentModel;
     using Nokia.NtaBlockLibrary.UISupport;
     
@@ -43,6 +44,23 @@ namespace Nokia.NtaBlockLibrary {
         private ushort mnc;
         
         public TdScdmaCallInitRequest() {
+        }
+
+        private TdScdmaCallInitRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.rfBand = (TdScdmaBand)info.GetValue("rfBand", typeof(TdScdmaBand));
+            this.channel = info.GetString("channel");
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+            this.mcc = info.GetUInt16("mcc");
+            this.mnc = info.GetUInt16("mnc");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("channel", this.channel);
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+            info.AddValue("mcc", this.mcc);
+            info.AddValue("mnc", this.mnc);
         }
         
         /// <summary>

@@ -9,6 +9,7 @@ namespace Nokia.NtaBlockLibrary {
     using System.Xml.Serialization;
     using System.Xml.Schema;
     using System;
+    using System.Runtime.Serialization;
     using System.Diagnostics;
     using System.ComponentModel;
     using System.Xml;
@@ -45,6 +46,25 @@ namespace Nokia.NtaBlockLibrary {
         
         
         public TdScdmaCallRequest() {
+        }
+
+        private TdScdmaCallRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.rfBand = (TdScdmaBand)info.GetValue("rfBand", typeof(TdScdmaBand));
+            this.channel = info.GetString("channel");
+            this.txUplinkLevel = info.GetInt16("txUplinkLevel");
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+            this.modulation = (TdScdmaModulation)info.GetValue("modulation", typeof(TdScdmaModulation));
+            this.switchingPoint = (TdScdmaTimeSlot)info.GetValue("switchingPoint", typeof(TdScdmaTimeSlot));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("channel", this.channel);
+            info.AddValue("txUplinkLevel", this.txUplinkLevel);
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("switchingPoint", this.switchingPoint);
         }
         
         /// <summary>

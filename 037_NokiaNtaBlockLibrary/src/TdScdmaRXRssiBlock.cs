@@ -247,6 +247,24 @@ namespace Nokia.NtaBlockLibrary
             {
             }
 
+        private TdScdmaRXRssiRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+            {
+            this.tSActivity = (TdScdmaTimeSlots)info.GetValue("tSActivity", typeof(TdScdmaTimeSlots));
+            this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            base.GetObjectData(info, context);
+            info.AddValue("tSActivity", this.tSActivity);
+            info.AddValue("iqSelect", this.iqSelect);
+            info.AddValue("expectedLevel", this.expectedLevel);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            }
+
         private TdScdmaRXRssiRequest(
                 TdScdmaBand rfBand,
                 String channel)

@@ -22,6 +22,18 @@ namespace Nokia.NtaBlockLibrary
             {
             }
 
+        private TdScdmaRXSyncRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+            {
+            this.timeout = info.GetUInt16("timeout");
+            }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            base.GetObjectData(info, context);
+            info.AddValue("timeout", this.timeout);
+            }
+
         private TdScdmaRXSyncRequest(
                 List<TdScdmaRXPoint> points)
             : base(points)

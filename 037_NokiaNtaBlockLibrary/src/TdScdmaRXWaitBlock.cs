@@ -95,6 +95,22 @@ namespace Nokia.NtaBlockLibrary
             {
             }
 
+        private TdScdmaRXWaitRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+            {
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.triggerLevel = info.GetInt16("triggerLevel");
+            this.timeout = info.GetUInt16("timeout");
+            }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            base.GetObjectData(info, context);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("triggerLevel", this.triggerLevel);
+            info.AddValue("timeout", this.timeout);
+            }
+
         private TdScdmaRXWaitRequest(
                 TdScdmaBand rfBand,
                 String channel)

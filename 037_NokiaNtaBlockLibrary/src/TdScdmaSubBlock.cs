@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
@@ -18,6 +19,20 @@ namespace Nokia.NtaBlockLibrary
 
         protected TdScdmaSubBlock()
         {
+        }
+
+        protected TdScdmaSubBlock(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.rfBand = (TdScdmaBand)info.GetValue("rfBand", typeof(TdScdmaBand));
+            this.channel = info.GetString("channel");
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("channel", this.channel);
         }
 
         protected TdScdmaSubBlock(TdScdmaBand rfBand, string channel)
@@ -59,6 +74,18 @@ namespace Nokia.NtaBlockLibrary
         protected TdScdmaSubBlockPoints()
             : this(new List<TdScdmaRXPoint>())
         {
+        }
+
+        protected TdScdmaSubBlockPoints(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.points = (List<TdScdmaRXPoint>)info.GetValue("points", typeof(List<TdScdmaRXPoint>));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("points", this.points);
         }
 
         protected TdScdmaSubBlockPoints(List<TdScdmaRXPoint> points)

@@ -76,6 +76,42 @@ namespace Nokia.NtaBlockLibrary
             {
             }
 
+        private TdScdmaTXDacRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+            {
+            this.tSActivity = (TdScdmaTimeSlots)info.GetValue("tSActivity", typeof(TdScdmaTimeSlots));
+            this.modulation = (TdScdmaModulation)info.GetValue("modulation", typeof(TdScdmaModulation));
+            this.scrambleCode = info.GetUInt16("scrambleCode");
+            this.spreadingFactor = info.GetUInt16("spreadingFactor");
+            this.syncUlId = info.GetUInt16("syncUlId");
+            this.dataSize = info.GetUInt16("dataSize");
+            this.tS0ControlData = (UInt16[])info.GetValue("tS0ControlData", typeof(UInt16[]));
+            this.tS1ControlData = (UInt16[])info.GetValue("tS1ControlData", typeof(UInt16[]));
+            this.tS2ControlData = (UInt16[])info.GetValue("tS2ControlData", typeof(UInt16[]));
+            this.tS3ControlData = (UInt16[])info.GetValue("tS3ControlData", typeof(UInt16[]));
+            this.tS4ControlData = (UInt16[])info.GetValue("tS4ControlData", typeof(UInt16[]));
+            this.tS5ControlData = (UInt16[])info.GetValue("tS5ControlData", typeof(UInt16[]));
+            this.tS6ControlData = (UInt16[])info.GetValue("tS6ControlData", typeof(UInt16[]));
+            }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            base.GetObjectData(info, context);
+            info.AddValue("tSActivity", this.tSActivity);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("scrambleCode", this.scrambleCode);
+            info.AddValue("spreadingFactor", this.spreadingFactor);
+            info.AddValue("syncUlId", this.syncUlId);
+            info.AddValue("dataSize", this.dataSize);
+            info.AddValue("tS0ControlData", this.tS0ControlData);
+            info.AddValue("tS1ControlData", this.tS1ControlData);
+            info.AddValue("tS2ControlData", this.tS2ControlData);
+            info.AddValue("tS3ControlData", this.tS3ControlData);
+            info.AddValue("tS4ControlData", this.tS4ControlData);
+            info.AddValue("tS5ControlData", this.tS5ControlData);
+            info.AddValue("tS6ControlData", this.tS6ControlData);
+            }
+
         private TdScdmaTXDacRequest(
                 TdScdmaBand rfBand,
                 String channel)

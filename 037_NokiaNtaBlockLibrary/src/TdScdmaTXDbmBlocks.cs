@@ -36,6 +36,40 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private TdScdmaTXDbmRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.modulation = (TdScdmaModulation)info.GetValue("modulation", typeof(TdScdmaModulation));
+            this.scrambleCode = info.GetUInt16("scrambleCode");
+            this.spreadingFactor = info.GetUInt16("spreadingFactor");
+            this.syncUlId = info.GetUInt16("syncUlId");
+            this.ts0Power = info.GetInt16("ts0Power");
+            this.ts1Power = info.GetInt16("ts1Power");
+            this.ts2Power = info.GetInt16("ts2Power");
+            this.ts3Power = info.GetInt16("ts3Power");
+            this.ts4Power = info.GetInt16("ts4Power");
+            this.ts5Power = info.GetInt16("ts5Power");
+            this.ts6Power = info.GetInt16("ts6Power");
+            this.tSActivity = (TdScdmaTimeSlots)info.GetValue("tSActivity", typeof(TdScdmaTimeSlots));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("modulation", this.modulation);
+            info.AddValue("scrambleCode", this.scrambleCode);
+            info.AddValue("spreadingFactor", this.spreadingFactor);
+            info.AddValue("syncUlId", this.syncUlId);
+            info.AddValue("ts0Power", this.ts0Power);
+            info.AddValue("ts1Power", this.ts1Power);
+            info.AddValue("ts2Power", this.ts2Power);
+            info.AddValue("ts3Power", this.ts3Power);
+            info.AddValue("ts4Power", this.ts4Power);
+            info.AddValue("ts5Power", this.ts5Power);
+            info.AddValue("ts6Power", this.ts6Power);
+            info.AddValue("tSActivity", this.tSActivity);
+        }
+
         /// <summary>
         /// Constructor used to initialize this sub block.
         /// </summary>

@@ -4,6 +4,7 @@
  * grid after the base properties.
  */
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using Nokia.NtaBlockLibrary.UISupport;
 
@@ -26,6 +27,20 @@ namespace Nokia.NtaBlockLibrary
     /// </summary>
     public TdscdmaTXAlignRequest()
     {
+    }
+
+    private TdscdmaTXAlignRequest(SerializationInfo info, StreamingContext context)
+      : base(info, context)
+    {
+      this.duration = info.GetUInt16("duration");
+      this.configPattern = info.GetUInt16("configPattern");
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+      base.GetObjectData(info, context);
+      info.AddValue("duration", this.duration);
+      info.AddValue("configPattern", this.configPattern);
     }
 
     private TdscdmaTXAlignRequest(TdScdmaBand rfBand, string channel):base(rfBand, channel)
