@@ -6,6 +6,7 @@
  * their arguments into fields and validate nothing, so any short or string is accepted.
  */
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using Nokia.NtaBlockLibrary.UISupport;
 
@@ -39,6 +40,32 @@ namespace Nokia.NtaBlockLibrary
     public CallRequest()
     {
 
+    }
+
+    private CallRequest(SerializationInfo info, StreamingContext context)
+      : base(info, context)
+    {
+      this.protocol = (Nokia.NtaBlockLibrary.RFMode)info.GetValue("protocol", typeof(Nokia.NtaBlockLibrary.RFMode));
+      this.band = info.GetInt16("band");
+      this.bcch = info.GetString("bcch");
+      this.tch = info.GetString("tch");
+      this.modulation = info.GetInt16("modulation");
+      this.powerLevel = info.GetInt16("powerLevel");
+      this.downlinkLevel_dBm = info.GetDouble("downlinkLevel_dBm");
+      this.callDirection = info.GetString("callDirection");
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+      base.GetObjectData(info, context);
+      info.AddValue("protocol", this.protocol);
+      info.AddValue("band", this.band);
+      info.AddValue("bcch", this.bcch);
+      info.AddValue("tch", this.tch);
+      info.AddValue("modulation", this.modulation);
+      info.AddValue("powerLevel", this.powerLevel);
+      info.AddValue("downlinkLevel_dBm", this.downlinkLevel_dBm);
+      info.AddValue("callDirection", this.callDirection);
     }
 
     [PropertyOrder(1)]

@@ -30,6 +30,34 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public CdmaCallInitRequest() { }
 
+        private CdmaCallInitRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.protocol = (CdmaProtocol)info.GetValue("protocol", typeof(CdmaProtocol));
+            this.rfBand = (Cdma2kBand)info.GetValue("rfBand", typeof(Cdma2kBand));
+            this.downlinkChannel = info.GetString("downlinkChannel");
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+            this.radioConfig = (Cdma2kRadio)info.GetValue("radioConfig", typeof(Cdma2kRadio));
+            this.mcc = info.GetUInt16("mcc");
+            this.networkId = info.GetUInt16("networkId");
+            this.systemId = info.GetUInt16("systemId");
+            this.serviceOption = info.GetUInt16("serviceOption");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("protocol", this.protocol);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("downlinkChannel", this.downlinkChannel);
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+            info.AddValue("radioConfig", this.radioConfig);
+            info.AddValue("mcc", this.mcc);
+            info.AddValue("networkId", this.networkId);
+            info.AddValue("systemId", this.systemId);
+            info.AddValue("serviceOption", this.serviceOption);
+        }
+
         
         /// <summary>
         /// Gets the sub block type

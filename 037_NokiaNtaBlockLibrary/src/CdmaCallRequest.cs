@@ -25,6 +25,26 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public CdmaCallRequest() { }
 
+        private CdmaCallRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.protocol = (CdmaProtocol)info.GetValue("protocol", typeof(CdmaProtocol));
+            this.rfBand = (Cdma2kBand)info.GetValue("rfBand", typeof(Cdma2kBand));
+            this.downLinkChannel = info.GetString("downLinkChannel");
+            this.txClosedLoopPower = info.GetInt16("txClosedLoopPower");
+            this.rxDownlinkLevel = info.GetInt16("rxDownlinkLevel");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("protocol", this.protocol);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("downLinkChannel", this.downLinkChannel);
+            info.AddValue("txClosedLoopPower", this.txClosedLoopPower);
+            info.AddValue("rxDownlinkLevel", this.rxDownlinkLevel);
+        }
+
         
         /// <summary>
         /// Gets the sub block type
