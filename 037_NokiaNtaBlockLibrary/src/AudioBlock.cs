@@ -22,6 +22,23 @@ namespace Nokia.NtaBlockLibrary
 		public AudioPlayRequest () {
 		}
 
+		private AudioPlayRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.outputChannel = (AudioOutputChannel)info.GetValue("outputChannel", typeof(AudioOutputChannel));
+			this.outputGain = info.GetUInt16("outputGain");
+			this.time = info.GetUInt16("time");
+			this.audioChannel = (AudioChannel)info.GetValue("audioChannel", typeof(AudioChannel));
+			this.fileLocation = (AudioFileLocation)info.GetValue("fileLocation", typeof(AudioFileLocation));
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("outputChannel", this.outputChannel);
+			info.AddValue("outputGain", this.outputGain);
+			info.AddValue("time", this.time);
+			info.AddValue("audioChannel", this.audioChannel);
+			info.AddValue("fileLocation", this.fileLocation);
+		}
+
 		public AudioPlayRequest(ushort outputChannel, 
 								ushort outputGain, 
 								ushort time, 
@@ -135,6 +152,21 @@ namespace Nokia.NtaBlockLibrary
 		public AudioRecordRequest () {
 		}
 
+		private AudioRecordRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.source = (AudioInputChannel)info.GetValue("source", typeof(AudioInputChannel));
+			this.time = info.GetUInt16("time");
+			this.audioChannel = (AudioChannel)info.GetValue("audioChannel", typeof(AudioChannel));
+			this.fileLocation = (AudioFileLocation)info.GetValue("fileLocation", typeof(AudioFileLocation));
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("source", this.source);
+			info.AddValue("time", this.time);
+			info.AddValue("audioChannel", this.audioChannel);
+			info.AddValue("fileLocation", this.fileLocation);
+		}
+
 		public AudioRecordRequest(ushort source, ushort time, 
 								 AudioChannel audioChannel, 
 								 AudioFileLocation fileLocation) {
@@ -243,6 +275,19 @@ namespace Nokia.NtaBlockLibrary
 		private AudioPoint audioPointTrigger = new AudioPoint();
 
 		public AudioRXTriggerRequest () {
+		}
+
+		private AudioRXTriggerRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.inputChannel = (AudioInputChannel)info.GetValue("inputChannel", typeof(AudioInputChannel));
+			this.timeout = info.GetUInt16("timeout");
+			this.audioPointTrigger = (AudioPoint)info.GetValue("audioPointTrigger", typeof(AudioPoint));
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("inputChannel", this.inputChannel);
+			info.AddValue("timeout", this.timeout);
+			info.AddValue("audioPointTrigger", this.audioPointTrigger);
 		}
 
         public AudioRXTriggerRequest(ushort inputChannel, ushort timeout, AudioPoint audioPointTrigger) {

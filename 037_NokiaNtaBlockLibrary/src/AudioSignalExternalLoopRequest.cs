@@ -29,6 +29,26 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public AudioSignalExternalLoopRequest() { }
 
+        private AudioSignalExternalLoopRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.inputChannel = (AudioInputChannel)info.GetValue("inputChannel", typeof(AudioInputChannel));
+            this.outputChannel = (AudioOutputChannel)info.GetValue("outputChannel", typeof(AudioOutputChannel));
+            this.audioPoints = (List<AudioPoint>)info.GetValue("audioPoints", typeof(List<AudioPoint>));
+            this.outputGain = info.GetUInt16("outputGain");
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("inputChannel", this.inputChannel);
+            info.AddValue("outputChannel", this.outputChannel);
+            info.AddValue("audioPoints", this.audioPoints);
+            info.AddValue("outputGain", this.outputGain);
+            info.AddValue("time", this.time);
+        }
+
         /// <summary>
         /// Initialises a new <see cref="AudioSignalExternalLoopRequest" /> instance
         /// </summary>

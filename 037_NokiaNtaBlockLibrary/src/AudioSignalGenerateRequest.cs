@@ -27,6 +27,24 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public AudioSignalGenerateRequest() { }
 
+        private AudioSignalGenerateRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.outputChannel = (AudioOutputChannel)info.GetValue("outputChannel", typeof(AudioOutputChannel));
+            this.audioPoints = (List<AudioPoint>)info.GetValue("audioPoints", typeof(List<AudioPoint>));
+            this.outputGain = info.GetUInt16("outputGain");
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("outputChannel", this.outputChannel);
+            info.AddValue("audioPoints", this.audioPoints);
+            info.AddValue("outputGain", this.outputGain);
+            info.AddValue("time", this.time);
+        }
+
         ///<summary>
         /// Initialises a new <see cref="AudioSignalGenerateRequest" /> instance
         /// </summary>

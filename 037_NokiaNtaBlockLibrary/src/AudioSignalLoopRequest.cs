@@ -28,6 +28,24 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public AudioSignalLoopRequest() { }
 
+        private AudioSignalLoopRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.inputChannel = (AudioInputChannel)info.GetValue("inputChannel", typeof(AudioInputChannel));
+            this.outputChannel = (AudioOutputChannel)info.GetValue("outputChannel", typeof(AudioOutputChannel));
+            this.outputGain = info.GetUInt16("outputGain");
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("inputChannel", this.inputChannel);
+            info.AddValue("outputChannel", this.outputChannel);
+            info.AddValue("outputGain", this.outputGain);
+            info.AddValue("time", this.time);
+        }
+
         /// <summary>
         /// Constructor used to initialize this sub block.
         /// </summary>

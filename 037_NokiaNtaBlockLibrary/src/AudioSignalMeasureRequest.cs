@@ -25,6 +25,22 @@ namespace Nokia.NtaBlockLibrary
         /// Parameterless Constructor is required for making class serializable
         /// </summary>
         public AudioSignalMeasureRequest() { }
+
+        private AudioSignalMeasureRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.inputChannel = (AudioInputChannel)info.GetValue("inputChannel", typeof(AudioInputChannel));
+            this.frequencies = (List<ushort>)info.GetValue("frequencies", typeof(List<ushort>));
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("inputChannel", this.inputChannel);
+            info.AddValue("frequencies", this.frequencies);
+            info.AddValue("time", this.time);
+        }
                 
         /// <summary>
         /// Initialises a new <see cref="AudioSignalMeasureRequest" /> instance

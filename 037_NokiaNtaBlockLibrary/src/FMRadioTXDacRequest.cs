@@ -44,6 +44,24 @@ namespace Nokia.NtaBlockLibrary
             txPowerControlData = new List<ushort>();
         }
 
+        private FMRadioTXDacRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.frequency = info.GetUInt32("frequency");
+            this.stepTime = info.GetUInt16("stepTime");
+            this.txPowerControlData = (List<ushort>)info.GetValue("txPowerControlData", typeof(List<ushort>));
+            this.audioPoints = (List<AudioPoint>)info.GetValue("audioPoints", typeof(List<AudioPoint>));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("stepTime", this.stepTime);
+            info.AddValue("txPowerControlData", this.txPowerControlData);
+            info.AddValue("audioPoints", this.audioPoints);
+        }
+
         /// <summary>
         /// 
         /// </summary>
