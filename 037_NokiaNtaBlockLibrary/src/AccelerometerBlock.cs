@@ -18,6 +18,15 @@ namespace Nokia.NtaBlockLibrary
 		public AccelerometerCalibrateRequest () {
 		}
 
+		private AccelerometerCalibrateRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.sensorCalibPoints = (List<AccelerometerPoint>)info.GetValue("sensorCalibPoints", typeof(List<AccelerometerPoint>));
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("sensorCalibPoints", this.sensorCalibPoints);
+		}
+
 
 
 		public AccelerometerCalibrateRequest(ushort numberOfCalibPoints, 
@@ -259,6 +268,15 @@ namespace Nokia.NtaBlockLibrary
 		public AccelerometerRawMeasureRequest () {
 		}
 
+		private AccelerometerRawMeasureRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.time = info.GetUInt16("time");
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("time", this.time);
+		}
+
 		public AccelerometerRawMeasureRequest(ushort time) {
             this.Time = time;
 		}
@@ -352,6 +370,15 @@ namespace Nokia.NtaBlockLibrary
 		
 
 		public AccelerometerUnitMeasureRequest () {
+		}
+
+		private AccelerometerUnitMeasureRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.time = info.GetUInt16("time");
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("time", this.time);
 		}
 
         public AccelerometerUnitMeasureRequest(ushort time) {

@@ -17,6 +17,15 @@ namespace Nokia.NtaBlockLibrary
 		public ALSCalibrateRequest () {
 		}
 
+		private ALSCalibrateRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.points = (List<ALSPoint>)info.GetValue("points", typeof(List<ALSPoint>));
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("points", this.points);
+		}
+
 
 
         public ALSCalibrateRequest(List<ALSPoint> sensorCalibPoints) {
@@ -231,6 +240,15 @@ namespace Nokia.NtaBlockLibrary
         public ALSRawMeasurementRequest () {
 		}
 
+        private ALSRawMeasurementRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("time", this.time);
+        }
+
         public ALSRawMeasurementRequest(ushort time) {
             this.Time = time;
 		}
@@ -331,6 +349,15 @@ namespace Nokia.NtaBlockLibrary
 		public ALSUnitMeasurementRequest () {
 		}
 
+		private ALSUnitMeasurementRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+			this.time = info.GetUInt16("time");
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+			base.GetObjectData(info, context);
+			info.AddValue("time", this.time);
+		}
+
         public ALSUnitMeasurementRequest(ushort time) {
             this.Time = time;
 		}
@@ -425,6 +452,17 @@ namespace Nokia.NtaBlockLibrary
 		
         public ALSWaitRequest() {
 		}
+
+        private ALSWaitRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.triggerLevel = info.GetUInt32("triggerLevel");
+            this.timeout = info.GetUInt16("timeout");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("triggerLevel", this.triggerLevel);
+            info.AddValue("timeout", this.timeout);
+        }
 
         public ALSWaitRequest(uint triggerLevel, ushort timeout) {
             this.TriggerLevel = triggerLevel;

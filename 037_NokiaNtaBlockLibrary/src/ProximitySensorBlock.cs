@@ -16,6 +16,15 @@ namespace Nokia.NtaBlockLibrary
         public ProximityCalibrateRequest() {
         }
 
+        private ProximityCalibrateRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.points = (List<ProximityCalibrationPoint>)info.GetValue("points", typeof(List<ProximityCalibrationPoint>));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("points", this.points);
+        }
+
         public ProximityCalibrateRequest(List<ProximityCalibrationPoint> sensorCalibPoints) {
             this.SensorCalibPoints = sensorCalibPoints;
         }
@@ -71,6 +80,7 @@ namespace Nokia.NtaBlockLibrary
         }
     }
 
+    [Serializable()]
     [TypeConverter(typeof(PropertySorter))]
     public class ProximityCalibrationPoint {
 
@@ -116,6 +126,15 @@ namespace Nokia.NtaBlockLibrary
         private ushort time;
 
         public ProximityRawMeasureRequest() {
+        }
+
+        private ProximityRawMeasureRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("time", this.time);
         }
 
         public ProximityRawMeasureRequest(ushort time) {
@@ -173,6 +192,15 @@ namespace Nokia.NtaBlockLibrary
         private ushort time;
 
         public ProximityUnitMeasureRequest() {
+        }
+
+        private ProximityUnitMeasureRequest(SerializationInfo info, StreamingContext context) : base(info, context) {
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context) {
+            base.GetObjectData(info, context);
+            info.AddValue("time", this.time);
         }
 
         public ProximityUnitMeasureRequest(ushort time) {
