@@ -41,6 +41,22 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        protected BTTXDacRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.stepDuration = info.GetUInt16("stepDuration");
+            this.channel = info.GetUInt16("channel");
+            this.dac = (Int16[])info.GetValue("dac", typeof(Int16[]));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("stepDuration", this.stepDuration);
+            info.AddValue("channel", this.channel);
+            info.AddValue("dac", this.dac);
+        }
+
         /// <summary>
         /// Constructor.
         /// </summary>

@@ -85,6 +85,24 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private EmAdcTriggerRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.logicalChannel = (EmAdcLogicalChannel)info.GetValue("logicalChannel", typeof(EmAdcLogicalChannel));
+            this.chargeMode = (EmChargeMode)info.GetValue("chargeMode", typeof(EmChargeMode));
+            this.triggerLevel = info.GetInt32("triggerLevel");
+            this.timeout = info.GetUInt16("timeout");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("logicalChannel", this.logicalChannel);
+            info.AddValue("chargeMode", this.chargeMode);
+            info.AddValue("triggerLevel", this.triggerLevel);
+            info.AddValue("timeout", this.timeout);
+        }
+
         /// <summary>
         /// Constructor.
         /// </summary>

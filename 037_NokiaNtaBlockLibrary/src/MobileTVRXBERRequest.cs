@@ -24,6 +24,24 @@ namespace Nokia.NtaBlockLibrary
             
         }
 
+        private MobileTVRXBERRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.frequency = info.GetDouble("frequency");
+            this.time = info.GetUInt16("time");
+            this.serviceID = info.GetUInt16("serviceID");
+            this.expectedLevel = info.GetInt16("expectedLevel");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("time", this.time);
+            info.AddValue("serviceID", this.serviceID);
+            info.AddValue("expectedLevel", this.expectedLevel);
+        }
+
         public MobileTVRXBERRequest(double frequency,
                                     UInt16 time,
                                     UInt16 serviceID,

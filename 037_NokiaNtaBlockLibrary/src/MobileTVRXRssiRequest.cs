@@ -20,6 +20,22 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private MobileTVRXRssiRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.frequency = info.GetDouble("frequency");
+            this.expectedLevel = info.GetInt16("expectedLevel");
+            this.time = info.GetUInt16("time");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("expectedLevel", this.expectedLevel);
+            info.AddValue("time", this.time);
+        }
+
         public MobileTVRXRssiRequest(double frequency,
                                     UInt16 time,
                                     Int16 expectedLevel)

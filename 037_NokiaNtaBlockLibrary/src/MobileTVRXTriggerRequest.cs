@@ -20,6 +20,22 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private MobileTVRXTriggerRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.frequency = info.GetDouble("frequency");
+            this.triggerLevel = info.GetInt16("triggerLevel");
+            this.timeout = info.GetUInt16("timeout");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("frequency", this.frequency);
+            info.AddValue("triggerLevel", this.triggerLevel);
+            info.AddValue("timeout", this.timeout);
+        }
+
         public MobileTVRXTriggerRequest(double frequency,
                                     Int16 triggerLevel,
                                     UInt16 timeout)

@@ -20,6 +20,18 @@ namespace Nokia.NtaBlockLibrary
             {
             }
 
+        private RfCalibrationValuesStoreRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+            {
+            this.config = info.GetInt16("config");
+            }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            base.GetObjectData(info, context);
+            info.AddValue("config", this.config);
+            }
+
         /// <summary>
         /// Constructor for RfCalibrationValuesStoreRequest.
         /// </summary>

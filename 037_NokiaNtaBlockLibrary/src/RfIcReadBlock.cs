@@ -65,6 +65,23 @@ namespace Nokia.NtaBlockLibrary
             : base()
             {
             }
+
+        private RfIcReadRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+            {
+            this.identifier = info.GetUInt16("identifier");
+            this.offset = info.GetUInt16("offset");
+            this.dataLength = info.GetUInt16("dataLength");
+            }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            base.GetObjectData(info, context);
+            info.AddValue("identifier", this.identifier);
+            info.AddValue("offset", this.offset);
+            info.AddValue("dataLength", this.dataLength);
+            }
+
         /// <summary>
         /// Constructor for RfIcReadRequest.
         /// </summary>

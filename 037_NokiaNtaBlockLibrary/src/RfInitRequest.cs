@@ -26,6 +26,20 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        private RfInitRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.path = (RfPath)info.GetValue("path", typeof(RfPath));
+            this.system = (RFMode)info.GetValue("system", typeof(RFMode));
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("path", this.path);
+            info.AddValue("system", this.system);
+        }
+
         /// <summary>
         /// RF System Identifier
         /// </summary>
