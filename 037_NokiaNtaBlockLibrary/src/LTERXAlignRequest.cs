@@ -21,6 +21,24 @@ namespace Nokia.NtaBlockLibrary
 
         public LteRXAlignRequest() { }
 
+        private LteRXAlignRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.duration = info.GetUInt16("duration");
+            this.configPattern = info.GetUInt16("configPattern");
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("duration", this.duration);
+            info.AddValue("configPattern", this.configPattern);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("expectedLevel", this.expectedLevel);
+        }
+
         private LteRXAlignRequest(LteBand rfBand, string channel)
             : base(rfBand, channel)
         { }
@@ -98,8 +116,8 @@ namespace Nokia.NtaBlockLibrary
         /// <returns></returns>
         public double GetTimeInMilliseconds()
         {
-            // 3.66412213740458e-006 = 1/ (4 * DSP clock frequency)
-            double time = this.duration * 3.66412213740458e-006 * 1000.0; // [s] --> [ms]
+            // Duration is given in LTE sub frames of 1 ms each
+            double time = this.duration * 1.0; // [sub frames] --> [ms]
             return time;
         }
         #endregion

@@ -7,6 +7,7 @@
  * it cannot be parsed.
  */
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using Nokia.NtaBlockLibrary.UISupport;
 using System.Xml.Serialization;
@@ -56,6 +57,26 @@ namespace Nokia.NtaBlockLibrary
     /// </summary>
     public LteRXRssiRequest()
     {
+    }
+
+    private LteRXRssiRequest(SerializationInfo info, StreamingContext context)
+      : base(info, context)
+    {
+      this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+      this.expectedLevel = info.GetInt16("expectedLevel");
+      this.sFActivity = (LteSubFrames)info.GetValue("sFActivity", typeof(LteSubFrames));
+      this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+      this.bandwidth = info.GetInt16("bandwidth");
+    }
+
+    void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+      base.GetObjectData(info, context);
+      info.AddValue("iqSelect", this.iqSelect);
+      info.AddValue("expectedLevel", this.expectedLevel);
+      info.AddValue("sFActivity", this.sFActivity);
+      info.AddValue("rfSignalPath", this.rfSignalPath);
+      info.AddValue("bandwidth", this.bandwidth);
     }
 
         /// <summary>
@@ -143,6 +164,7 @@ namespace Nokia.NtaBlockLibrary
         public LteRXRssiRequest(string rfBand, string channel, IQSelect iqSelect,
                                   short expectedLevel, LteSubFrames sFActivity,
                                     RFSignalPath  rfSignalPath) 
+            : base(rfBand, channel)
         {
             this.IQSelect = iqSelect;            
             ExpectedLevel = expectedLevel;
@@ -162,6 +184,7 @@ namespace Nokia.NtaBlockLibrary
           short expectedLevel, 
           string strSFActivity,
           RFSignalPath  rfSignalPath) 
+          : base(rfBand, channel)
         {
           // This local shadows the SFActivity property, which is why the assignment further down
           // uses this.SFActivity.
@@ -174,7 +197,7 @@ namespace Nokia.NtaBlockLibrary
           catch (System.ArgumentException e)
           {
               // Only an ArgumentException from the conversion is wrapped, and it is kept as the
-              // inner exception; other exceptions pass through unchanged, and no field is set
+              // inner exception; other exceptions pass through unchanged, and no field of this class is set
               // before the conversion succeeds.
               throw new NtaBlockException("String conversion failure", e);
           }

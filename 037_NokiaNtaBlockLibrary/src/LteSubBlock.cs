@@ -1,8 +1,10 @@
 using System;
+using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
+using Nokia.NtaBlockLibrary.Utility;
 
 namespace Nokia.NtaBlockLibrary
 {
@@ -19,10 +21,29 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        protected LteSubBlock(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.rfBand = (LteBand)info.GetValue("rfBand", typeof(LteBand));
+            this.channel = info.GetString("channel");
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("rfBand", this.rfBand);
+            info.AddValue("channel", this.channel);
+        }
+
         protected LteSubBlock(LteBand rfBand, string channel)
         {
             this.RFBand = rfBand;
             this.Channel = channel;
+        }
+
+        protected LteSubBlock(string strRFBand, string channel)
+            : this(StringConversions.ConvertToLteBand(strRFBand), channel)
+        {
         }
 
         [PropertyOrder(1)]
@@ -52,8 +73,18 @@ namespace Nokia.NtaBlockLibrary
         {
         }
 
+        protected LtetddSubBlock(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         protected LtetddSubBlock(LteBand rfBand, string channel)
             : base(rfBand, channel)
+        {
+        }
+
+        protected LtetddSubBlock(string strRFBand, string channel)
+            : base(strRFBand, channel)
         {
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 
 namespace Nokia.NtaBlockLibrary
@@ -24,6 +25,26 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public LtetddRXRssiRequest()
         {
+        }
+
+        private LtetddRXRssiRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+            this.radioFrameActivity = (Nokia.NtaBlockLibrary.LteSubFrames)info.GetValue("radioFrameActivity", typeof(Nokia.NtaBlockLibrary.LteSubFrames));
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            this.bandwidth = info.GetInt16("bandwidth");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("iqSelect", this.iqSelect);
+            info.AddValue("expectedLevel", this.expectedLevel);
+            info.AddValue("radioFrameActivity", this.radioFrameActivity);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
+            info.AddValue("bandwidth", this.bandwidth);
         }
 
         /// <summary>
@@ -63,6 +84,7 @@ namespace Nokia.NtaBlockLibrary
         /// <param name="sFActivity">Describes which radio subframes [0...9] materialize in the signal.</param>
         /// <param name="rfSignalPath">Tells which RF signal path (antenna) is selected. When MainPath is selected measurement is done using Main antenna path and when Diveristy path is selected diversity antenna path is used for measurement. LTE1 MainPath (0) and LTE2 DIversityPath (1)</param>
         public LtetddRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, short expectedLevel, LteSubFrames sFActivity, RFSignalPath rfSignalPath)
+            : base(rfBand, channel)
         {
             this.IQSelect = iqSelect;
             this.ExpectedLevel = expectedLevel;
@@ -80,6 +102,7 @@ namespace Nokia.NtaBlockLibrary
         /// <param name="strSFActivity">Describes which radio subframes [0...9] materialize in the signal.</param>
         /// <param name="rfSignalPath">Tells which RF signal path (antenna) is selected. When MainPath is selected measurement is done using Main antenna path and when Diveristy path is selected diversity antenna path is used for measurement. LTE1 MainPath (0) and LTE2 DIversityPath (1)</param>
         public LtetddRXRssiRequest(string rfBand, string channel, IQSelect iqSelect, short expectedLevel, String strSFActivity, RFSignalPath rfSignalPath)
+            : base(rfBand, channel)
         {
             Nokia.NtaBlockLibrary.LteSubFrames sf;
             try

@@ -76,6 +76,7 @@ namespace Nokia.NtaBlockLibrary
             RssiTs4 = rssiTs4;
             RssiTs5 = rssiTs5;
             RssiTs6 = rssiTs6;
+            RssiTs7 = rssiTs7;
             }
         #region ISubBlock members
 
@@ -167,6 +168,17 @@ namespace Nokia.NtaBlockLibrary
             set { rssiTs6 = value; }
             }
 
+        private Int16 rssiTs7;
+        /// <summary>
+        /// Gets and sets the RSSI measure for average over all slots as a Int16 and
+        /// unit power in [dBm].
+        /// </summary>
+        public Int16 RssiTs7
+            {
+            get { return rssiTs7; }
+            set { rssiTs7 = value; }
+            }
+
         private RFSignalPath rfSignalPath;
         /// <summary>
         /// Gets or sets the RF signal path.
@@ -233,6 +245,24 @@ namespace Nokia.NtaBlockLibrary
         public TdScdmaRXRssiRequest()
             : base()
             {
+            }
+
+        private TdScdmaRXRssiRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+            {
+            this.tSActivity = (TdScdmaTimeSlots)info.GetValue("tSActivity", typeof(TdScdmaTimeSlots));
+            this.iqSelect = (IQSelect)info.GetValue("iqSelect", typeof(IQSelect));
+            this.expectedLevel = info.GetInt16("expectedLevel");
+            this.rfSignalPath = (RFSignalPath)info.GetValue("rfSignalPath", typeof(RFSignalPath));
+            }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+            base.GetObjectData(info, context);
+            info.AddValue("tSActivity", this.tSActivity);
+            info.AddValue("iqSelect", this.iqSelect);
+            info.AddValue("expectedLevel", this.expectedLevel);
+            info.AddValue("rfSignalPath", this.rfSignalPath);
             }
 
         private TdScdmaRXRssiRequest(

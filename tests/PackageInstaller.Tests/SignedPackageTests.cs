@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Ionic.Zip;
 using PackageBuilder;
 using PackageInstaller;
@@ -95,6 +96,35 @@ namespace PackageInstaller.Tests
             }
 
             Assert.True(PackageInstaller.Factory.CreatePackageFile(new FileInfo(path)).IsCorrupted);
+        }
+
+        [Fact]
+        public void RequestWithTwoCopiesOfAPackageKeepsTheItemOfEach()
+        {
+            var first = new FileInfo(BuildPackage(Path.Combine(_work, "installed.txt"), SignatureType.Internal));
+            var request = PackageInstaller.Factory.CreateInstallationRequest();
+            foreach (var file in new[] { first, first.CopyTo(Path.Combine(_work, "copy.cpkg")) })
+                foreach (var item in PackageInstaller.Factory.CreatePackageFile(file).Items)
+                    request.Items[Path.Combine(file.Name, item.Key)] = item.Value;
+            request.TargetFolder = _work;
+
+            var dequeued = PackageInstaller.Factory.CreateInstallationRequest(request.Serialize().ToString());
+
+            Assert.Equal(2, dequeued.InstallUnits.Count());
+        }
+
+        [Fact]
+        public void DequeuedStatusKeepsItsItemStatuses()
+        {
+            var serialized = new XDocument(new XElement("InstallUnits",
+                new XElement("RootPackage", new XAttribute("FullPath", "update.cpkg"), new XAttribute("AttemptToInstall", true),
+                    new XAttribute("IsSucceed", false), new XAttribute("Message", ""),
+                    new XElement("InstallItemStatus", new XAttribute("Name", @"root\a\hello.txt"), new XAttribute("AttemptToInstall", true),
+                        new XAttribute("IsSucceed", false), new XAttribute("Message", "Item is corrupted")))));
+
+            var status = PackageInstaller.Factory.CreateInstallationRequestStatus(serialized.ToString());
+
+            Assert.True(XNode.DeepEquals(serialized, status.Serialize()));
         }
     }
 }

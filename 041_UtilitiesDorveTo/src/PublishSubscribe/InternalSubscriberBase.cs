@@ -347,11 +347,15 @@ namespace Utilities.DorveTo.PublishSubscribe
             lock (this.subscriberNotificationHandlerList)
             {
                 this.UnsubscribeAll();
-                this.subscriberOwnerList.Clear();
-                lock (subscriberList)
+                lock (this.subscriberOwnerList)
                 {
-                    subscriberList.Remove(this.subscriberIdentifier);
+                    this.subscriberOwnerList.Clear();
                 }
+            }
+
+            lock (subscriberList)
+            {
+                subscriberList.Remove(this.subscriberIdentifier);
             }
         }
 
@@ -400,7 +404,11 @@ namespace Utilities.DorveTo.PublishSubscribe
         {
             try
             {
-                ISubscriberOwner subscriberOwner = this.subscriberOwnerList[clientID];
+                ISubscriberOwner subscriberOwner;
+                lock (this.subscriberOwnerList)
+                {
+                    subscriberOwner = this.subscriberOwnerList[clientID];
+                }
                 PublishSubscribeFailureEventArgs eventArgs = new PublishSubscribeFailureEventArgs(msg, exception);
 
                 if (failureType == SubscriberFailureType.Notification)
