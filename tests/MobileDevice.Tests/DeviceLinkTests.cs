@@ -4,18 +4,6 @@ using MobileDevice.Connections.DeviceLink;
 using Xunit;
 
 public class DeviceLinkTests {
-  // The DeviceLink protocol with the device side played by the test: received messages come from a
-  // queue, sent ones are recorded (no service connection, no CoreFoundation).
-  class ScriptedDeviceLink : DeviceLinkConnection {
-    public readonly Queue<object> Incoming = new Queue<object>();
-    public readonly List<object> Sent = new List<object>();
-    public ScriptedDeviceLink(params object[] incoming) : base(null) {
-      foreach (var m in incoming) Incoming.Enqueue(m);
-    }
-    public override void Send(object value) { Sent.Add(value); }
-    public override object Receive() { return Incoming.Dequeue(); }
-  }
-
   [Fact]
   public void VersionExchange_AcceptsAnOlderOffer_RepliesOk_AndWaitsForDeviceReady() {
     var link = new ScriptedDeviceLink(

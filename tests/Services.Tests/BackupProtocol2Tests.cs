@@ -6,17 +6,6 @@ using Services.Backup;
 using Xunit;
 
 public class BackupProtocol2Tests {
-  // The device side of the backup played from a queue; the protocol's replies are recorded.
-  class ScriptedDeviceLink : DeviceLinkConnection {
-    public readonly Queue<object> Incoming = new Queue<object>();
-    public readonly List<object> Sent = new List<object>();
-    public ScriptedDeviceLink(params object[] incoming) : base(null) {
-      foreach (var m in incoming) Incoming.Enqueue(m);
-    }
-    public override void Send(object value) { Sent.Add(value); }
-    public override object Receive() { return Incoming.Dequeue(); }
-  }
-
   class ScriptedProtocol : BackupProtocol2 {
     public ScriptedProtocol(DeviceLinkConnection link) : base(null, null) {
       typeof(BackupProtocol).GetProperty("Connection", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, link);
