@@ -104,9 +104,6 @@ namespace Utilities.DorveTo
         [DllImport("advapi32.dll", ExactSpelling=true, SetLastError=true)] 
         internal static extern bool AdjustTokenPrivileges(IntPtr htok, bool disall, ref TokPriv1Luid newst, int len, IntPtr prev, IntPtr relen );
 
-        [DllImport("Kernel32.dll")]
-        internal static extern int GetLastError();
-
         [DllImport("kernel32.dll", SetLastError=true)]
         internal static extern bool CloseHandle(IntPtr handle);
 
@@ -262,7 +259,6 @@ namespace Utilities.DorveTo
             {
                 return;
             }
-            ValueToReplace = ValueToReplace.ToLower();
 
             string strippedVariable = Regex.Replace(environmentVariable, Regex.Escape(ValueToReplace), m => newValue, RegexOptions.IgnoreCase);
 
