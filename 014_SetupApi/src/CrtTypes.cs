@@ -75,7 +75,7 @@ namespace msclr.interop.details
     }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal class Progress
     {

@@ -20,17 +20,17 @@ internal partial class Module1
     [FixedAddressValueType]
     internal static int bh;
     [FixedAddressValueType]
-    internal static b.Progress.State bk;
+    internal static CrtImplementationDetails.Progress.State bk;
     [FixedAddressValueType]
     internal static bool bm;
     [FixedAddressValueType]
-    internal static b.Progress.State bp;
+    internal static CrtImplementationDetails.Progress.State bp;
     [FixedAddressValueType]
     internal static int br;
     [FixedAddressValueType]
-    internal static b.Progress.State bu;
+    internal static CrtImplementationDetails.Progress.State bu;
     [FixedAddressValueType]
-    internal static b.Progress.State bx;
+    internal static CrtImplementationDetails.Progress.State bx;
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
     [FixedAddressValueType]
@@ -416,25 +416,25 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
     internal static void ee(Exception innerException, Exception nestedException)
     {
-        throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
     internal static void ef(string errorMessage)
     {
-        throw new b.ModuleLoadException(errorMessage);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
     internal static void ef(string errorMessage, Exception innerException)
     {
-        throw new b.ModuleLoadException(errorMessage, innerException);
+        throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
     internal static void eg(EventHandler handler)
     {
-        b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical, DebuggerStepThrough]
@@ -520,14 +520,14 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe void ey(b.LanguageSupport* t)
+    internal static unsafe void ey(CrtImplementationDetails.LanguageSupport* t)
     {
         fo((af*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         ep();
     }
 
     [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
-    internal static unsafe void fc(b.LanguageSupport* t)
+    internal static unsafe void fc(CrtImplementationDetails.LanguageSupport* t)
     {
         fo((af*) t, "The C++ module failed to load during registration for the unload events.\n");
         eg(new EventHandler(Module1.fh));
@@ -569,7 +569,7 @@ internal partial class Module1
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
-    internal static unsafe void fi(b.LanguageSupport* t, Exception innerException)
+    internal static unsafe void fi(CrtImplementationDetails.LanguageSupport* t, Exception innerException)
     {
         try
         {
@@ -591,20 +591,20 @@ internal partial class Module1
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe b.LanguageSupport* fj(b.LanguageSupport* t)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* fj(CrtImplementationDetails.LanguageSupport* t)
     {
         fm((af*) t);
         return t;
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static unsafe void fk(b.LanguageSupport* t)
+    internal static unsafe void fk(CrtImplementationDetails.LanguageSupport* t)
     {
         fn((af*) t);
     }
 
     [SecurityCritical, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe void fl(b.LanguageSupport* t)
+    internal static unsafe void fl(CrtImplementationDetails.LanguageSupport* t)
     {
         bool flag = false;
         RuntimeHelpers.PrepareConstrainedRegions();
@@ -781,7 +781,7 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
     internal static ModuleHandle gb()
     {
-        return typeof(b.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough, SecurityCritical]

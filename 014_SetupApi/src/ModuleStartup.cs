@@ -45,7 +45,7 @@ internal partial class Module1
         _initatexit_m();
     }
 
-    internal static unsafe void fd(b.LanguageSupport* t)
+    internal static unsafe void fd(CrtImplementationDetails.LanguageSupport* t)
     {
         ey(t);
         fc(t);
