@@ -24,52 +24,52 @@ namespace std
     }
 
     /// <summary>std::allocator&lt;unsigned char&gt;.</summary>
-    internal struct j
+    internal struct uchar_allocator
     {
     }
 
     /// <summary>std::allocator&lt;wchar_t&gt;.</summary>
-    internal struct l
+    internal struct wchar_allocator
     {
     }
 
     /// <summary>std::allocator&lt;ResDumper::Resource&gt;.</summary>
-    internal struct z
+    internal struct resource_allocator
     {
     }
 
     /// <summary>std::vector&lt;unsigned char&gt;.</summary>
-    internal unsafe struct h
+    internal unsafe struct uchar_vector
     {
         public byte* _Myfirst;
         public byte* _Mylast;
         public byte* _Myend;
-        public j _Alval;
+        public uchar_allocator _Alval;
     }
 
     /// <summary>std::vector&lt;wchar_t&gt;.</summary>
-    internal unsafe struct i
+    internal unsafe struct wchar_vector
     {
         public char* _Myfirst;
         public char* _Mylast;
         public char* _Myend;
-        public l _Alval;
+        public wchar_allocator _Alval;
     }
 
     /// <summary>std::vector&lt;ResDumper::Resource&gt;.</summary>
-    internal unsafe struct y
+    internal unsafe struct resource_vector
     {
         public ConfigurationManager.ResDumper.Resource* _Myfirst;
         public ConfigurationManager.ResDumper.Resource* _Mylast;
         public ConfigurationManager.ResDumper.Resource* _Myend;
-        public z _Alval;
+        public resource_allocator _Alval;
     }
 }
 
 namespace msclr.interop.details
 {
     /// <summary>A native buffer owned by a marshal context node, freed by Module1.ec.</summary>
-    internal unsafe struct ae
+    internal unsafe struct char_buffer
     {
         public void* _ptr;
     }
@@ -90,7 +90,7 @@ namespace CrtImplementationDetails
     /// <summary>The CRT's per-module language support: holds the load error message (a gcroot).</summary>
     internal struct LanguageSupport
     {
-        public af _message;
+        public gcroot _message;
     }
 
     internal class ThisModule

@@ -177,7 +177,7 @@ internal partial class Module1
     #endregion
 
     #region " New functions "
-    internal static unsafe void cq(std.h* t)
+    internal static unsafe void cq(std.uchar_vector* t)
     {
         if (*((int*) t) != 0)
         {
@@ -189,7 +189,7 @@ internal partial class Module1
         *((int*) (((nint) t) + 8)) = 0;
     }
 
-    internal static unsafe void cs(std.i* t)
+    internal static unsafe void cs(std.wchar_vector* t)
     {
         if (*((int*) t) != 0)
         {
@@ -201,29 +201,29 @@ internal partial class Module1
         *((int*) (((nint) t) + 8)) = 0;
     }
 
-    internal static unsafe void cw(std.j* t, byte* _Ptr, uint __unnamed001)
+    internal static unsafe void cw(std.uchar_allocator* t, byte* _Ptr, uint __unnamed001)
     {
         delete((void*) _Ptr);
     }
 
-    internal static unsafe byte* db(std.h* t, byte* _First, byte* _Last, byte* _Ptr)
+    internal static unsafe byte* db(std.uchar_vector* t, byte* _First, byte* _Last, byte* _Ptr)
     {
         uint num = (uint) (((int) _Last) - ((int) _First));
         return (byte*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
     }
 
-    internal static unsafe char* dc(std.i* t, char* _First, char* _Last, char* _Ptr)
+    internal static unsafe char* dc(std.wchar_vector* t, char* _First, char* _Last, char* _Ptr)
     {
         uint num = (uint) (((int) (_Last - _First)) * 2);
         return (char*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
     }
 
-    internal static unsafe void dh(std.l* t, char* _Ptr, uint __unnamed001)
+    internal static unsafe void dh(std.wchar_allocator* t, char* _Ptr, uint __unnamed001)
     {
         delete((void*) _Ptr);
     }
 
-    internal static unsafe void dp(std.y* t)
+    internal static unsafe void dp(std.resource_vector* t)
     {
         if (*((int*) t) != 0)
         {
@@ -235,16 +235,16 @@ internal partial class Module1
         *((int*) (((nint) t) + 8)) = 0;
     }
 
-    internal static unsafe void dt(std.z* t, ConfigurationManager.ResDumper.Resource* _Ptr, uint __unnamed001)
+    internal static unsafe void dt(std.resource_allocator* t, ConfigurationManager.ResDumper.Resource* _Ptr, uint __unnamed001)
     {
         delete((void*) _Ptr);
     }
 
-    internal static unsafe ConfigurationManager.ResDumper.Resource* dv(std.y* t, ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Ptr)
+    internal static unsafe ConfigurationManager.ResDumper.Resource* dv(std.resource_vector* t, ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Ptr)
     {
         std._Nonscalar_ptr_iterator_tag tag;
         tag = default(std._Nonscalar_ptr_iterator_tag);
-        return dx(_First, _Last, _Ptr, (std.z*) (((nint) t) + 12), 0, tag);
+        return dx(_First, _Last, _Ptr, (std.resource_allocator*) (((nint) t) + 12), 0, tag);
     }
 
     internal static unsafe void delete(void* t, void* @as)
@@ -280,7 +280,7 @@ internal partial class Module1
         return str;
     }
 
-    internal static unsafe void ec(msclr.interop.details.ae* t)
+    internal static unsafe void ec(msclr.interop.details.char_buffer* t)
     {
         gh(*((void**) t));
     }
@@ -522,14 +522,14 @@ internal partial class Module1
     [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
     internal static unsafe void ey(CrtImplementationDetails.LanguageSupport* t)
     {
-        fo((af*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        fo((gcroot*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         ep();
     }
 
     [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
     internal static unsafe void fc(CrtImplementationDetails.LanguageSupport* t)
     {
-        fo((af*) t, "The C++ module failed to load during registration for the unload events.\n");
+        fo((gcroot*) t, "The C++ module failed to load during registration for the unload events.\n");
         eg(new EventHandler(Module1.fh));
     }
 
@@ -593,14 +593,14 @@ internal partial class Module1
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
     internal static unsafe CrtImplementationDetails.LanguageSupport* fj(CrtImplementationDetails.LanguageSupport* t)
     {
-        fm((af*) t);
+        fm((gcroot*) t);
         return t;
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
     internal static unsafe void fk(CrtImplementationDetails.LanguageSupport* t)
     {
-        fn((af*) t);
+        fn((gcroot*) t);
     }
 
     [SecurityCritical, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining)]
@@ -610,7 +610,7 @@ internal partial class Module1
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            fo((af*) t, "The C++ module failed to load.\n");
+            fo((gcroot*) t, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
@@ -628,7 +628,7 @@ internal partial class Module1
             {
                 fi(t, exception);
             }
-            ef(fp((af*) t), exception);
+            ef(fp((gcroot*) t), exception);
         }
         catch
         {
@@ -636,14 +636,14 @@ internal partial class Module1
             {
                 fi(t, null);
             }
-            ef(fp((af*) t), null);
+            ef(fp((gcroot*) t), null);
         }
     }
     #endregion
 
     #region " Exception Processing "
     [SecuritySafeCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static unsafe af* fm(af* t)
+    internal static unsafe gcroot* fm(gcroot* t)
     {
         IntPtr ptr = (IntPtr) GCHandle.Alloc(null);
         *((int*) t) = (int) ptr.ToPointer();
@@ -651,7 +651,7 @@ internal partial class Module1
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fn(af* t)
+    internal static unsafe void fn(gcroot* t)
     {
         IntPtr ptr = new IntPtr((int) *((int*) t));
         GCHandle handle = (GCHandle) ptr;
@@ -660,7 +660,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static unsafe af* fo(af* t, string str)
+    internal static unsafe gcroot* fo(gcroot* t, string str)
     {
         IntPtr ptr = new IntPtr((int) *((int*) t));
         GCHandle handle = (GCHandle) ptr;
@@ -669,7 +669,7 @@ internal partial class Module1
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical]
-    internal static unsafe string fp(af* t)
+    internal static unsafe string fp(gcroot* t)
     {
         IntPtr ptr = new IntPtr((int) *((int*) t));
         GCHandle handle = (GCHandle) ptr;

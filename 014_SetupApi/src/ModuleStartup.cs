@@ -105,7 +105,7 @@ internal partial class Module1
         begin = end = null;
     }
 
-    internal static unsafe ConfigurationManager.ResDumper.Resource* dx(ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Dest, std.z* _Al, int unused, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe ConfigurationManager.ResDumper.Resource* dx(ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Dest, std.resource_allocator* _Al, int unused, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First++, _Dest++)
         {

@@ -93,7 +93,7 @@ internal struct _EXCEPTION_POINTERS
 }
 
 /// <summary>A gcroot: a GCHandle held in native memory (used for the load error message).</summary>
-internal struct af
+internal struct gcroot
 {
     public int handle;
 }

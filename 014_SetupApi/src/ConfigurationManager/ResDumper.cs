@@ -8,7 +8,7 @@ namespace ConfigurationManager
 {
     internal unsafe struct ResDumper
     {
-        public std.y _resources;
+        public std.resource_vector _resources;
 
         internal struct Resource
         {
