@@ -68,7 +68,7 @@ namespace std
 
 namespace msclr.interop.details
 {
-    /// <summary>A native buffer owned by a marshal context node, freed by Module1.ec.</summary>
+    /// <summary>A native buffer owned by a marshal context node, freed by Module1.DestroyCharBuffer.</summary>
     internal unsafe struct char_buffer
     {
         public void* _ptr;

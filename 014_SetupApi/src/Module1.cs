@@ -18,7 +18,7 @@ internal partial class Module1
 {
     #region " Private Fields "
     [FixedAddressValueType]
-    internal static int bh;
+    internal static int Uninitialized;
     [FixedAddressValueType]
     internal static CrtImplementationDetails.Progress.State bk;
     [FixedAddressValueType]
@@ -26,7 +26,7 @@ internal partial class Module1
     [FixedAddressValueType]
     internal static CrtImplementationDetails.Progress.State bp;
     [FixedAddressValueType]
-    internal static int br;
+    internal static int Initialized;
     [FixedAddressValueType]
     internal static CrtImplementationDetails.Progress.State bu;
     [FixedAddressValueType]
@@ -38,9 +38,9 @@ internal partial class Module1
     [FixedAddressValueType]
     internal static unsafe delegate*<void>* __onexitend_app_domain;
     [FixedAddressValueType]
-    internal static unsafe void* cn;
+    internal static unsafe void* atExitLock;
     [FixedAddressValueType]
-    internal static int co;
+    internal static int atExitLockRefCount;
     #endregion
     #region " P/Invoke Declarations "
     [DllImport("KERNEL32.dll", EntryPoint="DecodePointer")]
@@ -177,7 +177,7 @@ internal partial class Module1
     #endregion
 
     #region " New functions "
-    internal static unsafe void cq(std.uchar_vector* t)
+    internal static unsafe void _Tidy(std.uchar_vector* t)
     {
         if (*((int*) t) != 0)
         {
@@ -189,7 +189,7 @@ internal partial class Module1
         *((int*) (((nint) t) + 8)) = 0;
     }
 
-    internal static unsafe void cs(std.wchar_vector* t)
+    internal static unsafe void _Tidy(std.wchar_vector* t)
     {
         if (*((int*) t) != 0)
         {
@@ -201,29 +201,29 @@ internal partial class Module1
         *((int*) (((nint) t) + 8)) = 0;
     }
 
-    internal static unsafe void cw(std.uchar_allocator* t, byte* _Ptr, uint __unnamed001)
+    internal static unsafe void deallocate(std.uchar_allocator* t, byte* _Ptr, uint __unnamed001)
     {
         delete((void*) _Ptr);
     }
 
-    internal static unsafe byte* db(std.uchar_vector* t, byte* _First, byte* _Last, byte* _Ptr)
+    internal static unsafe byte* _Umove(std.uchar_vector* t, byte* _First, byte* _Last, byte* _Ptr)
     {
         uint num = (uint) (((int) _Last) - ((int) _First));
         return (byte*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
     }
 
-    internal static unsafe char* dc(std.wchar_vector* t, char* _First, char* _Last, char* _Ptr)
+    internal static unsafe char* _Umove(std.wchar_vector* t, char* _First, char* _Last, char* _Ptr)
     {
         uint num = (uint) (((int) (_Last - _First)) * 2);
         return (char*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
     }
 
-    internal static unsafe void dh(std.wchar_allocator* t, char* _Ptr, uint __unnamed001)
+    internal static unsafe void deallocate(std.wchar_allocator* t, char* _Ptr, uint __unnamed001)
     {
         delete((void*) _Ptr);
     }
 
-    internal static unsafe void dp(std.resource_vector* t)
+    internal static unsafe void _Tidy(std.resource_vector* t)
     {
         if (*((int*) t) != 0)
         {
@@ -235,23 +235,23 @@ internal partial class Module1
         *((int*) (((nint) t) + 8)) = 0;
     }
 
-    internal static unsafe void dt(std.resource_allocator* t, ConfigurationManager.ResDumper.Resource* _Ptr, uint __unnamed001)
+    internal static unsafe void deallocate(std.resource_allocator* t, ConfigurationManager.ResDumper.Resource* _Ptr, uint __unnamed001)
     {
         delete((void*) _Ptr);
     }
 
-    internal static unsafe ConfigurationManager.ResDumper.Resource* dv(std.resource_vector* t, ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Ptr)
+    internal static unsafe ConfigurationManager.ResDumper.Resource* _Umove(std.resource_vector* t, ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Ptr)
     {
         std._Nonscalar_ptr_iterator_tag tag;
         tag = default(std._Nonscalar_ptr_iterator_tag);
-        return dx(_First, _Last, _Ptr, (std.resource_allocator*) (((nint) t) + 12), 0, tag);
+        return _Uninit_move(_First, _Last, _Ptr, (std.resource_allocator*) (((nint) t) + 12), 0, tag);
     }
 
     internal static unsafe void delete(void* t, void* @as)
     {
     }
 
-    internal static unsafe string dy(char* _from_object)
+    internal static unsafe string marshal_as(char* _from_object)
     {
         string str;
         if (_from_object == null)
@@ -265,7 +265,7 @@ internal partial class Module1
         return str;
     }
 
-    internal static unsafe string dz(char** _from_object)
+    internal static unsafe string marshal_as(char** _from_object)
     {
         uint num = (uint) *((int*) _from_object);
         string str;
@@ -280,7 +280,7 @@ internal partial class Module1
         return str;
     }
 
-    internal static unsafe void ec(msclr.interop.details.char_buffer* t)
+    internal static unsafe void DestroyCharBuffer(msclr.interop.details.char_buffer* t)
     {
         gh(*((void**) t));
     }
@@ -373,7 +373,7 @@ internal partial class Module1
     #region " C++ Module Initialization "
     [SecuritySafeCritical, MethodImpl(MethodImplOptions.NoInlining)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ed()
+    internal static bool IsSafeForManagedCode()
     {
         int num;
         int num2;
@@ -414,38 +414,38 @@ internal partial class Module1
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static void ee(Exception innerException, Exception nestedException)
+    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
     {
         throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static void ef(string errorMessage)
+    internal static void ThrowModuleLoadException(string errorMessage)
     {
         throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static void ef(string errorMessage, Exception innerException)
+    internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
     {
         throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static void eg(EventHandler handler)
+    internal static void RegisterModuleUninitializer(EventHandler handler)
     {
         CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical, DebuggerStepThrough]
-    internal static unsafe Guid eh(_GUID* guid)
+    internal static unsafe Guid FromGUID(_GUID* guid)
     {
         Guid guid2 = new Guid((uint) *((int*) guid), (ushort) *(((short*) guid) + 2), (ushort) *(((short*) guid) + 3), *(((byte*) guid) + 8), *(((byte*) guid) + 9), *(((byte*) guid) + 10), *(((byte*) guid) + 11), *(((byte*) guid) + 12), *(((byte*) guid) + 13), *(((byte*) guid) + 14), *(((byte*) guid) + 15));
         return guid2;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough, SecuritySafeCritical]
-    internal static unsafe int ek(void* cookie)
+    internal static unsafe int DoNothing(void* cookie)
     {
         GC.KeepAlive(0x7fffffff);
         return 0;
@@ -456,10 +456,10 @@ internal partial class Module1
 
     [return: MarshalAs(UnmanagedType.U1)]
     [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical, DebuggerStepThrough]
-    internal static bool en()
+    internal static bool NeedsInitialization()
     {
         int num;
-        if ((el() && !ca) || ((em() && !cc) && (__native_startup_state == 0)))
+        if ((HasPerProcess() && !InitializedPerProcess) || ((HasNative() && !InitializedNative) && (__native_startup_state == 0)))
         {
             num = 1;
         }
@@ -480,13 +480,13 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
     internal static void eq()
     {
-        br = 0;
+        Initialized = 0;
     }
 
     [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
     internal static void er()
     {
-        bh = 0;
+        Uninitialized = 0;
     }
 
     [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
@@ -520,130 +520,130 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe void ey(CrtImplementationDetails.LanguageSupport* t)
+    internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* t)
     {
-        fo((gcroot*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        ep();
+        AssignGcroot((gcroot*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        InitializeDefaultDomain();
     }
 
     [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
-    internal static unsafe void fc(CrtImplementationDetails.LanguageSupport* t)
+    internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* t)
     {
-        fo((gcroot*) t, "The C++ module failed to load during registration for the unload events.\n");
-        eg(new EventHandler(Module1.fh));
+        AssignGcroot((gcroot*) t, "The C++ module failed to load during registration for the unload events.\n");
+        RegisterModuleUninitializer(new EventHandler(Module1.DomainUnload));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
-    internal static void fe()
+    internal static void UninitializeAppDomain()
     {
         _app_exit_callback();
     }
 
     [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
-    internal static unsafe int ff(void* cookie)
+    internal static unsafe int _UninitializeDefaultDomain(void* cookie)
     {
         _exit_callback();
-        ca = false;
-        if (cg)
+        InitializedPerProcess = false;
+        if (InitializedNativeFromCCTOR)
         {
             _cexit();
             __native_startup_state = 0;
-            cg = false;
+            InitializedNativeFromCCTOR = false;
         }
-        cc = false;
+        InitializedNative = false;
         return 0;
     }
 
     [DebuggerStepThrough, PrePrepareMethod, MethodImpl(MethodImplOptions.NoInlining), ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), SecurityCritical]
-    internal static void fh(object source, EventArgs arguments)
+    internal static void DomainUnload(object source, EventArgs arguments)
     {
-        if ((br != 0) && (Interlocked.Exchange(ref bh, 1) == 0))
+        if ((Initialized != 0) && (Interlocked.Exchange(ref Uninitialized, 1) == 0))
         {
-            bool flag = Interlocked.Decrement(ref cd) == 0;
-            fe();
+            bool flag = Interlocked.Decrement(ref AllDomainsCount) == 0;
+            UninitializeAppDomain();
             if (flag)
             {
-                fg();
+                UninitializeDefaultDomain();
             }
         }
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
-    internal static unsafe void fi(CrtImplementationDetails.LanguageSupport* t, Exception innerException)
+    internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* t, Exception innerException)
     {
         try
         {
-            bool flag = Interlocked.Decrement(ref cd) == 0;
-            fe();
+            bool flag = Interlocked.Decrement(ref AllDomainsCount) == 0;
+            UninitializeAppDomain();
             if (flag)
             {
-                fg();
+                UninitializeDefaultDomain();
             }
         }
         catch (Exception exception)
         {
-            ee(innerException, exception);
+            ThrowNestedModuleLoadException(innerException, exception);
         }
         catch
         {
-            ee(innerException, null);
+            ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe CrtImplementationDetails.LanguageSupport* fj(CrtImplementationDetails.LanguageSupport* t)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
     {
-        fm((gcroot*) t);
+        ConstructGcroot((gcroot*) t);
         return t;
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static unsafe void fk(CrtImplementationDetails.LanguageSupport* t)
+    internal static unsafe void DestroyLanguageSupport(CrtImplementationDetails.LanguageSupport* t)
     {
-        fn((gcroot*) t);
+        DestroyGcroot((gcroot*) t);
     }
 
     [SecurityCritical, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe void fl(CrtImplementationDetails.LanguageSupport* t)
+    internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* t)
     {
         bool flag = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            fo((gcroot*) t, "The C++ module failed to load.\n");
+            AssignGcroot((gcroot*) t, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
             }
             finally
             {
-                Interlocked.Increment(ref cd);
+                Interlocked.Increment(ref AllDomainsCount);
                 flag = true;
             }
-            fd(t);
+            _Initialize(t);
         }
         catch (Exception exception)
         {
             if (flag)
             {
-                fi(t, exception);
+                Cleanup(t, exception);
             }
-            ef(fp((gcroot*) t), exception);
+            ThrowModuleLoadException(GcrootTarget((gcroot*) t), exception);
         }
         catch
         {
             if (flag)
             {
-                fi(t, null);
+                Cleanup(t, null);
             }
-            ef(fp((gcroot*) t), null);
+            ThrowModuleLoadException(GcrootTarget((gcroot*) t), null);
         }
     }
     #endregion
 
     #region " Exception Processing "
     [SecuritySafeCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static unsafe gcroot* fm(gcroot* t)
+    internal static unsafe gcroot* ConstructGcroot(gcroot* t)
     {
         IntPtr ptr = (IntPtr) GCHandle.Alloc(null);
         *((int*) t) = (int) ptr.ToPointer();
@@ -651,7 +651,7 @@ internal partial class Module1
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
-    internal static unsafe void fn(gcroot* t)
+    internal static unsafe void DestroyGcroot(gcroot* t)
     {
         IntPtr ptr = new IntPtr((int) *((int*) t));
         GCHandle handle = (GCHandle) ptr;
@@ -660,7 +660,7 @@ internal partial class Module1
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static unsafe gcroot* fo(gcroot* t, string str)
+    internal static unsafe gcroot* AssignGcroot(gcroot* t, string str)
     {
         IntPtr ptr = new IntPtr((int) *((int*) t));
         GCHandle handle = (GCHandle) ptr;
@@ -669,7 +669,7 @@ internal partial class Module1
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical]
-    internal static unsafe string fp(gcroot* t)
+    internal static unsafe string GcrootTarget(gcroot* t)
     {
         IntPtr ptr = new IntPtr((int) *((int*) t));
         GCHandle handle = (GCHandle) ptr;
@@ -679,29 +679,29 @@ internal partial class Module1
 
     #region " Native Symbol Thunk Helpers "
     [SecurityCritical, DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe ValueType fr()
+    internal static unsafe ValueType AtExitLockHandle()
     {
-        if (cn != null)
+        if (atExitLock != null)
         {
-            IntPtr ptr = new IntPtr(cn);
+            IntPtr ptr = new IntPtr(atExitLock);
             return (ValueType) GCHandle.FromIntPtr(ptr);
         }
         return null;
     }
 
     [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
-    internal static unsafe void fs(object value)
+    internal static unsafe void ConstructAtExitLock(object value)
     {
-        cn = null;
-        ft(value);
+        atExitLock = null;
+        SetAtExitLock(value);
     }
 
     [DebuggerStepThrough, SecuritySafeCritical, MethodImpl(MethodImplOptions.NoInlining)]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool fw()
+    internal static bool IsAtExitLockInitialized()
     {
         int num;
-        if (fu() == null)
+        if (GetAtExitLock() == null)
         {
             num = 0;
         }
@@ -713,39 +713,39 @@ internal partial class Module1
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
-    internal static void fx()
+    internal static void AddRefAtExitLock()
     {
-        if (!fw())
+        if (!IsAtExitLockInitialized())
         {
             object obj2 = new object();
-            fs(obj2);
-            co = 0;
+            ConstructAtExitLock(obj2);
+            atExitLockRefCount = 0;
         }
-        co++;
+        atExitLockRefCount++;
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static void fy()
+    internal static void RemoveRefAtExitLock()
     {
-        co--;
-        if (co == 0)
+        atExitLockRefCount--;
+        if (atExitLockRefCount == 0)
         {
-            fv();
+            DestructAtExitLock();
         }
     }
 
     [DebuggerStepThrough, MethodImpl(MethodImplOptions.NoInlining), SecurityCritical]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool fz()
+    internal static bool __alloc_global_lock()
     {
-        fx();
-        return fw();
+        AddRefAtExitLock();
+        return IsAtExitLockInitialized();
     }
 
     [DebuggerStepThrough, SecurityCritical, MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void ga()
+    internal static void __dealloc_global_lock()
     {
-        fy();
+        RemoveRefAtExitLock();
     }
 
     [SecurityCritical, MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
@@ -753,12 +753,12 @@ internal partial class Module1
     {
         bool flag = true;
         int num = 0;
-        if (fz() == flag)
+        if (__alloc_global_lock() == flag)
         {
             IntPtr ptr = Marshal.AllocHGlobal(0x80);
-            cl = (delegate*<void>*) EncodePointer(ptr.ToPointer());
-            cm = cl;
-            ck = 0x20;
+            __onexitbegin_m = (delegate*<void>*) EncodePointer(ptr.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 0x20;
             num = 1;
         }
         return num;
@@ -768,7 +768,7 @@ internal partial class Module1
     internal static unsafe int _initatexit_app_domain()
     {
         bool flag = true;
-        if (fz() == flag)
+        if (__alloc_global_lock() == flag)
         {
             IntPtr ptr = Marshal.AllocHGlobal(0x80);
             __onexitbegin_app_domain = (delegate*<void>*) EncodePointer(ptr.ToPointer());
@@ -779,15 +779,15 @@ internal partial class Module1
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
-    internal static ModuleHandle gb()
+    internal static ModuleHandle ThisModuleHandle()
     {
         return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough, SecurityCritical]
-    internal static unsafe delegate*<void*> gc(delegate*<void*> methodToken)
+    internal static unsafe delegate*<void*> ResolveMethod(delegate*<void*> methodToken)
     {
-        IntPtr functionPointer = gb().ResolveMethodHandle((int) methodToken).GetFunctionPointer();
+        IntPtr functionPointer = ThisModuleHandle().ResolveMethodHandle((int) methodToken).GetFunctionPointer();
         return (delegate*<void*>) functionPointer.ToPointer();
     }
     #endregion

@@ -9,69 +9,69 @@ using System.Runtime.InteropServices;
 internal partial class Module1
 {
     /// <summary>Per-process and native initialization done.</summary>
-    internal static bool ca;
+    internal static bool InitializedPerProcess;
     internal static bool cb;
-    internal static bool cc;
+    internal static bool InitializedNative;
 
     /// <summary>Number of application domains that initialized the module.</summary>
-    internal static int cd;
+    internal static int AllDomainsCount;
 
     /// <summary>The C runtime was started by this module.</summary>
-    internal static bool cg;
+    internal static bool InitializedNativeFromCCTOR;
 
     /// <summary>The process-wide exit list: capacity, begin and end (encoded pointers).</summary>
-    internal static uint ck;
-    internal static unsafe delegate*<void>* cl;
-    internal static unsafe delegate*<void>* cm;
+    internal static uint __exit_list_size;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
+    internal static unsafe delegate*<void>* __onexitend_m;
 
     internal static uint __native_dllmain_reason = uint.MaxValue;
     internal static uint __native_vcclrit_reason = uint.MaxValue;
     internal static int __native_startup_state;
 
     /// <summary>Whether the module has per-process initializers.</summary>
-    internal static bool el()
+    internal static bool HasPerProcess()
     {
         return false;
     }
 
     /// <summary>Whether the module has native initializers.</summary>
-    internal static bool em()
+    internal static bool HasNative()
     {
         return false;
     }
 
-    internal static void ep()
+    internal static void InitializeDefaultDomain()
     {
         _initatexit_m();
     }
 
-    internal static unsafe void fd(CrtImplementationDetails.LanguageSupport* t)
+    internal static unsafe void _Initialize(CrtImplementationDetails.LanguageSupport* t)
     {
-        ey(t);
-        fc(t);
+        InitializeDefaultAppDomain(t);
+        InitializeUninitializer(t);
     }
 
-    internal static unsafe void fg()
+    internal static unsafe void UninitializeDefaultDomain()
     {
-        ff(null);
+        _UninitializeDefaultDomain(null);
     }
 
-    internal static ValueType fu()
+    internal static ValueType GetAtExitLock()
     {
-        return fr();
+        return AtExitLockHandle();
     }
 
-    internal static unsafe void ft(object value)
+    internal static unsafe void SetAtExitLock(object value)
     {
-        cn = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+        atExitLock = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
 
-    internal static unsafe void fv()
+    internal static unsafe void DestructAtExitLock()
     {
-        if (cn != null)
+        if (atExitLock != null)
         {
-            GCHandle.FromIntPtr(new IntPtr(cn)).Free();
-            cn = null;
+            GCHandle.FromIntPtr(new IntPtr(atExitLock)).Free();
+            atExitLock = null;
         }
     }
 
@@ -82,7 +82,7 @@ internal partial class Module1
 
     internal static unsafe void _exit_callback()
     {
-        RunExitList(ref cl, ref cm);
+        RunExitList(ref __onexitbegin_m, ref __onexitend_m);
     }
 
     /// <summary>Calls the registered exit functions, last first, and frees the list.</summary>
@@ -105,7 +105,7 @@ internal partial class Module1
         begin = end = null;
     }
 
-    internal static unsafe ConfigurationManager.ResDumper.Resource* dx(ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Dest, std.resource_allocator* _Al, int unused, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe ConfigurationManager.ResDumper.Resource* _Uninit_move(ConfigurationManager.ResDumper.Resource* _First, ConfigurationManager.ResDumper.Resource* _Last, ConfigurationManager.ResDumper.Resource* _Dest, std.resource_allocator* _Al, int unused, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First++, _Dest++)
         {
