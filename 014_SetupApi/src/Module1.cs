@@ -208,14 +208,14 @@ internal partial class Module1
 
     internal static unsafe byte* _Umove(std.uchar_vector* t, byte* _First, byte* _Last, byte* _Ptr)
     {
-        uint num = (uint) (((int) _Last) - ((int) _First));
-        return (byte*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
+        uint byteCount = (uint) (((int) _Last) - ((int) _First));
+        return (byte*) (((nint) memmove((void*) _Ptr, (void*) _First, byteCount)) + ((int) byteCount));
     }
 
     internal static unsafe char* _Umove(std.wchar_vector* t, char* _First, char* _Last, char* _Ptr)
     {
-        uint num = (uint) (((int) (_Last - _First)) * 2);
-        return (char*) (((nint) memmove((void*) _Ptr, (void*) _First, num)) + ((int) num));
+        uint byteCount = (uint) (((int) (_Last - _First)) * 2);
+        return (char*) (((nint) memmove((void*) _Ptr, (void*) _First, byteCount)) + ((int) byteCount));
     }
 
     internal static unsafe void deallocate(std.wchar_allocator* t, char* _Ptr, uint __unnamed001)
@@ -267,15 +267,15 @@ internal partial class Module1
 
     internal static unsafe string marshal_as(char** _from_object)
     {
-        uint num = (uint) *((int*) _from_object);
+        uint address = (uint) *((int*) _from_object);
         string str;
-        if (num == 0)
+        if (address == 0)
         {
             str = null;
         }
         else
         {
-            str = new string((char*) num);
+            str = new string((char*) address);
         }
         return str;
     }
@@ -312,22 +312,22 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static unsafe string[] MultiSzToList(char* multiSzString, uint charCount, [MarshalAs(UnmanagedType.U1)] bool includeEmpty)
     {
-        uint num;
+        uint offset;
         List<string> list = new List<string>();
-        num = 0;
+        offset = 0;
         if (0 < charCount)
         {
             string str;
             do
             {
-                str = new string(multiSzString + num);
+                str = new string(multiSzString + offset);
                 if ((str.Length != 0) || includeEmpty)
                 {
                     list.Add(str);
                 }
-                num = (num + (uint) str.Length) + 1;
+                offset = (offset + (uint) str.Length) + 1;
             }
-            while (num < charCount);
+            while (offset < charCount);
         }
         return list.ToArray();
     }
@@ -335,38 +335,38 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static RegistryKey OpenRegistryKey(IntPtr keyHandle, RegistryKeyPermissionCheck permissionCheck)
     {
-        object obj2;
-        int flag;
-        Type type = Type.GetType("Microsoft.Win32.SafeHandles.SafeRegistryHandle");
-        Type type2 = typeof(RegistryKey);
-        Type[] typeArray = new Type[2];
-        typeArray[0] = typeof(IntPtr);
-        typeArray[1] = typeof(bool);
-        object[] objArray = new object[2];
-        objArray[0] = keyHandle;
-        objArray[1] = true;
-        obj2 = type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, typeArray, null).Invoke(objArray);
+        object safeHandle;
+        int writable;
+        Type safeHandleType = Type.GetType("Microsoft.Win32.SafeHandles.SafeRegistryHandle");
+        Type registryKeyType = typeof(RegistryKey);
+        Type[] handleConstructorTypes = new Type[2];
+        handleConstructorTypes[0] = typeof(IntPtr);
+        handleConstructorTypes[1] = typeof(bool);
+        object[] handleConstructorArguments = new object[2];
+        handleConstructorArguments[0] = keyHandle;
+        handleConstructorArguments[1] = true;
+        safeHandle = safeHandleType.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, handleConstructorTypes, null).Invoke(handleConstructorArguments);
         if (permissionCheck == RegistryKeyPermissionCheck.ReadSubTree)
         {
-            flag = 0;
+            writable = 0;
         }
         else
         {
-            flag = 1;
+            writable = 1;
         }
-        Type[] typeArray2 = new Type[5];
-        typeArray2[0] = obj2.GetType();
-        typeArray2[1] = typeof(bool);
-        typeArray2[2] = typeof(bool);
-        typeArray2[3] = typeof(bool);
-        typeArray2[4] = typeof(bool);
-        object[] objArray2 = new object[5];
-        objArray2[0] = obj2;
-        objArray2[1] = ((byte) flag) != 0;
-        objArray2[2] = false;
-        objArray2[3] = false;
-        objArray2[4] = false;
-        return (RegistryKey) type2.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, typeArray2, null).Invoke(objArray2);
+        Type[] keyConstructorTypes = new Type[5];
+        keyConstructorTypes[0] = safeHandle.GetType();
+        keyConstructorTypes[1] = typeof(bool);
+        keyConstructorTypes[2] = typeof(bool);
+        keyConstructorTypes[3] = typeof(bool);
+        keyConstructorTypes[4] = typeof(bool);
+        object[] keyConstructorArguments = new object[5];
+        keyConstructorArguments[0] = safeHandle;
+        keyConstructorArguments[1] = ((byte) writable) != 0;
+        keyConstructorArguments[2] = false;
+        keyConstructorArguments[3] = false;
+        keyConstructorArguments[4] = false;
+        return (RegistryKey) registryKeyType.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, keyConstructorTypes, null).Invoke(keyConstructorArguments);
     }
     #endregion
 
@@ -375,42 +375,42 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsSafeForManagedCode()
     {
-        int num;
-        int num2;
-        int num3;
+        int dllMainReasonSet;
+        int vcclritReasonSet;
+        int isSafe;
         if (__native_dllmain_reason == uint.MaxValue)
         {
-            num = 0;
+            dllMainReasonSet = 0;
         }
         else
         {
-            num = 1;
+            dllMainReasonSet = 1;
         }
-        if (((byte) num) == 0)
+        if (((byte) dllMainReasonSet) == 0)
         {
             return true;
         }
         if (__native_vcclrit_reason == uint.MaxValue)
         {
-            num2 = 0;
+            vcclritReasonSet = 0;
         }
         else
         {
-            num2 = 1;
+            vcclritReasonSet = 1;
         }
-        if (((byte) num2) != 0)
+        if (((byte) vcclritReasonSet) != 0)
         {
             return true;
         }
         if ((__native_dllmain_reason != 1) && (__native_dllmain_reason != 0))
         {
-            num3 = 1;
+            isSafe = 1;
         }
         else
         {
-            num3 = 0;
+            isSafe = 0;
         }
-        return ((byte) num3) != 0;
+        return ((byte) isSafe) != 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
@@ -458,16 +458,16 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical, DebuggerStepThrough]
     internal static bool NeedsInitialization()
     {
-        int num;
+        int needsInitialization;
         if ((HasPerProcess() && !InitializedPerProcess) || ((HasNative() && !InitializedNative) && (__native_startup_state == 0)))
         {
-            num = 1;
+            needsInitialization = 1;
         }
         else
         {
-            num = 0;
+            needsInitialization = 0;
         }
-        return (((byte) num) != 0);
+        return (((byte) needsInitialization) != 0);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough]
@@ -559,9 +559,9 @@ internal partial class Module1
     {
         if ((Initialized != 0) && (Interlocked.Exchange(ref Uninitialized, 1) == 0))
         {
-            bool flag = Interlocked.Decrement(ref AllDomainsCount) == 0;
+            bool lastDomain = Interlocked.Decrement(ref AllDomainsCount) == 0;
             UninitializeAppDomain();
-            if (flag)
+            if (lastDomain)
             {
                 UninitializeDefaultDomain();
             }
@@ -573,9 +573,9 @@ internal partial class Module1
     {
         try
         {
-            bool flag = Interlocked.Decrement(ref AllDomainsCount) == 0;
+            bool lastDomain = Interlocked.Decrement(ref AllDomainsCount) == 0;
             UninitializeAppDomain();
-            if (flag)
+            if (lastDomain)
             {
                 UninitializeDefaultDomain();
             }
@@ -606,7 +606,7 @@ internal partial class Module1
     [SecurityCritical, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success), MethodImpl(MethodImplOptions.NoInlining)]
     internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* t)
     {
-        bool flag = false;
+        bool domainCounted = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
@@ -618,13 +618,13 @@ internal partial class Module1
             finally
             {
                 Interlocked.Increment(ref AllDomainsCount);
-                flag = true;
+                domainCounted = true;
             }
             _Initialize(t);
         }
         catch (Exception exception)
         {
-            if (flag)
+            if (domainCounted)
             {
                 Cleanup(t, exception);
             }
@@ -632,7 +632,7 @@ internal partial class Module1
         }
         catch
         {
-            if (flag)
+            if (domainCounted)
             {
                 Cleanup(t, null);
             }
@@ -700,16 +700,16 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsAtExitLockInitialized()
     {
-        int num;
+        int isInitialized;
         if (GetAtExitLock() == null)
         {
-            num = 0;
+            isInitialized = 0;
         }
         else
         {
-            num = 1;
+            isInitialized = 1;
         }
-        return (((byte) num) != 0);
+        return (((byte) isInitialized) != 0);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
@@ -717,8 +717,8 @@ internal partial class Module1
     {
         if (!IsAtExitLockInitialized())
         {
-            object obj2 = new object();
-            ConstructAtExitLock(obj2);
+            object lockObject = new object();
+            ConstructAtExitLock(lockObject);
             atExitLockRefCount = 0;
         }
         atExitLockRefCount++;
