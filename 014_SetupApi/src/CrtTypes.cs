@@ -1,5 +1,5 @@
 /*
- * The C++ runtime and standard library types that the decompiled module (Module1) names: the
+ * The C++ runtime and standard library types that the decompiled module (ModuleGlobals) names: the
  * std::vector/allocator/exception layouts it manipulates through pointers (32-bit layout, as
  * compiled), the CRT's module start-up state, load exceptions and the marshalling buffer node.
  */
@@ -68,7 +68,7 @@ namespace std
 
 namespace msclr.interop.details
 {
-    /// <summary>A native buffer owned by a marshal context node, freed by Module1.DestroyCharBuffer.</summary>
+    /// <summary>A native buffer owned by a marshal context node, freed by ModuleGlobals.DestroyCharBuffer.</summary>
     internal unsafe struct char_buffer
     {
         public void* _ptr;

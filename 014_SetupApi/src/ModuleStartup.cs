@@ -1,12 +1,12 @@
 /*
- * The other half of the decompiled module (Module1): the C++ runtime's start-up and shut-down
+ * The other half of the decompiled module (ModuleGlobals): the C++ runtime's start-up and shut-down
  * state for this module and its exit lists. A C# build has no native initializer tables, so
  * only the managed exit lists are kept.
  */
 using System;
 using System.Runtime.InteropServices;
 
-internal partial class Module1
+internal partial class ModuleGlobals
 {
     /// <summary>Per-process and native initialization done.</summary>
     internal static bool InitializedPerProcess;

@@ -1,12 +1,12 @@
 /*
  * The module functions that the SetupApi and ConfigurationManager classes call: the decompiled
- * module's P/Invoke declarations and helpers (Module1), with memory for native records taken
+ * module's P/Invoke declarations and helpers (ModuleGlobals), with memory for native records taken
  * from the process heap, and the resource-list lookup.
  */
 using System.Runtime.InteropServices;
 using ConfigurationManager;
 
-internal class NativeMethods : Module1
+internal class NativeMethods : ModuleGlobals
 {
     internal static new unsafe void free(void* p)
     {

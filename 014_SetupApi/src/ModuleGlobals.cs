@@ -14,7 +14,7 @@ using Microsoft.Win32.SafeHandles;
 using ConfigurationManager;
 using System.Linq;
 
-internal partial class Module1
+internal partial class ModuleGlobals
 {
     #region " Private Fields "
     [FixedAddressValueType]
@@ -530,7 +530,7 @@ internal partial class Module1
     internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* t)
     {
         AssignGcroot((gcroot*) t, "The C++ module failed to load during registration for the unload events.\n");
-        RegisterModuleUninitializer(new EventHandler(Module1.DomainUnload));
+        RegisterModuleUninitializer(new EventHandler(ModuleGlobals.DomainUnload));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), SecurityCritical, DebuggerStepThrough]
