@@ -440,8 +440,7 @@ internal partial class ModuleGlobals
     [MethodImpl(MethodImplOptions.NoInlining), SecuritySafeCritical, DebuggerStepThrough]
     internal static unsafe Guid FromGUID(_GUID* guid)
     {
-        Guid guid2 = new Guid((uint) *((int*) guid), (ushort) *(((short*) guid) + 2), (ushort) *(((short*) guid) + 3), *(((byte*) guid) + 8), *(((byte*) guid) + 9), *(((byte*) guid) + 10), *(((byte*) guid) + 11), *(((byte*) guid) + 12), *(((byte*) guid) + 13), *(((byte*) guid) + 14), *(((byte*) guid) + 15));
-        return guid2;
+        return new Guid((uint) *((int*) guid), (ushort) *(((short*) guid) + 2), (ushort) *(((short*) guid) + 3), *(((byte*) guid) + 8), *(((byte*) guid) + 9), *(((byte*) guid) + 10), *(((byte*) guid) + 11), *(((byte*) guid) + 12), *(((byte*) guid) + 13), *(((byte*) guid) + 14), *(((byte*) guid) + 15));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining), DebuggerStepThrough, SecuritySafeCritical]

@@ -93,18 +93,15 @@ namespace SetupApi
     				// A missing property gives null, which maps to Guid.Empty; text that is not a
     				// GUID, such as a bare word, also yields Guid.Empty instead of throwing.
     				result = this.GetRegistryPropertyString(8u);
-    				Guid result2 = (result != null) ? new Guid(result) : Guid.Empty;
-    				return result2;
+    				return (result != null) ? new Guid(result) : Guid.Empty;
     			}
     			catch (FormatException)
     			{
-    				Guid result2 = Guid.Empty;
-    				return result2;
+    				return Guid.Empty;
     			}
     			catch (OverflowException)
     			{
-    				Guid result2 = Guid.Empty;
-    				return result2;
+    				return Guid.Empty;
     			}
     		}
     	}
