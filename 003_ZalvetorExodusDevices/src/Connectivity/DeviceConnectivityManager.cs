@@ -129,18 +129,18 @@ namespace Zalvetor.Exodus.Devices.Connectivity
 
         private void OnVolumeArrival(Native.DEV_BROADCAST_VOLUME dbv)
         {
-            var u = ExtractVolumesDriveLetters(dbv);
+            var driveLetters = ExtractVolumesDriveLetters(dbv);
 
             // Any flags value with the DBTF_NET bit set is reported as Remote; any other value,
             // including zero, becomes Local.
-            PublishEventAsync<VolumeArrival, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
+            PublishEventAsync<VolumeArrival, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, driveLetters));
         }
 
         private void OnVolumeRemoval(Native.DEV_BROADCAST_VOLUME dbv)
         {
-            var u = ExtractVolumesDriveLetters(dbv);
+            var driveLetters = ExtractVolumesDriveLetters(dbv);
 
-            PublishEventAsync<VolumeRemoval, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
+            PublishEventAsync<VolumeRemoval, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, driveLetters));
         }
 
         /// <summary>
