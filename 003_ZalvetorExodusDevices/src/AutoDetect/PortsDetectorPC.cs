@@ -59,23 +59,19 @@ namespace Zalvetor.Exodus.Devices.AutoDetect
                 .Where(d => d.port.Number.Equals(d.hubToConfig.Config.Number))
                 .Select(d => d.port);
 
-            var ports = byDescriptor.Union(byVidPid).ToArray();
-
-            return ports;
+            return byDescriptor.Union(byVidPid).ToArray();
         }
 
         public UsbPort[] GetSourcePorts()
         {
             var configs = _portsConverter.ConvertSourcePorts<PortConfigPC>();
-            var result = GetPorts(configs);
-            return result;
+            return GetPorts(configs);
         }
 
         public UsbPort[] GetTargetPorts()
         {
             var configs = _portsConverter.ConvertTargetPorts<PortConfigPC>();
-            var result = GetPorts(configs);
-            return result;
+            return GetPorts(configs);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Zalvetor.Exodus.Devices.AutoDetect
         private UsbPort[] GetPorts(PortConfigTouch[] configs)
         {
             UsbHostController[] controllers = _usbService.GetHostControllers(false);
-            UsbPort[] ports = controllers
+            return controllers
                 .SelectMany((UsbHostController hostController) => configs, (UsbHostController hostController, PortConfigTouch config) => new { hostController, config })
                 .Where(d => d.hostController.VendorID.Equals(d.config.VendorID) && d.hostController.DeviceID.Equals(d.config.DeviceID))
                 .Select(d => new { Hub = d.hostController.RootHub, Config = d.config })
@@ -39,21 +39,18 @@ namespace Zalvetor.Exodus.Devices.AutoDetect
                 .Where(d => d.port.Number.Equals(d.hubToConfig.Config.Number))
                 .Select(d => d.port)
                 .ToArray();
-            return ports;
         }
 
         public UsbPort[] GetSourcePorts()
         {
             PortConfigTouch[] portsConfig = _portsConverter.ConvertSourcePorts<PortConfigTouch>();
-            UsbPort[] ports = GetPorts(portsConfig);
-            return ports;
+            return GetPorts(portsConfig);
         }
 
         public UsbPort[] GetTargetPorts()
         {
             PortConfigTouch[] portsConfig = _portsConverter.ConvertTargetPorts<PortConfigTouch>();
-            UsbPort[] ports = GetPorts(portsConfig);
-            return ports;
+            return GetPorts(portsConfig);
         }
     }
 }

@@ -74,9 +74,7 @@ namespace Zalvetor.Exodus.Devices.Connectivity
         /// </summary>
         private TStruct PointerToStructure<TStruct>(IntPtr pointer) where TStruct : struct
         {
-            Object value = Marshal.PtrToStructure(pointer, typeof(TStruct));
-            TStruct structure = (TStruct)value;
-            return structure;
+            return (TStruct)Marshal.PtrToStructure(pointer, typeof(TStruct));
         }
         /// <summary>
         /// Hands publication to a thread-pool task so subscribers never block the window's message

@@ -105,15 +105,13 @@ namespace Zalvetor.Exodus.Devices.Common.Converters
         public TConfigPort[] ConvertSourcePorts<TConfigPort>() where TConfigPort : PortConfigBase
         {
             UsbPortId[] ports = _devicesConfiguration.GetUsbSourcePorts();
-            TConfigPort[] portsConfig = this.Convert<TConfigPort>(ports);
-            return portsConfig;
+            return this.Convert<TConfigPort>(ports);
         }
 
         public TConfigPort[] ConvertTargetPorts<TConfigPort>() where TConfigPort : PortConfigBase
         {
             UsbPortId[] ports = _devicesConfiguration.GetUsbTargetPorts();
-            TConfigPort[] portsConfig = this.Convert<TConfigPort>(ports);
-            return portsConfig;
+            return this.Convert<TConfigPort>(ports);
         }
     }
 }

@@ -13,8 +13,7 @@ namespace Zalvetor.Exodus.Devices.Common.Helpers
                 throw new ArgumentNullException("device");
             }
 
-            bool fake = IsDevicePathFaked(device.Path);
-            return fake;
+            return IsDevicePathFaked(device.Path);
         }
 
         public bool IsDevicePathFaked(string path)
@@ -25,8 +24,7 @@ namespace Zalvetor.Exodus.Devices.Common.Helpers
             }
 
             // Since CppCli sets fake device path to "Zalvetor" we use IndexOf.
-            bool fake = path.IndexOf(Constants.ZALVETOR_FAKE_DEVICE_PATH, StringComparison.InvariantCultureIgnoreCase) > -1;
-            return fake;
+            return path.IndexOf(Constants.ZALVETOR_FAKE_DEVICE_PATH, StringComparison.InvariantCultureIgnoreCase) > -1;
         }
     }
 }
