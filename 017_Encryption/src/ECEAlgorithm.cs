@@ -52,9 +52,7 @@ namespace Encryption
                 }
             }
 
-            byte[] enc = brs[0].Concat(brs[1]).ToArray();
-
-            return enc;
+            return brs[0].Concat(brs[1]).ToArray();
         }
 
         public virtual Validation.ISignature Sign(FileInfo file)
@@ -62,8 +60,7 @@ namespace Encryption
             byte[] data = File.ReadAllBytes(file.FullName);
             var signature = CreateSignature(data);
             
-            var sig = Validation.Factory.CreateSignature(Convert.ToBase64String(signature), "ECE");
-            return sig;
+            return Validation.Factory.CreateSignature(Convert.ToBase64String(signature), "ECE");
         }
 
     }

@@ -17,8 +17,7 @@ namespace Encryption
         public virtual Validation.ISignature Sign(FileInfo file)
         {
             byte[] data = SigningService.CreateSignature(file.FullName, privateKey);
-            var sig = Validation.Factory.CreateSignature(Convert.ToBase64String(data), "RSA");
-            return sig;
+            return Validation.Factory.CreateSignature(Convert.ToBase64String(data), "RSA");
         }
     }
 }
