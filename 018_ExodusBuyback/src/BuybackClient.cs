@@ -156,7 +156,7 @@ namespace Exodus.Buyback
         private TChannel CreateWebChannel<TChannel> (WebHttpBinding binding, EndpointAddress endpointAddress, ICredentialsStrategy credentialsStrategy, params IEndpointBehavior[] behaviors)
         {
             var channelFactory = new ChannelFactory<TChannel>(binding, endpointAddress);
-            channelFactory.Endpoint.Behaviors.Add(new XmlReplyWebHttpBehavior());
+            channelFactory.Endpoint.Behaviors.Add(new XmlSerializerWebHttpBehavior());
 
             foreach ( var behavior in behaviors)
             {

@@ -13,7 +13,7 @@ namespace Exodus.Buyback
     /// contracts' [XmlSerializerFormat] asks; Mono's web formatter ignores that attribute and would
     /// use data contracts.
     /// </summary>
-    internal class XmlReplyWebHttpBehavior : WebHttpBehavior
+    internal class XmlSerializerWebHttpBehavior : WebHttpBehavior
     {
         protected override IClientMessageFormatter GetRequestClientFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
         {
