@@ -67,11 +67,11 @@ namespace Zalvetor.Interop
             var getRegistryKeyAccess = t.GetMethod("GetRegistryKeyAccess", BindingFlags.NonPublic | BindingFlags.Static, null,
                 new[] { typeof(bool) }, null);
 
-            int num = (int)getRegistryKeyAccess.Invoke(
+            int access = (int)getRegistryKeyAccess.Invoke(
                 null, new object[] { permissionCheck != RegistryKeyPermissionCheck.ReadSubTree });
 
             int errorCode = RegistryNativeMethods.RegCreateKeyExW(
-                safeParentKeyHandle, subkey, 0, null, 1, num, IntPtr.Zero, out subkeyHandle, out subKeyDisposition);
+                safeParentKeyHandle, subkey, 0, null, 1, access, IntPtr.Zero, out subkeyHandle, out subKeyDisposition);
 
             var keyName = (string)t.GetField("keyName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(registryKey);
             if (errorCode != ERROR_SUCCESS || subkeyHandle.ToInt32() <= 0)
@@ -99,7 +99,7 @@ namespace Zalvetor.Interop
                 new[] { safeHandle.GetType(), typeof(bool), typeof(bool), typeof(bool), typeof(bool) },
                 null);
 
-            var tmp = registryKeyContructor.Invoke(
+            var createdKey = registryKeyContructor.Invoke(
             
                 new[]
                 {
@@ -113,18 +113,18 @@ namespace Zalvetor.Interop
             var checkPermission = t.GetMethod("CheckSubTreePermission", BindingFlags.NonPublic | BindingFlags.Instance);
             checkPermission.Invoke(registryKey, new object[] { subkey, permissionCheck });
 
-            t.GetField("checkMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tmp, permissionCheck);
+            t.GetField("checkMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(createdKey, permissionCheck);
 
             if (subkey.Length == 0)
             {
-                t.GetField("keyName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tmp, keyName);
+                t.GetField("keyName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(createdKey, keyName);
             }
             else
             {
-                t.GetField("keyName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tmp, keyName + "\\" + subkey);
+                t.GetField("keyName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(createdKey, keyName + "\\" + subkey);
             }
             
-            ((RegistryKey)tmp).Close();
+            ((RegistryKey)createdKey).Close();
             return registryKey.OpenSubKey(subkey, permissionCheck != RegistryKeyPermissionCheck.ReadSubTree);
         }
 
