@@ -24,11 +24,11 @@ namespace ExodusKeyboard {
         /// </summary>
         [STAThread]
         private static void Main() {
-            bool SkypeExtrExist;
+            bool createdNew;
             // The out flag is true only when this call created the mutex, so a second launch
             // returns at once.
-            Mutex m = new Mutex(true, "ExodusKeyboard", out SkypeExtrExist);
-            if (!SkypeExtrExist)
+            Mutex m = new Mutex(true, "ExodusKeyboard", out createdNew);
+            if (!createdNew)
                 return;
 
             IfDefinedLowres_RemapResourcesToLowres();
