@@ -579,7 +579,7 @@ namespace ExodusKeyboard
             public HPlaceHolderKey(int width)
                 : base(KeyType.None)
             {
-                mWidth = (int)LowResSupport.AdaptHorizontally(width);
+                mWidth = LowResSupport.AdaptHorizontally(width);
             }
 
             #region Drawing
@@ -717,8 +717,8 @@ namespace ExodusKeyboard
             
             KeyWidth = KeyboardLoader.KeyWidth;
             SpaceWidth = KeyboardLoader.SpaceWidth;
-            KeyWidth = (int)LowResSupport.AdaptHorizontally(KeyWidth);
-            SpaceWidth = (int)LowResSupport.AdaptHorizontally(SpaceWidth);
+            KeyWidth = LowResSupport.AdaptHorizontally(KeyWidth);
+            SpaceWidth = LowResSupport.AdaptHorizontally(SpaceWidth);
 
             // The language key cycles only non-numeric layouts; numeric layouts are reached
             // through each layout's NumericName.
