@@ -180,8 +180,7 @@ namespace ExodusKeyboard
             var height = Properties.Resources.keyboard_closing_x.Height;
             // Anchored top-right with an 8-pixel margin: with an unscaled WIDTH of 1024 and a
             // 30-pixel-wide image, x = 1024 - 30 - 8 = 986.
-            var CloseButtonRect = new Rectangle(WIDTH - width - 8, 8, width, height);
-            mCloseButton.Rectangle = CloseButtonRect;
+            mCloseButton.Rectangle = new Rectangle(WIDTH - width - 8, 8, width, height);
             mCloseButton.Click += mCloseButton_Click;
             mCloseButton.Show = true;
         }

@@ -75,12 +75,10 @@ namespace ExodusKeyboard {
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
         }
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e) {
-            Exception ex = e.Exception;
-            ShowLastError(ex);
+            ShowLastError(e.Exception);
         }
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e) {
-            Exception ex = (Exception)e.ExceptionObject;
-            ShowLastError(ex);
+            ShowLastError((Exception)e.ExceptionObject);
         }
         /// <summary>
         /// The dialog is modal, and the kill after it runs whichever handler called this.

@@ -122,8 +122,7 @@ namespace ExodusKeyboard
                     width = SpaceWidth;
                 }
                 
-                Rectangle rect = new Rectangle(Location, new Size(width, KeyHeight));
-                return rect;
+                return new Rectangle(Location, new Size(width, KeyHeight));
             }
 
             protected GraphicsPath GetPath()
@@ -473,8 +472,7 @@ namespace ExodusKeyboard
                 int width = KeyWidth;
                 width = 6 * KeyWidth + 5 * HorizontalKeySpacing;
 
-                Rectangle rect = new Rectangle(Location, new Size(width, KeyHeight));
-                return rect;
+                return new Rectangle(Location, new Size(width, KeyHeight));
             }
 
 
@@ -594,8 +592,7 @@ namespace ExodusKeyboard
 
             protected override Rectangle GetRectangle()
             {
-                Rectangle rect = new Rectangle(Location, new Size(mWidth, KeyHeight));
-                return rect;
+                return new Rectangle(Location, new Size(mWidth, KeyHeight));
             }
         }
 
