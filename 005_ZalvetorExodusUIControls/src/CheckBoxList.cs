@@ -484,8 +484,7 @@ namespace Zalvetor.Exodus.UI.Controls
         {
             using (Graphics graphics = this.CreateGraphics())
             {
-                Font maxCommonFont = GetMaxCommonFontSize(graphics);
-                return maxCommonFont;
+                return GetMaxCommonFontSize(graphics);
             }
         }
 
@@ -533,8 +532,7 @@ namespace Zalvetor.Exodus.UI.Controls
 
             float width = buttonRectangle.Width - textStartX - logoEndX;
             float height = buttonRectangle.Height - 2 * textStartY;
-            RectangleF textRectangle = new RectangleF(textStartX, curY + textStartY, width, height);
-            return textRectangle;
+            return new RectangleF(textStartX, curY + textStartY, width, height);
         }
 
         public override Size GetPreferredSize(Size proposedSize)

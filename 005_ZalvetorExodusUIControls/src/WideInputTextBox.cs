@@ -183,8 +183,7 @@ namespace Zalvetor.Exodus.UI.Controls
             {
                 // A MaxLength of zero means no limit. Because the setter ignores values below 1,
                 // zero comes only from the field's default.
-                bool isTooLong = ((MaxLength != 0) && (!(txtInput.Text.Length < MaxLength)));
-                return isTooLong;
+                return ((MaxLength != 0) && (!(txtInput.Text.Length < MaxLength)));
             }
         }
 
