@@ -33,8 +33,7 @@ namespace Exodus.Controls.Converters
                     IntPtr hBitmap = bmp.GetHbitmap();
                     try
                     {
-                        var convertedValue = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                        return convertedValue;
+                        return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                     }
                     finally
                     {

@@ -30,9 +30,7 @@ namespace Exodus.Controls.Converters
             else { return value; }
 
             // A new brush is created on every conversion.
-            var brush = new SolidColorBrush(color);
-
-            return brush;
+            return new SolidColorBrush(color);
         }
     }
 }

@@ -33,8 +33,7 @@ namespace Exodus.Controls.Converters
         /// </summary>
         private static Color ToWpfColor(System.Drawing.Color color)
         {
-            var wpfColor = Color.FromArgb(color.A, color.R, color.G, color.B);
-            return wpfColor;
+            return Color.FromArgb(color.A, color.R, color.G, color.B);
         }
     }
 }
