@@ -285,8 +285,8 @@ namespace ExodusKeyboard
 
                     Font boldFont = new Font(font.FontFamily, (int)font.Size, FontStyle.Bold);
                     SizeF strSize = g.MeasureString(KeyCode, boldFont);
-                    using (Brush brush2 = new SolidBrush(Settings.Default.FontClr))
-                        g.DrawString(KeyCode, boldFont, brush2, rect.X + rect.Width / 2 - strSize.Width / 2, rect.Y + rect.Height / 2 - strSize.Height / 2);
+                    using (Brush textBrush = new SolidBrush(Settings.Default.FontClr))
+                        g.DrawString(KeyCode, boldFont, textBrush, rect.X + rect.Width / 2 - strSize.Width / 2, rect.Y + rect.Height / 2 - strSize.Height / 2);
                 }
             }
 
