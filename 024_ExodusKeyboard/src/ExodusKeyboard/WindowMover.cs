@@ -129,15 +129,15 @@ namespace ExodusKeyboard
             }
         }
 
-        private void MoveWindow( IntPtr mControledWindow, Point mVector )
+        private void MoveWindow( IntPtr window, Point vector )
         {
-            NativeMethods.RECT mControledWindowRect;
+            NativeMethods.RECT windowRect;
 
             // Reads the window's current rectangle on every move, because its position has changed
             // since mouse-down.
-            NativeMethods.GetWindowRect( mControledWindow, out mControledWindowRect );
-            NativeMethods.RECT newRect = CalcNewWindowRect( mControledWindowRect, mVector );
-            NativeHelpers.MoveWindow( mControledWindow, newRect.left, newRect.top );
+            NativeMethods.GetWindowRect( window, out windowRect );
+            NativeMethods.RECT newRect = CalcNewWindowRect( windowRect, vector );
+            NativeHelpers.MoveWindow( window, newRect.left, newRect.top );
         }
 
         private NativeMethods.RECT CalcNewWindowRect( NativeMethods.RECT rect, Point vector )
@@ -226,13 +226,13 @@ namespace ExodusKeyboard
                     return;
                 }
 
-                NativeMethods.RECT mControledWindowRect;
+                NativeMethods.RECT windowRect;
 
-                NativeMethods.GetWindowRect( mLastControledWindow, out mControledWindowRect );
+                NativeMethods.GetWindowRect( mLastControledWindow, out windowRect );
 
-                if ( mControledWindowRect.top < 0 )
+                if ( windowRect.top < 0 )
                 {
-                    NativeHelpers.MoveWindow( mLastControledWindow, mControledWindowRect.left, 0 );
+                    NativeHelpers.MoveWindow( mLastControledWindow, windowRect.left, 0 );
                 }
             }
             catch
