@@ -75,7 +75,7 @@ namespace Utilities.DorveTo
                 int bufferSize;
 
                 ProgressStream prgStrm = new ProgressStream(xmlStrm, progressManager);
-                bufferSize = (int)(Math.Ceiling((double)(xmlStrm.Length / (double)100)));
+                bufferSize = (int)(Math.Ceiling(xmlStrm.Length / (double)100));
                 using (BufferedStream bufferedStream = new BufferedStream(prgStrm, (bufferSize > 4096 ? 4096 : bufferSize)))
                 {
                     if (schemaFilePathName != null && schemaFilePathName != string.Empty)

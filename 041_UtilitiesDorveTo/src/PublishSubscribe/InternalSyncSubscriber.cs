@@ -26,7 +26,7 @@ namespace Utilities.DorveTo.PublishSubscribe
 			}
 
 	        this.canNotify = false;
-	        this.queue = new CallbackQueue<SubscriberRequestBase>(subscriberQueueSize, subscriberTimeOut, (IMessageProcessor<SubscriberRequestBase>)this, 
+	        this.queue = new CallbackQueue<SubscriberRequestBase>(subscriberQueueSize, subscriberTimeOut, this, 
 																	ThreadPriority.Normal, "Queue for InternalSyncSubscriber with identifer [" + subscriberID + "]", 
 																	false, "Internal Sync Subscriber Queue");
 			this.queue.Start();
