@@ -82,8 +82,7 @@ namespace Utilities.DorveTo
 
             if (nResult != 0)
             {
-                String[] names = result.Split('\\');
-                return names;
+                return result.Split('\\');
             }
 
             return null;

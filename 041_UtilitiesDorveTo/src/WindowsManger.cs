@@ -177,7 +177,6 @@ namespace Utilities.DorveTo
 
         public static bool DoExitWindowsEx(int flg)
         {
-            bool retVal; 
             TokPriv1Luid tp;
             IntPtr hproc = GetCurrentProcess();
             IntPtr htok  = IntPtr.Zero;
@@ -188,8 +187,7 @@ namespace Utilities.DorveTo
             LookupPrivilegeValue(null, SE_SHUTDOWN_NAME, ref tp.Luid); 
             AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero); 
             CloseHandle(htok);
-            retVal = ExitWindowsEx(flg, 0); 
-            return retVal; 
+            return ExitWindowsEx(flg, 0); 
         }
 
         public static string GetEnvironmentVariable(string envVarName)
@@ -293,8 +291,7 @@ namespace Utilities.DorveTo
         {
             try
             {
-                string value = Microsoft.Win32.Registry.GetValue(RootKey + @"\" + RegistryPath, RegKey, "").ToString();
-                return value;
+                return Microsoft.Win32.Registry.GetValue(RootKey + @"\" + RegistryPath, RegKey, "").ToString();
             }
             catch (Exception exception)
             {

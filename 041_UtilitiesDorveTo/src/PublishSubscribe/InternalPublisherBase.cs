@@ -59,8 +59,7 @@ namespace Utilities.DorveTo.PublishSubscribe
 
             public override bool Equals(Object other)
             {
-                var result = other is SubscriberData && clientIdentifier == (other as SubscriberData).clientIdentifier;
-                return result;
+                return other is SubscriberData && clientIdentifier == (other as SubscriberData).clientIdentifier;
             }
         }
 

@@ -456,8 +456,7 @@ namespace Utilities.DorveTo.PublishSubscribe
                 throw new Exception(errorMessage);
             }
 
-            SubscriberSubscribeRequest subscribeRequest = new SubscriberSubscribeRequest(clientID, subscriberNotificationHandler, eventType, filter);
-            return subscribeRequest;
+            return new SubscriberSubscribeRequest(clientID, subscriberNotificationHandler, eventType, filter);
 
         }
 
@@ -473,8 +472,7 @@ namespace Utilities.DorveTo.PublishSubscribe
                 throw new ArgumentNullException("eventType");
             }
 
-            SubscriberUnSubscribeRequest unsubscribeRequest = new SubscriberUnSubscribeRequest(clientID, eventType);
-            return unsubscribeRequest;
+            return new SubscriberUnSubscribeRequest(clientID, eventType);
         }
 
         protected virtual SubscriberUnSubscribeAllByClientIDRequest BuildUnsubscribeAll(Identifier clientID)

@@ -254,8 +254,7 @@ namespace Utilities.DorveTo.PublishSubscribe
             String path = new Uri(asmb.CodeBase).LocalPath;
             Type t = typeof(AppDomainTestWrapper<T, Z>);
             String typeName = t.FullName;
-            AppDomainTestWrapper<T, Z> appDomainWrapper = (AppDomainTestWrapper<T, Z>)ad.CreateInstanceFromAndUnwrap(path, typeName);
-            return appDomainWrapper;
+            return (AppDomainTestWrapper<T, Z>)ad.CreateInstanceFromAndUnwrap(path, typeName);
         }
         
         /// <summary>
