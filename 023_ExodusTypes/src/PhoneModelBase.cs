@@ -736,8 +736,7 @@ info = new ImplementatorInfo()
 
                 try
                 {
-                    DateTime res = new DateTime(year, month, day);
-                    return res;
+                    return new DateTime(year, month, day);
                 }
                 catch (ArgumentOutOfRangeException)
                 {

@@ -180,8 +180,7 @@ namespace Exodus.Types
 
         public static string GetDateFormat()
         {
-            string sDateFormat = GetInfo(LOCAL_SSHORTDATE);
-            return sDateFormat;
+            return GetInfo(LOCAL_SSHORTDATE);
         }
 
         public static string GetDate()
@@ -198,17 +197,15 @@ namespace Exodus.Types
             GetLocalTime(out Systemtime);
             DateTime st = new DateTime(Systemtime.wYear, Systemtime.wMonth, Systemtime.wDay,
                 Systemtime.wHour, Systemtime.wMinute, Systemtime.wSecond, Systemtime.wMilliseconds);
-            string sOut = String.Format(sDateFormat, st);
-            return sOut;
+            return String.Format(sDateFormat, st);
         }
 
         public static DateTime GetTime_DateTime()
         {
             SystemRegionalSettings.SYSTEMTIME Systemtime = new SYSTEMTIME();
             GetLocalTime(out Systemtime);
-            DateTime st = new DateTime(Systemtime.wYear, Systemtime.wMonth, Systemtime.wDay,
+            return new DateTime(Systemtime.wYear, Systemtime.wMonth, Systemtime.wDay,
                 Systemtime.wHour, Systemtime.wMinute, Systemtime.wSecond, Systemtime.wMilliseconds);
-            return st;
         }
 
         public static void SetDateFormat(DateFormatType pDateFormat)
