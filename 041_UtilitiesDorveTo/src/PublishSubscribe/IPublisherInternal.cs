@@ -14,11 +14,6 @@ using System.Runtime.Remoting;
 
 namespace Utilities.DorveTo.PublishSubscribe
 {
-	/// <summary>
-	/// Declares a code access security demand for the Infrastructure permission, so under that
-	/// security model every caller on the stack must hold it. The same attribute marks the other
-	/// internal framework interfaces and the request interfaces.
-	/// </summary>
 	internal interface IPublisherInternal:IDisposable
 	{
         /// <summary>

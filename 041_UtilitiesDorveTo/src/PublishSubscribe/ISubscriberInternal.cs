@@ -14,10 +14,6 @@ using System.Runtime.Remoting;
 
 namespace Utilities.DorveTo.PublishSubscribe
 {
-    /// <summary>
-    /// Declares the same code access security demand for the Infrastructure permission as the
-    /// publisher-side internal interfaces.
-    /// </summary>
     internal interface ISubscriberInternal: ISubscriberBase, IDisposable
     {
         /// <summary>
