@@ -6,7 +6,7 @@ namespace Exodus.Types
 
         public override int GetIntID()
         {
-            return 5;
+            return (int)PhoneDataLocationType.CD;
         }
 
         public override string RootPath

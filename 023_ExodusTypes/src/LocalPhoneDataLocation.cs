@@ -19,7 +19,7 @@ namespace Exodus.Types
 
         public override int GetIntID()
         {
-            return 2;
+            return (int)PhoneDataLocationType.Local;
         }
     }
 }

@@ -78,7 +78,7 @@ namespace Exodus.Types
 
         public virtual int GetIntID()
         {
-            return 0;
+            return (int)PhoneDataLocationType.Undefined;
         }
 
         public int GetIntKey()

@@ -42,7 +42,7 @@ namespace Exodus.Types
 
         public override int GetIntID()
         {
-            return 1;
+            return (int)PhoneDataLocationType.Removable;
         }
     }
 }

@@ -67,7 +67,7 @@ namespace Exodus.Types
 
         public override int GetIntID()
         {
-            return 3;
+            return (int)PhoneDataLocationType.Temporary;
         }
 
         public override void ClearDataLocation()

@@ -67,7 +67,7 @@ namespace Exodus.Types
 
         public override int GetIntID()
         {
-            return 4;
+            return (int)PhoneDataLocationType.Null;
         }
 
  
@@ -92,7 +92,7 @@ namespace Exodus.Types
 
         public override int GetIntID()
         {
-            return 6;
+            return (int)PhoneDataLocationType.Computer;
         }
 
         #region Methods
