@@ -24,7 +24,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
         }
 
         public PageInitCoreModules(MainWindow owner, StateInitCoreModules state)
-          : base(owner, (StateBase)state)
+          : base(owner, state)
         {
             this.InitializeComponent();
         }
@@ -38,7 +38,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
 
         private void InitializeComponent()
         {
-            this.components = (IContainer)new Container();
+            this.components = new Container();
             this.AutoScaleMode = AutoScaleMode.None;
         }
     }

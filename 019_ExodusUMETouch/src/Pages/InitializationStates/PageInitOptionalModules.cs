@@ -46,7 +46,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
         }
 
         public PageInitOptionalModules(MainWindow owner, StateInitOptionalModules state)
-          : base(owner, (StateBase)state)
+          : base(owner, state)
         {
             this.InitializeComponent();
             this.mlog = LogManager.GetLogger(this.GetType().ToString());
@@ -102,7 +102,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
             yesNoDialog.Caption = Strings.UnitToShopMatchingDialog_LocalDataNotSetCaption;
             yesNoDialog.Message = Strings.UnitToShopMatchingDialog_LocalDataNotSetMessage;
             yesNoDialog.MessageTextAlignment = ContentAlignment.TopCenter;
-            yesNoDialog.Closed += (LightboxDialog.CloseHandler)((lightboxDialog, result) =>
+            yesNoDialog.Closed += (lightboxDialog, result) =>
             {
                 if (result == DialogResult.Yes)
                     this.StartUnitToShopMatchingFlow(Callback);
@@ -113,9 +113,9 @@ namespace Exodus.UMETouch.Pages.InitializationStates
                 YesNoDialog yesNoDialog1 = (YesNoDialog)lightboxDialog;
                 UnitToShopMatchingHelper.DontBugMeOptionSet = yesNoDialog1.DontBugMeChecked;
                 Callback();
-            });
-            ((LightboxDialog)yesNoDialog).ShowDialog(this._owner.DialogContainer);
-            ((Control)yesNoDialog).BringToFront();
+            };
+            yesNoDialog.ShowDialog(this._owner.DialogContainer);
+            yesNoDialog.BringToFront();
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
             MessageBoxDialog messageBoxDialog = new MessageBoxDialog();
             messageBoxDialog.Caption = caption;
             messageBoxDialog.Message = message;
-            messageBoxDialog.Closed += (LightboxDialog.CloseHandler)((d, dResult) => Callback());
+            messageBoxDialog.Closed += (d, dResult) => Callback();
             messageBoxDialog.ShowDialog(this.MainWindow.DialogContainer);
         }
 
@@ -159,12 +159,12 @@ namespace Exodus.UMETouch.Pages.InitializationStates
             dialog.ButtonYesText = Strings.LicenseAgreement_BtnAccept;
             dialog.ButtonNoText = Strings.LicenseAgreement_BtnDecline;
             dialog.HideCancelButton = true;
-            dialog.Closed += (LightboxDialog.CloseHandler)((d, r) =>
+            dialog.Closed += (d, r) =>
             {
                 // Only Yes counts as acceptance; any other result returns false.
                 userApproved = (dialog.DialogResult == DialogResult.Yes);
                 isDone = true;
-            });
+            };
             dialog.ShowDialog(this.MainWindow.DialogContainer);
             while (!isDone)
                 Application.DoEvents();
@@ -183,11 +183,11 @@ namespace Exodus.UMETouch.Pages.InitializationStates
             dialog.Caption = Strings.ITunesLicenseAgreementTitle;
             dialog.Message = Strings.ICUWarningMessage;
             dialog.HideCancelButton = true;
-            dialog.Closed += (LightboxDialog.CloseHandler)((d, r) =>
+            dialog.Closed += (d, r) =>
             {
                 userConfirmed = (dialog.DialogResult == DialogResult.Yes);
                 isDone = true;
-            });
+            };
             dialog.ShowDialog(this.MainWindow.DialogContainer);
             while (!isDone)
                 Application.DoEvents();
@@ -203,7 +203,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
 
         private void InitializeComponent()
         {
-            this.components = (IContainer)new Container();
+            this.components = new Container();
             this.AutoScaleMode = AutoScaleMode.None;
         }
     }

@@ -23,7 +23,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
         }
 
         public PageInitSwUpdateModules(MainWindow owner, StateInitSwUpdateModules state)
-          : base(owner, (StateBase)state)
+          : base(owner, state)
         {
             this.InitializeComponent();
         }
@@ -37,7 +37,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
 
         private void InitializeComponent()
         {
-            this.components = (IContainer)new Container();
+            this.components = new Container();
             this.AutoScaleMode = AutoScaleMode.None;
         }
     }
