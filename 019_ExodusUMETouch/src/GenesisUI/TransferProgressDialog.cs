@@ -511,8 +511,7 @@ namespace Exodus.UMETouch.GenesisUI
 
         private string GetEstimatedTimeAsString(TimeSpan timespan)
         {
-            string estTime = FormatHelpers.GetEstimatedTimeAsString(timespan, true, true);
-            return estTime;
+            return FormatHelpers.GetEstimatedTimeAsString(timespan, true, true);
         }
 
     }

@@ -80,8 +80,7 @@ namespace Exodus.UMETouch.Dialogs.UserManagement
         private Func<IEnumerable<PropertyInfo>, string, PropertyInfo> FindByDisplayValue =
             (allProps, displayName) =>
             {
-                var  i = allProps.Where(prop => string.Compare(prop.DisplayValue, displayName, true) == 0).SingleOrDefault();
-                return i;
+                return allProps.Where(prop => string.Compare(prop.DisplayValue, displayName, true) == 0).SingleOrDefault();
             };
 
 

@@ -67,7 +67,6 @@ namespace Exodus.UMETouch.Pages.InitializationStates
             // resumed from here.
             this.State.ReportCustomFieldsUserNotification += (new Action<StateInitOptionalModules.RecoveryStatus, Action>((recoveryStatus, Callback) =>
             {
-                Action callback = null;
                 switch (recoveryStatus)
                 {
                     case StateInitOptionalModules.RecoveryStatus.Recovered:
@@ -75,9 +74,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
                         Callback();
                         return;
                     case StateInitOptionalModules.RecoveryStatus.RecoveryFailed:
-                        // At this point callback is always null, so a new lambda forwarding to
-                        // Callback is stored and passed to the box.
-                        this.ShowDialog(Strings.PageValidateCustomFieldInReport_Caption, Strings.PageValidateCustomFieldInReport_MsgForensicIniRecoveryFailed, callback ?? (callback = (() => Callback())));
+                        this.ShowDialog(Strings.PageValidateCustomFieldInReport_Caption, Strings.PageValidateCustomFieldInReport_MsgForensicIniRecoveryFailed, Callback);
                         return;
                     default:
                         return;
@@ -110,8 +107,7 @@ namespace Exodus.UMETouch.Pages.InitializationStates
                 // flag before resuming.
                 if (result != DialogResult.No)
                     return;
-                YesNoDialog yesNoDialog1 = (YesNoDialog)lightboxDialog;
-                UnitToShopMatchingHelper.DontBugMeOptionSet = yesNoDialog1.DontBugMeChecked;
+                UnitToShopMatchingHelper.DontBugMeOptionSet = ((YesNoDialog)lightboxDialog).DontBugMeChecked;
                 Callback();
             };
             yesNoDialog.ShowDialog(this._owner.DialogContainer);
