@@ -113,7 +113,7 @@ namespace Exodus.UMETouch.Pages.Setup
 
             // This cast throws InvalidCastException unless the value is a
             // StateSelectExtractTypeAware.
-            Core.States.Ufed.StateSelectExtractTypeAware aware = (Core.States.Ufed.StateSelectExtractTypeAware)(object)_state;
+            Core.States.Ufed.StateSelectExtractTypeAware aware = (Core.States.Ufed.StateSelectExtractTypeAware)_state;
             aware.DeviceAutoDetected += new EventHandler<Core.States.Ufed.AutoDetectionEventArgs>(DeviceAutoDetectedHandler);
             aware.DeviceDisconnected += new EventHandler(DeviceDisconnectedHandler);
         }
