@@ -103,11 +103,11 @@ namespace Exodus.UMETouch.Dialogs.UserInteraction
         private static IDoubleImageButtonsBoardConverter GetConverter(bool showLarge)
         {
             // Each call creates a new loader, which the chosen converter gets.
-            var b = new WebImageLoader();
+            var imageLoader = new WebImageLoader();
             if (showLarge)
-                return new LargeDoubleImageButtonConverter(b);
+                return new LargeDoubleImageButtonConverter(imageLoader);
             else
-                return new SmallDoubleImageButtonConverter(b);
+                return new SmallDoubleImageButtonConverter(imageLoader);
 
         }
 

@@ -306,10 +306,10 @@ namespace Exodus.UMETouch.Pages.Setup
             // as a programming error.
             if (!(selectedItem is ContentPackEx)) throw new InvalidOperationException();
             var selectedApp = (ContentPackEx) selectedItem;
-            IList<ContentPackEx> unselectedApps;
+            IList<ContentPackEx> selectedApps;
             try
             {
-                unselectedApps = this.State.SelectContentPack(selectedApp);
+                selectedApps = this.State.SelectContentPack(selectedApp);
             }
             catch (StateSelectContentPacks.MoreThanOneApplicationException)
             {
@@ -319,11 +319,11 @@ namespace Exodus.UMETouch.Pages.Setup
             foreach (var board in _buttonBoards)
             {
                 var stillSelectedItems = new List<ContentPackEx>();
-                if (unselectedApps.Count > 0)
+                if (selectedApps.Count > 0)
                 {
                     foreach (ContentPackEx item in board.Items)
                     {
-                        if (unselectedApps.Contains(item))
+                        if (selectedApps.Contains(item))
                         {
                             stillSelectedItems.Add(item);
                         }
