@@ -596,17 +596,17 @@ namespace Exodus.MCDClient
                 {
                     if (++_retryCount < _maxRetryCount)
                     {
-                        BackgroundWorker email = new BackgroundWorker();
-                        email.DoWork += (s, arg) =>
+                        BackgroundWorker retryWorker = new BackgroundWorker();
+                        retryWorker.DoWork += (s, arg) =>
                         {
                             _log.DebugFormat("MCD Sync retrying attempt #{0} in 30 seconds...", _retryCount);
                             Thread.Sleep(30000);
                         };
-                        email.RunWorkerCompleted += (s, arg) =>
+                        retryWorker.RunWorkerCompleted += (s, arg) =>
                         {
                             StartSync(ContentCategoryType.All);
                         };
-                        email.RunWorkerAsync();
+                        retryWorker.RunWorkerAsync();
                     }
                     else
                     {
