@@ -6,8 +6,7 @@ namespace Exodus.MCDClient
     {
         public static bool NetworkAvailable()
         {
-            bool res = NetworkInterface.GetIsNetworkAvailable();
-            return res;
+            return NetworkInterface.GetIsNetworkAvailable();
         }
     }
 }
