@@ -419,7 +419,7 @@ namespace MobileDevice.Apple
 
 		public static IntPtr ToCFType(String value)
 		{
-			return StringCreateWithCharacters(IntPtr.Zero, value, (Int32)value.Length);
+			return StringCreateWithCharacters(IntPtr.Zero, value, value.Length);
 		}
 
 		public static IntPtr ToCFType(Byte[] value)
