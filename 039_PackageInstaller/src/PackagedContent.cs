@@ -15,7 +15,7 @@ namespace PackageInstaller
         internal PackagedContent(XElement entry, IPackage parent)
             : base(entry, parent)
         {
-            mOnUnitUri = (string)entry.Element("onUnitUri").Value.Trim();
+            mOnUnitUri = entry.Element("onUnitUri").Value.Trim();
         }
 
         protected override bool InstallImpl(IInstallationRequestStatus installationRequestStatus)

@@ -35,10 +35,10 @@ namespace PackageInstaller
             }
             _log.Info("mOnUnitUri: " + mOnUnitUri);
             
-            mWorkingFolder = (string)entry.Element("workingFolder").Value.Trim();
+            mWorkingFolder = entry.Element("workingFolder").Value.Trim();
             _log.Info("mWorkingFolder: " + mWorkingFolder);
             
-            mCommandLine = (string)entry.Element("commandLine").Value.Trim();
+            mCommandLine = entry.Element("commandLine").Value.Trim();
             _log.Info("mCommandLine: " + mCommandLine);
 
         }

@@ -17,9 +17,9 @@ namespace PackageInstaller
             //</signature>
 
             string signStr = "";
-            signStr = (string)element.Element("data").Value.Trim();
-            XElement formatElm = (XElement)element.Element("format");
-            mAlgoType = (string)formatElm.Attribute("type").Value.Trim();
+            signStr = element.Element("data").Value.Trim();
+            XElement formatElm = element.Element("format");
+            mAlgoType = formatElm.Attribute("type").Value.Trim();
 
             mSignature = Validation.Factory.CreateSignature(signStr, mAlgoType);
         }

@@ -21,8 +21,8 @@ namespace PackageInstaller
             //  <format type="RSA"/>
             //</signature>
 
-            XElement formatElm = (XElement)element.Element("format");
-            mAlgoType = (string)formatElm.Attribute("type").Value.Trim();
+            XElement formatElm = element.Element("format");
+            mAlgoType = formatElm.Attribute("type").Value.Trim();
             mSignature = null;
         }
 
