@@ -350,9 +350,7 @@ namespace Exodus.MCDClient
                                                   appVersion,
                                                   protocolVersion);
 
-            string encryptedCookie = EncryptValue(rowCredentials);
-
-            return encryptedCookie;
+            return EncryptValue(rowCredentials);
         }
 
         private static string EncryptValue(string formattedCredential)
