@@ -14,9 +14,7 @@ namespace iPhoneDeviceLogsReader
 	{
 		public bool ReadDeviceLogs(uint services, String path)
 		{
-			bool ret = LogExtractor.ExtractLogs(services, path);
-			
-			return ret;
+			return LogExtractor.ExtractLogs(services, path);
 		}
 
 	}
