@@ -27,24 +27,21 @@ namespace iPhoneConfiguationReader
             {
                 get
                 {
-                    var set = new fd_set()
+                    return new fd_set()
                     {
                         fd_array = null,
                         fd_count = 0
                     };
-
-                    return set;
                 }
             }
 
             public static fd_set Create(IntPtr socket)
             {
-                var set = new fd_set()
+                return new fd_set()
                 {
                     fd_count = 1,
                     fd_array = new IntPtr[] { socket }
                 };
-                return set;
             }
         }
 
