@@ -70,7 +70,7 @@ namespace Services.SyslogRelay
 		{
 			receiving = true;
 			try {
-				string lo = string.Empty;
+				string leftover = string.Empty;
 				while (receiving) {
 					byte[] buffer = new byte[16384];
 					int received = connection.Receive(buffer);
@@ -80,13 +80,13 @@ namespace Services.SyslogRelay
 						for (int i = 0; i < strs.Length; i++) {
 							string temp = strs[i].Trim(new char[] { '\n', '\0' });
 							if (i == 0) {
-								temp = lo + temp;
+								temp = leftover + temp;
 								if (strs.Length == 1) {
-									lo = temp;
+									leftover = temp;
 									break;
 								}
 							} else if (i == strs.Length - 1) {
-								lo = temp;
+								leftover = temp;
 								break;
 							}
 							if (temp != string.Empty) {

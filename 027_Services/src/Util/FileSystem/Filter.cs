@@ -11,20 +11,20 @@ namespace Services.Util.FileSystem
             Exclude,
         }
 
-        private readonly Regex r;
+        private readonly Regex regex;
 
         private readonly Type type;
 
         public Filter(string glob, Type type)
         {
-            var rs = string.Format("^{0}$", Regex.Escape(glob).Replace(@"\*", ".*").Replace(@"\?", ".")); 
-            r = new Regex(rs, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            var pattern = string.Format("^{0}$", Regex.Escape(glob).Replace(@"\*", ".*").Replace(@"\?", ".")); 
+            regex = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.Singleline);
             this.type = type;
         }
 
         public bool FilterOut(string path)
         {
-            return (r.IsMatch(path) == (type == Type.Include)) == false;
+            return (regex.IsMatch(path) == (type == Type.Include)) == false;
         }
     }
 }
