@@ -52,8 +52,7 @@ namespace Nokia.NtaBlockLibrary
         {
             using (TextReader tr = new StreamReader(fileName))
             {
-                BlockSequenceList result = Load(tr);
-                return result;
+                return Load(tr);
             }
         }
 

@@ -95,14 +95,12 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetExpectedLevelInDbm()
         {
-            var expLvl = NumberConversions.ConvertQ8ToDouble(this.expectedLevel);
-            return expLvl;
+            return NumberConversions.ConvertQ8ToDouble(this.expectedLevel);
         }
 
         public double GetTimeInMilliseconds()
         {
-            var timeMils = this.duration * (60.0 / 13.0);
-            return timeMils;
+            return this.duration * (60.0 / 13.0);
         }
     }
 }

@@ -106,8 +106,7 @@ namespace Nokia.NtaBlockLibrary
         public double GetExpectedLevelInDbm()
         {
             // Q8 dBm
-            double level = NumberConversions.ConvertQ8ToDouble(this.expectedLevel);
-            return level;
+            return NumberConversions.ConvertQ8ToDouble(this.expectedLevel);
         }
 
         /// <summary>

@@ -117,8 +117,7 @@ namespace Nokia.NtaBlockLibrary
         public double GetLevelInDbm()
         {
             // Q8 dBm
-            double level = NumberConversions.ConvertQ8ToDouble(this.Level);
-            return level;
+            return NumberConversions.ConvertQ8ToDouble(this.Level);
         }
 
         /// <summary>

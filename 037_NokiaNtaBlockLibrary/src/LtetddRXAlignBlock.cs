@@ -181,14 +181,12 @@ namespace Nokia.NtaBlockLibrary
 
         public double GetExpectedLevelInDbm()
         {
-            double expectedLevel = NumberConversions.ConvertQ8ToDouble(this.expectedLevel);
-            return expectedLevel;
+            return NumberConversions.ConvertQ8ToDouble(this.expectedLevel);
         }
 
         public double GetTimeInMilliseconds()
         {
-            double timeInMilliseconds = this.duration;
-            return timeInMilliseconds;
+            return this.duration;
         }
     }
 }

@@ -210,8 +210,7 @@ namespace Nokia.NtaBlockLibrary
         {
             if (this != null)
             {
-                string value = string.Format("Band {0}, channel#{1}, level={2}dBm", rfBand, channel, this.level/256);
-                return value;
+                return string.Format("Band {0}, channel#{1}, level={2}dBm", rfBand, channel, this.level/256);
             }
 
             return base.ToString();
@@ -227,8 +226,7 @@ namespace Nokia.NtaBlockLibrary
         /// <returns>Level in dBm</returns>
         public double GetLevelInDbm()
         {
-            double level = NumberConversions.ConvertQ8ToDouble(this.level);
-            return level;
+            return NumberConversions.ConvertQ8ToDouble(this.level);
         }
         /// <summary>
         /// Returns the time as double
@@ -236,8 +234,7 @@ namespace Nokia.NtaBlockLibrary
         /// <returns>Time in Milliseconds</returns>
         public double GetTimeInMilliseconds()
         {
-            double time = this.time / 256.0 / (1.28 * 1000 * 1000) * 1000;
-            return time;
+            return this.time / 256.0 / (1.28 * 1000 * 1000) * 1000;
         }
 
         #endregion
