@@ -78,8 +78,7 @@ namespace Nokia.Chi.Connectivity.JsonMessaging.Messages
         {
             var json = this.Result.ToString();
             var jo = Newtonsoft.Json.Linq.JObject.Parse(json);
-            var ret = (string)jo.SelectToken("HWVersion");
-            return ret;
+            return (string)jo.SelectToken("HWVersion");
         }
     }
 }
