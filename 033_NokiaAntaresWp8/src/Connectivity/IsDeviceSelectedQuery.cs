@@ -23,8 +23,7 @@ namespace Nokia.Antares.Wp8.Connectivity
         /// </returns>
         protected override bool ExecuteCore()
         {
-            var returnValue = !(this.SelectedConnection.Connection == null);
-            return returnValue;
+            return !(this.SelectedConnection.Connection == null);
         }
     }
 }

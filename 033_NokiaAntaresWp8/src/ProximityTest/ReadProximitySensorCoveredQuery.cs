@@ -56,8 +56,7 @@ namespace Nokia.Antares.Wp8.ProximityTest
                 }
 
                 var mesureResponse = (ProximityUnitMeasureResponse)sequenceResponse2.Items[0].SubBlock;
-                bool result = (mesureResponse.SensorStatus == (byte)1);
-                return result; 
+                return (mesureResponse.SensorStatus == (byte)1);
 				 
             }
             finally
