@@ -44,25 +44,25 @@ namespace Nokia.Antares.Wp8.CurrentMeasurement
             this.ActionContext.Execute(new VibraOffCommand(), this.CancellationToken);
             this.Sleep(500);
 
-            var valueQuery = new ReadBatteryUsageRawValueQuery();
-            var valueQuery2 = new ReadBatteryUsageRawValueQuery();
+            var loValueQuery = new ReadBatteryUsageRawValueQuery();
+            var hiValueQuery = new ReadBatteryUsageRawValueQuery();
 
             int displayResult;
 
             try
             {
-                this.ActionContext.Execute(valueQuery, this.CancellationToken);
-                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayLo, valueQuery.Result, this.CancellationToken));
+                this.ActionContext.Execute(loValueQuery, this.CancellationToken);
+                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayLo, loValueQuery.Result, this.CancellationToken));
 
                 this.ActionContext.Execute(new DisplayPatternAllOffCommand(), this.CancellationToken);
                 this.Sleep(500);
-                this.ActionContext.Execute(valueQuery2, this.CancellationToken);
+                this.ActionContext.Execute(hiValueQuery, this.CancellationToken);
 
-                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayHi, valueQuery2.Result, this.CancellationToken));
+                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.DisplayHi, hiValueQuery.Result, this.CancellationToken));
 
                 this.ActionContext.Execute(new DisplayPatternAllOnCommand(), this.CancellationToken);
 
-                displayResult = valueQuery2.Result - valueQuery.Result;
+                displayResult = hiValueQuery.Result - loValueQuery.Result;
             }
             finally
             {
@@ -77,18 +77,18 @@ namespace Nokia.Antares.Wp8.CurrentMeasurement
                 var channelsQuery = new ReadLightChannelsQuery();
                 this.ActionContext.Execute(channelsQuery, this.CancellationToken);
 
-                this.ActionContext.Execute(valueQuery, this.CancellationToken);
-                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.LightLo, valueQuery.Result, this.CancellationToken));
+                this.ActionContext.Execute(loValueQuery, this.CancellationToken);
+                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.LightLo, loValueQuery.Result, this.CancellationToken));
 
                 this.ActionContext.Execute(new SetChannelsOnCommand(channelsQuery.Result), this.CancellationToken);
                 this.Sleep(500);
-                this.ActionContext.Execute(valueQuery2, this.CancellationToken);
+                this.ActionContext.Execute(hiValueQuery, this.CancellationToken);
 
-                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.LightHi, valueQuery2.Result, this.CancellationToken));
+                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.LightHi, hiValueQuery.Result, this.CancellationToken));
 
                 this.ActionContext.Execute(new SetAllChannelsOffCommand(), this.CancellationToken);
 
-                keypadResult = valueQuery2.Result - valueQuery.Result;
+                keypadResult = hiValueQuery.Result - loValueQuery.Result;
             }
             finally
             {
@@ -100,18 +100,18 @@ namespace Nokia.Antares.Wp8.CurrentMeasurement
 
             try
             {
-                this.ActionContext.Execute(valueQuery, this.CancellationToken);
-                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.VibraLo, valueQuery.Result, this.CancellationToken));
+                this.ActionContext.Execute(loValueQuery, this.CancellationToken);
+                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.VibraLo, loValueQuery.Result, this.CancellationToken));
 
                 const int VibraPower = 100;
                 this.ActionContext.Execute(new VibraOnCommand(VibraPower), this.CancellationToken);
                 this.Sleep(500);
-                this.ActionContext.Execute(valueQuery2, this.CancellationToken);
+                this.ActionContext.Execute(hiValueQuery, this.CancellationToken);
 
-                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.VibraHi, valueQuery2.Result, this.CancellationToken));
+                this.EventPipe.Publish(new CurrentMeasurementTestProgressEvent(CurrentMeasurementTestTypeEnum.VibraHi, hiValueQuery.Result, this.CancellationToken));
                 this.ActionContext.Execute(new VibraOffCommand(), this.CancellationToken);
 
-                vibraResult = valueQuery2.Result - valueQuery.Result;
+                vibraResult = hiValueQuery.Result - loValueQuery.Result;
             }
             finally
             {

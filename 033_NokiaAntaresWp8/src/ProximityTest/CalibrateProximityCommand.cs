@@ -37,11 +37,11 @@ namespace Nokia.Antares.Wp8.ProximityTest
                 chiNta2.Initialize(isiConverter);
 
                 var proximityCalibrateRequest = new ProximityCalibrateRequest();
-                var step1 = new ProximityCalibrationPoint();
-                step1.PointType = ProxCalibPointType.Center;
-                step1.Time = 2000; //2000ms
-                step1.Size = 0; //no data measurement required
-                proximityCalibrateRequest.SensorCalibPoints.Add(step1);
+                var calibrationPoint = new ProximityCalibrationPoint();
+                calibrationPoint.PointType = ProxCalibPointType.Center;
+                calibrationPoint.Time = 2000; //2000ms
+                calibrationPoint.Size = 0; //no data measurement required
+                proximityCalibrateRequest.SensorCalibPoints.Add(calibrationPoint);
 
                 var sequence = new BlockSequence();
                 var proximityCalibrateRequestItem = new BlockItem("ProximityCalibrateRequest",
@@ -57,16 +57,16 @@ namespace Nokia.Antares.Wp8.ProximityTest
                             deviceTestLogicReason));
                 }
 
-                var responseRequest2 = chiNta2.WaitForResults(WaitTimeout);
-                if (responseRequest2.Status != 0x00)
+                var waitResponse = chiNta2.WaitForResults(WaitTimeout);
+                if (waitResponse.Status != 0x00)
                 {
-                    deviceTestLogicReason = (DeviceTestErrorReason)responseRequest2.Status;
+                    deviceTestLogicReason = (DeviceTestErrorReason)waitResponse.Status;
                     throw new DeviceTestResponseException(deviceTestLogicReason,
                         String.Format("ProximityCalibrateRequest(WaitForResults): Not OK status received: {0}",
                             deviceTestLogicReason));
                 }
 
-                var calibrateResponse = (ProximityCalibrateResponse)responseRequest2.Items[0].SubBlock;
+                var calibrateResponse = (ProximityCalibrateResponse)waitResponse.Items[0].SubBlock;
                 var valuesInDictionary = ParseCalibrationData(calibrateResponse.CalibData);
 
                 return valuesInDictionary;

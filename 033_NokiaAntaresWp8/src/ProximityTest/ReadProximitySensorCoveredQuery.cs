@@ -41,21 +41,21 @@ namespace Nokia.Antares.Wp8.ProximityTest
 				var proximityUnitRequestItem = new BlockItem("ProximityUnitRequest", proximityUnitMeasureRequest);
                 sequence.Items.Add(proximityUnitRequestItem);
 
-                var sequenceResponse1 = chiNta2.SendSequenceRequest(sequence, SendTimeout);
-                var deviceTestLogicReason = (DeviceTestErrorReason)sequenceResponse1.Status;
+                var sendResponse = chiNta2.SendSequenceRequest(sequence, SendTimeout);
+                var deviceTestLogicReason = (DeviceTestErrorReason)sendResponse.Status;
                 if (deviceTestLogicReason != DeviceTestErrorReason.TestStarted)
                 {
 					throw new DeviceTestResponseException(deviceTestLogicReason, String.Format("ProximityUintMeasureRequest(SendSequenceRequest): Not OK status received: {0}", deviceTestLogicReason));
                 }
 
-                var sequenceResponse2 = chiNta2.WaitForResults(WaitTimeout);
-                if (sequenceResponse2.Status != (byte)0x00)
+                var waitResponse = chiNta2.WaitForResults(WaitTimeout);
+                if (waitResponse.Status != (byte)0x00)
                 {
-                    deviceTestLogicReason = (DeviceTestErrorReason)sequenceResponse2.Status;
+                    deviceTestLogicReason = (DeviceTestErrorReason)waitResponse.Status;
 					throw new DeviceTestResponseException(deviceTestLogicReason, String.Format("ProximityUintMeasureRequest(WaitForResults): Not OK status received: {0}", deviceTestLogicReason));
                 }
 
-                var mesureResponse = (ProximityUnitMeasureResponse)sequenceResponse2.Items[0].SubBlock;
+                var mesureResponse = (ProximityUnitMeasureResponse)waitResponse.Items[0].SubBlock;
                 return (mesureResponse.SensorStatus == (byte)1);
 				 
             }

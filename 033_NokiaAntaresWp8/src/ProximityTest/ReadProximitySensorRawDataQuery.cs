@@ -43,8 +43,8 @@ namespace Nokia.Antares.Wp8.ProximityTest
                 var proximityUnitRequestItem = new BlockItem("ProximityRawRequest", proximityUnitMeasureRequest);
                 sequence.Items.Add(proximityUnitRequestItem);
 
-                var sequenceResponse1 = chiNta2.SendSequenceRequest(sequence, SendTimeout);
-                var deviceTestLogicReason = (DeviceTestErrorReason)sequenceResponse1.Status;
+                var sendResponse = chiNta2.SendSequenceRequest(sequence, SendTimeout);
+                var deviceTestLogicReason = (DeviceTestErrorReason)sendResponse.Status;
                 if (deviceTestLogicReason != DeviceTestErrorReason.TestStarted)
                 {
                     throw new DeviceTestResponseException(deviceTestLogicReason,
@@ -52,16 +52,16 @@ namespace Nokia.Antares.Wp8.ProximityTest
                             deviceTestLogicReason));
                 }
 
-                var sequenceResponse2 = chiNta2.WaitForResults(WaitTimeout);
-                if (sequenceResponse2.Status != (byte)0x00)
+                var waitResponse = chiNta2.WaitForResults(WaitTimeout);
+                if (waitResponse.Status != (byte)0x00)
                 {
-                    deviceTestLogicReason = (DeviceTestErrorReason)sequenceResponse2.Status;
+                    deviceTestLogicReason = (DeviceTestErrorReason)waitResponse.Status;
                     throw new DeviceTestResponseException(deviceTestLogicReason,
                         String.Format("ProximityRawMeasureRequest(WaitForResults): Not OK status received: {0}",
                             deviceTestLogicReason));
                 }
 
-                var mesureResponse = (ProximityRawMeasureResponse) sequenceResponse2.Items[0].SubBlock;
+                var mesureResponse = (ProximityRawMeasureResponse) waitResponse.Items[0].SubBlock;
                 List<byte> result = mesureResponse.RawData;
                 result.Reverse();
 
