@@ -22,8 +22,8 @@ namespace Nokia.Chi.Product.DeviceStartup
     /// </summary>
     public class ChiDeviceStartup : IChiDeviceStartup, IInitializable, IReleasable
     {
-        private static ChiDeviceStartup ChiDeviceStartupInstances;
-        private static readonly object ChiDeviceStartupInstancesFlagLock;
+        private static ChiDeviceStartup ChiDeviceStartupInstance;
+        private static readonly object ChiDeviceStartupInstanceFlagLock;
         private bool released;
         private bool initialized;
         private MarvinTraceSource trace;
@@ -31,11 +31,11 @@ namespace Nokia.Chi.Product.DeviceStartup
 
         static ChiDeviceStartup()
         {
-            ChiDeviceStartupInstancesFlagLock = new object();
+            ChiDeviceStartupInstanceFlagLock = new object();
 
-            if (ChiDeviceStartupInstances == null)
+            if (ChiDeviceStartupInstance == null)
             {
-                ChiDeviceStartupInstances = new ChiDeviceStartup();
+                ChiDeviceStartupInstance = new ChiDeviceStartup();
             }
         }
 
@@ -57,25 +57,25 @@ namespace Nokia.Chi.Product.DeviceStartup
 
         public static IChiDeviceStartup CreateInstance()
         {
-            if (!Monitor.TryEnter(ChiDeviceStartupInstancesFlagLock, 5000))
+            if (!Monitor.TryEnter(ChiDeviceStartupInstanceFlagLock, 5000))
             {
                 throw new SimultaneousResourceHandlingException("The method is being called simultaneously.");
             }
 
             try
             {
-                if (ChiDeviceStartupInstances == null)
+                if (ChiDeviceStartupInstance == null)
                 {
-                    ChiDeviceStartupInstances = new ChiDeviceStartup();
+                    ChiDeviceStartupInstance = new ChiDeviceStartup();
                 }
 
-                ChiDeviceStartupInstances.ReferenceCount += 1;
+                ChiDeviceStartupInstance.ReferenceCount += 1;
 
-                return ChiDeviceStartupInstances;
+                return ChiDeviceStartupInstance;
             }
             finally
             {
-                Monitor.Exit(ChiDeviceStartupInstancesFlagLock);
+                Monitor.Exit(ChiDeviceStartupInstanceFlagLock);
             }
         }
 
@@ -131,23 +131,23 @@ namespace Nokia.Chi.Product.DeviceStartup
                 this.fuseClient = null;
                 this.released = true;
                 this.initialized = false;
-                ChiDeviceStartupInstances = null;
+                ChiDeviceStartupInstance = null;
             }
         }
 
         private static void ReleaseInstance()
         {
-            if (!Monitor.TryEnter(ChiDeviceStartupInstancesFlagLock, 5000))
+            if (!Monitor.TryEnter(ChiDeviceStartupInstanceFlagLock, 5000))
             {
                 throw new SimultaneousResourceHandlingException("The method is being called simultaneously.");
             }
 
-            if (ChiDeviceStartupInstances.ReferenceCount > 0)
+            if (ChiDeviceStartupInstance.ReferenceCount > 0)
             {
-                ChiDeviceStartupInstances.ReferenceCount -= 1;
+                ChiDeviceStartupInstance.ReferenceCount -= 1;
             }
 
-            Monitor.Exit(ChiDeviceStartupInstancesFlagLock);
+            Monitor.Exit(ChiDeviceStartupInstanceFlagLock);
         }
 
         public void Release()
