@@ -229,10 +229,10 @@ namespace Nokia.Chi.Product.Sensors
             {
                 if (ChiSensorsInstances.ContainsKey(connectionId))
                 {
-                    ChiSensors c = ChiSensorsInstances[connectionId];
-                    c.ReferenceCount = c.ReferenceCount - 1;
+                    ChiSensors instance = ChiSensorsInstances[connectionId];
+                    instance.ReferenceCount = instance.ReferenceCount - 1;
 
-                    if (c.ReferenceCount <= 0)
+                    if (instance.ReferenceCount <= 0)
                     {
                         ChiSensorsInstances.Remove(connectionId);
                     }
