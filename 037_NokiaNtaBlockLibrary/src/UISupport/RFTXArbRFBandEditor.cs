@@ -62,16 +62,16 @@ namespace Nokia.NtaBlockLibrary.UISupport
                     }
                     else
                     {
-                        ArbTXRequest temReq = blocks[0] as ArbTXRequest;
+                        ArbTXRequest firstRequest = blocks[0] as ArbTXRequest;
                         for (int index = 1; index < blocks.Count(); index++)
                         {
-                            ArbTXRequest tmpReq_1 = blocks[index] as ArbTXRequest;
-                            if (temReq.System != tmpReq_1.System)
+                            ArbTXRequest otherRequest = blocks[index] as ArbTXRequest;
+                            if (firstRequest.System != otherRequest.System)
                             {
                                 throw new InvalidOperationException("The selected blocks are for different RF Modes. Band info can not be modified on differnt protocols.");
                             }
                         }
-                        system = temReq.System;
+                        system = firstRequest.System;
                     }
                 }
 
