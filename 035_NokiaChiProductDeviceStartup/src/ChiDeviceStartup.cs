@@ -521,7 +521,7 @@ namespace Nokia.Chi.Product.DeviceStartup
             System.Console.WriteLine("connectionInfos count:" + connectionInfosExisting.Length);
             foreach (ConnectionInfo item in connectionInfosExisting)
             {
-                if (item.PortID == portId || portId == 65535)
+                if (item.PortID == portId || portId == FuseClient.AnyPort)
                 {
                     // When REG entries are checked by port string, if found, all port ID's have connections
                     deviceConnectionInfo = true;
@@ -530,7 +530,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                 if (connectionType == ConnectionIdEnum.UNKNOWN || item.ConnectionType == connectionType)
                 {
                     if (item.PortID == portId || 
-                        portId == 65535)
+                        portId == FuseClient.AnyPort)
                     {
                         eventResult = true;
                         break;
@@ -564,7 +564,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                         eventResult = false;
                         if (connectionType == ConnectionIdEnum.UNKNOWN || item.ConnectionType == connectionType)
                         {
-                            if (item.PortID == portId || portId == 65535)
+                            if (item.PortID == portId || portId == FuseClient.AnyPort)
                             {
                                 eventResult = true;
                                 span = HelperFunctions.GetTimeSpan(StartTime);
@@ -630,7 +630,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                 {
                     if (connectionType == ConnectionIdEnum.UNKNOWN || item.ConnectionType == connectionType)
                     {
-                        if (item.PortID == portId || portId == 65535)
+                        if (item.PortID == portId || portId == FuseClient.AnyPort)
                         {
                             eventResult = true;
                         }
@@ -648,7 +648,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                 {
                     if (result.ChiIsiConnection == null && item.ConnectionType == ConnectionIdEnum.ISI)
                     {
-                        if (item.PortID == portId || portId == 65535)
+                        if (item.PortID == portId || portId == FuseClient.AnyPort)
                         {
                             result.ChiIsiConnection = this.fuseClient.CreateFuseConnection(item.Identifier, out dtlConnection);
                             result.dtlConnectionIsi = dtlConnection;
@@ -663,7 +663,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                                 item.ConnectionType == ConnectionIdEnum.NCSD ||
                                 item.ConnectionType == ConnectionIdEnum.FlashBootMgr)
                             {
-                                if (item.PortID == portId || portId == 65535)
+                                if (item.PortID == portId || portId == FuseClient.AnyPort)
                                 {
                                     result.JsonConnectionType = item.ConnectionType;
                                     result.ChiJsonConnection = this.fuseClient.CreateFuseConnection(item.Identifier, out dtlConnection);
@@ -674,7 +674,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                         }
                         if (result.ChiDiagConnection == null && item.ConnectionType == ConnectionIdEnum.DIAG)
                         {
-                            if (item.PortID == portId || portId == 65535)
+                            if (item.PortID == portId || portId == FuseClient.AnyPort)
                             {
                                 result.ChiDiagConnection = this.fuseClient.CreateFuseConnection(item.Identifier, out dtlConnection);
                                 result.dtlConnectionDiag = dtlConnection;

@@ -16,7 +16,7 @@ namespace Nokia.Chi.Product.DeviceStartup
     internal class FuseClient
     {
         /// <summary>Port id that matches every port.</summary>
-        private const int AnyPort = 65535;
+        internal const int AnyPort = 65535;
 
         private readonly FuseConnectivity fuse = new FuseConnectivity();
 
