@@ -60,7 +60,7 @@ namespace Nokia.Antares.Wp8.CurrentMeasurement
                 }
 
                 var results = chi.WaitForResults(WaitTimeout);
-                if (results.Status != 0)
+                if (results.Status != (uint)DeviceTestErrorReason.Ok)
                 {
                     status = (DeviceTestErrorReason)results.Status;
                     throw new DeviceTestResponseException(status, string.Format("BbEmAdcRawMeasure(WaitForResults): Not OK status received: {0}", status.ToString()));

@@ -58,7 +58,7 @@ namespace Nokia.Antares.Wp8.ProximityTest
                 }
 
                 var waitResponse = chiNta2.WaitForResults(WaitTimeout);
-                if (waitResponse.Status != 0x00)
+                if (waitResponse.Status != (uint)DeviceTestErrorReason.Ok)
                 {
                     deviceTestLogicReason = (DeviceTestErrorReason)waitResponse.Status;
                     throw new DeviceTestResponseException(deviceTestLogicReason,

@@ -49,7 +49,7 @@ namespace Nokia.Antares.Wp8.ProximityTest
                 }
 
                 var waitResponse = chiNta2.WaitForResults(WaitTimeout);
-                if (waitResponse.Status != (byte)0x00)
+                if (waitResponse.Status != (uint)DeviceTestErrorReason.Ok)
                 {
                     deviceTestLogicReason = (DeviceTestErrorReason)waitResponse.Status;
 					throw new DeviceTestResponseException(deviceTestLogicReason, String.Format("ProximityUintMeasureRequest(WaitForResults): Not OK status received: {0}", deviceTestLogicReason));
