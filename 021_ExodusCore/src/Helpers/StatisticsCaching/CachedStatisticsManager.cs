@@ -1,58 +1,87 @@
-using System;
 using System.Collections.Generic;
 using Exodus.Types;
 
 namespace Exodus.Core.Helpers.StatisticsCaching
 {
-    internal class StatisticsCache : IStatisticsCache
+    internal class CachedStatisticsManager : StatisticsSourceProviderBase
     {
-        private readonly IDictionary<Connector.StatKey, string> _cache;
+        private List<IStatisticsCache> _cacheCollection;
+        private IStatisticsCache       _activeCache;
+
+        private IStatisticsCache _emptyCache;
 
 
-        public StatisticsCache()
+        public override StatisticsSourceType StatisticsSource
         {
-            _cache = Connector.DataSource.GetStatValues();
+            get { return GetString; }
+        }
+
+        public CachedStatisticsManager()
+        {
+            CreateEmptyCache();
         }
 
 
-        public string GetStatValue(StatIndex statIndex1, StatIndex statIndex2, StatIndex statIndex3)
+        public override bool SelectContentType(StatIndex contentType, TransferSetup transferSetup)
         {
-            string statValue;
-            _cache.TryGetValue(new Connector.StatKey(statIndex1, statIndex2, statIndex3), out statValue);
+            bool hasData = false;
 
-            return statValue;
-        }
-    }
-
-    public abstract class StatisticsSourceProviderBase : IStatisticsSourceProvider
-    {
-        public abstract StatisticsSourceType StatisticsSource {get;}
-
-        public abstract bool SelectContentType(StatIndex contentType, TransferSetup transferSetup);
-                                               
-        protected abstract bool HasUserSelected(TransferSetup transferSetup, EMemoryContentMask memoryContentMask);
-
-        protected bool HasUserSelected(StatIndex contentType, TransferSetup transferSetup, Func<TransferSetup, EMemoryContentMask, bool> caseHandler)
-        {
-            bool hasUserSelected = true;
-            
-            switch (contentType)
+            foreach (IStatisticsCache cache in _cacheCollection)
             {
-                case StatIndex.DCIM:
-                    hasUserSelected &= caseHandler.Invoke(transferSetup, EMemoryContentMask.DCIM);
-                    break;
+                string statValue = cache.GetStatValue(contentType, StatIndex.IS_AVAIL, StatIndex.NO_AVAIL);
 
-                case StatIndex.TELECOM:
-                    hasUserSelected &= caseHandler.Invoke(transferSetup, EMemoryContentMask.TELECOM);
+                if (statValue != null &&
+                    statValue == "1")
+                {
+                    _activeCache = cache;
+                    hasData = true;
                     break;
-
-                case StatIndex.APP_USR:
-                    hasUserSelected &= caseHandler.Invoke(transferSetup, EMemoryContentMask.UserApps |
-                                                                         EMemoryContentMask.Applications | EMemoryContentMask.AppsData);
-                    break;
+                }
+            }
+            
+            hasData &= HasUserSelected(contentType, transferSetup, HasUserSelected);
+            
+            if (!hasData)
+            {
+                _activeCache = _emptyCache;
             }
 
-            return hasUserSelected;
+            return hasData;
+        }
+
+        protected override bool HasUserSelected(TransferSetup transferSetup, EMemoryContentMask memoryContentMask)
+        {
+            return transferSetup.TotalContentToTransfer.ContainsKey(memoryContentMask);
+        }
+
+        public void Cache()
+        {
+            _cacheCollection.Insert(0, new StatisticsCache());
+        }
+
+        public void Clean()
+        {
+            CreateEmptyCache();
+        }
+
+        private void CreateEmptyCache()
+        {
+            _emptyCache = new EmptyCache();
+            _cacheCollection = new List<IStatisticsCache>{ _emptyCache };
+            _activeCache = _emptyCache;
+        }
+
+        private string GetString(StatIndex statIndex1, StatIndex statIndex2, StatIndex statIndex3)
+        {
+            return _activeCache.GetStatValue(statIndex1, statIndex2, statIndex3);
         }
     }
-}
+
+    internal class EmptyCache : IStatisticsCache
+    {
+        public string GetStatValue(StatIndex statIndex1, StatIndex statIndex2, StatIndex statIndex3)
+        {
+            return string.Empty;
+        }
+    }
+ }

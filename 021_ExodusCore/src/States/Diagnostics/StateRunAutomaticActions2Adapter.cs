@@ -1,33 +1,37 @@
+using System;
 using Zalvetor.Exodus.Infrastructure;
-using Exodus.DiagnosticsClient.DiagnosticsService;
-using Exodus.Core.States.Diagnostics;
-using Exodus.Core.Properties;
 
 namespace Exodus.Core.States.Diagnostics
 {
-    public class StateRunAutomaticActions2AdapterStates : StateModifyDeviceStates
+    public class StateRunAutomaticActions2Adapter : StateModifyDevice
     {
-        public readonly StateRunAutomaticActions2 RunAutomaticActions;
-
-
-        public StateRunAutomaticActions2AdapterStates(StateModifyDeviceStates baseStates, StateRunAutomaticActions2 runAutomaticActions)
-            : base(baseStates)
+        public StateRunAutomaticActions2Adapter(StateRunAutomaticActions2AdapterCreateData stateConstructionData)
+            : base(stateConstructionData)
         {
-            RunAutomaticActions = runAutomaticActions;
         }
 
-    }
-
-    public class StateRunAutomaticActions2AdapterCreateData : SuperStateConstructionData
-    {
-        public readonly StateRunAutomaticActions2Data StateData;
-
-        public StateRunAutomaticActions2AdapterCreateData(SuperStateConstructionData baseCreateData, StateRunAutomaticActions2Data stateData)
-            : base(baseCreateData)
+        protected override StateModifyDeviceStates InitializeStates(SuperStateConstructionData stateConstructionData)
         {
-            StateData = stateData;
+            var constructionData = (StateRunAutomaticActions2AdapterCreateData)stateConstructionData;
+            StateModifyDeviceStates baseStates = base.InitializeStates(stateConstructionData);
+            return new StateRunAutomaticActions2AdapterStates(baseStates, new StateRunAutomaticActions2(constructionData.StateData));
         }
 
-    }
+        protected override void ConfigureStates(StateModifyDeviceStates states)
+        {
+            var myStates = (StateRunAutomaticActions2AdapterStates)states;
 
+            SM.Configure(myStates.RunAutomaticActions)
+                .Permit(StateRunAutomaticActions2.Done, myStates.Done)
+                .Permit(StateRunAutomaticActions2.Failed, myStates.Failed)
+                .Permit(StateRunAutomaticActions2.Abort, myStates.Failed);
+        }
+
+
+        protected override Func<IState> GetInitialState(StateModifyDeviceStates states)
+        {
+            var myStates = (StateRunAutomaticActions2AdapterStates)states;
+            return () => myStates.RunAutomaticActions;
+        }
+    }
 }
