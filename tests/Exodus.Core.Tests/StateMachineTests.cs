@@ -68,7 +68,7 @@ namespace Exodus.Core.Tests
             // transfer type; a press asks the state, which refuses the licensed operations.
             var choices = new[]
             {
-                new { Trigger = (Trigger)StateSelectTransferTypeTriggersKiosk.PhoneToPhone, Type = TransferType.PhoneToPhoneTransfer },
+                new { Trigger = StateSelectTransferTypeTriggersKiosk.PhoneToPhone, Type = TransferType.PhoneToPhoneTransfer },
                 new { Trigger = StateSelectTransferTypeTriggers.Backup, Type = TransferType.Backup },
                 new { Trigger = StateSelectTransferTypeTriggersKiosk.Restore, Type = TransferType.Restore },
                 new { Trigger = StateSelectTransferTypeTriggersUme.BackupFlashRestore, Type = TransferType.PhoneToPhoneRestore },

@@ -15,7 +15,7 @@ namespace Exodus.Core.ContentCounters
                 return true;
             }
 
-            switch ((EMemoryContentMask)content)
+            switch (content)
             {
                 case (EMemoryContentMask)0x10000:
                 case (EMemoryContentMask)0x20000:

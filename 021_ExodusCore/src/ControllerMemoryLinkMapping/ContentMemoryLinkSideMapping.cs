@@ -117,7 +117,7 @@ namespace Exodus.Core.ControllerMemoryLinkMapping
                     }
                     foreach (CopyMemoryMask availableMemoryType in Exodus.Core.States.Select_Device.StateLogic.MemoryStateLogic.AvailableMemoryTypes)
                     {
-                        var supportedMemoryType = (CopyMemoryMask)(availableMemoryType & memoryType);
+                        var supportedMemoryType = availableMemoryType & memoryType;
                         if (supportedMemoryType != CopyMemoryMask.None)
                         {
                             transferSideSetupExtracted.Memory = supportedMemoryType;
