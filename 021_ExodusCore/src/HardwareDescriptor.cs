@@ -148,8 +148,7 @@ namespace Exodus.Core
         {
             get
             {
-                bool isOneshot = GenesisAltera.IsFake() && Settings.Default.ApplicationType == ApplicationType.OneShot;
-                return isOneshot;
+                return GenesisAltera.IsFake() && Settings.Default.ApplicationType == ApplicationType.OneShot;
             }
         }
 

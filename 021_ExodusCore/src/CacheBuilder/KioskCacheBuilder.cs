@@ -7,14 +7,12 @@ namespace Exodus.Core.CacheBuilder
     {
         protected override ICollection<PhoneFeatures> PrepareSourceCacheSteps()
         {
-            var result = new List<PhoneFeatures> {PhoneFeatures.SupportedAutoDetect};
-            return result;
+            return new List<PhoneFeatures> {PhoneFeatures.SupportedAutoDetect};
         }
 
         protected override ICollection<PhoneFeatures> PrepareTargetCacheSteps()
         {
-            var result = new List<PhoneFeatures> {PhoneFeatures.SupportedPhoneFamilies};
-            return result;
+            return new List<PhoneFeatures> {PhoneFeatures.SupportedPhoneFamilies};
         }
     }
 }

@@ -7,8 +7,7 @@ namespace Exodus.Core.CacheBuilder
     {
         protected override ICollection<PhoneFeatures> PrepareSourceCacheSteps()
         {
-            var result = new List<PhoneFeatures> {PhoneFeatures.None};
-            return result;
+            return new List<PhoneFeatures> {PhoneFeatures.None};
         }
 
         protected override ICollection<PhoneFeatures> PrepareTargetCacheSteps()

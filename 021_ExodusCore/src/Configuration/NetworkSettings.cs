@@ -48,8 +48,7 @@ namespace Exodus.Core.Configuration
 
         public static IEnumerable<NetworkInterface> GetAllNetworks()
         {
-            var networkInterfaces = GetSupportedNetworks(NetworkInterfaceComponent.IPv4);
-            return networkInterfaces;
+            return GetSupportedNetworks(NetworkInterfaceComponent.IPv4);
         }
 
         private static IEnumerable<NetworkInterface> GetSupportedNetworks(NetworkInterfaceComponent supports)

@@ -86,8 +86,7 @@ namespace Exodus.Core.Configuration
         public EMemoryContentMask PredefinedContentTypes()
         {
             var paramSelectedContentTypes = (PredefinedParamSelectedContentTypes) _predefinedParams[ParamNameCollect];
-            EMemoryContentMask predefinedContentMask = paramSelectedContentTypes.ContentMask;
-            return predefinedContentMask;
+            return paramSelectedContentTypes.ContentMask;
         }
     }
 }

@@ -296,8 +296,7 @@ namespace Exodus.Core.ControllerMemoryLinkMapping
 
         public Dictionary<LinkType, EMemoryContentMask> MapContentTypesToLinkType(LinkType curLinkType, EMemoryContentMask curMemoryTypes, EMemoryContentMask curContentTypes)
         {
-            var missingItemsPerLink = new Dictionary<LinkType, EMemoryContentMask>();
-            return missingItemsPerLink;
+            return new Dictionary<LinkType, EMemoryContentMask>();
         }
 
         private class LinkContentRelation

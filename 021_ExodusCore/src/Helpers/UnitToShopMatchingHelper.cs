@@ -180,8 +180,7 @@ namespace Exodus.Core.Helpers
                 serverName = "https://" + serverName;
             }
 
-            string sendDataUrl = String.Format("{0}/sync/shop.php", serverName);
-            return sendDataUrl;
+            return String.Format("{0}/sync/shop.php", serverName);
         }
 
         /// <summary>
@@ -404,8 +403,7 @@ namespace Exodus.Core.Helpers
             var serialNumber = DeviceIdProvider.Instance.AsString;
             var hash = DeviceIdProvider.Instance.AsUnitHash;
 
-            string requestData = string.Format(REQUEST_FORMAT, serialNumber, hash, additionalInfo, operationName);
-            return requestData;
+            return string.Format(REQUEST_FORMAT, serialNumber, hash, additionalInfo, operationName);
         }
 
     }

@@ -92,9 +92,7 @@ namespace Exodus.Core.States
 
         private static bool IsDevicePathFaked(UsbDeviceArgs args)
         {
-            var result = _devicesHelper.IsDevicePathFaked(args.DevicePath);
-
-            return result;
+            return _devicesHelper.IsDevicePathFaked(args.DevicePath);
         }
 
         private static bool ShouldRaiseDeviceConnectivityEvent(Side side, string driverKey)
@@ -359,8 +357,7 @@ namespace Exodus.Core.States
 
         internal static bool IsEnabled(Side side)
         {
-            var result = _autoDetectManager.IsEnabled(side);
-            return result;
+            return _autoDetectManager.IsEnabled(side);
         }
 
         internal static bool IsDeviceConnected(Side side)

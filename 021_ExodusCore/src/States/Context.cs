@@ -92,15 +92,13 @@ namespace Exodus.Core.States
         public IPhoneModel FindPhysicalCounterpart(IPhoneModel logicalModel)
         {
             System.Diagnostics.Trace.Assert(logicalModel.ExtractionType == PhoneExtractionType.Logical);
-            var physical = FindCounterpart(logicalModel, PhoneExtractionType.Physical);
-            return physical;
+            return FindCounterpart(logicalModel, PhoneExtractionType.Physical);
         }
 
         public IPhoneModel FindLogicalCounterpart(IPhoneModel physicalModel)
         {
             System.Diagnostics.Trace.Assert(physicalModel.ExtractionType == PhoneExtractionType.Physical);
-            var logical = FindCounterpart(physicalModel, PhoneExtractionType.Logical);
-            return logical;
+            return FindCounterpart(physicalModel, PhoneExtractionType.Logical);
         }
 
         private IPhoneModel FindCounterpart(IPhoneModel phone, PhoneExtractionType required_extraction_type)

@@ -108,9 +108,7 @@ namespace Exodus.Core.States
         {
             var createData = new StateConnectTargetOnlyConstructionData(constructionData, () => constructionData.DiagnosticsPhoneManager.PhoneConnectionSucceeded);
 
-            var stateConnectTarget = new StateConnectTargetOnly(createData);
-
-            return stateConnectTarget;
+            return new StateConnectTargetOnly(createData);
         }
 
         protected override void ConfigureStates(StatePhoneToPhoneConnectLaterStates states)

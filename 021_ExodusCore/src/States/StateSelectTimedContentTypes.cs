@@ -57,9 +57,7 @@ namespace Exodus.Core.States
 			                                                                    content.Any(selected => selected.ContentType == c.ContentType))
 			                                          .Sum(c => (long) c.ContentTotalSizeInBytes);
 
-			var spaceQuantityDescriptor = new SpaceQuantityDescriptor((ulong) spaceNeeded);
-
-			return spaceQuantityDescriptor;
+			return new SpaceQuantityDescriptor((ulong) spaceNeeded);
 		}
 
 		public override void OnStateEntry()

@@ -359,8 +359,7 @@ namespace Exodus.Configuration
         {
             get
             {
-                string format = DataSource.IniFile.GetString("UserInterface", "DateFormat(STRING)", "YMD");
-                return format;
+                return DataSource.IniFile.GetString("UserInterface", "DateFormat(STRING)", "YMD");
             }
             set
             {
@@ -379,8 +378,7 @@ namespace Exodus.Configuration
         {
             get
             {
-                int timeFormat = (int)DataSource.IniFile.GetDWORD("UserInterface", "TimeFormat(DWORD)");
-                return timeFormat;
+                return (int)DataSource.IniFile.GetDWORD("UserInterface", "TimeFormat(DWORD)");
             }
             set
             {
@@ -409,8 +407,7 @@ namespace Exodus.Configuration
         {
             get
             {
-                string timeZone = DataSource.IniFile.GetString("Miscellaneous", "TimeZone");
-                return timeZone;
+                return DataSource.IniFile.GetString("Miscellaneous", "TimeZone");
             }
             set
             {

@@ -139,8 +139,7 @@ namespace Exodus.Core.States.Connect
             else
                 predicate = l => l.LinkType != LinkType.BlueTooth;
 
-            var link = Context.TransferSetup.Source.Model.Links.Where(predicate).First();
-            return link;
+            return Context.TransferSetup.Source.Model.Links.Where(predicate).First();
         }
     }
 }

@@ -40,9 +40,7 @@ namespace Exodus.Core.States.Select_Device.StateLogic
             var targetPhoneFilter = new TargetPhoneSupportFilter(sideMask);
             var externalSimFilter = new ExternalSimFilterRetail(model);
 
-            var returnValue = new List<IMemoryFilter>{configFilter, targetPhoneFilter, externalSimFilter};
-
-            return returnValue;
+            return new List<IMemoryFilter>{configFilter, targetPhoneFilter, externalSimFilter};
         }
 
 

@@ -23,9 +23,7 @@ namespace Exodus.Core.States.Ufed.SelectDevice
         protected override bool GetShouldHideSimReaderFamily()
         {
             var transferType = Context.TransferSetup.TransferType;
-            var isFlashFromExtractedImage = transferType == TransferType.FlashFromExtractedImage;
-
-            return isFlashFromExtractedImage;
+            return transferType == TransferType.FlashFromExtractedImage;
         }
 
         /// <summary>
