@@ -119,9 +119,9 @@ namespace Exodus.Core.Helpers
                     if (dynamicTimeLeft > TimeSpan.Zero)
                     {
                         // mix both estimates, giving the dynamic one more weight the longer the stage runs
-                        var ppp = 1.0 + (DateTime.Now - StartTime).TotalSeconds / 5.0;
+                        var dynamicWeight = 1.0 + (DateTime.Now - StartTime).TotalSeconds / 5.0;
 
-                        return TimeSpan.FromSeconds((learnedTimeLeft.TotalSeconds + dynamicTimeLeft.TotalSeconds * ppp) / (ppp + 1.0));
+                        return TimeSpan.FromSeconds((learnedTimeLeft.TotalSeconds + dynamicTimeLeft.TotalSeconds * dynamicWeight) / (dynamicWeight + 1.0));
                     }
                     return learnedTimeLeft;
                 }
