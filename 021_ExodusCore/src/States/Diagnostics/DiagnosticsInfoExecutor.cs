@@ -14,7 +14,7 @@ namespace Exodus.Core.States.Diagnostics
         private readonly Func<IPhoneModel> _getPhoneModel;
       
         public DiagnosticsInfoExecutor(Func<IPhoneModel> getPhoneModel)
-            : base(1060L)
+            : base(DiagnosticsContract.DiagnosticsInfo.Id)
         {
             _getPhoneModel = getPhoneModel;
         }
@@ -32,7 +32,7 @@ namespace Exodus.Core.States.Diagnostics
             bool r707 = false;
           
             r707 = (mtype & _maintenance_type.mtFlashPhone) != 0;
-            values.Add(10601, new ParameterResult
+            values.Add(DiagnosticsContract.DiagnosticsInfo.Out.HasInternalFlash, new ParameterResult
             {
                 ResultStatus = ResultStatusEnum.Success,
                 Value = r707.ToString()
@@ -43,28 +43,28 @@ namespace Exodus.Core.States.Diagnostics
             {
                 r707 = true;
             }
-            values.Add(10603, new ParameterResult
+            values.Add(DiagnosticsContract.DiagnosticsInfo.Out.IsFactoryResetSupported, new ParameterResult
             {
                 ResultStatus = ResultStatusEnum.Success,
                 Value = r707.ToString()
             });
 
             r707 = (mtype & _maintenance_type.mtWipe) != 0;
-            values.Add(10605, new ParameterResult
+            values.Add(DiagnosticsContract.DiagnosticsInfo.Out.IsWipeSupported, new ParameterResult
             {
                 ResultStatus = ResultStatusEnum.Success,
                 Value = r707.ToString()
             });
 
             r707 = !string.IsNullOrEmpty(diagImpl);
-            values.Add(10602, new ParameterResult
+            values.Add(DiagnosticsContract.DiagnosticsInfo.Out.IsDiagnosticsSupported, new ParameterResult
             {
                 ResultStatus = ResultStatusEnum.Success,
                 Value = r707.ToString()
             });
 
             r707 = !string.IsNullOrEmpty(phoneModel.GetString(FLASHING_TOOL_ID));
-            values.Add(10600, new ParameterResult
+            values.Add(DiagnosticsContract.DiagnosticsInfo.Out.HasExternalFlash, new ParameterResult
             {
                 ResultStatus = ResultStatusEnum.Success,
                 Value = r707.ToString()

@@ -12,7 +12,7 @@ namespace Exodus.Core.States.Diagnostics
         private readonly Func<Dictionary<string, ContentPackFirmwareFile>> _getFirmwares;
         private readonly Func<Dictionary<string, ContentPackPRLFile>> _getPrls;
         public IsContentPresentExecutor(Func<Dictionary<string, ContentPackFirmwareFile>> getFirmwares, Func<Dictionary<string, ContentPackPRLFile>> getPrls)
-            : base(1050L)
+            : base(DiagnosticsContract.IsContentPresent.Id)
         {
             _getFirmwares = getFirmwares;
             _getPrls = getPrls;
@@ -21,13 +21,13 @@ namespace Exodus.Core.States.Diagnostics
         public override BPNodeResultStatusEnum Execute(IList<Tuple<AtomicAction, AtomicActionResult>> actions)
         {
             string contentId
-                = actions[0].Item1.Operation.Parameters.Single(p => p.Key == 10500).Value;
+                = actions[0].Item1.Operation.Parameters.Single(p => p.Key == DiagnosticsContract.IsContentPresent.In.ContentId).Value;
             ContentPackHelper.LoadMaintenanceFiles();
             bool result
                 = (from f in _getFirmwares() where string.Equals(f.Key, contentId) select f).Any()
                   || (from f in _getPrls() where string.Equals(f.Key, contentId) select f).Any();
             actions[0].Item2.Status = AtomicActionResultStatus.Success;
-            actions[0].Item2.OperationResult.Parameters.Add(10501,
+            actions[0].Item2.OperationResult.Parameters.Add(DiagnosticsContract.IsContentPresent.Out.IsContentItemPresent,
                 new ParameterResult {ResultStatus = ResultStatusEnum.Success, Value = result.ToString()});
             return BPNodeResultStatusEnum.Pass;
         }

@@ -7,7 +7,7 @@ namespace Exodus.Core.States.Diagnostics
 {
     public class PrlExecutor : ExecutorWithContent<ContentPackPRLFile>
     {
-        public PrlExecutor(IDiagnosticsPhoneManager diagnosticsPhoneManager) : base(diagnosticsPhoneManager, 670L, 6701)
+        public PrlExecutor(IDiagnosticsPhoneManager diagnosticsPhoneManager) : base(diagnosticsPhoneManager, DiagnosticsContract.SetPrl.Id, DiagnosticsContract.SetPrl.In.FileId)
         {
         }
 

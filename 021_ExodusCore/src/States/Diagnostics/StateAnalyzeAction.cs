@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Exodus.DiagnosticsClient.DiagnosticsService;
+using Exodus.Core.Helpers;
 
 namespace Exodus.Core.States.Diagnostics
 {
@@ -12,9 +13,9 @@ namespace Exodus.Core.States.Diagnostics
         public static readonly Trigger CarteBlanche = new Trigger("StateAnalyzeAction.CarteBlanche");
         public static readonly Trigger PassThrough = new Trigger("StateAnalyzeAction.PassThrough");
 
-        private static readonly long[] OpCodesForBackupRestore = { 750, 690, 1800 };
-        private static readonly long[] OpCodesNotRequiringConnection = { 1060, 1050, 4100 };
-        private static readonly Tuple<long, int>[] OpCodesWithSkippableBackupRestore = new[] { new Tuple<long, int>(690, 6902), new Tuple<long, int>(1800, 18002) };
+        private static readonly long[] OpCodesForBackupRestore = { DiagnosticsContract.BackupFlashRestore.Id, DiagnosticsContract.FactoryReset.Id, DiagnosticsContract.Wipe.Id };
+        private static readonly long[] OpCodesNotRequiringConnection = { DiagnosticsContract.DiagnosticsInfo.Id, DiagnosticsContract.IsContentPresent.Id, DiagnosticsContract.TransactionAuditInfo.Id };
+        private static readonly Tuple<long, int>[] OpCodesWithSkippableBackupRestore = new[] { new Tuple<long, int>(DiagnosticsContract.FactoryReset.Id, DiagnosticsContract.FactoryReset.In.Backup_and_Restore), new Tuple<long, int>(DiagnosticsContract.Wipe.Id, DiagnosticsContract.Wipe.In.Backup_and_Restore) };
 
         private readonly Func<IList<Tuple<AtomicAction, AtomicActionResult>>> _getActionsBatch;
 

@@ -17,7 +17,7 @@ namespace Exodus.Core.States.Diagnostics
         public static readonly Trigger ActionAvailable = new Trigger("StateDiagnosticsGetRequest2.ActionAvailable");
         public static readonly Trigger Done = new Trigger("StateDiagnosticsGetRequest2.Done");
 
-        private static readonly long[] SpecialTreatmentOpCodes = {750, 1060, 690, 850, 1050, 670, 1800, 4100};
+        private static readonly long[] SpecialTreatmentOpCodes = {DiagnosticsContract.BackupFlashRestore.Id, DiagnosticsContract.DiagnosticsInfo.Id, DiagnosticsContract.FactoryReset.Id, DiagnosticsContract.Flashing.Id, DiagnosticsContract.IsContentPresent.Id, DiagnosticsContract.SetPrl.Id, DiagnosticsContract.Wipe.Id, DiagnosticsContract.TransactionAuditInfo.Id};
 
         public class UnknownMessageTypeException : Exception
         {

@@ -36,7 +36,7 @@ namespace Exodus.Core.States.Diagnostics
                 isSuccess_AsString = "false";
             }
 
-            DiagnosticsHelper.SetFlashingSingleResult(ar, 7501, isSuccess_AsString);
+            DiagnosticsHelper.SetFlashingSingleResult(ar, DiagnosticsContract.BackupFlashRestore.Out.BackupStatus, isSuccess_AsString);
 
             DiagnosticsHelper.AddBRProcessResult(ar, true);
         }

@@ -27,8 +27,8 @@ namespace Exodus.Core.States.Diagnostics
 
             string isSuccess_AsString = transactionStatus ? "true" : "false";
 
-            DiagnosticsHelper.SetFlashingSingleResult(ar, 7503, isSuccess_AsString);
-            DiagnosticsHelper.SetFlashingSingleResult(ar, 7506, "external");
+            DiagnosticsHelper.SetFlashingSingleResult(ar, DiagnosticsContract.BackupFlashRestore.Out.RestoreStatus, isSuccess_AsString);
+            DiagnosticsHelper.SetFlashingSingleResult(ar, DiagnosticsContract.BackupFlashRestore.Out.RestoreTarget, "external");
 
             DiagnosticsHelper.AddRestoreToDiskResults(ar, transactionStatus);
 

@@ -30,8 +30,8 @@ namespace Exodus.Core.States.Diagnostics
         {
             var actionResult = _getActionResult();
 
-            DiagnosticsHelper.SetFlashingSingleResult(actionResult, 7503, transactionStatus ? "true" : "false");
-            DiagnosticsHelper.SetFlashingSingleResult(actionResult, 7506, "phone");
+            DiagnosticsHelper.SetFlashingSingleResult(actionResult, DiagnosticsContract.BackupFlashRestore.Out.RestoreStatus, transactionStatus ? "true" : "false");
+            DiagnosticsHelper.SetFlashingSingleResult(actionResult, DiagnosticsContract.BackupFlashRestore.Out.RestoreTarget, "phone");
             DiagnosticsHelper.AddBRProcessResult(actionResult, false);
 
             _diagnosticsPhoneManager.PhoneConnectionSucceeded = transactionStatus;

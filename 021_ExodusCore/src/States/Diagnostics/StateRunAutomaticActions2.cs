@@ -61,23 +61,23 @@ namespace Exodus.Core.States.Diagnostics
                 new QA_SkipExecutor(
                     new PostActionExecutor(
                         new ExecutorWithRetry(
-                            new FlashExecutor(_diagnosticsPhoneManager, 750, 7500),
+                            new FlashExecutor(_diagnosticsPhoneManager, DiagnosticsContract.BackupFlashRestore.Id, DiagnosticsContract.BackupFlashRestore.In.FileIdList),
                             ShouldRetryBackupFlashRestore),
-                        7502,
+                        DiagnosticsContract.BackupFlashRestore.Out.FlashStatus,
                         status => OnFlashFinished(status)),
                     Context.Settings.QA_SkipFlashing,
-                    750,
-                    7502),
+                    DiagnosticsContract.BackupFlashRestore.Id,
+                    DiagnosticsContract.BackupFlashRestore.Out.FlashStatus),
                 new QA_SkipExecutor(
                     new PostActionExecutor(
                         new ExecutorWithRetry(
-                            new FlashExecutor(_diagnosticsPhoneManager, 850, 8500),
+                            new FlashExecutor(_diagnosticsPhoneManager, DiagnosticsContract.Flashing.Id, DiagnosticsContract.Flashing.In.FileIdList),
                             ShouldRetryFlash),
-                        8502,
+                        DiagnosticsContract.Flashing.Out.FlashStatus,
                         status => OnFlashFinished(status)),
                     Context.Settings.QA_SkipFlashing,
-                    850,
-                    8502),
+                    DiagnosticsContract.Flashing.Id,
+                    DiagnosticsContract.Flashing.Out.FlashStatus),
                 new DiagnosticsInfoExecutor(() => Context.TransferSetup.GetSide(_side).Model),
                 new IsContentPresentExecutor(() => ContentPackHelper.Firmwares, () => ContentPackHelper.PRLFiles), 
                 new TransactionAuditExecutor(Context.Settings),
@@ -89,13 +89,13 @@ namespace Exodus.Core.States.Diagnostics
 
                     new PostActionExecutor(
                         new ExecutorWithRetry(
-                            new ExtendedCommonExecutor(_diagnosticsPhoneManager, 690),
+                            new ExtendedCommonExecutor(_diagnosticsPhoneManager, DiagnosticsContract.FactoryReset.Id),
                             ShouldRetryCommon),
-                        6901,
+                        DiagnosticsContract.FactoryReset.Out.Wiped,
                         status => OnFactoryResetFinished(status)),
                    Context.Settings.QA_SkipHardReset,
-                   690,
-                   6901),
+                   DiagnosticsContract.FactoryReset.Id,
+                   DiagnosticsContract.FactoryReset.Out.Wiped),
                 //
                 // @HACK:
                 // PostFactoryResetAction after first ProtocolStart
@@ -104,11 +104,11 @@ namespace Exodus.Core.States.Diagnostics
                 //
                 new QA_SkipExecutor(
                     new ExecutorWithRetry(
-                        new ExtendedCommonExecutor(_diagnosticsPhoneManager, 1800),
+                        new ExtendedCommonExecutor(_diagnosticsPhoneManager, DiagnosticsContract.Wipe.Id),
                         ShouldRetryCommon),
                     Context.Settings.QA_SkipHardReset,
-                    1800,
-                    18001),
+                    DiagnosticsContract.Wipe.Id,
+                    DiagnosticsContract.Wipe.Out.WipeResults),
                 new ExecutorWithRetry(new CommonExecutor(_diagnosticsPhoneManager), ShouldRetryCommon)
             };
 
@@ -163,12 +163,12 @@ namespace Exodus.Core.States.Diagnostics
 
         private bool ShouldRetryBackupFlashRestore(IList<Tuple<AtomicAction, AtomicActionResult>> actions, BPNodeResultStatusEnum status, Exception ex)
         {
-            return ShouldRetryFlash(actions, status, 7502, ex);
+            return ShouldRetryFlash(actions, status, DiagnosticsContract.BackupFlashRestore.Out.FlashStatus, ex);
         }
 
         private bool ShouldRetryFlash(IList<Tuple<AtomicAction, AtomicActionResult>> actions, BPNodeResultStatusEnum status, Exception ex)
         {
-            return ShouldRetryFlash(actions, status, 8502, ex);
+            return ShouldRetryFlash(actions, status, DiagnosticsContract.Flashing.Out.FlashStatus, ex);
         }
 
         private bool ShowMessage(string cancelBtnText, string txtError, bool showRetry, bool abortOnCancel, HelpProvider helpProvider = null)
