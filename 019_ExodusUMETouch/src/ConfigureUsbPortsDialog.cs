@@ -241,8 +241,7 @@ namespace Exodus.UMETouch
             string formerModeFirstUsbPort = this.GetControlForStage(Stage.USB1_SOURCE).Text;
             string formerModeSecondUsbPort = this.GetControlForStage(Stage.USB2_SOURCE).Text;
 
-            bool portsAreSame = (this.stage == Stage.USB1_TARGET || this.stage == Stage.USB2_TARGET) && (formerModeFirstUsbPort == formattedPort || formerModeSecondUsbPort == formattedPort);
-            return portsAreSame;
+            return (this.stage == Stage.USB1_TARGET || this.stage == Stage.USB2_TARGET) && (formerModeFirstUsbPort == formattedPort || formerModeSecondUsbPort == formattedPort);
         }
 
         void AssignUsbPortId(UsbPortId usbPortId)

@@ -379,8 +379,7 @@ namespace Exodus.UMETouch
         public static string Ume36ToUmeTouch(this string text)
         {
             string appName = App.GetApplicationName();
-            string normalizedText = text.Replace("UME-36", appName).Replace("UME36", appName).Replace("UME", appName).Replace("UFED", appName);
-            return normalizedText;
+            return text.Replace("UME-36", appName).Replace("UME36", appName).Replace("UME", appName).Replace("UFED", appName);
         }
     }
 }

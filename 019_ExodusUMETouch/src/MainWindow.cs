@@ -222,8 +222,6 @@ namespace Exodus.UMETouch
         {
             get
             {
-                var filename = null as string;
-
                 //try company logo (saved in shared app data)
                 var companyLogo = FileUtilities.CombinePath(SharedAppData.ProgramPaths.BrandingPath, "background.png");
                 if (File.Exists(companyLogo))
@@ -232,8 +230,7 @@ namespace Exodus.UMETouch
                 }
 
                 //try fixed filename (within exodus folder)
-                filename = FileUtilities.CombinePath(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Images", "background.png");
-                return filename;
+                return FileUtilities.CombinePath(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Images", "background.png");
             }
         }
 
@@ -2037,8 +2034,7 @@ namespace Exodus.UMETouch
             {
                 // Recomputed on every read; ActivatePage raises its change notice after each page
                 // activation so bindings read it again.
-                var result = App.StateMachine.IsInStateOfFirstPage();
-                return result;
+                return App.StateMachine.IsInStateOfFirstPage();
             }
         }
 

@@ -271,8 +271,7 @@ namespace Exodus.UMETouch
 		{
 			// Lazy query: each enumeration reads the buttons' current Selected and Tag values
 			// again.
-			var contentSelected = boardContentTypes.BoardControls.OfType<ContentButton>().Where(b => b.Selected).Select(b => (ContentTypeCheckBoxIdentifier)b.Tag);
-			return contentSelected;
+			return boardContentTypes.BoardControls.OfType<ContentButton>().Where(b => b.Selected).Select(b => (ContentTypeCheckBoxIdentifier)b.Tag);
 		}
 
 		private void UpdateTotalFreeDiskSpace(SpaceQuantityDescriptor freeSpace)

@@ -367,8 +367,7 @@ namespace Exodus.UMETouch
         public static string ParseWmDumpRemainingTimeMsg(ref Message m)
         {
             var timeSpan = TimeSpan.FromSeconds(m.WParam.ToInt32());
-            string timeStr = timeSpan.ToString();
-            return timeStr;
+            return timeSpan.ToString();
         }
 
         public override void DisconnectFromState()

@@ -220,8 +220,7 @@ namespace Exodus.UMETouch
             // clause "Select" gives "<transfer name> » <left side> » Select". With no prefix parts
             // the result is the clause unchanged.
             captionParts.Add(captionClause);
-            string resultString = string.Join(" » ", captionParts);
-            return resultString;
+            return string.Join(" » ", captionParts);
         }
 
         /// <summary>

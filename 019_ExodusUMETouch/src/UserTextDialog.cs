@@ -285,8 +285,7 @@ namespace Exodus.UMETouch
 
     private bool IsValidInput()
     {
-      bool retValue = true;
-      return retValue;
+      return true;
     }
 
     protected void OnNoButtonPress(object sender, EventArgs e)

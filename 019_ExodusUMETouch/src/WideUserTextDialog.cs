@@ -232,9 +232,7 @@ namespace Exodus.UMETouch
 
     private bool IsValidInput()
     {
-      bool ret = true;
-
-      return ret;
+      return true;
     }
 
     protected void OnNoButtonPress(object sender, EventArgs e)

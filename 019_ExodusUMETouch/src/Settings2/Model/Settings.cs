@@ -131,8 +131,7 @@ namespace Exodus.UMETouch.Settings2.Model
             {
                 // Read straight from StateInitialize on each access; nothing is cached in this
                 // class.
-                var imageVersionList = StateInitialize.ImageVersion;
-                return imageVersionList;
+                return StateInitialize.ImageVersion;
             }
         }
 
@@ -158,8 +157,7 @@ namespace Exodus.UMETouch.Settings2.Model
             {
                 // SerialNumber and ID both come from the shared DeviceIdProvider instance: this
                 // one uses its AsString form, ID below uses AsUnitHash.
-                string serialNum = DeviceIdProvider.Instance.AsString;
-                return serialNum;
+                return DeviceIdProvider.Instance.AsString;
             }
         }
 
@@ -167,8 +165,7 @@ namespace Exodus.UMETouch.Settings2.Model
         {
             get
             {
-                string unitHash = DeviceIdProvider.Instance.AsUnitHash;
-                return unitHash;
+                return DeviceIdProvider.Instance.AsUnitHash;
             }
         }
 

@@ -45,8 +45,7 @@ namespace Exodus.UMETouch.Settings2.Model
         {
             get
             {
-                string serial = DeviceIdProvider.Instance.AsString;
-                return serial;
+                return DeviceIdProvider.Instance.AsString;
             }
         }
 
