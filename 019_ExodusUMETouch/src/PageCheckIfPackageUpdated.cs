@@ -25,7 +25,7 @@ namespace Exodus.UMETouch
         private IContainer components;
 
         public PageCheckIfPackageUpdated(MainWindow owner, StateCheckIfPackageUpdated state)
-          : base(owner, (StateBase)state)
+          : base(owner, state)
         {
             this.InitializeComponent();
             this.State = state;
@@ -41,7 +41,7 @@ namespace Exodus.UMETouch
             // The watcher comes from a static field of the settings model, so every page sees the
             // same instance.
             IWebUpdateWatcher webUpdateWatcher = SoftwareUpdateSettings._WEB_UPDATE_WATCHER;
-            if (!((IUpdateWatcher)webUpdateWatcher).NewerPackageVersionAvailable<DiagPackageVersion>())
+            if (!webUpdateWatcher.NewerPackageVersionAvailable<DiagPackageVersion>())
             {
                 this.State.OnContinue();
             }
@@ -61,14 +61,14 @@ namespace Exodus.UMETouch
             // With the No button hidden, the user can only pick Yes or Cancel; every non-Yes
             // result, however the box closes, calls OnCancel.
             yesNoDialog.HideNoButton = true;
-            yesNoDialog.Closed += (LightboxDialog.CloseHandler)((lightboxDialog, result) =>
+            yesNoDialog.Closed += (lightboxDialog, result) =>
             {
                 if (result == DialogResult.Yes)
                     this.State.OnContinue();
                 else
                     this.State.OnCancel();
-            });
-            ((LightboxDialog)yesNoDialog).ShowDialog(this._owner.DialogContainer);
+            };
+            yesNoDialog.ShowDialog(this._owner.DialogContainer);
         }
 
         protected override void Dispose(bool disposing)

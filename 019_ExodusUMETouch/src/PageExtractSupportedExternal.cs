@@ -25,7 +25,7 @@ namespace Exodus.UMETouch
         private IContainer components;
 
         public PageExtractSupportedExternal(MainWindow owner, StateExtractSupportedExternal state)
-          : base(owner, (StateBase)state)
+          : base(owner, state)
         {
             this.InitializeComponent();
             this.m_baseState = state;
@@ -39,7 +39,7 @@ namespace Exodus.UMETouch
             messageBoxDialog.Message = this.m_baseState.Message;
             // The handler ignores the dialog result, so every way of dismissing the box leads to
             // GoHome.
-            messageBoxDialog.Closed += (LightboxDialog.CloseHandler)((d, r) => this.m_baseState.GoHome());
+            messageBoxDialog.Closed += (d, r) => this.m_baseState.GoHome();
             messageBoxDialog.ShowDialog(this._owner.DialogContainer);
         }
 

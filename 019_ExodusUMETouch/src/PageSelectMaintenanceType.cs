@@ -34,7 +34,7 @@ namespace Exodus.UMETouch
         private PageSelectMaintenanceType._refurbish m_refurbishHelper = new PageSelectMaintenanceType._refurbish();
 
         public PageSelectMaintenanceType(MainWindow owner, StateSelectMaintenanceType state)
-          : base(owner, (StateBase)state)
+          : base(owner, state)
         {
             this.InitializeComponent();
             this.m_baseState = state;
@@ -63,7 +63,7 @@ namespace Exodus.UMETouch
             {
                 // The state's name list and its m_selectedItems list are handed straight to the
                 // dialog.
-                CheckBoxDialog checkBoxDialog = new CheckBoxDialog(DataSource.GetString(StringId.TEXT_SELECT_MAINTENANCE_TYPE), (IEnumerable<string>)this.m_baseState.m_menuTypesNames, (IList<int>)this.m_baseState.m_selectedItems, false, true, DataSource.GetString(StringId.LABEL_CANCEL), DataSource.GetString(StringId.LABEL_OK), 0);
+                CheckBoxDialog checkBoxDialog = new CheckBoxDialog(DataSource.GetString(StringId.TEXT_SELECT_MAINTENANCE_TYPE), this.m_baseState.m_menuTypesNames, this.m_baseState.m_selectedItems, false, true, DataSource.GetString(StringId.LABEL_CANCEL), DataSource.GetString(StringId.LABEL_OK), 0);
                 checkBoxDialog.Closed += new LightboxDialog.CloseHandler(this.SelectTypeList_Closed);
                 checkBoxDialog.ShowDialog(this._owner.DialogContainer);
             }
@@ -139,7 +139,7 @@ namespace Exodus.UMETouch
             yesNoDialog.Message = DataSource.GetString(StringId.MSG_START_REFURBISHING);
             yesNoDialog.ButtonYesText = DataSource.GetString(StringId.LABEL_OK);
             yesNoDialog.ButtonNoText = DataSource.GetString(StringId.LABEL_CANCEL);
-            yesNoDialog.Closed += (LightboxDialog.CloseHandler)((d, r) =>
+            yesNoDialog.Closed += (d, r) =>
             {
                 if (r == DialogResult.Yes)
                 {
@@ -149,7 +149,7 @@ namespace Exodus.UMETouch
                 {
                     this.m_baseState.GoHome();
                 }
-            });
+            };
             yesNoDialog.ShowDialog(this._owner.DialogContainer);
         }
 
@@ -162,7 +162,7 @@ namespace Exodus.UMETouch
             YesNoDialog yesNoDialog = new YesNoDialog();
             yesNoDialog.Caption = DataSource.GetString(StringId.LABEL_CONFIRM);
             yesNoDialog.Message = DataSource.GetString(StringId.MSG_ARE_YOU_SURE_KEEP_PHONE_PLUGED);
-            yesNoDialog.Closed += (LightboxDialog.CloseHandler)((d, r) =>
+            yesNoDialog.Closed += (d, r) =>
             {
                 if (r == DialogResult.Yes)
                 {
@@ -172,7 +172,7 @@ namespace Exodus.UMETouch
                 {
                     this.m_baseState.GoHome();
                 }
-            });
+            };
             yesNoDialog.ShowDialog(this._owner.DialogContainer);
         }
 

@@ -38,8 +38,8 @@ namespace Exodus.UMETouch
             // This must run before ClientSize and the toolbar are set, since both read mSize.
             if (LowresHelper.IsLowRes)
                 mSize = new Size(
-                    (int)LowResSupport.AdaptHorizontally(mSize.Width), 
-                    (int)LowResSupport.AdaptVertically(mSize.Height));
+                    LowResSupport.AdaptHorizontally(mSize.Width), 
+                    LowResSupport.AdaptVertically(mSize.Height));
 
             ClientSize = mSize;
             

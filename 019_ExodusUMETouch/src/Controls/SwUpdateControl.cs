@@ -97,7 +97,7 @@ namespace Exodus.UMETouch.Controls
             // The using block disposes the download dialog after its modal ShowDialog returns.
             using (var dlg = new UpdateDownloadDialog(App.MainWindow.DialogContainer, _model.Value.Manifest))
             {
-                dlg.ShowDialog((IWin32Window)App.MainWindow.PageContainer);
+                dlg.ShowDialog(App.MainWindow.PageContainer);
             }
         }
 
