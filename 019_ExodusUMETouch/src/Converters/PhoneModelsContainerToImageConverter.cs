@@ -28,9 +28,7 @@ namespace Exodus.UMETouch.Converters
                     // used.
                     Image img = PhoneModelHelper.GetPhoneModelsContainerImage(phoneModelsContainer, out tempStr);
 
-                    var retVal = img.ConvertToBitmapImage();
-
-                    return retVal;
+                    return img.ConvertToBitmapImage();
                 }
             }
             catch (Exception)

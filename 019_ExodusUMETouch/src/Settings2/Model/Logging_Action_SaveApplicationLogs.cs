@@ -38,9 +38,7 @@ namespace Exodus.UMETouch.Settings2.Model
 
             DriveInfo drive = SelectDrive(drives, driveSelectorFunc);
 
-            var di = DoWork(drive);
-
-            return di;
+            return DoWork(drive);
         }
 
         protected virtual IEnumerable<DriveInfo> GetRemovableDrives()
