@@ -265,7 +265,7 @@ namespace Exodus.UMETouch
             try
             {
                 // Init code for both application and installation (Args check, logger,)
-                if (!StartupInitializer.Initialize(args, out var restartRequired)) return (restartRequired ? -1 : (int)ExodusReturnValues.Other);
+                if (!StartupInitializer.Initialize(args, out var restartRequired)) return (restartRequired ? (int)ExodusReturnValues.Restart : (int)ExodusReturnValues.Other);
 
                 // parse the arguments we did receive
                 ParseArguments(args, out var launchType, out var postInstallCommitStatus, out var restoreSettingsAndExit);
