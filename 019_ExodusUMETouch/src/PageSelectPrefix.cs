@@ -75,7 +75,7 @@ namespace Exodus.UMETouch
 			int boardSelected = ((GetItemFromListDialog)dialog).SelectedIndex;
 			// An index of -1 means nothing was picked and is treated as cancel, which returns to
 			// the previous state.
-			if (-1 == boardSelected)
+			if (GetItemFromListDialog.CancelResult == boardSelected)
 			{
 				m_ownerState.GoToPreviousState();
 			}
