@@ -22,8 +22,8 @@ namespace Nokia.Chi.Product.DeviceStartup
     /// </summary>
     public class ChiDeviceStartup : IChiDeviceStartup, IInitializable, IReleasable
     {
-        private static ChiDeviceStartup ChiDeviceStartupInstances;
-        private static readonly object ChiDeviceStartupInstancesFlagLock;
+        private static ChiDeviceStartup ChiDeviceStartupInstance;
+        private static readonly object ChiDeviceStartupInstanceFlagLock;
         private bool released;
         private bool initialized;
         private MarvinTraceSource trace;
@@ -31,11 +31,11 @@ namespace Nokia.Chi.Product.DeviceStartup
 
         static ChiDeviceStartup()
         {
-            ChiDeviceStartupInstancesFlagLock = new object();
+            ChiDeviceStartupInstanceFlagLock = new object();
 
-            if (ChiDeviceStartupInstances == null)
+            if (ChiDeviceStartupInstance == null)
             {
-                ChiDeviceStartupInstances = new ChiDeviceStartup();
+                ChiDeviceStartupInstance = new ChiDeviceStartup();
             }
         }
 
@@ -57,25 +57,25 @@ namespace Nokia.Chi.Product.DeviceStartup
 
         public static IChiDeviceStartup CreateInstance()
         {
-            if (!Monitor.TryEnter(ChiDeviceStartupInstancesFlagLock, 5000))
+            if (!Monitor.TryEnter(ChiDeviceStartupInstanceFlagLock, 5000))
             {
                 throw new SimultaneousResourceHandlingException("The method is being called simultaneously.");
             }
 
             try
             {
-                if (ChiDeviceStartupInstances == null)
+                if (ChiDeviceStartupInstance == null)
                 {
-                    ChiDeviceStartupInstances = new ChiDeviceStartup();
+                    ChiDeviceStartupInstance = new ChiDeviceStartup();
                 }
 
-                ChiDeviceStartupInstances.ReferenceCount += 1;
+                ChiDeviceStartupInstance.ReferenceCount += 1;
 
-                return ChiDeviceStartupInstances;
+                return ChiDeviceStartupInstance;
             }
             finally
             {
-                Monitor.Exit(ChiDeviceStartupInstancesFlagLock);
+                Monitor.Exit(ChiDeviceStartupInstanceFlagLock);
             }
         }
 
@@ -131,23 +131,23 @@ namespace Nokia.Chi.Product.DeviceStartup
                 this.fuseClient = null;
                 this.released = true;
                 this.initialized = false;
-                ChiDeviceStartupInstances = null;
+                ChiDeviceStartupInstance = null;
             }
         }
 
         private static void ReleaseInstance()
         {
-            if (!Monitor.TryEnter(ChiDeviceStartupInstancesFlagLock, 5000))
+            if (!Monitor.TryEnter(ChiDeviceStartupInstanceFlagLock, 5000))
             {
                 throw new SimultaneousResourceHandlingException("The method is being called simultaneously.");
             }
 
-            if (ChiDeviceStartupInstances.ReferenceCount > 0)
+            if (ChiDeviceStartupInstance.ReferenceCount > 0)
             {
-                ChiDeviceStartupInstances.ReferenceCount -= 1;
+                ChiDeviceStartupInstance.ReferenceCount -= 1;
             }
 
-            Monitor.Exit(ChiDeviceStartupInstancesFlagLock);
+            Monitor.Exit(ChiDeviceStartupInstanceFlagLock);
         }
 
         public void Release()
@@ -521,7 +521,7 @@ namespace Nokia.Chi.Product.DeviceStartup
             System.Console.WriteLine("connectionInfos count:" + connectionInfosExisting.Length);
             foreach (ConnectionInfo item in connectionInfosExisting)
             {
-                if (item.PortID == portId || portId == 65535)
+                if (item.PortID == portId || portId == FuseClient.AnyPort)
                 {
                     // When REG entries are checked by port string, if found, all port ID's have connections
                     deviceConnectionInfo = true;
@@ -530,7 +530,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                 if (connectionType == ConnectionIdEnum.UNKNOWN || item.ConnectionType == connectionType)
                 {
                     if (item.PortID == portId || 
-                        portId == 65535)
+                        portId == FuseClient.AnyPort)
                     {
                         eventResult = true;
                         break;
@@ -564,7 +564,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                         eventResult = false;
                         if (connectionType == ConnectionIdEnum.UNKNOWN || item.ConnectionType == connectionType)
                         {
-                            if (item.PortID == portId || portId == 65535)
+                            if (item.PortID == portId || portId == FuseClient.AnyPort)
                             {
                                 eventResult = true;
                                 span = HelperFunctions.GetTimeSpan(StartTime);
@@ -630,7 +630,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                 {
                     if (connectionType == ConnectionIdEnum.UNKNOWN || item.ConnectionType == connectionType)
                     {
-                        if (item.PortID == portId || portId == 65535)
+                        if (item.PortID == portId || portId == FuseClient.AnyPort)
                         {
                             eventResult = true;
                         }
@@ -648,7 +648,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                 {
                     if (result.ChiIsiConnection == null && item.ConnectionType == ConnectionIdEnum.ISI)
                     {
-                        if (item.PortID == portId || portId == 65535)
+                        if (item.PortID == portId || portId == FuseClient.AnyPort)
                         {
                             result.ChiIsiConnection = this.fuseClient.CreateFuseConnection(item.Identifier, out dtlConnection);
                             result.dtlConnectionIsi = dtlConnection;
@@ -663,7 +663,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                                 item.ConnectionType == ConnectionIdEnum.NCSD ||
                                 item.ConnectionType == ConnectionIdEnum.FlashBootMgr)
                             {
-                                if (item.PortID == portId || portId == 65535)
+                                if (item.PortID == portId || portId == FuseClient.AnyPort)
                                 {
                                     result.JsonConnectionType = item.ConnectionType;
                                     result.ChiJsonConnection = this.fuseClient.CreateFuseConnection(item.Identifier, out dtlConnection);
@@ -674,7 +674,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                         }
                         if (result.ChiDiagConnection == null && item.ConnectionType == ConnectionIdEnum.DIAG)
                         {
-                            if (item.PortID == portId || portId == 65535)
+                            if (item.PortID == portId || portId == FuseClient.AnyPort)
                             {
                                 result.ChiDiagConnection = this.fuseClient.CreateFuseConnection(item.Identifier, out dtlConnection);
                                 result.dtlConnectionDiag = dtlConnection;

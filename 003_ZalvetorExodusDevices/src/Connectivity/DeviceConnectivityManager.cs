@@ -74,9 +74,7 @@ namespace Zalvetor.Exodus.Devices.Connectivity
         /// </summary>
         private TStruct PointerToStructure<TStruct>(IntPtr pointer) where TStruct : struct
         {
-            Object value = Marshal.PtrToStructure(pointer, typeof(TStruct));
-            TStruct structure = (TStruct)value;
-            return structure;
+            return (TStruct)Marshal.PtrToStructure(pointer, typeof(TStruct));
         }
         /// <summary>
         /// Hands publication to a thread-pool task so subscribers never block the window's message
@@ -129,18 +127,18 @@ namespace Zalvetor.Exodus.Devices.Connectivity
 
         private void OnVolumeArrival(Native.DEV_BROADCAST_VOLUME dbv)
         {
-            var u = ExtractVolumesDriveLetters(dbv);
+            var driveLetters = ExtractVolumesDriveLetters(dbv);
 
             // Any flags value with the DBTF_NET bit set is reported as Remote; any other value,
             // including zero, becomes Local.
-            PublishEventAsync<VolumeArrival, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
+            PublishEventAsync<VolumeArrival, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, driveLetters));
         }
 
         private void OnVolumeRemoval(Native.DEV_BROADCAST_VOLUME dbv)
         {
-            var u = ExtractVolumesDriveLetters(dbv);
+            var driveLetters = ExtractVolumesDriveLetters(dbv);
 
-            PublishEventAsync<VolumeRemoval, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, u));
+            PublishEventAsync<VolumeRemoval, VolumeArgs>(new VolumeArgs((dbv.dbcv_flags & DBTF_NET) == DBTF_NET ? VolumeFlags.Remote : VolumeFlags.Local, driveLetters));
         }
 
         /// <summary>

@@ -24,11 +24,11 @@ namespace ExodusKeyboard {
         /// </summary>
         [STAThread]
         private static void Main() {
-            bool SkypeExtrExist;
+            bool createdNew;
             // The out flag is true only when this call created the mutex, so a second launch
             // returns at once.
-            Mutex m = new Mutex(true, "ExodusKeyboard", out SkypeExtrExist);
-            if (!SkypeExtrExist)
+            Mutex m = new Mutex(true, "ExodusKeyboard", out createdNew);
+            if (!createdNew)
                 return;
 
             IfDefinedLowres_RemapResourcesToLowres();
@@ -75,12 +75,10 @@ namespace ExodusKeyboard {
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
         }
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e) {
-            Exception ex = e.Exception;
-            ShowLastError(ex);
+            ShowLastError(e.Exception);
         }
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e) {
-            Exception ex = (Exception)e.ExceptionObject;
-            ShowLastError(ex);
+            ShowLastError((Exception)e.ExceptionObject);
         }
         /// <summary>
         /// The dialog is modal, and the kill after it runs whichever handler called this.

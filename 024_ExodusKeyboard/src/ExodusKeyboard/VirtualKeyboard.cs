@@ -122,8 +122,7 @@ namespace ExodusKeyboard
                     width = SpaceWidth;
                 }
                 
-                Rectangle rect = new Rectangle(Location, new Size(width, KeyHeight));
-                return rect;
+                return new Rectangle(Location, new Size(width, KeyHeight));
             }
 
             protected GraphicsPath GetPath()
@@ -286,8 +285,8 @@ namespace ExodusKeyboard
 
                     Font boldFont = new Font(font.FontFamily, (int)font.Size, FontStyle.Bold);
                     SizeF strSize = g.MeasureString(KeyCode, boldFont);
-                    using (Brush brush2 = new SolidBrush(Settings.Default.FontClr))
-                        g.DrawString(KeyCode, boldFont, brush2, rect.X + rect.Width / 2 - strSize.Width / 2, rect.Y + rect.Height / 2 - strSize.Height / 2);
+                    using (Brush textBrush = new SolidBrush(Settings.Default.FontClr))
+                        g.DrawString(KeyCode, boldFont, textBrush, rect.X + rect.Width / 2 - strSize.Width / 2, rect.Y + rect.Height / 2 - strSize.Height / 2);
                 }
             }
 
@@ -473,8 +472,7 @@ namespace ExodusKeyboard
                 int width = KeyWidth;
                 width = 6 * KeyWidth + 5 * HorizontalKeySpacing;
 
-                Rectangle rect = new Rectangle(Location, new Size(width, KeyHeight));
-                return rect;
+                return new Rectangle(Location, new Size(width, KeyHeight));
             }
 
 
@@ -579,7 +577,7 @@ namespace ExodusKeyboard
             public HPlaceHolderKey(int width)
                 : base(KeyType.None)
             {
-                mWidth = (int)LowResSupport.AdaptHorizontally(width);
+                mWidth = LowResSupport.AdaptHorizontally(width);
             }
 
             #region Drawing
@@ -594,8 +592,7 @@ namespace ExodusKeyboard
 
             protected override Rectangle GetRectangle()
             {
-                Rectangle rect = new Rectangle(Location, new Size(mWidth, KeyHeight));
-                return rect;
+                return new Rectangle(Location, new Size(mWidth, KeyHeight));
             }
         }
 
@@ -717,8 +714,8 @@ namespace ExodusKeyboard
             
             KeyWidth = KeyboardLoader.KeyWidth;
             SpaceWidth = KeyboardLoader.SpaceWidth;
-            KeyWidth = (int)LowResSupport.AdaptHorizontally(KeyWidth);
-            SpaceWidth = (int)LowResSupport.AdaptHorizontally(SpaceWidth);
+            KeyWidth = LowResSupport.AdaptHorizontally(KeyWidth);
+            SpaceWidth = LowResSupport.AdaptHorizontally(SpaceWidth);
 
             // The language key cycles only non-numeric layouts; numeric layouts are reached
             // through each layout's NumericName.
