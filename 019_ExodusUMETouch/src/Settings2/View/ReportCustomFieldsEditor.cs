@@ -127,6 +127,7 @@ namespace Exodus.UMETouch.Settings2.View
 				CustomFields = new List<ReportCustomField>();
 			}
 			RefreshGridView(CustomFields);
+			SetSelectedFieldAndModifyCommandButtons();
 		}
 
 		private void ConfigureYesNoKeyboardPanel()
@@ -296,14 +297,14 @@ namespace Exodus.UMETouch.Settings2.View
 		{
 			if (newMode == TableMode.View)
 			{
-				// Rebinds so that saved or added fields appear, then syncs SelectedField and the
-				// Edit/Delete state with the grid's current selection.
+				// Rebinds so that saved or added fields appear, then, after all actions are enabled,
+				// syncs SelectedField and the Edit/Delete state with the grid's current selection.
 				RefreshGridView(CustomFields);
-				SetSelectedFieldAndModifyCommandButtons();
 				gridViewCustomFields.Visible = true;
 				tableEditCustomField.Visible = false;
 				SetKeyboardVisibility(false);
 				SetGridActionsEnabled(true);
+				SetSelectedFieldAndModifyCommandButtons();
 			}
 			else
 			{
