@@ -24,16 +24,17 @@ namespace Exodus.UMETouch.Controls
         public SettingsBackupTabCtl()
         {
             InitializeComponent();
-            // InitializeComponent has already wired TextChanged, so this assignment runs the
-            // validation handler whenever the path differs from the designer text.
-            labelLocalBackupPath.Text = PhoneDataLocationConfiguration.LocalPath;
 
             if (!Zalvetor.Exodus.UI.Controls.Utils.IsDesignMode())
             {
-                // This runs after the initial check above, so any warning raised by that check is
-                // hidden until the next text change.
+                // This runs before the initial check below, so a warning raised by that check
+                // stays shown.
                 warningLocalBackup.Visible = false;
             }
+
+            // InitializeComponent has already wired TextChanged, so this assignment runs the
+            // validation handler whenever the path differs from the designer text.
+            labelLocalBackupPath.Text = PhoneDataLocationConfiguration.LocalPath;
         }
 
         #endregion
