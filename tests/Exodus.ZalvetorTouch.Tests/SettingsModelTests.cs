@@ -65,5 +65,35 @@ namespace Exodus.UMETouch.Tests
                 AppSettings.Default["AllowFeature_AddFixedNumber"] = allow;
             }
         }
+
+        [Fact]
+        public void AFixedNumberChangeTakesThePasswordSetForTheUnit()
+        {
+            var type = AppSettings.Default.ApplicationType;
+            var allow = AppSettings.Default.AllowFeature_AddFixedNumber;
+            var password = AppSettings.Default.FixedNumberPassword;
+            AppSettings.Default["ApplicationType"] = ApplicationType.Physical;
+            AppSettings.Default["AllowFeature_AddFixedNumber"] = true;
+            AppSettings.Default["FixedNumberPassword"] = "8642";
+            try
+            {
+                var entries = new System.Collections.Generic.Queue<PasswordResult>(new[]
+                    { new PasswordResult("1234"), new PasswordResult("8642") });
+                var settings = new SettingsModel(() => entries.Dequeue(), () => { });
+                bool before = settings.FixedNumberSetting.Value;
+
+                settings.FixedNumberSetting.Value = !before;
+                Assert.Equal(before, settings.FixedNumberSetting.Value);
+
+                settings.FixedNumberSetting.Value = !before;
+                Assert.Equal(!before, settings.FixedNumberSetting.Value);
+            }
+            finally
+            {
+                AppSettings.Default["ApplicationType"] = type;
+                AppSettings.Default["AllowFeature_AddFixedNumber"] = allow;
+                AppSettings.Default["FixedNumberPassword"] = password;
+            }
+        }
     }
 }

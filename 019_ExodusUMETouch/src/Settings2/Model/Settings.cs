@@ -646,7 +646,7 @@ namespace Exodus.UMETouch.Settings2.Model
 
         protected bool ValidatePassword(string password)
         {
-            return password == "1234";
+            return password == Properties.Settings.Default.FixedNumberPassword;
         }
 
         protected bool CheckPassword()
