@@ -124,12 +124,12 @@ namespace Exodus.UMETouch.Dialogs.UserManagement
             {
                 panelTextFields,
                 yesNoKeyboardButtonsPanel1,
-                labelInstructions,
-                panelMessage,
             }, roundedDialogLogin);
 
             LowResSupport.AdaptAnchoredLocationsAndSizes(new Control[]
             {
+                labelInstructions,
+                panelMessage,
                 propUsername,
                 propPassword,
             }, panelTextFields);

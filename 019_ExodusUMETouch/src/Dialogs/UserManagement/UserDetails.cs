@@ -284,13 +284,15 @@ namespace Exodus.UMETouch.Dialogs.UserManagement
 
         /// <summary>
         /// Adapts each level inside the one that holds it, from the dialog in the form, to the
-        /// table in the dialog, to the panels in the table, before fixing corners and title height.
+        /// panels in the dialog, to the table and the buttons in their panels, before fixing
+        /// corners and title height.
         /// </summary>
         void AdaptResolutions()
         {
             LowResSupport.AdaptAnchoredLocationsAndSizes(new Control[] { roundedDialogUserDetails }, this);
-            LowResSupport.AdaptAnchoredLocationsAndSizes(new Control[] { tableProperties }, roundedDialogUserDetails);
-            LowResSupport.AdaptAnchoredLocationsAndSizes(new Control[] { panelProperties, yesNoKeyboardButtonsPanel1 }, tableProperties);
+            LowResSupport.AdaptAnchoredLocationsAndSizes(new Control[] { panelProperties, panelButtons }, roundedDialogUserDetails);
+            LowResSupport.AdaptAnchoredLocationsAndSizes(new Control[] { tableProperties }, panelProperties);
+            LowResSupport.AdaptAnchoredLocationsAndSizes(new Control[] { yesNoKeyboardButtonsPanel1 }, panelButtons);
             LowResSupport.AdaptRoundedCorners(new IControlWithRoundedCorners[] { roundedDialogUserDetails });
             LowResSupport.AdaptRoundedDialogsTitleHeight(new[] { roundedDialogUserDetails });
         }
