@@ -214,17 +214,17 @@ namespace Zalvetor.Exodus.UI.Controls
 			// apply text alignment for text, to match text alignment for label.
 			switch (TextAlign)
 			{
-				// The vertical word of each name (Top, Middle, Bottom) sets Alignment to Near,
-				// Center or Far, and the horizontal word (Left, Center, Right) sets LineAlignment
-				// to Near, Center or Far; for example TopRight gives Alignment Near and
-				// LineAlignment Far.
+				// The horizontal word of each name (Left, Center, Right) sets Alignment to Near,
+				// Center or Far, and the vertical word (Top, Middle, Bottom) sets LineAlignment
+				// to Near, Center or Far; for example TopRight gives Alignment Far and
+				// LineAlignment Near.
 				case ContentAlignment.BottomCenter:
-					stringFmt.Alignment = StringAlignment.Far;
-					stringFmt.LineAlignment = StringAlignment.Center;
+					stringFmt.Alignment = StringAlignment.Center;
+					stringFmt.LineAlignment = StringAlignment.Far;
 					break;
 				case ContentAlignment.BottomLeft:
-					stringFmt.Alignment = StringAlignment.Far;
-					stringFmt.LineAlignment = StringAlignment.Near;
+					stringFmt.Alignment = StringAlignment.Near;
+					stringFmt.LineAlignment = StringAlignment.Far;
 					break;
 				case ContentAlignment.BottomRight:
 					stringFmt.Alignment = StringAlignment.Far;
@@ -235,24 +235,24 @@ namespace Zalvetor.Exodus.UI.Controls
 					stringFmt.LineAlignment = StringAlignment.Center;
 					break;
 				case ContentAlignment.MiddleLeft:
-					stringFmt.Alignment = StringAlignment.Center;
-					stringFmt.LineAlignment = StringAlignment.Near;
-					break;
-				case ContentAlignment.MiddleRight:
-					stringFmt.Alignment = StringAlignment.Center;
-					stringFmt.LineAlignment = StringAlignment.Far;
-					break;
-				case ContentAlignment.TopCenter:
 					stringFmt.Alignment = StringAlignment.Near;
 					stringFmt.LineAlignment = StringAlignment.Center;
+					break;
+				case ContentAlignment.MiddleRight:
+					stringFmt.Alignment = StringAlignment.Far;
+					stringFmt.LineAlignment = StringAlignment.Center;
+					break;
+				case ContentAlignment.TopCenter:
+					stringFmt.Alignment = StringAlignment.Center;
+					stringFmt.LineAlignment = StringAlignment.Near;
 					break;
 				case ContentAlignment.TopLeft:
 					stringFmt.Alignment = StringAlignment.Near;
 					stringFmt.LineAlignment = StringAlignment.Near;
 					break;
                 case ContentAlignment.TopRight:
-					stringFmt.Alignment = StringAlignment.Near;
-					stringFmt.LineAlignment = StringAlignment.Far;
+					stringFmt.Alignment = StringAlignment.Far;
+					stringFmt.LineAlignment = StringAlignment.Near;
 					break;
 			}
 		}

@@ -86,6 +86,22 @@ namespace Zalvetor.Exodus.UI.Controls.Tests
             }
         }
 
+        /// <summary>A button whose text is aligned top right draws its text in its top right quarter.</summary>
+        [Fact]
+        public void AButtonAlignedTopRightDrawsItsTextTopRight()
+        {
+            using (var button = new ScalablePictureButton { Size = new Size(200, 100), Text = "OK", ForeColor = Color.Black })
+            using (var bitmap = new Bitmap(button.Width, button.Height))
+            {
+                button.TextAlign = ContentAlignment.TopRight;
+                button.DrawToBitmap(bitmap, new Rectangle(Point.Empty, button.Size));
+                var inked = from x in Enumerable.Range(0, bitmap.Width) from y in Enumerable.Range(0, bitmap.Height)
+                            let c = bitmap.GetPixel(x, y) where c.A > 128 && c.GetBrightness() < 0.5f select new Point(x, y);
+                Assert.NotEmpty(inked);
+                Assert.All(inked, p => Assert.True(p.X >= 100 && p.Y < 50, p.ToString()));
+            }
+        }
+
         /// <summary>
         /// A board of its default size with 14 items, laid out from its default button images: each item's
         /// text rectangle is its own, and a tap there selects that item.
