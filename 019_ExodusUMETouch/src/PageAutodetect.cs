@@ -1,11 +1,11 @@
 /*
  * Shows a wait dialog while no phone is on the chosen port, then lists the detected model
  * containers as touch buttons, or shows an error and goes back to the previous state.
- * ConnectToState attaches handlers to the state's autodetect subscriber and rebuilds the view from
- * the current phase. DisconnectFromState detaches everything and closes both dialogs. Every
- * handler runs its work through ControlExtension.GUI on this control. Cancel is the single way
- * back: it is reached from the wait dialog's cancel, from closing the error dialog, and from a
- * device disconnect on oneshot hardware while the PnpManager is armed.
+ * ConnectToState attaches handlers to the state's autodetect subscriber and to both dialogs, and
+ * rebuilds the view from the current phase. DisconnectFromState detaches everything and closes
+ * both dialogs. Every handler runs its work through ControlExtension.GUI on this control.
+ * Cancel is the single way back: it is reached from the wait dialog's cancel, from closing the
+ * error dialog, and from a device disconnect on oneshot hardware while the PnpManager is armed.
  */
 using System;
 using System.Collections.Generic;
@@ -79,13 +79,8 @@ namespace Exodus.UMETouch
             tsButtonsBoard.ImageRectangle = imgRect;
 
             _connectWaitDlg = new WaitDialog { Cancelable = true };
-            // Cancelling the wait dialog leaves the page through Cancel.
-            _connectWaitDlg.Canceled += OnWaitDialogCancel;
 
             _errorDialog = new MessageBoxDialog { Caption = DataSource.GetString(StringId.SelectDevice_ErrorCaption) };
-            // However the error dialog is closed, Cancel runs, so every unfit error ends by going
-            // back a state.
-            _errorDialog.Closed += ErrorDialogOnClosed;
 
             _PortIndicator = PortIndicatorFactory.GetDefaultPortIndicator();
         }
@@ -109,6 +104,11 @@ namespace Exodus.UMETouch
             State.AutodetectProcessSubscriber.MultipleAutodetectUnfit += State_OnMultipleAutodetectUnfit;
             State.AutodetectProcessSubscriber.DetectingConnectedDevice += State_OnDetectingConnectedDevice;
             State.AutodetectProcessSubscriber.AutodetectDeviceDisconnected += State_AutodetectDeviceDisconnected;
+            // Cancelling the wait dialog leaves the page through Cancel.
+            _connectWaitDlg.Canceled += OnWaitDialogCancel;
+            // However the error dialog is closed, Cancel runs, so every unfit error ends by going
+            // back a state.
+            _errorDialog.Closed += ErrorDialogOnClosed;
 
             // Rebuilds the view for a page that is re-entered. Idle is handled as a disconnected
             // device (waiting). Detecting shows the wait dialog. DetectedFinished lights the port
