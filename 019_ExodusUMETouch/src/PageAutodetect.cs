@@ -244,12 +244,13 @@ namespace Exodus.UMETouch
             {
                 ShowWaitingPortIndication();
                 // On oneshot hardware, a disconnect while the PnpManager is armed calls Cancel,
-                // which moves back to the previous state.
+                // which moves back to the previous state, and shows nothing more on this page.
                 if (HardwareDescriptor.IsOneshot)
                 {
                     if (PnpManager.Instance.IsArmed)
                     {
                         Cancel();
+                        return;
                     }
                 }
                 string message = HardwareDescriptor.IsOneshot
