@@ -760,13 +760,13 @@ namespace Exodus.UMETouch
         {
             if (!Directory.Exists(tempPath))
             {
-                // Only IOException is caught here; other creation errors, such as missing
-                // permission, propagate out of Initialize.
+                // Any creation error, such as missing permission, fails the redirect, so
+                // startup warns and keeps the default temp folder.
                 try
                 {
                     Directory.CreateDirectory(tempPath);
                 }
-                catch (IOException)
+                catch (Exception)
                 {
                     _log.Error("ERROR: Failed to create temp folder: " + tempPath);
                     return false;
@@ -780,21 +780,29 @@ namespace Exodus.UMETouch
                 return false;
             }
 
-            // A write-then-read round trip proves the folder is usable; errors from writing or
-            // deleting the test file are not caught.
+            // A write-then-read round trip proves the folder is usable; an error from writing or
+            // deleting the test file, such as access denied, fails the redirect too.
             string testFile = Path.Combine(tempPath, "testFile.txt");
-            if (File.Exists(testFile))
+            try
             {
+                if (File.Exists(testFile))
+                {
+                    File.Delete(testFile);
+                }
+
+                File.WriteAllText(testFile, "test pattern");
+                if (File.ReadAllText(testFile) != "test pattern")
+                {
+                    _log.Error("ERROR: Failed to write to temp file");
+                    return false;
+                }
                 File.Delete(testFile);
             }
-
-            File.WriteAllText(testFile, "test pattern");
-            if (File.ReadAllText(testFile) != "test pattern")
+            catch (Exception)
             {
                 _log.Error("ERROR: Failed to write to temp file");
                 return false;
             }
-            File.Delete(testFile);
 
             // Path.GetTempPath reads TMP first, so later temp paths in this process, including the
             // one in DeleteTemporaryDataLocation, use this folder.
