@@ -385,7 +385,7 @@ namespace Nokia.NtaBlockLibrary
         /// <param name="rfBand">RF Band</param>
         /// <param name="channel">Channel</param>
         public TdScdmaTXDbmResponse(int status, int info, TdScdmaBand rfBand, UInt16 channel)
-            : base(rfBand, channel) { }
+            : base(rfBand, channel) { this.Status = status; this.Info = info; }
 
         /// <summary>
         /// Constructor used to initialize this sub block.

@@ -48,6 +48,14 @@ namespace Nokia.NtaBlockLibrary.Tests
         }
 
         [Fact]
+        public void TdScdmaTXDbmResponseKeepsStatusAndInfoBesideBandAndChannel()
+        {
+            var response = new TdScdmaTXDbmResponse(2, 5, TdScdmaBand.II, 10055);
+
+            Assert.Equal(new object[] { 2, 5, TdScdmaBand.II, (ushort)10055 }, new object[] { response.Status, response.Info, response.RFBand, response.Channel });
+        }
+
+        [Fact]
         public void StringConstructorsWrapModulationTextThatIsNoNumber()
         {
             Assert.Throws<NtaBlockException>(() =>
