@@ -98,8 +98,9 @@ namespace Nokia.NtaBlockLibrary.Tests
         {
             var fdd = new LteRXRssiRequest("Band7", "3100", IQSelect.IQ, 0, "SF0, SF5", RFSignalPath.MainPath);
             var tdd = new LtetddRXRssiRequest("Band7", "3100", IQSelect.IQ, 0, "SF0", RFSignalPath.MainPath);
+            var point = new LteRXPoint("Band7", "3100", 0, 1920, RFSignalPath.MainPath);
 
-            Assert.Equal(new object[] { LteBand.Band7, "3100", LteBand.Band7, "3100" }, new object[] { fdd.RFBand, fdd.Channel, tdd.RFBand, tdd.Channel });
+            Assert.Equal(new object[] { LteBand.Band7, "3100", LteBand.Band7, "3100", LteBand.Band7 }, new object[] { fdd.RFBand, fdd.Channel, tdd.RFBand, tdd.Channel, point.RFBand });
         }
 
     }

@@ -34,6 +34,9 @@ namespace Nokia.NtaBlockLibrary.Tests
 
             var loop = RoundTrip(new FMRadioRXAudioLoopRequest(FMRadioRFSource.Internal, 98500, 100, 5, 2, FMRadioMode.Stereo));
             Assert.Equal(new object[] { FMRadioRFSource.Internal, 98500u, FMRadioMode.Stereo }, new object[] { loop.RfSource, loop.Frequency, loop.FM_Mode });
+
+            var adc = RoundTrip(new EmAdcTriggerRequest(EmAdcLogicalChannel.VBAT, EmChargeMode.ChargingOff, -3700, 500));
+            Assert.Equal(new object[] { EmAdcLogicalChannel.VBAT, EmChargeMode.ChargingOff, -3700, (ushort)500 }, new object[] { adc.LogicalChannel, adc.ChargeMode, adc.TriggerLevel, adc.Timeout });
         }
 
         [Fact]
