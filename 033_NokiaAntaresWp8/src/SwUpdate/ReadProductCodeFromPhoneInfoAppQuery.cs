@@ -5,12 +5,12 @@ using Nokia.CareSuite.ProductAdaptation;
 namespace Nokia.Antares.Wp8.SwUpdate
 {
     [Wp8Contract]
-    public sealed class ReadProductCodeFromPhoneInfoAppQuery : Query.Query
+    public sealed class ReadProductCodeFromPhoneInfoAppQuery : Query<string>
     {
         [Dependency]
         internal IMurzimUefi Uefi;
 
-        protected override void ExecuteCore()
+        protected override string ExecuteCore()
         {
             Murzim.Uefi.PhoneInfoApp.IMurzimPhoneInfoApp uefiPhone = null;
 
@@ -18,7 +18,7 @@ namespace Nokia.Antares.Wp8.SwUpdate
             {
                 uefiPhone = Murzim.Uefi.PhoneInfoApp.MurzimPhoneInfoApp.CreateInstance(Uefi.GetConnection());
                 uefiPhone.Initialize();
-                uefiPhone.ReadProductCode();
+                return uefiPhone.ReadProductCode();
             }
             finally
             {
