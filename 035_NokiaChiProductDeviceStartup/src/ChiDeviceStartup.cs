@@ -248,7 +248,7 @@ namespace Nokia.Chi.Product.DeviceStartup
         /// </summary>
         public DeviceConnections WaitDeviceReady(DeviceConnectionInfo deviceConnectionInfo, TimeSpan timeOut)
         {
-            string port = string.Empty;
+            string port = deviceConnectionInfo.PortString;
             
             return WaitDeviceReady(port, ConnectionIdEnum.UNKNOWN, timeOut, true, true);
         }
