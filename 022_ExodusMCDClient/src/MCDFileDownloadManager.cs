@@ -208,9 +208,10 @@ namespace Exodus.MCDClient
 
         private void ProcessDownloadedFile(FileDownloadRequest fileDownloadRequest)
         {
+            bool unzipped = true;
             if (fileDownloadRequest.UncompressFileAfterDownload)
             {
-                ZipHelper.Unzip(fileDownloadRequest.TargetPath, Path.GetDirectoryName(fileDownloadRequest.TargetPath));
+                unzipped = ZipHelper.Unzip(fileDownloadRequest.TargetPath, Path.GetDirectoryName(fileDownloadRequest.TargetPath));
             }
 
             if (fileDownloadRequest.DeleteFileAfterDownload)
@@ -223,6 +224,13 @@ namespace Exodus.MCDClient
                 {
                     _log.ErrorFormat("Error deleting file '{0}'. Exception: {1}", fileDownloadRequest.TargetPath, ex);
                 }
+            }
+
+            if (!unzipped)
+            {
+                // The checksum file marks the file as present, so it goes and the next sync downloads the file again.
+                File.Delete(ChecksumHelper.FormatChecksumFilename(fileDownloadRequest.TargetPath));
+                throw new IOException(String.Format("Error unzipping file '{0}'.", fileDownloadRequest.TargetPath));
             }
         }
 
@@ -262,8 +270,13 @@ namespace Exodus.MCDClient
                         RaiseFileProcessStarted(e.FileDownloadRequest);
                         BackgroundWorker backgroundWorker = new BackgroundWorker();
                         backgroundWorker.DoWork += delegate { ProcessDownloadedFile(e.FileDownloadRequest); };
-                        backgroundWorker.RunWorkerCompleted += delegate
+                        backgroundWorker.RunWorkerCompleted += (sender, args) =>
                         {
+                            if (args.Error != null)
+                            {
+                                _overallDownloadCompleteResult.Combine(new FileDownloadCompleteEventArgs(e.FileDownloadRequest, DownloadStatus.Failure, false, args.Error));
+                            }
+
                             RaiseFileProcessComplete(e.FileDownloadRequest);
 
                             DownloadNextFile();

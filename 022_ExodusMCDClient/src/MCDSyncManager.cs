@@ -241,6 +241,7 @@ namespace Exodus.MCDClient
                     else
                     {
                         _log.ErrorFormat("Error unzipping content.zip from path '{0}'", _mcdPaths.ContentZipPath);
+                        syncSucceeded = false;
                     }
                 }
                 catch (Exception exception)

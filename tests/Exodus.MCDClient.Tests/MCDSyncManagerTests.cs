@@ -23,7 +23,7 @@ namespace Exodus.MCDClient.Tests
         private readonly HttpListener _listener = new HttpListener();
         private readonly List<string> _requests = new List<string>();
         private readonly string _baseUrl;
-        private readonly byte[] _contentZip;
+        private byte[] _contentZip;
 
         public MCDSyncManagerTests()
         {
@@ -87,13 +87,13 @@ namespace Exodus.MCDClient.Tests
             return memory.ToArray();
         }
 
-        private OverallFileDownloadCompleteEventArgs Sync(MCDSyncManager manager)
+        private OverallFileDownloadCompleteEventArgs Sync(MCDSyncManager manager, ContentCategoryType categories = ContentCategoryType.Audio)
         {
             OverallFileDownloadCompleteEventArgs result = null;
             var done = new ManualResetEventSlim();
             Action<OverallFileDownloadCompleteEventArgs> onCompleted = e => { result = e; done.Set(); };
             manager.SyncCompleted += onCompleted;
-            manager.StartSync(ContentCategoryType.Audio);
+            manager.StartSync(categories);
             Assert.True(done.Wait(20000), "sync did not complete");
             manager.SyncCompleted -= onCompleted;
             return result;
@@ -137,6 +137,38 @@ namespace Exodus.MCDClient.Tests
             Assert.Contains("/api/DescriptionData", _requests);
             Assert.Equal(DownloadStatus.Success, manager.IsContentXmlSynced(out synced));
             Assert.True(synced);
+        }
+
+        [Fact]
+        public void StartSync_ReportsAFirmwareArchiveThatDoesNotUnzipAndFetchesItAgainOnTheNextSync()
+        {
+            _contentZip = Zip(new Dictionary<string, string>
+            {
+                { "categories.xml", "<contentCategories><category src=\"Firmware\" /></contentCategories>" },
+                { "Firmware/pack1/content.xml", "<contentPack><content contentId=\"f1\"><Firmware contentId=\"fw1\">" +
+                    "<firmwareFile name=\"fw\" label=\"fw.zip\" fileId=\"42\" checksum=\"" + Md5(Song) + "\" />" +
+                    "</Firmware></content></contentPack>" }
+            });
+            var manager = new MCDSyncManager(() => "SERIAL1", _baseUrl, _folder,
+                new MCDFileDownloadManager(new WebClientBuilder(), "1.0"), true);
+
+            Assert.Equal(DownloadStatus.Failure, Sync(manager, ContentCategoryType.Firmware).OverallStatus);
+            Assert.False(File.Exists(Path.Combine(_folder, "content", "Firmware", "fw", "fw.zip.checksum")));
+            _requests.Clear();
+
+            Sync(manager, ContentCategoryType.Firmware);
+            Assert.Contains("/api/ContentFile/42", _requests);
+        }
+
+        [Fact]
+        public void StartSync_ReportsAManifestArchiveThatDoesNotUnzip()
+        {
+            var manager = new MCDSyncManager(() => "SERIAL1", _baseUrl, _folder,
+                new MCDFileDownloadManager(new WebClientBuilder(), "1.0"), true);
+            Sync(manager);
+            _contentZip = Song;
+
+            Assert.Equal(DownloadStatus.Failure, Sync(manager).OverallStatus);
         }
 
         [Fact]
