@@ -106,7 +106,7 @@ namespace Exodus.MCDClient
                         foreach(var application in section.Applications.Where(e => e.DeliveryType == DeliveryMethod.DeliveryType.Shortcut))
                         {
                             application.IconPath = iconFilePath;
-                            shortcutIcons.Add(application.ContentId, application.IconPath);
+                            shortcutIcons[application.ContentId] = application.IconPath;
                         }
                     }
                 }

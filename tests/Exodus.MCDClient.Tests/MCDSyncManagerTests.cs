@@ -196,6 +196,26 @@ namespace Exodus.MCDClient.Tests
         }
 
         [Fact]
+        public void GetContentPackInfoByCategory_ReadsPacksThatShareAShortcutApplication()
+        {
+            var content = Path.Combine(_folder, "content");
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(content).FullName, "categories.xml"),
+                "<contentCategories><category src=\"Application\" /></contentCategories>");
+            foreach (var pack in new[] { "pack1", "pack2" })
+                File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(content, "Application", pack)).FullName, "content.xml"),
+                    "<contentPack><coverImage src=\"icon.png\" /><content contentId=\"c1\">" +
+                    "<app contentId=\"shortcut1\" name=\"maps\" DeliveryMethod=\"shortcut\"><appFile src=\"maps.apk\" /></app>" +
+                    "</content></contentPack>");
+            var manager = new MCDSyncManager(() => "SERIAL1", _baseUrl, _folder,
+                new MCDFileDownloadManager(new WebClientBuilder(), "1.0"), true);
+
+            var infos = manager.GetContentPackInfoByCategory(ContentCategoryType.Application, true);
+
+            Assert.NotNull(infos);
+            Assert.Equal(2, infos["Application"].Count);
+        }
+
+        [Fact]
         public void ARuleWithOnlyAFamilyIdMatchesEveryModelOfThatFamily()
         {
             var doc = new XmlDocument();
