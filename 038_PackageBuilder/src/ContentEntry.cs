@@ -15,7 +15,6 @@ namespace PackageBuilder
             base(entryFile, signType, signAlgo)
         {
             mOnUnitUri = onUnitUri;
-            mSingature = Factory.CreateSignature(signType, mEntryFile, signAlgo);
         }
 
         #endregion constructors
