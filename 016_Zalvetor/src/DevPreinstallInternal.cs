@@ -262,14 +262,17 @@ namespace Zalvetor
                             throw new OperationalException("Unable to create the USB\\ZALVETOR key even after changing permissions.", ex);
                         }
 
-                        // Restore the original permissions.
-                        try
+                        // Restore the original permissions, whether or not the retry succeeded.
+                        finally
                         {
-                            Interop.SetValuePermissions(Registry.LocalMachine, UsbRegKeyName, false, false);
-                        }
-                        catch(Exception ex)
-                        {
-                            ExceptionDialog.Show(new OperationalException("Unable to revert the permissions after creating the key.", ex), ExceptionDialogSeverity.Warning);
+                            try
+                            {
+                                Interop.SetValuePermissions(Registry.LocalMachine, UsbRegKeyName, false, false);
+                            }
+                            catch(Exception ex)
+                            {
+                                ExceptionDialog.Show(new OperationalException("Unable to revert the permissions after creating the key.", ex), ExceptionDialogSeverity.Warning);
+                            }
                         }
                     }
                 }
