@@ -34,6 +34,9 @@ namespace Nokia.NtaBlockLibrary.Tests
 
             var loop = RoundTrip(new FMRadioRXAudioLoopRequest(FMRadioRFSource.Internal, 98500, 100, 5, 2, FMRadioMode.Stereo));
             Assert.Equal(new object[] { FMRadioRFSource.Internal, 98500u, FMRadioMode.Stereo }, new object[] { loop.RfSource, loop.Frequency, loop.FM_Mode });
+
+            var adc = RoundTrip(new EmAdcTriggerRequest(EmAdcLogicalChannel.VBAT, EmChargeMode.ChargingOff, -3700, 500));
+            Assert.Equal(new object[] { EmAdcLogicalChannel.VBAT, EmChargeMode.ChargingOff, -3700, (ushort)500 }, new object[] { adc.LogicalChannel, adc.ChargeMode, adc.TriggerLevel, adc.Timeout });
         }
 
         [Fact]
@@ -45,6 +48,14 @@ namespace Nokia.NtaBlockLibrary.Tests
             Assert.Equal(10.0, new LtetddRXAlignRequest(LteBand.Band38, "38000", RFSignalPath.MainPath, 0, 10, 0).GetTimeInMilliseconds(), 9);
             Assert.Equal(1.0, new TdScdmaRXPoint("I", "10055", 0, 256 * 1280, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
             Assert.Equal(1.0, new LteRXPoint(LteBand.Band7, "3100", 0, 1920, RFSignalPath.MainPath).GetTimeInMilliseconds(), 9);
+        }
+
+        [Fact]
+        public void TdScdmaTXDbmResponseKeepsStatusAndInfoBesideBandAndChannel()
+        {
+            var response = new TdScdmaTXDbmResponse(2, 5, TdScdmaBand.II, 10055);
+
+            Assert.Equal(new object[] { 2, 5, TdScdmaBand.II, (ushort)10055 }, new object[] { response.Status, response.Info, response.RFBand, response.Channel });
         }
 
         [Fact]
