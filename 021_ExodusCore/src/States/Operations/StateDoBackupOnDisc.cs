@@ -55,7 +55,7 @@ namespace Exodus.Core.States.Operations
                 catch (MediaBurnerException e)
                 {
                     ShowError(e.Error);
-                    Fire(DoBackupCompleted);
+                    Fire(DoBackupFailed);
                     return;
                 }
 
