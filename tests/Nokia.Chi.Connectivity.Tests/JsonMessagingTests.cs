@@ -64,6 +64,10 @@ namespace Nokia.Chi.Connectivity.Tests
             Assert.Equal(0, (int)sent["params"]["MessageVersion"]);
             Assert.NotNull(sent["id"]);
             Assert.Equal("004401234567890", new GetImeiResponse(response).ParseReadResult());
+
+            // A reply that is no JSON fails the call instead of coming back as an empty response.
+            connection.Replies.Enqueue("Hello");
+            Assert.Throws<InvalidDataException>(() => messaging.SendAndReceive(new GetImeiMessage(), TimeSpan.FromSeconds(1)));
             ((IReleasable)messaging).Release();
         }
 

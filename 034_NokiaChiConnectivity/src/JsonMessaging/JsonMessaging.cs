@@ -363,7 +363,7 @@ namespace Nokia.Chi.Connectivity.JsonMessaging
 
                 string messageReceived = "Chi: Json Message received: " + message;
                 this.trace.TraceInformation(messageReceived);
-                JsonRpcResponse response = new JsonRpcResponse();
+                JsonRpcResponse response = null;
                 try{
                     response = JsonConvert.DeserializeObject<JsonRpcResponse>(message);
                     
