@@ -205,7 +205,7 @@ namespace Exodus.Core.Helpers
             cachedFamiliesLists.Clear();
         }
 
-        static readonly Dictionary<PhoneFeatures, List<PhoneFamilyDescriptor>> cachedFamiliesLists = new Dictionary<PhoneFeatures, List<PhoneFamilyDescriptor>>();
+        static readonly Dictionary<string, List<PhoneFamilyDescriptor>> cachedFamiliesLists = new Dictionary<string, List<PhoneFamilyDescriptor>>();
 
         private static string GetCacheFilePath(string cacheFileName)
         {
@@ -401,12 +401,13 @@ namespace Exodus.Core.Helpers
                 mLog.Debug(log);
             }
 
+            // The list depends on the side as well as on the features, so both name the cache.
+            string cacheName = requiredFeatures + "Side" + (int)transferSetupSide + "FamiliesCache.xml";
             List<PhoneFamilyHelper.PhoneFamilyDescriptor> previousResult;
-            if (!cachedFamiliesLists.TryGetValue(requiredFeatures, out previousResult))
+            if (!cachedFamiliesLists.TryGetValue(cacheName, out previousResult))
             {
                 List<PhoneFamilyDescriptor> result;
 
-                string cacheName = requiredFeatures + "FamiliesCache.xml";
                 if (!saveCache)
                 {
                     PhoneModelHelper.LoadGuidImageMapFromCache();
@@ -446,7 +447,7 @@ namespace Exodus.Core.Helpers
                                 };
                             }).ToList();
 
-                        cachedFamiliesLists[requiredFeatures] = result;
+                        cachedFamiliesLists[cacheName] = result;
                         return result;
                     }
                 }
@@ -554,7 +555,7 @@ namespace Exodus.Core.Helpers
                     }
                 }
 
-                cachedFamiliesLists[requiredFeatures] = result;
+                cachedFamiliesLists[cacheName] = result;
                 previousResult = result;
 
                 if (saveCache)
