@@ -57,8 +57,9 @@ internal partial class WaitDialog : LightboxDialog
                                        {
                                            // Invoke runs the handler on the UI thread, so a
                                            // timeout takes the same path as a tap on the cancel
-                                           // button.
-                                           Invoke((Action)(() => buttonCancel_Click(this, EventArgs.Empty)));
+                                           // button. Before the dialog is shown (during the show
+                                           // delay) it has no handle yet, so its parent invokes.
+                                           (IsHandleCreated ? this : _delayedParentForm ?? Parent).Invoke((Action)(() => buttonCancel_Click(this, EventArgs.Empty)));
                                        }
                                        catch (Exception)
                                        {
@@ -160,8 +161,10 @@ internal partial class WaitDialog : LightboxDialog
 
     private void waitTimer_Tick(object sender, EventArgs e)
     {
-        // The timer is stopped first so the dialog is shown only on the first tick.
+        // The timer is stopped first so the dialog is shown only on the first tick; a dialog
+        // canceled by its timeout during the delay is not shown.
         _waitTimer.Stop();
+        if (IsDisposed) return;
         ShowDialog(_delayedParentForm);
     }
 
