@@ -949,7 +949,7 @@ namespace Nokia.Chi.Product.DeviceStartup
                     else
                     {
                         notExisting = new DeviceConnectionInfo();
-                        notExisting.PortString = item.PortString.Substring(0, item.PortString.Length - 1);
+                        notExisting.PortString = item.PortString.Substring(0, item.PortString.Length - 2);
                         notExisting.TypeDesignator = item.TypeDesignator;
                         notExisting.ConnectionList.Add(item);
                         connectionsList.Add(notExisting);
