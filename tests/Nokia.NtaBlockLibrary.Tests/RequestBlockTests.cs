@@ -37,6 +37,18 @@ namespace Nokia.NtaBlockLibrary.Tests
 
             var adc = RoundTrip(new EmAdcTriggerRequest(EmAdcLogicalChannel.VBAT, EmChargeMode.ChargingOff, -3700, 500));
             Assert.Equal(new object[] { EmAdcLogicalChannel.VBAT, EmChargeMode.ChargingOff, -3700, (ushort)500 }, new object[] { adc.LogicalChannel, adc.ChargeMode, adc.TriggerLevel, adc.Timeout });
+
+            var rxAlign = RoundTrip(new GsmRXAlignRequest(GsmBand.GSM900, "62", 13, 7) { RFSignalPath = RFSignalPath.DiversityPath, ExpectedLevel = -256 });
+            Assert.Equal(new object[] { GsmBand.GSM900, "62", (ushort)13, (ushort)7, RFSignalPath.DiversityPath, (short)-256 }, new object[] { rxAlign.RFBand, rxAlign.Channel, rxAlign.Duration, rxAlign.ConfigPattern, rxAlign.RFSignalPath, rxAlign.ExpectedLevel });
+
+            var txAlign = RoundTrip(new GsmTXAlignRequest(GsmBand.GSM1800, "512", 1, 2));
+            Assert.Equal(new object[] { GsmBand.GSM1800, "512", (ushort)1, (ushort)2 }, new object[] { txAlign.RFBand, txAlign.Channel, txAlign.Duration, txAlign.ConfigPattern });
+
+            var gsmCall = RoundTrip(new GsmCallRequest(GsmBand.GSM1800, "600", GsmModulation.PSK8, GsmChannelCodingEnum.MCS9, 5, -5120));
+            Assert.Equal(new object[] { GsmBand.GSM1800, "600", GsmModulation.PSK8, GsmChannelCodingEnum.MCS9, (ushort)5, (short)-5120 }, new object[] { gsmCall.RFBand, gsmCall.TrafficChannel, gsmCall.Modulation, gsmCall.ChannelCoding, gsmCall.TXPowerControlLevel, gsmCall.RxDownlinkLevel });
+
+            var tdRssi = RoundTrip(new TdScdmaRXRssiRequest(TdScdmaBand.II, "10055", IQSelect.Q, TdScdmaTimeSlots.TS1, -512, RFSignalPath.DiversityPath));
+            Assert.Equal(new object[] { TdScdmaBand.II, "10055", IQSelect.Q, TdScdmaTimeSlots.TS1, (short)-512, RFSignalPath.DiversityPath }, new object[] { tdRssi.RFBand, tdRssi.Channel, tdRssi.IQSelect, tdRssi.TSActivity, tdRssi.ExpectedLevel, tdRssi.RFSignalPath });
         }
 
         [Fact]
